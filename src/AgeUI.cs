@@ -1,0 +1,22 @@
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+/// <summary>
+/// Colony info widget for the current age and its advance progress.
+/// </summary>
+public class AgeUI : BaseMonoBehaviour
+{
+	public TextMeshProUGUI currentAgeLbl;
+	public TextMeshProUGUI ageAdvanceInfoLbl;
+	public Image ageAdvanceFillImg;
+
+	public void InitGame ()
+	{
+	}
+
+	public void Refresh ()
+	{
+	}
+}
