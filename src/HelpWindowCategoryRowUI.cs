@@ -17,6 +17,11 @@ public class HelpWindowCategoryRowUI : AssetPoolItem
 
     HelpWindow.Category category;
 
+    void Awake()
+    {
+        mainTgl.onValueChanged.AddListener(Toggle);
+    }
+
     public void Init(HelpWindow.Category category, ToggleGroup toggleGrp)
     {
         mainTgl.group = toggleGrp;

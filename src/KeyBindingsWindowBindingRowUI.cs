@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using TMPro;
-using UI;
 using UnityEngine;
 using UnityEngine.Serialization;
 using UnityEngine.UI;

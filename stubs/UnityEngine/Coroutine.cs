@@ -71,6 +71,7 @@ namespace UnityEngine
 				{
 					case WaitForSeconds wait:
 						resumeTime = Time.time + wait.seconds;
+						resumeFrame = Time.frameCount + 1;
 						return;
 					case Coroutine other:
 						if (other.done) continue;

@@ -123,12 +123,20 @@ namespace UnityEngine
 		public static bool anyKeyDown => StandIn.keysDown.Count > 0;
 		public static bool GetKey(KeyCode key) => StandIn.keysHeld.Contains(key);
 		public static bool GetKeyDown(KeyCode key) => StandIn.keysDown.Contains(key);
+		public static bool GetMouseButtonDown(int button) => StandIn.mouseButtonsDown.Contains(button);
 	}
 
 	public enum KeyCode
 	{
 		None = 0,
 		Escape = 27,
+		Alpha1 = 49,
+		Alpha2 = 50,
+		Alpha3 = 51,
+		Alpha4 = 52,
+		Alpha5 = 53,
+		Alpha6 = 54,
+		Alpha7 = 55,
 		R = 114,
 		RightControl = 305,
 		LeftControl = 306,

@@ -75,7 +75,6 @@ namespace UnityEngine
 	{
 		internal readonly List<Component> components = new List<Component>();
 		internal bool active = true;
-		internal bool awakened;
 
 		public GameObject() : this("New Game Object")
 		{
@@ -232,7 +231,7 @@ namespace UnityEngine
 
 		public Transform GetChild(int index) => children[index];
 
-		public void SetSiblingIndex(int index)
+		void SetSiblingIndex(int index)
 		{
 			if (parentTfm == null) return;
 			parentTfm.children.Remove(this);

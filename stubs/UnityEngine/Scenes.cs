@@ -17,8 +17,7 @@ namespace UnityEngine.SceneManagement
 	{
 		public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
-		/// <summary>Raised by the driver once it has built a scene, as Unity does when one has loaded.</summary>
-		public static void LoadScene(string sceneName)
+		internal static void RaiseSceneLoaded(string sceneName)
 		{
 			sceneLoaded?.Invoke(new Scene { name = sceneName }, LoadSceneMode.Single);
 		}

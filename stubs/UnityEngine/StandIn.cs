@@ -2,7 +2,8 @@
 // run frames (Time, Start, Update, coroutines), to set the keys and mouse that Input reads, and to
 // print the active UI as text (the screen). It also sends Unity's messages (Awake, OnEnable,
 // Start, Update, OnDisable, OnDestroy) found by reflection, and wires a component's serialised
-// fields as a scene would. No game file uses this class.
+// fields as a scene would (a child object made for a UI graphic also gets a LayoutElement). No
+// game file uses this class.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -22,6 +23,7 @@ namespace UnityEngine
 
 		internal static readonly HashSet<KeyCode> keysHeld = new HashSet<KeyCode>();
 		internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
+		internal static readonly HashSet<int> mouseButtonsDown = new HashSet<int>();
 
 		public static Vector3 mousePosition { get; set; }
 
@@ -37,6 +39,18 @@ namespace UnityEngine
 		public static void ReleaseKey(KeyCode key)
 		{
 			keysHeld.Remove(key);
+		}
+
+		/// <summary>A mouse button (0 left, 1 right) is clicked; Input sees it until the end of the next frame.</summary>
+		public static void ClickMouseButton(int button)
+		{
+			mouseButtonsDown.Add(button);
+		}
+
+		/// <summary>The driver has built a scene's objects: tells the game, as Unity does once a scene has loaded.</summary>
+		public static void SceneLoaded(string sceneName)
+		{
+			SceneManagement.SceneManager.RaiseSceneLoaded(sceneName);
 		}
 
 		// ---- frames -------------------------------------------------------------------------
@@ -65,6 +79,7 @@ namespace UnityEngine
 				foreach (var co in mb.coroutines.ToList()) co.Step();
 			}
 			keysDown.Clear();
+			mouseButtonsDown.Clear();
 		}
 
 		public static void Frames(int count)
@@ -257,7 +272,7 @@ namespace UnityEngine
 			{
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized && !f.IsInitOnly) yield return f;
+					if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly) yield return f;
 				}
 			}
 		}
@@ -298,7 +313,10 @@ namespace UnityEngine
 						Component near = Nearest(go, type, mb);
 						if (near == null && !type.IsAbstract && !wiring.Any(t => type.IsAssignableFrom(t)))
 						{
-							near = AddComponent(Child(go, f.Name), type);
+							var child = Child(go, f.Name);
+							near = AddComponent(child, type);
+							// A graphic inside a layout carries a layout element.
+							if (near is UI.Graphic) child.AddComponent<UI.LayoutElement>();
 						}
 						f.SetValue(mb, near);
 					}

@@ -1,0 +1,31 @@
+// The start: does Unity's part and no more. It creates the scene's root objects, lets the engine
+// stand-in run frames, and prints the screen.
+using System;
+using MiroRix.UI;
+using UnityEngine;
+
+public static class Scene
+{
+	/// <summary>The scene's root objects, as Unity creates them when the scene loads.</summary>
+	public static GameObject[] Build()
+	{
+		var windowManager = new GameObject("WindowManager");
+		windowManager.AddComponent<WindowManager>();
+		var gameUI = new GameObject("GameUI");
+		gameUI.AddComponent<GameUI>();
+		var coreManager = new GameObject("CoreManager");
+		coreManager.AddComponent<CoreManager>();
+		StandIn.SceneLoaded("Main");
+		return new[] { windowManager, gameUI, coreManager };
+	}
+}
+
+public static class Program
+{
+	public static void Main()
+	{
+		Scene.Build();
+		StandIn.Frames(2);
+		Console.Write(StandIn.Screen());
+	}
+}

@@ -1,0 +1,46 @@
+using System;
+using MiroRix.UI;
+using TMPro;
+using UnityEngine;
+
+public class AlertWindowParams : WindowParams
+{
+	public string title;
+	public string message;
+	public Action yesAction;
+}
+
+/// <summary>
+/// A message with OK, and Yes when the caller gives a yesAction.
+/// </summary>
+public class AlertWindow : ProjectRomeWindow
+{
+	public TextMeshProUGUI titleLbl;
+	public TextMeshProUGUI messageLbl;
+	public GameObject yesGrp;
+
+	AlertWindowParams param;
+
+	//---------------------------------------------------------------------------------------------------
+	protected override System.Collections.IEnumerator ProcessOpen(WindowParams parameters)
+	{
+		param = (AlertWindowParams)parameters;
+		titleLbl.text = param.title ?? "";
+		messageLbl.text = param.message ?? "";
+		yesGrp.SetActive(param.yesAction != null);
+		return base.ProcessOpen(parameters);
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	public void ClickYes()
+	{
+		CloseSelf();
+		param.yesAction?.Invoke();
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	public void ClickClose()
+	{
+		CloseSelf();
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Base of the game's behaviours.
+/// </summary>
+public class BaseMonoBehaviour : MonoBehaviour
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// An in-game panel the player can drag about the screen.
+/// </summary>
+public class DraggablePanel : CorePanelUI
+{
+}

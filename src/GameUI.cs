@@ -1,0 +1,45 @@
+/// <summary>
+/// Holds the in-game panels, one field each as the scene wires them; they start hidden. InitGame
+/// and UnInitGame pass on to every panel as a game starts and ends.
+/// </summary>
+public class GameUI : BaseMonoBehaviour
+{
+	public static GameUI instance;
+
+	public TutorialDialogueOverlayPanelUI tutorialDialogueOverlayPanelUI;
+	public ScenarioCustomIntroPanelUI scenarioCustomIntroPanelUI;
+
+	CorePanelUI[] Panels => new CorePanelUI[]
+	{
+		tutorialDialogueOverlayPanelUI,
+		scenarioCustomIntroPanelUI,
+	};
+
+	//---------------------------------------------------------------------------------------------------
+	void Awake()
+	{
+		instance = this;
+		foreach (var panel in Panels)
+		{
+			panel.gameObject.SetActive(false);
+		}
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	public void InitGame()
+	{
+		foreach (var panel in Panels)
+		{
+			panel.InitGame();
+		}
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	public void UnInitGame()
+	{
+		foreach (var panel in Panels)
+		{
+			panel.UnInitGame();
+		}
+	}
+}
