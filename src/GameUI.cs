@@ -4,6 +4,10 @@
 /// </summary>
 public class GameUI : BaseMonoBehaviour
 {
+	public enum InGameEntityInfoMode
+	{
+	}
+
 	public static GameUI instance;
 
 	public TutorialDialogueOverlayPanelUI tutorialDialogueOverlayPanelUI;

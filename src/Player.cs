@@ -506,11 +506,11 @@ public partial class Player : ISerialisable
 
     #region Events
 
-    public event Action onBuildingCreated;
+    public event System.Action onBuildingCreated;
     public event Action<Building> onBuildingConstructionCompleted;
     public event Action<TechID> onResearchedTech;
-    public event Action onRoadCreated;
-    public event Action onPathCreated;
+    public event System.Action onRoadCreated;
+    public event System.Action onPathCreated;
     public event Action<PlayerColourId> onColourChanged;
 
     #endregion

@@ -33,8 +33,9 @@ public class ScenarioVictoryConditionInfo : IExtSerialisable
     }
 
     /// <summary>
-    /// Set by the loader before deserialising. Subclasses test it to skip fields that older bundles
-    /// do not contain.
+    /// Not read: the loader publishes the save's version as
+    /// SaveGameManager.currentDeserialiseBundleVersion, which Deserialise tests to skip fields that
+    /// older bundles do not contain.
     /// </summary>
     public static int  currentDeserialiseBundleVersion;
 
@@ -116,9 +117,8 @@ public class ScenarioVictoryConditionInfo : IExtSerialisable
         offset = DataEncoder.Decode(out timeLimitTicks, buffer, offset);
 
         // The energy multiplier is only read from bundles at version 20 or later. Older data keeps
-        // the default of -1. This check reads SaveGame's version, not the static field on this
-        // class.
-        if (SaveGame.currentDeserialiseBundleVersion >= 20)
+        // the default of -1.
+        if (SaveGameManager.currentDeserialiseBundleVersion >= 20)
         {
             offset = DataEncoder.Decode(out energyGenerationMultipler, buffer, offset);
         }
@@ -361,7 +361,7 @@ public class ScenarioVictoryConstructBuildingsInfo : ScenarioVictoryConditionInf
     {
         offset = DataEncoder.Decode(out buildingTypeId, buffer, offset);
         // buildingAge only exists in bundles at version 1370 or later. Older data keeps Age._NONE.
-        if (ScenarioVictoryConditionInfo.currentDeserialiseBundleVersion >= 1370)
+        if (SaveGameManager.currentDeserialiseBundleVersion >= 1370)
         {
             offset = DataEncoder.Decode(out buildingAge, buffer, offset);
         }
@@ -533,7 +533,7 @@ public class ScenarioVictoryFulfilMarketContractsInfo : ScenarioVictoryCondition
     {
             // The item list only exists in bundles at version 1652 or later. Older data keeps the
             // empty list.
-            if (currentDeserialiseBundleVersion >= 1652)
+            if (SaveGameManager.currentDeserialiseBundleVersion >= 1652)
             {
                 offset = DataEncoder.DecodeList<ItemStack>(out itemStacks, buffer, offset);
             }
@@ -1000,16 +1000,16 @@ public class ScenarioVictoryMeasurementCashMoneyInfo : ScenarioVictoryMeasuremen
     }
 }
 
-public class ScenarioVictoryMeasurementIdComparer : IEqualityComparer<ScenarioVictoryID>
+public class ScenarioVictoryMeasurementIdComparer : IEqualityComparer<ScenarioVictoryMeasurementId>
 {
     public static ScenarioVictoryMeasurementIdComparer instance = new ScenarioVictoryMeasurementIdComparer();
 
-    public bool  Equals(ScenarioVictoryID x, ScenarioVictoryID y)
+    public bool  Equals(ScenarioVictoryMeasurementId x, ScenarioVictoryMeasurementId y)
     {
         return x == y;
     }
 
-    public int  GetHashCode(ScenarioVictoryID x)
+    public int  GetHashCode(ScenarioVictoryMeasurementId x)
     {
         return (int)x;
     }

@@ -1,0 +1,10 @@
+public class AI2BuildingPlacementSpec
+{
+	public enum LimitedReason
+	{
+	}
+
+	public enum Type
+	{
+	}
+}

@@ -1,0 +1,6 @@
+public class AI2CoordReservationEntry
+{
+	public enum Type
+	{
+	}
+}

@@ -1,0 +1,6 @@
+public class AI2Job
+{
+	public enum Type
+	{
+	}
+}

@@ -1,0 +1,6 @@
+public class AIEnergySpendWeighting
+{
+	public enum Type
+	{
+	}
+}

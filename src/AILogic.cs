@@ -1,0 +1,6 @@
+public class AILogic
+{
+	public enum JobType
+	{
+	}
+}

@@ -1,0 +1,6 @@
+public class AIPotentialSheepFarmLocation
+{
+	public enum LimitedReason
+	{
+	}
+}

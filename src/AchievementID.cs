@@ -1,0 +1,4 @@
+public enum AchievementID
+{
+	PLAY_A_WORKSHOP_MAP,
+}

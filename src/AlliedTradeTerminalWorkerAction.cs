@@ -1,0 +1,6 @@
+public class AlliedTradeTerminalWorkerAction
+{
+	public enum Type
+	{
+	}
+}

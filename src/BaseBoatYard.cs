@@ -1,0 +1,6 @@
+public class BaseBoatYard
+{
+	public enum ProductionState
+	{
+	}
+}

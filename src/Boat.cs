@@ -1,0 +1,8 @@
+public class Boat : Unit
+{
+	public enum NavigationType
+	{
+	}
+
+	public BoatID typeId;
+}

@@ -1,0 +1,6 @@
+public class BoatYardDock
+{
+	public enum State
+	{
+	}
+}

@@ -1,0 +1,6 @@
+public class BuildingActiveNeed
+{
+	public enum State
+	{
+	}
+}

@@ -1,0 +1,6 @@
+public class BuildingActiveNeedsData
+{
+	public enum SatisfactionState
+	{
+	}
+}

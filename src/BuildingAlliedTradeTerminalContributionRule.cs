@@ -1,0 +1,10 @@
+public class BuildingAlliedTradeTerminalContributionRule
+{
+	public enum Type
+	{
+	}
+
+	public Type type;
+	public ItemID itemTypeId;
+	public int amount;
+}

@@ -1,0 +1,10 @@
+public class BuildingBaseOffset
+{
+	public enum AutoAdjustType
+	{
+	}
+
+	public enum Type
+	{
+	}
+}

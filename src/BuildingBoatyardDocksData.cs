@@ -1,0 +1,6 @@
+public class BuildingBoatyardDocksData
+{
+	public enum ProductionState
+	{
+	}
+}

@@ -1,0 +1,6 @@
+public class BuildingConstructionData
+{
+	public enum State
+	{
+	}
+}

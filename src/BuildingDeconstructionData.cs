@@ -1,0 +1,6 @@
+public class BuildingDeconstructionData
+{
+	public enum State
+	{
+	}
+}

@@ -1,0 +1,14 @@
+public class BuildingMilitaryData
+{
+	public enum AttackState
+	{
+	}
+
+	public enum CaptureState
+	{
+	}
+
+	public enum RepairState
+	{
+	}
+}

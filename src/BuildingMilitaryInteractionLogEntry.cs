@@ -1,0 +1,6 @@
+public class BuildingMilitaryInteractionLogEntry
+{
+	public enum Type
+	{
+	}
+}

@@ -1,0 +1,7 @@
+public class BuildingOverrideBuildingInfo
+{
+	public enum BuildingPresetState
+	{
+		Disabled,
+	}
+}

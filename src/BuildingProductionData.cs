@@ -1,0 +1,6 @@
+public class BuildingProductionData
+{
+	public enum State
+	{
+	}
+}

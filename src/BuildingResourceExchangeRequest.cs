@@ -1,0 +1,6 @@
+public class BuildingResourceExchangeRequest
+{
+	public enum Type
+	{
+	}
+}

@@ -1,0 +1,6 @@
+public class BuildingTechResearchData
+{
+	public enum State
+	{
+	}
+}

@@ -1,0 +1,6 @@
+public class BuildingTechResearchProject
+{
+	public enum State
+	{
+	}
+}

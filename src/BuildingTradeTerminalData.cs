@@ -1,0 +1,6 @@
+public class BuildingTradeTerminalData
+{
+	public enum ShipState
+	{
+	}
+}

@@ -1,0 +1,6 @@
+public class BuildingTradeTerminalSellingRule
+{
+	public enum Type
+	{
+	}
+}

@@ -1,0 +1,6 @@
+public class BuildingTradeTerminalSupplyRule
+{
+	public enum Type
+	{
+	}
+}

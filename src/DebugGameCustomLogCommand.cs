@@ -1,0 +1,6 @@
+public class DebugGameCustomLogCommand
+{
+	public class Entry
+	{
+	}
+}

@@ -1,0 +1,7 @@
+public class EntityDataComponent
+{
+	public enum TypeID
+	{
+		WaterContent_Fish_Provider,
+	}
+}

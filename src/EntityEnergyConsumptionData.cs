@@ -1,0 +1,10 @@
+public class EntityEnergyConsumptionData
+{
+	public enum SupplyState
+	{
+	}
+
+	public enum ConsumptionRate
+	{
+	}
+}

@@ -1,0 +1,6 @@
+public class EntityStorageData
+{
+	public enum StorageType
+	{
+	}
+}

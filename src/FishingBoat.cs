@@ -1,0 +1,6 @@
+public class FishingBoat : Boat
+{
+	public enum TargetMode
+	{
+	}
+}

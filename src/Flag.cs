@@ -1,0 +1,6 @@
+public class Flag
+{
+	public enum State
+	{
+	}
+}

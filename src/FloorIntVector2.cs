@@ -1,0 +1,50 @@
+/// <summary>
+/// A whole-number position on the floor grid; also used as a facing, one step along an axis.
+/// </summary>
+public struct FloorIntVector2 : ISerialisable
+{
+	public int x;
+	public int y;
+
+	public FloorIntVector2(int x, int y)
+	{
+		this.x = x;
+		this.y = y;
+	}
+
+	// Facings in rotation order: north, east, south, west.
+	static readonly FloorIntVector2[] ROTATIONS =
+	{
+		new FloorIntVector2(0, 1),
+		new FloorIntVector2(1, 0),
+		new FloorIntVector2(0, -1),
+		new FloorIntVector2(-1, 0),
+	};
+
+	public static FloorIntVector2 CreateFromRotationInt(int rotation)
+	{
+		return ROTATIONS[rotation];
+	}
+
+	public int ToRotationInt()
+	{
+		return System.Array.IndexOf(ROTATIONS, this);
+	}
+
+	public override string ToString()
+	{
+		return "(" + x + ", " + y + ")";
+	}
+
+	public int Serialise(byte[] buffer, int offset)
+	{
+		offset = DataEncoder.Encode(x, buffer, offset);
+		return DataEncoder.Encode(y, buffer, offset);
+	}
+
+	public int Deserialise(byte[] buffer, int offset)
+	{
+		offset = DataEncoder.Decode(out x, buffer, offset);
+		return DataEncoder.Decode(out y, buffer, offset);
+	}
+}

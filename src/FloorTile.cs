@@ -1,0 +1,8 @@
+public class FloorTile
+{
+	public Player owner;
+
+	public enum FogOfWar
+	{
+	}
+}

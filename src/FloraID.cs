@@ -1,0 +1,4 @@
+public enum FloraID
+{
+	Crashed_Colony_Ship,
+}

@@ -1,0 +1,7 @@
+public enum GameSettingAI
+{
+	OFF,
+	CASUAL,
+	NORMAL,
+	HARD,
+}

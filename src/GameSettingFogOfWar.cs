@@ -1,0 +1,5 @@
+public enum GameSettingFogOfWar
+{
+	ON,
+	OFF,
+}

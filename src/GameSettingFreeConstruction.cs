@@ -1,0 +1,5 @@
+public enum GameSettingFreeConstruction
+{
+	ON,
+	OFF,
+}

@@ -1,0 +1,5 @@
+public enum GameSettingMarket
+{
+	ON,
+	OFF,
+}

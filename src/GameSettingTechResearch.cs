@@ -1,0 +1,5 @@
+public enum GameSettingTechResearch
+{
+	ALL,
+	NONE,
+}

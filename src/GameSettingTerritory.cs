@@ -1,0 +1,5 @@
+public enum GameSettingTerritory
+{
+	DEFAULT,
+	OFF,
+}

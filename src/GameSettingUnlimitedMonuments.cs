@@ -1,0 +1,5 @@
+public enum GameSettingUnlimitedMonuments
+{
+	ON,
+	OFF,
+}

@@ -1,0 +1,5 @@
+public enum GameSettingUnlimitedSpacePorts
+{
+	ON,
+	OFF,
+}

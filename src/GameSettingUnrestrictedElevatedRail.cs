@@ -1,0 +1,5 @@
+public enum GameSettingUnrestrictedElevatedRail
+{
+	ON,
+	OFF,
+}

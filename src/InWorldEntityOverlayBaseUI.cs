@@ -1,0 +1,6 @@
+public class InWorldEntityOverlayBaseUI : BaseMonoBehaviour
+{
+	public enum Type
+	{
+	}
+}

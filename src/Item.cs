@@ -1,0 +1,12 @@
+public class Item
+{
+	public enum Category
+	{
+		_NONE,
+		WATER,
+	}
+
+	public enum PositionChangeMode
+	{
+	}
+}

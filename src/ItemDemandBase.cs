@@ -1,0 +1,10 @@
+public class ItemDemandBase
+{
+	public enum SourceType
+	{
+	}
+
+	public enum Type
+	{
+	}
+}

@@ -1,0 +1,14 @@
+public enum ItemID
+{
+	_NONE,
+	_ALL_ITEMS,
+	SAPLING,
+	GOLD,
+	ENERGY_L2,
+	IRON_ORE,
+	COAL,
+	IRON,
+	CHARCOAL,
+	STONE,
+	WATER,
+}

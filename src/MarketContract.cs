@@ -1,0 +1,9 @@
+public class MarketContract
+{
+	public enum Status
+	{
+		ACTIVE,
+		EXPIRED,
+		COMPLETE,
+	}
+}

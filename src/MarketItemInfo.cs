@@ -1,0 +1,8 @@
+public class MarketItemInfo
+{
+	public enum AvailabilityType
+	{
+		Sell_Only,
+		Buy_Only,
+	}
+}

@@ -1,0 +1,10 @@
+public class ModEntry
+{
+	public enum Type
+	{
+		Workshop,
+		Local,
+		Core,
+		MapEmbedded,
+	}
+}

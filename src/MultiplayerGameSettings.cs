@@ -1,0 +1,6 @@
+public class MultiplayerGameSettings
+{
+	public enum GameType
+	{
+	}
+}

@@ -1,0 +1,8 @@
+public enum NaturalResourceID
+{
+	_NONE,
+	STONE,
+	_HIDDEN,
+	COAL,
+	IRON_ORE,
+}

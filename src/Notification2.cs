@@ -1,0 +1,6 @@
+public class Notification2
+{
+	public enum Type
+	{
+	}
+}

@@ -1,0 +1,9 @@
+public class PlayerCashMoneyData
+{
+	float amount;
+
+	public float GetAmount()
+	{
+		return amount;
+	}
+}

@@ -1,0 +1,10 @@
+public class PlayerFixedOverlayCoordEntry
+{
+	public enum ColourType
+	{
+	}
+
+	public enum DisplayType
+	{
+	}
+}

@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+
+public class PlayerManager
+{
+	public List<Player> players = new List<Player>();
+	public List<Team> teams = new List<Team>();
+
+	public List<Player> GetOtherPlayers(Player player)
+	{
+		return players.FindAll(other => other != player);
+	}
+}

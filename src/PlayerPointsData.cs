@@ -1,0 +1,6 @@
+public class PlayerPointsData
+{
+	public enum Type
+	{
+	}
+}

@@ -1,0 +1,6 @@
+public class PlayerRelationship
+{
+	public enum Status
+	{
+	}
+}

@@ -1,0 +1,4 @@
+public class PlayerTraderData
+{
+	public TraderReputation traderReputation;
+}

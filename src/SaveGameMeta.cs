@@ -1,0 +1,6 @@
+public class SaveGameMeta
+{
+	public enum GameType
+	{
+	}
+}

@@ -1,0 +1,9 @@
+public enum ScenarioID
+{
+	SCENARIO_L,
+	SCENARIO_K,
+	_NO_SCENARIO,
+	_RANDOM,
+	_UNASSIGNED,
+	SCENARIO_B,
+}

@@ -1,0 +1,4 @@
+public enum ScenarioVictoryMeasurementId
+{
+	Cash_Money_Balance,
+}

@@ -1,0 +1,10 @@
+public class Structure : Entity
+{
+	public enum Category
+	{
+	}
+
+	public enum State
+	{
+	}
+}

@@ -1,0 +1,5 @@
+public enum TechID
+{
+	CONSTRUCTION_MEDIEVAL,
+	MINING_1,
+}

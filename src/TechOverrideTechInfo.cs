@@ -1,0 +1,6 @@
+public class TechOverrideTechInfo
+{
+	public enum TechPresetType
+	{
+	}
+}

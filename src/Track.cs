@@ -1,0 +1,6 @@
+public class Track
+{
+	public enum State
+	{
+	}
+}

@@ -1,0 +1,6 @@
+public class TraderTerminalWorkerAction
+{
+	public enum Type
+	{
+	}
+}

@@ -1,0 +1,10 @@
+public class Train
+{
+	public enum ControlState
+	{
+	}
+
+	public enum FulfillmentType
+	{
+	}
+}

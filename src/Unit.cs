@@ -1,0 +1,6 @@
+public class Unit : Entity
+{
+	public enum State
+	{
+	}
+}

@@ -1,0 +1,4 @@
+public enum UtilityID
+{
+	Scenario_Player_Start_Marker,
+}

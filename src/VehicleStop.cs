@@ -1,0 +1,39 @@
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// One stop on a vehicle's route, with the rules for which items the vehicle takes there.
+/// </summary>
+public class VehicleStop
+{
+	public int uid;
+	public HashSet<ItemID> bannedFullItemTypeIds = new HashSet<ItemID>();
+	public HashSet<ItemID> bannedExceptStorageItemTypeIds = new HashSet<ItemID>();
+	/// <summary>
+	/// Null while no whitelist rule is set: every item is allowed.
+	/// </summary>
+	public HashSet<ItemID> allowedFullItemTypeIds;
+	public HashSet<ItemID> allowedOnlyStorageItemTypeIds;
+
+	public event Action<VehicleStop> onTransportRulesUpdated;
+
+	public void AddTransportRule(ItemID itemTypeId, TransportRuleType transportRuleType)
+	{
+		switch (transportRuleType)
+		{
+			case TransportRuleType.BLACKLIST_FULL:
+				bannedFullItemTypeIds.Add(itemTypeId);
+				break;
+			case TransportRuleType.BLACKLIST_EXCEPTSTORAGE:
+				bannedExceptStorageItemTypeIds.Add(itemTypeId);
+				break;
+			case TransportRuleType.WHITELIST_FULL:
+				(allowedFullItemTypeIds ?? (allowedFullItemTypeIds = new HashSet<ItemID>())).Add(itemTypeId);
+				break;
+			case TransportRuleType.WHITELIST_ONLY_STORAGE:
+				(allowedOnlyStorageItemTypeIds ?? (allowedOnlyStorageItemTypeIds = new HashSet<ItemID>())).Add(itemTypeId);
+				break;
+		}
+		onTransportRulesUpdated?.Invoke(this);
+	}
+}

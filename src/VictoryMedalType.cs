@@ -1,0 +1,6 @@
+public enum VictoryMedalType
+{
+	GOLD,
+	SILVER,
+	BRONZE,
+}

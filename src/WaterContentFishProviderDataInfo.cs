@@ -1,0 +1,6 @@
+public class WaterContentFishProviderDataInfo
+{
+	public enum LocationType
+	{
+	}
+}

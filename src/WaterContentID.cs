@@ -1,0 +1,8 @@
+public enum WaterContentID
+{
+	LOBSTER,
+	DEEP_SEA_ROCK_FISH,
+	DEEP_SEA_LOBSTER,
+	ROCK_FISH,
+	_HIDDEN,
+}
