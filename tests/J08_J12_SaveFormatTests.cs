@@ -1,0 +1,245 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Newtonsoft.Json;
+using UnityEngine;
+using Xunit;
+
+public class J08_J12_SaveFormatTests
+{
+	static readonly byte[] buffer = new byte[4096];
+
+	/// <summary>Gives every public field of the object a value other than its default.</summary>
+	static void Fill(object obj)
+	{
+		foreach (FieldInfo f in obj.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+		{
+			if (f.FieldType == typeof(int)) f.SetValue(obj, 7);
+			else if (f.FieldType == typeof(float)) f.SetValue(obj, 2.5f);
+			else if (f.FieldType.IsEnum && f.Name != "typeId") f.SetValue(obj, Enum.ToObject(f.FieldType, 1));
+			else if (f.FieldType == typeof(List<ItemStack>)) f.SetValue(obj, new List<ItemStack> { new ItemStack((ItemID)3, 40) });
+		}
+	}
+
+	static string Json(object obj) => JsonConvert.SerializeObject(obj);
+
+	[Fact]
+	public void J08_DataEncoder_ContainersAndEnumsRoundTrip()
+	{
+		SaveGameManager.currentDeserialiseBundleVersion = ResourceSingleton<ProjectRomeSettings>.Instance.bundleVersion;
+		var stacks = new List<ItemStack> { new ItemStack((ItemID)2, 5), new ItemStack((ItemID)4, 9) };
+		var coords = new HashSet<FloorIntVector2> { new FloorIntVector2(1, 2), new FloorIntVector2(-3, 4) };
+		var conditions = new List<ScenarioVictoryConditionInfo> { new ScenarioVictoryVictoryPointsInfo { targetAmount = 50f }, new ScenarioVictoryDominationInfo() };
+		var itemInts = new Dictionary<ItemID, int> { { (ItemID)1, 10 }, { (ItemID)5, -2 } };
+		var categories = new Dictionary<Item.Category, bool> { { (Item.Category)2, true } };
+		var byteDict = new Dictionary<byte, ScenarioVictoryConditionInfo> { { 9, SerialiseFactory.Create<ScenarioVictoryConditionInfo>((byte)ScenarioVictoryID.Trader_Reputation) } };
+		var queue = new Queue<ItemStack>(stacks);
+		var building = new Building { uid = 42 };
+		var layer = new FloorTileLayer { coord = new FloorIntVector2(6, 7), layerIndex = 1 };
+		var layerDict = new Dictionary<FloorIntVector2, FloorTileLayer> { { layer.coord, layer } };
+		var blockDict = new Dictionary<StorageBlock, List<FloorTileLayer>> { { new StorageBlock { buildingUId = 42, index = 3 }, new List<FloorTileLayer> { layer } } };
+		var heights = Enumerable.Range(10, 12).ToArray();
+
+		int offset = 0;
+		offset = DataEncoder.EncodeList(stacks, buffer, offset);
+		offset = DataEncoder.EncodeNullableList<ItemStack>(null, buffer, offset);
+		offset = DataEncoder.Encode(coords, buffer, offset);
+		offset = DataEncoder.EncodeExtList(conditions, buffer, offset);
+		offset = DataEncoder.Encode(itemInts, buffer, offset);
+		offset = DataEncoder.Encode(categories, buffer, offset);
+		offset = DataEncoder.EncodeByteExtDict(byteDict, buffer, offset);
+		offset = DataEncoder.Encode(queue, buffer, offset);
+		offset = DataEncoder.EncodeEntity(building, buffer, offset);
+		offset = DataEncoder.EncodeNullableEntities(new HashSet<Building> { building, null }, buffer, offset);
+		offset = DataEncoder.EncodeFloorTileLayer(layer, buffer, offset);
+		offset = DataEncoder.EncodeCoordLayerDict(layerDict, buffer, offset);
+		offset = DataEncoder.Encode(blockDict, buffer, offset);
+		offset = DataEncoder.EncodeFloorTileLayerHeights(heights, buffer, offset);
+		offset = DataEncoder.EncodePure(-123456, buffer, offset);
+		offset = DataEncoder.Encode(BuildingID.Space_Port, buffer, offset);
+		offset = DataEncoder.Encode(KeyCode.RightControl, buffer, offset);
+		offset = DataEncoder.Encode("colony", buffer, offset);
+		int end = offset;
+
+		offset = 0;
+		offset = DataEncoder.DecodeList(out List<ItemStack> stacks2, buffer, offset);
+		offset = DataEncoder.DecodeNullableList(out List<ItemStack> nullList, buffer, offset);
+		offset = DataEncoder.Decode(out HashSet<FloorIntVector2> coords2, buffer, offset);
+		offset = DataEncoder.DecodeExtList(out List<ScenarioVictoryConditionInfo> conditions2, buffer, offset);
+		offset = DataEncoder.Decode(out Dictionary<ItemID, int> itemInts2, buffer, offset);
+		offset = DataEncoder.Decode(out Dictionary<Item.Category, bool> categories2, buffer, offset);
+		offset = DataEncoder.DecodeByteExtDict(out Dictionary<byte, ScenarioVictoryConditionInfo> byteDict2, buffer, offset);
+		offset = DataEncoder.Decode(out Queue<ItemStack> queue2, buffer, offset);
+		offset = DataEncoder.DecodeEntity(out int uid, buffer, offset);
+		offset = DataEncoder.DecodeNullableEntities(out int[] uids, buffer, offset);
+		offset = DataEncoder.DecodeFloorTileLayer(out FloorTileLayerRef layerRef, buffer, offset);
+		offset = DataEncoder.DecodeCoordLayerDict(out Dictionary<FloorIntVector2, FloorTileLayerRef> layerDict2, buffer, offset);
+		offset = DataEncoder.Decode(out Dictionary<StorageBlockRef, List<FloorTileLayerRef>> blockDict2, buffer, offset);
+		var heights2 = new int[12];
+		offset = DataEncoder.DecodeFloorTileLayerHeightsUsingRef(ref heights2, buffer, offset);
+		offset = DataEncoder.DecodePure(out int pure, buffer, offset);
+		offset = DataEncoder.Decode(out BuildingID buildingId, buffer, offset);
+		offset = DataEncoder.Decode(out KeyCode key, buffer, offset);
+		offset = DataEncoder.Decode(out string text, buffer, offset);
+
+		Assert.Equal(end, offset);
+		Assert.Equal(Json(stacks), Json(stacks2));
+		Assert.Null(nullList);
+		Assert.Equal(coords, coords2);
+		Assert.Equal(Json(conditions), Json(conditions2));
+		Assert.Equal(new[] { typeof(ScenarioVictoryVictoryPointsInfo), typeof(ScenarioVictoryDominationInfo) }, conditions2.Select(c => c.GetType()));
+		Assert.Equal(itemInts, itemInts2);
+		Assert.Equal(categories, categories2);
+		Assert.IsType<ScenarioVictoryTraderReputationInfo>(byteDict2[9]);
+		Assert.Equal(Json(queue), Json(queue2));
+		Assert.Equal(42, uid);
+		Assert.Equal(new[] { 42, -1 }, uids.OrderByDescending(i => i));
+		Assert.Equal(Json(layer.GetRef()), Json(layerRef));
+		Assert.Equal(1, layerDict2[layer.coord].layerIndex);
+		var block = blockDict2.Single();
+		Assert.Equal((42, 3), (block.Key.buildingUId, block.Key.index));
+		Assert.Equal(layer.coord, block.Value.Single().coord);
+		Assert.Equal(heights, heights2);
+		Assert.Equal(-123456, pure);
+		Assert.Equal(BuildingID.Space_Port, buildingId);
+		Assert.Equal(KeyCode.RightControl, key);
+		Assert.Equal("colony", text);
+	}
+
+	[Fact]
+	public void J08_DataEncoder_WrongMarkerOrCountThrows()
+	{
+		int offset = DataEncoder.Encode(5, buffer, 3);
+		var wrongMarker = Assert.Throws<Exception>(() => DataEncoder.DecodeList(out List<ItemStack> _, buffer, 3));
+		Assert.Equal("Expected LIST_VALUE at 3 got '5'", wrongMarker.Message);
+
+		foreach (int count in new[] { -1, 1000000 })
+		{
+			buffer[0] = DataEncoder.HASHSET_VALUE;
+			buffer[1] = 1;
+			DataEncoder.Encode(count, buffer, 2);
+			var badCount = Assert.Throws<Exception>(() => DataEncoder.DecodeNullableEntities(out int[] _, buffer, 0));
+			Assert.Equal("Invalid element count " + count + " at 6", badCount.Message);
+		}
+	}
+
+	[Fact]
+	public void J09_VictoryConditionsAndMeasurement_RoundTripThroughFactory()
+	{
+		SaveGameManager.currentDeserialiseBundleVersion = ResourceSingleton<ProjectRomeSettings>.Instance.bundleVersion;
+		foreach (ScenarioVictoryID id in Enum.GetValues(typeof(ScenarioVictoryID)))
+		{
+			var info = SerialiseFactory.Create<ScenarioVictoryConditionInfo>((byte)id);
+			Assert.Equal(id, info.typeId);
+			Fill(info);
+			int end = DataEncoder.Encode(info, buffer, 0);
+			Assert.Equal(end, DataEncoder.Decode(out ScenarioVictoryConditionInfo copy, buffer, 0));
+			Assert.Equal(info.GetType(), copy.GetType());
+			Assert.Equal(Json(info), Json(copy));
+		}
+
+		var measurement = SerialiseFactory.Create<ScenarioVictoryMeasurementInfo>((byte)ScenarioVictoryMeasurementId.Cash_Money_Balance);
+		DataEncoder.Encode(measurement, buffer, 0);
+		DataEncoder.Decode(out ScenarioVictoryMeasurementInfo measurementCopy, buffer, 0);
+		Assert.IsType<ScenarioVictoryMeasurementCashMoneyInfo>(measurementCopy);
+		Assert.Equal(ScenarioVictoryMeasurementId.Cash_Money_Balance, measurementCopy.typeId);
+	}
+
+	[Fact]
+	public void J09_VersionGatedFields_SkippedForOlderBundles()
+	{
+		var info = new ScenarioVictoryConstructBuildingsInfo { buildingTypeId = (BuildingID)2, buildingAge = Age.LEVEL_3, amount = 4 };
+		SaveGameManager.currentDeserialiseBundleVersion = 1369;
+		// A build before 1370 wrote no age: what it wrote reads back with Age._NONE.
+		int offset = DataEncoder.Encode(info.buildingTypeId, buffer, 0);
+		offset = DataEncoder.Encode(info.amount, buffer, offset);
+		offset = DataEncoder.Encode(info.timeLimitTicks, buffer, offset);
+		offset = DataEncoder.Encode(info.energyGenerationMultipler, buffer, offset);
+		var copy = new ScenarioVictoryConstructBuildingsInfo();
+		Assert.Equal(offset, copy.Deserialise(buffer, 0));
+		Assert.Equal((Age._NONE, 4), (copy.buildingAge, copy.amount));
+	}
+
+	[Fact]
+	public void J10_TutorialSegment_RoundTrips()
+	{
+		new Game().currentBundleVersion = ResourceSingleton<ProjectRomeSettings>.Instance.bundleVersion;
+		var segment = new TutorialSegment
+		{
+			dialogueId = (TutorialDialogueID)4,
+			focusNaturalResourceTypeId = NaturalResourceID.COAL,
+			focusItemTypeId = ItemID.STONE,
+			startActions = new List<TutorialActionType> { (TutorialActionType)1, (TutorialActionType)3 },
+			advanceActions = new List<TutorialActionType> { (TutorialActionType)2 },
+			objectives = new List<GameObjective> { new GameObjective { dialogueId = (TutorialDialogueID)5, isComplete = true } },
+			focusCoords = new List<FloorIntVector2> { new FloorIntVector2(3, 9) },
+			focusRotation = FloorIntVector2.CreateFromRotationInt(2),
+			isFocusFlipped = true,
+			minCoord = new FloorIntVector2(1, 1),
+			maxCoord = new FloorIntVector2(20, 30),
+			isAutoAdvance = true,
+			isSkippable = true,
+		};
+		int end = segment.Serialise(buffer, 0);
+		var copy = new TutorialSegment();
+		Assert.Equal(end, copy.Deserialise(buffer, 0));
+		Assert.Equal(Json(segment), Json(copy));
+	}
+
+	[Fact]
+	public void J11_Commands_RoundTripThroughFactoryById()
+	{
+		var boat = new TransportBoat { uid = 11 };
+		var stop = new VehicleStop { uid = 12 };
+		var terminal = new Building { uid = 13 };
+		var commands = new UserCommand[]
+		{
+			new AddBoatTransportRuleUserCommand(boat, stop, ItemID.COAL, TransportRuleType.WHITELIST_ONLY_STORAGE) { timestamp = 100 },
+			new AddAlliedTradeTerminalContributionRuleUserCommand(terminal, (BuildingAlliedTradeTerminalContributionRule.Type)1, ItemID.IRON, 30) { timestamp = 101 },
+			new AddAlliedTradeTerminalWithdrawalOrderUserCommand(terminal, (BuildingAlliedTradeTerminalWithdrawalOrder.Type)1, ItemID.GOLD, 8) { timestamp = 102 },
+		};
+		Assert.Equal(new byte[] { 108, 137, 139 }, commands.Select(c => c.byteTypeId));
+		foreach (var command in commands)
+		{
+			int end = DataEncoder.Encode(command, buffer, 0);
+			Assert.Equal(end, DataEncoder.Decode(out UserCommand copy, buffer, 0));
+			Assert.Equal(command.GetType(), copy.GetType());
+			Assert.Equal(command.ToString(), copy.ToString());
+			Assert.Contains("timestamp: " + command.timestamp, copy.ToString());
+		}
+	}
+
+	[Fact]
+	public void J12_FrameRecord_LogsRecordsAndNonZeroDirtyCounts()
+	{
+		var data = new FrameRecordData { type = FrameRecordData.Type.PLAYER_ACTION, playerAction = Player.Action.Check_Advice, startTime = Time.realtimeSinceStartup - 0.25f };
+		data.Complete();
+		Assert.InRange(data.totalTime, 0.25f, 5f);
+		var record = new FrameRecord
+		{
+			gameTime = 77,
+			totalTime = 0.5f,
+			datas = { data, new FrameRecordData { type = FrameRecordData.Type.ITEM_CATEGORY_DEMAND, totalTime = 0.125f } },
+			dirtyEntityCountDict = new Dictionary<EntityInfo.Type, int> { { EntityInfo.Type.BUILDING, 3 }, { EntityInfo.Type.FLORA, 0 } },
+		};
+
+		var log = new System.IO.StringWriter();
+		var console = Console.Out;
+		Console.SetOut(log);
+		try
+		{
+			record.Output();
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		string text = log.ToString();
+		Assert.StartsWith("#FRAME#FRAME WARNING[77] took 0.5000:", text);
+		Assert.Contains("[0]T:" + data.totalTime.ToString("0.0000") + " - player action:Check_Advice", text);
+		Assert.Contains("[1]T:0.1250" + Environment.NewLine, text);
+		Assert.Contains("BUILDING:3", text);
+		Assert.DoesNotContain("FLORA", text);
+	}
+}
