@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -49,18 +48,8 @@ public class J01_EventBusTests
 		wrong.Listen<string>("j01.count", s => calls.Add("wrong " + s));
 		right.Listen<int>("j01.count", n => calls.Add("right " + n));
 
-		var log = new StringWriter();
-		var console = Console.Out;
-		Console.SetOut(log);
-		try
-		{
-			GameEventAggregator.Emit("j01.count", 3);
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
+		string log = TestScene.Console(() => GameEventAggregator.Emit("j01.count", 3));
 		Assert.Equal(new[] { "right 3" }, calls);
-		Assert.Contains("Handler for event was of unexpected type. Listener is 'wrong'", log.ToString());
+		Assert.Contains("Handler for event was of unexpected type. Listener is 'wrong'", log);
 	}
 }

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using DarkTonic.MasterAudio;
 using MiroRix.UI;
@@ -18,18 +17,8 @@ public class J02_J07_StartAndFrameworkTests
 	public void J02_Example_PrintsMainMenuOpen()
 	{
 		Environment.SetEnvironmentVariable("GAME_DATA_PATH", TestScene.DataPath);
-		var screen = new StringWriter();
-		var console = Console.Out;
-		Console.SetOut(screen);
-		try
-		{
-			Program.Main();
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		Assert.Contains("WindowManager" + Environment.NewLine + "  MainMenuWindow" + Environment.NewLine, screen.ToString());
+		string screen = TestScene.Console(Program.Main);
+		Assert.Contains("WindowManager" + Environment.NewLine + "  MainMenuWindow" + Environment.NewLine, screen);
 		Assert.IsType<MainMenuWindow>(WindowManager.instance.currentWindow);
 	}
 

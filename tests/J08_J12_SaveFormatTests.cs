@@ -224,18 +224,7 @@ public class J08_J12_SaveFormatTests
 			dirtyEntityCountDict = new Dictionary<EntityInfo.Type, int> { { EntityInfo.Type.BUILDING, 3 }, { EntityInfo.Type.FLORA, 0 } },
 		};
 
-		var log = new System.IO.StringWriter();
-		var console = Console.Out;
-		Console.SetOut(log);
-		try
-		{
-			record.Output();
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		string text = log.ToString();
+		string text = TestScene.Console(record.Output);
 		Assert.StartsWith("#FRAME#FRAME WARNING[77] took 0.5000:", text);
 		Assert.Contains("[0]T:" + data.totalTime.ToString("0.0000") + " - player action:Check_Advice", text);
 		Assert.Contains("[1]T:0.1250" + Environment.NewLine, text);

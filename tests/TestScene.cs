@@ -25,4 +25,21 @@ public static class TestScene
 		Scene.Build();
 		StandIn.Frame();
 	}
+
+	/// <summary>What the action writes to the console (where the engine stand-in logs).</summary>
+	public static string Console(Action action)
+	{
+		var log = new StringWriter();
+		var console = System.Console.Out;
+		System.Console.SetOut(log);
+		try
+		{
+			action();
+		}
+		finally
+		{
+			System.Console.SetOut(console);
+		}
+		return log.ToString();
+	}
 }
