@@ -1,5 +1,8 @@
 public class AI2Job
 {
+	public FloorIntVector2 coord;
+	public bool isDone;
+
 	public enum Type
 	{
 	}

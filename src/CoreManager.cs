@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using MiroRix.UI;
 
 /// <summary>
@@ -17,6 +18,18 @@ public class CoreManager : BaseMonoBehaviour
 	public static CoreManager instance;
 
 	public Mode mode = Mode.MAIN_MENU;
+	/// <summary>
+	/// The version of the build that wrote the save being read.
+	/// </summary>
+	public int currentDeserialiseBundleVersion;
+	/// <summary>
+	/// Lets the next load alone skip the check that the save's mods are active.
+	/// </summary>
+	public bool injectIsBypassingModVerification;
+	/// <summary>
+	/// The mods of a save that could not be loaded because other mods are active.
+	/// </summary>
+	public List<ModInstance> queuedChangedModInstances;
 
 	//---------------------------------------------------------------------------------------------------
 	void Awake()

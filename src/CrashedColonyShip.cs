@@ -1,7 +1,12 @@
 /// <summary>
-/// A wrecked colony ship lying in the world; a player can recover it.
+/// A wrecked colony ship lying in the world; the first player to hold its tile recovers it.
 /// </summary>
 public class CrashedColonyShip : Flora
 {
 	public Player recoveringPlayer;
+
+	public void OnRecovered(Player player)
+	{
+		recoveringPlayer = player;
+	}
 }

@@ -73,6 +73,20 @@ public partial class DataEncoder
 		return offset;
 	}
 
+	public static int Encode(ulong u, byte[] buffer, int offset)
+	{
+		offset = EncodePure((int)(u & 0xFFFFFFFF), buffer, offset);
+		return EncodePure((int)(u >> 32), buffer, offset);
+	}
+
+	public static int Decode(out ulong u, byte[] buffer, int offset)
+	{
+		offset = DecodePure(out int low, buffer, offset);
+		offset = DecodePure(out int high, buffer, offset);
+		u = (uint)low | ((ulong)(uint)high << 32);
+		return offset;
+	}
+
 	// A string is its UTF-8 byte count, -1 for null, then the bytes.
 	public static int Encode(string s, byte[] buffer, int offset)
 	{

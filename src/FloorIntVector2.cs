@@ -21,6 +21,14 @@ public struct FloorIntVector2 : ISerialisable
 		new FloorIntVector2(-1, 0),
 	};
 
+	/// <summary>
+	/// The larger of the two axis distances: cheap, and enough to sort by nearness.
+	/// </summary>
+	public static float VeryCheapDistance(FloorIntVector2 a, FloorIntVector2 b)
+	{
+		return System.Math.Max(System.Math.Abs(a.x - b.x), System.Math.Abs(a.y - b.y));
+	}
+
 	public static FloorIntVector2 CreateFromRotationInt(int rotation)
 	{
 		return ROTATIONS[rotation];

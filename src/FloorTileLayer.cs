@@ -1,8 +1,36 @@
+using System.Collections.Generic;
+
 public class FloorTileLayer
 {
 	public FloorTile parentTile;
 	public FloorIntVector2 coord;
 	public int layerIndex;
+	public Type type;
+	public bool isFertile;
+	/// <summary>
+	/// The entity standing on the layer: a building, a flora, a deposit.
+	/// </summary>
+	public Entity occupier;
+	/// <summary>
+	/// Entities that share the layer with its occupier, such as fish in water.
+	/// </summary>
+	public List<Entity> environmentOccupiers = new List<Entity>();
+
+	public bool IsFertile()
+	{
+		return isFertile;
+	}
+
+	public bool HasOccupier<T>(out T occupier) where T : Entity
+	{
+		occupier = this.occupier as T;
+		return occupier != null;
+	}
+
+	public bool HasEnvironmentOccupier(EntityInfo.Type type)
+	{
+		return environmentOccupiers.Exists(occupier => occupier.type == type);
+	}
 
 	public FloorTileLayerRef GetRef()
 	{

@@ -1,4 +1,4 @@
-public class Flora : Entity
+public class Flora : Environment
 {
 	public enum Category
 	{
@@ -14,4 +14,10 @@ public class Flora : Entity
 	}
 
 	public FloraID typeId;
+
+
+	public override EntityInfo.Type type
+	{
+		get { return EntityInfo.Type.FLORA; }
+	}
 }

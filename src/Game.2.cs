@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 public partial class Game
 {
@@ -12,34 +13,255 @@ public partial class Game
 	{
 	}
 
-	// Game.cs declares these too; they leave this file when Game.cs enters the build.
-	#region Until Game.cs is built
-	public static Game instance { get; private set; }
-	public int currentBundleVersion;
-	public PlayerManager playerManager = new PlayerManager();
-	private Dictionary<int, Entity> entityDict = new Dictionary<int, Entity>();
-	private Dictionary<FloraID, List<Flora>> floraDict = new Dictionary<FloraID, List<Flora>>(FloraIDComparer.instance);
+	/// <summary>
+	/// Debug counters that UnInit reports.
+	/// </summary>
+	public static HashSet<FloorIntVector2> debugCoordsHash = new HashSet<FloorIntVector2>(FloorIntVector2IDComparer.instance);
+	public static int debugUnInitCount;
 
-	public Game()
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// Gives a new entity the next uid and puts it in the game, where it can be found by uid and by
+	/// kind.
+	/// </summary>
+	public void AddEntity(Entity entity)
 	{
-		Game.instance = this;
+		entity.uid = ++currentEntityUId;
+		entityDict[entity.uid] = entity;
+		switch (entity)
+		{
+			case Building building:
+				allLoadedBuildings.Add(building);
+				break;
+			case Flora flora:
+				floras.Add(flora);
+				List<Flora> sameFloras;
+				if (!floraDict.TryGetValue(flora.typeId, out sameFloras))
+				{
+					sameFloras = floraDict[flora.typeId] = new List<Flora>();
+				}
+				sameFloras.Add(flora);
+				break;
+			case WaterContent waterContent:
+				waterContents.Add(waterContent);
+				break;
+			case Boat boat:
+				boats.Add(boat);
+				break;
+			case Flag flag:
+				flags.Add(flag);
+				break;
+		}
 	}
 
-	public enum DesignMode
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// Stamps the command with the tick and the player who gave it, and runs it; a command that
+	/// runs is kept in the record that saves and replays are made from.
+	/// </summary>
+	public bool RecordUserCommand(UserCommand userCommand, Player player = null)
 	{
-		SPENDABLE_ENERGY_AND_AGE_UNLOCKING = 1,
-		SPENDABLE_ENERGY_BUT_NO_AGE_UNLOCKING,
-		NOT_SPENDABLE_ENERGY_BUT_AGE_UNLOCKING
+		userCommand.timestamp = gameTick;
+		userCommand.playerId = player != null ? player.gameId : Player.NO_ONE;
+		if (!userCommand.Process())
+		{
+			return false;
+		}
+		processedUserCommands.Add(userCommand);
+		sinceLastLoadProcessedUserCommands.Add(userCommand);
+		player?.userCommands.Add(userCommand);
+		return true;
 	}
 
-	public enum NetworkMode
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// Null when the save's mods are the active ones; else the mods that differ, on either side.
+	/// </summary>
+	public List<ModInstance> VerifyMods(List<ModInstance> saveModInstances)
 	{
-		Offline,
-		Host,
-		Client
+		var saveIds = new HashSet<string>(saveModInstances.Select(mod => mod.id));
+		var activeIds = new HashSet<string>(activeModInstances.Select(mod => mod.id));
+		if (saveIds.SetEquals(activeIds))
+		{
+			return null;
+		}
+		return saveModInstances.Where(mod => !activeIds.Contains(mod.id))
+			.Concat(activeModInstances.Where(mod => !saveIds.Contains(mod.id))).ToList();
 	}
-	#endregion
 
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// Writes the game's state: its settings and flags, its tick and the players.
+	/// </summary>
+	public int Serialise(byte[] buffer, int offset)
+	{
+		offset = DataEncoder.Encode(creationBundleVersion, buffer, offset);
+		offset = DataEncoder.Encode(gameTick, buffer, offset);
+		offset = DataEncoder.Encode(gameTickLimit, buffer, offset);
+		offset = DataEncoder.Encode((byte)mode, buffer, offset);
+		offset = DataEncoder.Encode(designMode, buffer, offset);
+		offset = DataEncoder.Encode(networkMode, buffer, offset);
+		foreach (bool flag in new[] { isSandbox, isTerritoryEnabled, isFogOfWar, isFreeConstruction, isFreeLandRoutes, isSpacePortsUnlimited, isMonumentUnlimited, isElevatedRailUnrestricted, isFreeResourceCreation, isMarketEnabled, isChallengeEnabled })
+		{
+			offset = DataEncoder.Encode(flag, buffer, offset);
+		}
+		offset = DataEncoder.Encode(activeFrontierId, buffer, offset);
+		offset = DataEncoder.Encode(frontierScoreMode, buffer, offset);
+		offset = DataEncoder.Encode(activeModIds.Count, buffer, offset);
+		foreach (string modId in activeModIds)
+		{
+			offset = DataEncoder.Encode(modId, buffer, offset);
+		}
+		offset = DataEncoder.Encode(publishedFileId, buffer, offset);
+		offset = DataEncoder.Encode(currentEntityUId, buffer, offset);
+		return DataEncoder.EncodeList(playerManager.players, buffer, offset);
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	public int Deserialise(byte[] buffer, int offset)
+	{
+		offset = DataEncoder.Decode(out creationBundleVersion, buffer, offset);
+		offset = DataEncoder.Decode(out gameTick, buffer, offset);
+		offset = DataEncoder.Decode(out gameTickLimit, buffer, offset);
+		byte modeByte;
+		offset = DataEncoder.Decode(out modeByte, buffer, offset);
+		mode = (Mode)modeByte;
+		offset = DataEncoder.Decode(out designMode, buffer, offset);
+		offset = DataEncoder.Decode(out networkMode, buffer, offset);
+		offset = DataEncoder.Decode(out isSandbox, buffer, offset);
+		offset = DataEncoder.Decode(out isTerritoryEnabled, buffer, offset);
+		offset = DataEncoder.Decode(out isFogOfWar, buffer, offset);
+		offset = DataEncoder.Decode(out isFreeConstruction, buffer, offset);
+		offset = DataEncoder.Decode(out isFreeLandRoutes, buffer, offset);
+		offset = DataEncoder.Decode(out isSpacePortsUnlimited, buffer, offset);
+		offset = DataEncoder.Decode(out isMonumentUnlimited, buffer, offset);
+		offset = DataEncoder.Decode(out isElevatedRailUnrestricted, buffer, offset);
+		offset = DataEncoder.Decode(out isFreeResourceCreation, buffer, offset);
+		offset = DataEncoder.Decode(out isMarketEnabled, buffer, offset);
+		offset = DataEncoder.Decode(out isChallengeEnabled, buffer, offset);
+		offset = DataEncoder.Decode(out activeFrontierId, buffer, offset);
+		offset = DataEncoder.Decode(out frontierScoreMode, buffer, offset);
+		int modCount;
+		offset = DataEncoder.Decode(out modCount, buffer, offset);
+		activeModIds = new List<string>(modCount);
+		for (int i = 0; i < modCount; i++)
+		{
+			string modId;
+			offset = DataEncoder.Decode(out modId, buffer, offset);
+			activeModIds.Add(modId);
+		}
+		offset = DataEncoder.Decode(out publishedFileId, buffer, offset);
+		offset = DataEncoder.Decode(out currentEntityUId, buffer, offset);
+		List<Player> players;
+		offset = DataEncoder.DecodeList(out players, buffer, offset);
+		playerManager.players = players;
+		return offset;
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// Makes the codex the game plays by.
+	/// </summary>
+	public void GenerateLatestCodex(bool isLoading)
+	{
+		codex = new Codex();
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// After reading a save, turns the ids it held back into the objects they name.
+	/// </summary>
+	public void OnPostDeserialise()
+	{
+		foreach (Player player in playerManager.players)
+		{
+			player.OnPostDeserialise();
+		}
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// Once the floor exists: its land masses are the groups of land tiles that touch along a side.
+	/// </summary>
+	public void PostCreateTerrain()
+	{
+		floorData.landMasses.Clear();
+		var visited = new HashSet<FloorIntVector2>(FloorIntVector2IDComparer.instance);
+		foreach (FloorTile tile in floorData.tiles)
+		{
+			if (tile == null || !IsLand(tile) || !visited.Add(tile.coord))
+			{
+				continue;
+			}
+			var landMass = new LandMass { id = floorData.landMasses.Count };
+			var open = new Stack<FloorIntVector2>();
+			open.Push(tile.coord);
+			while (open.Count > 0)
+			{
+				FloorIntVector2 coord = open.Pop();
+				landMass.coords.Add(coord);
+				for (int rotation = 0; rotation < 4; rotation++)
+				{
+					FloorIntVector2 step = FloorIntVector2.CreateFromRotationInt(rotation);
+					FloorTile next = floorData.GetFloorTile(new FloorIntVector2(coord.x + step.x, coord.y + step.y));
+					if (next != null && IsLand(next) && visited.Add(next.coord))
+					{
+						open.Push(next.coord);
+					}
+				}
+			}
+			floorData.landMasses.Add(landMass);
+		}
+	}
+
+	static bool IsLand(FloorTile tile)
+	{
+		return tile.layers.Exists(layer => layer.type == FloorTileLayer.Type.LAND);
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// Groups the water contents into shoals: fish of one kind next to each other, side or corner,
+	/// share a group.
+	/// </summary>
+	public void OnProcessWaterContentGroups()
+	{
+		waterContentGroups.Clear();
+		waterContentGroupDict.Clear();
+		foreach (WaterContent waterContent in waterContents)
+		{
+			waterContent.groupId = -1;
+		}
+		foreach (WaterContent first in waterContents)
+		{
+			if (first.groupId > -1)
+			{
+				continue;
+			}
+			var group = new WaterContentGroup { id = waterContentGroups.Count, waterContentTypeId = first.typeId };
+			var open = new Stack<WaterContent>();
+			first.groupId = group.id;
+			open.Push(first);
+			while (open.Count > 0)
+			{
+				WaterContent waterContent = open.Pop();
+				group.waterContents.Add(waterContent);
+				foreach (WaterContent other in waterContents)
+				{
+					if (other.groupId == -1 && other.typeId == group.waterContentTypeId
+						&& FloorIntVector2.VeryCheapDistance(other.occupierData.mainBaseLayer.coord, waterContent.occupierData.mainBaseLayer.coord) <= 1f)
+					{
+						other.groupId = group.id;
+						open.Push(other);
+					}
+				}
+			}
+			waterContentGroups.Add(group);
+			waterContentGroupDict[group.id] = group;
+		}
+	}
+
+	//---------------------------------------------------------------------------------------------------
 	/// <summary>
 	/// The entity with the uid, if it is a T; else null.
 	/// </summary>

@@ -12,11 +12,13 @@ public class GameUI : BaseMonoBehaviour
 
 	public TutorialDialogueOverlayPanelUI tutorialDialogueOverlayPanelUI;
 	public ScenarioCustomIntroPanelUI scenarioCustomIntroPanelUI;
+	public NotificationsPanelUI notificationsPanelUI;
 
 	CorePanelUI[] Panels => new CorePanelUI[]
 	{
 		tutorialDialogueOverlayPanelUI,
 		scenarioCustomIntroPanelUI,
+		notificationsPanelUI,
 	};
 
 	//---------------------------------------------------------------------------------------------------

@@ -1,5 +1,9 @@
 public class MarketContract
 {
+	public int uid;
+	public Status status;
+	public int expirationTick;
+
 	public enum Status
 	{
 		ACTIVE,

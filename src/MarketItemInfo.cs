@@ -1,5 +1,8 @@
 public class MarketItemInfo
 {
+	public AvailabilityType availabilityType;
+	public float basePrice;
+
 	public enum AvailabilityType
 	{
 		Sell_Only,

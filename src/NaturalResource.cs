@@ -1,3 +1,14 @@
-public class NaturalResource
+public class NaturalResource : Entity
 {
+	public NaturalResourceID typeId;
+	public int amount;
+	/// <summary>
+	/// The group of deposits it belongs to; -1 for none.
+	/// </summary>
+	public int groupId = -1;
+
+	public override EntityInfo.Type type
+	{
+		get { return EntityInfo.Type.NATURAL_RESOURCE; }
+	}
 }

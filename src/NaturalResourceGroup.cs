@@ -1,3 +1,4 @@
 public class NaturalResourceGroup
 {
+	public int id;
 }

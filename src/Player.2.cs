@@ -397,7 +397,7 @@ public partial class Player : ISerialisable
 
             case AdviceType.BUILD_BOAT:
                 // Boats still in the BUILDING state do not count towards this hint.
-                List<Boat> activeBoatList = me.boats.FindAll(delegate (Boat _boat) { return _boat.state != Boat.State.BUILDING; });
+                List<Boat> activeBoatList = boats.FindAll(delegate (Boat _boat) { return _boat.state != Boat.State.BUILDING; });
                 if (activeBoatList.Count == 0)
                 {
                     UpdateAdvice(adviceType);
@@ -1033,7 +1033,7 @@ public partial class Player : ISerialisable
             {
                 // A shaft miner with no target resource turns the alert off. break leaves only the
                 // inner loop.
-                if (building.productionData.targetNaturalResourceTypeId == NaturalResourceID.NONE)
+                if (building.productionData.targetNaturalResourceTypeId == NaturalResourceID._NONE)
                 {
                     hasShaftMiner = true;
                     break;

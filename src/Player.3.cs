@@ -1,5 +1,18 @@
+using System;
+using System.Collections.Generic;
+
 public partial class Player
 {
+	/// <summary>
+	/// How long a notification stays, in ticks.
+	/// </summary>
+	const int NOTIFICATION_LIFETIME = 600;
+	/// <summary>
+	/// How many records each history keeps; a week record is taken every seventh day record.
+	/// </summary>
+	const int HISTORY_LENGTH = 30;
+	const int DAYS_PER_WEEK = 7;
+
 	public enum GameplayState
 	{
 		Playing,
@@ -27,11 +40,393 @@ public partial class Player
 
 	public class DebugFloorTileLayerLoadMismatch
 	{
+		public PlayerDebugFloorTileLayerEntry entry;
+		public int foundOccupierUId;
 	}
 
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// Makes a new player with every collection the game reads, and a key for each id in the
+	/// dictionaries that are indexed directly.
+	/// </summary>
+	public void OnCreation(byte gameId, string name)
+	{
+		this.gameId = gameId;
+		this.name = name;
+		landRoutes = new List<LandRoute>();
+		boats = new List<Boat>();
+		trains = new List<Train>();
+		bridges = new List<Bridge>();
+		flags = new List<Flag>();
+		buildings = new List<Building>();
+		ports = new List<Building>();
+		tracks = new List<Track>();
+		units = new List<Unit>();
+		items = new List<Item>();
+		buildingStorageDatas = new List<BuildingStorageData>();
+		buildingCountLimitDict = new Dictionary<BuildingID, int>();
+		buildingsDict = new Dictionary<BuildingID, List<Building>>();
+		buildingsConstructionDict = new Dictionary<BuildingID, List<Building>>();
+		buildingCountDict = new Dictionary<BuildingID, int>();
+		foreach (BuildingID buildingId in EnumUtil.GetValues<BuildingID>())
+		{
+			buildingsDict[buildingId] = new List<Building>();
+			buildingsConstructionDict[buildingId] = new List<Building>();
+			buildingCountDict[buildingId] = 0;
+		}
+		ageBuildingCountDict = new Dictionary<Age, Dictionary<BuildingID, int>>();
+		foreach (Age age in EnumUtil.GetValues<Age>())
+		{
+			ageBuildingCountDict[age] = new Dictionary<BuildingID, int>(buildingCountDict);
+		}
+		itemQuantityDict = new Dictionary<ItemID, int>();
+		itemQuantityChangeDict = new Dictionary<ItemID, int>();
+		itemHasProducedDict = new Dictionary<ItemID, bool>();
+		itemQuantityDayHistoryDict = new Dictionary<ItemID, Queue<int>>();
+		itemQuantityWeekHistoryDict = new Dictionary<ItemID, Queue<int>>();
+		itemCurrentProductionRateDayHistoryDict = new Dictionary<ItemID, Queue<float>>();
+		itemCurrentProductionRateWeekHistoryDict = new Dictionary<ItemID, Queue<float>>();
+		foreach (ItemID itemId in EnumUtil.GetValues<ItemID>())
+		{
+			itemQuantityDict[itemId] = 0;
+			itemQuantityChangeDict[itemId] = 0;
+			itemQuantityDayHistoryDict[itemId] = new Queue<int>();
+			itemQuantityWeekHistoryDict[itemId] = new Queue<int>();
+			itemCurrentProductionRateDayHistoryDict[itemId] = new Queue<float>();
+			itemCurrentProductionRateWeekHistoryDict[itemId] = new Queue<float>();
+		}
+		availableNaturalResourceGroupIdsHashDict = new Dictionary<NaturalResourceID, HashSet<int>>();
+		availableNaturalResourceGroupBuildingUIdsDict = new Dictionary<NaturalResourceID, List<int>>();
+		availableMountainNaturalResourceMinesDict = new Dictionary<NaturalResourceID, List<MountainNaturalResourceMine>>();
+		availableNaturalResourceCount = new Dictionary<NaturalResourceID, int>();
+		visibleNaturalResourceCount = new Dictionary<NaturalResourceID, int>();
+		visibleNaturalResourceGroupIdDict = new Dictionary<NaturalResourceID, HashSet<int>>();
+		visibleMountainNaturalResourceMineUIdDict = new Dictionary<NaturalResourceID, HashSet<int>>();
+		foreach (NaturalResourceID naturalResourceId in EnumUtil.GetValues<NaturalResourceID>())
+		{
+			availableNaturalResourceGroupIdsHashDict[naturalResourceId] = new HashSet<int>();
+			availableNaturalResourceGroupBuildingUIdsDict[naturalResourceId] = new List<int>();
+			availableMountainNaturalResourceMinesDict[naturalResourceId] = new List<MountainNaturalResourceMine>();
+			availableNaturalResourceCount[naturalResourceId] = 0;
+			visibleNaturalResourceCount[naturalResourceId] = 0;
+			visibleNaturalResourceGroupIdDict[naturalResourceId] = new HashSet<int>();
+			visibleMountainNaturalResourceMineUIdDict[naturalResourceId] = new HashSet<int>();
+		}
+		visibleWaterContentUIdDict = new Dictionary<WaterContentID, HashSet<int>>();
+		visibleWaterContentGroupIdDict = new Dictionary<WaterContentID, HashSet<int>>();
+		foreach (WaterContentID waterContentId in EnumUtil.GetValues<WaterContentID>())
+		{
+			visibleWaterContentUIdDict[waterContentId] = new HashSet<int>();
+			visibleWaterContentGroupIdDict[waterContentId] = new HashSet<int>();
+		}
+		researchedTechHash = new HashSet<TechID>();
+		researchStatEntries = new List<PlayerResearchStatsEntry>();
+		availableFish = new List<WaterContent>();
+		recentBuildingItemArrivalRecords = new Queue<BuildingItemArrivalRecord>();
+		globalProductivityHistory = new List<float>();
+		discoveredLandMasses = new HashSet<int>();
+		trainSignals = new List<TrainSignalBlock>();
+		userCommands = new List<UserCommand>();
+		notifications2 = new List<Notification2>();
+		notification2Dict = new Dictionary<int, Notification2>();
+		ccOwnedTileCoordsHash = new HashSet<FloorIntVector2>(FloorIntVector2IDComparer.instance);
+		ccOwnedTileCoords = new List<FloorIntVector2>();
+		adviceTypeQueue = new Queue<AdviceType>(EnumUtil.GetValues<AdviceType>());
+		currentAdviceItemsDict = new Dictionary<AdviceType, PlayerAdviceItem>();
+		completedAdviceHash = new HashSet<AdviceType>();
+		currentAdviceItems = new List<PlayerAdviceItem>();
+		customLogs = new Dictionary<int, HashSet<string>>();
+		transportConnections = new List<TransportConnection>();
+		transportConnectionUIdDict = new Dictionary<int, TransportConnection>();
+		unconnectedBuildings = new List<Entity>();
+		unconnectedBuildingIndex = -1;
+		inactiveForestries = new List<Entity>();
+		tradeTerminalItemSuppliedDict = new Dictionary<ItemID, int>();
+		debugFloorTileLayerEntries = new List<PlayerDebugFloorTileLayerEntry>();
+		mismatches = new List<DebugFloorTileLayerLoadMismatch>();
+		cashMoneyData = new PlayerCashMoneyData();
+		traderData = new PlayerTraderData();
+		gameCompleteData = new PlayerGameCompleteData();
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// Lets go of the game: the player's entities, its computer mind and the listeners to its events.
+	/// </summary>
+	public void UnInit()
+	{
+		buildings?.Clear();
+		boats?.Clear();
+		units?.Clear();
+		flags?.Clear();
+		transportConnections?.Clear();
+		transportConnectionUIdDict?.Clear();
+		team = null;
+		ai = null;
+		ai2 = null;
+		onBuildingCreated = null;
+		onBuildingConstructionCompleted = null;
+		onResearchedTech = null;
+		onRoadCreated = null;
+		onPathCreated = null;
+		onColourChanged = null;
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	public bool HasProducedItem(ItemID itemTypeId)
+	{
+		bool hasProduced;
+		return itemHasProducedDict.TryGetValue(itemTypeId, out hasProduced) && hasProduced;
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// Checks the next hint in turn; every hint comes round again.
+	/// </summary>
+	void CheckNextAdvice()
+	{
+		AdviceType adviceType = adviceTypeQueue.Dequeue();
+		adviceTypeQueue.Enqueue(adviceType);
+		CheckAdvice(adviceType);
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	void ForceCheckAdvice(AdviceType adviceType)
+	{
+		CheckAdvice(adviceType);
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// Records each item's quantity into its day history, and every seventh day into its week
+	/// history.
+	/// </summary>
+	void ProcessItemQuantityHistory()
+	{
+		bool isWeekRecord = ++countSinceItemQuantityLastWeekRecord >= DAYS_PER_WEEK;
+		if (isWeekRecord)
+		{
+			countSinceItemQuantityLastWeekRecord = 0;
+		}
+		foreach (KeyValuePair<ItemID, int> pair in itemQuantityDict)
+		{
+			Record(itemQuantityDayHistoryDict[pair.Key], pair.Value);
+			if (isWeekRecord)
+			{
+				Record(itemQuantityWeekHistoryDict[pair.Key], pair.Value);
+			}
+		}
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// Records each item's change since the last record as its current rate, day and week, and
+	/// starts counting the change again.
+	/// </summary>
+	void ProcessItemRateHistory()
+	{
+		bool isWeekRecord = ++countSinceItemCurrentRateLastWeekRecord >= DAYS_PER_WEEK;
+		if (isWeekRecord)
+		{
+			countSinceItemCurrentRateLastWeekRecord = 0;
+		}
+		foreach (ItemID itemId in new List<ItemID>(itemQuantityChangeDict.Keys))
+		{
+			Record(itemCurrentProductionRateDayHistoryDict[itemId], itemQuantityChangeDict[itemId]);
+			if (isWeekRecord)
+			{
+				Record(itemCurrentProductionRateWeekHistoryDict[itemId], itemQuantityChangeDict[itemId]);
+			}
+			itemQuantityChangeDict[itemId] = 0;
+		}
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	static void Record<T>(Queue<T> history, T value)
+	{
+		history.Enqueue(value);
+		if (history.Count > HISTORY_LENGTH)
+		{
+			history.Dequeue();
+		}
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	void CheckNotificationExpirations()
+	{
+		foreach (Notification2 notification in notifications2.FindAll(n => n.expirationTick <= Game.instance.gameTick))
+		{
+			RemoveNotification(notification);
+		}
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	public void RemoveNotification(Notification2 notification)
+	{
+		notifications2.Remove(notification);
+		notification2Dict.Remove(notification.id);
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	Notification2 AddNotification(Notification2.Type type, Entity targetEntity, int targetId)
+	{
+		Notification2 notification = new Notification2
+		{
+			id = ++currentNotificationId,
+			playerId = gameId,
+			type = type,
+			targetEntity = targetEntity,
+			targetId = targetId,
+			expirationTick = Game.instance.gameTick + NOTIFICATION_LIFETIME,
+		};
+		notifications2.Add(notification);
+		notification2Dict[notification.id] = notification;
+		return notification;
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	void CreateNaturalResourceGroupAvailableNotification(NaturalResourceGroup naturalResourceGroup)
+	{
+		AddNotification(Notification2.Type.NATURAL_RESOURCE_GROUP_AVAILABLE, null, naturalResourceGroup.id);
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	void CreateMountainNaturalResourceMineAvailableNotification(MountainNaturalResourceMine mine)
+	{
+		AddNotification(Notification2.Type.MOUNTAIN_NATURAL_RESOURCE_MINE_AVAILABLE, mine, mine.uid);
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	void CreateRecoveredCrashedColonyShipNotification(CrashedColonyShip crashedColonyShip)
+	{
+		AddNotification(Notification2.Type.RECOVERED_CRASHED_COLONY_SHIP, crashedColonyShip, crashedColonyShip.uid);
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// The player is out of the game: its time is up.
+	/// </summary>
+	void RegisterDefeat()
+	{
+		gameplayState = GameplayState.Defeated;
+		gameCompleteData.gameCompleteTick = Game.instance.gameTick;
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// Sends every building's idle workers to look again for items to take away.
+	/// </summary>
+	void DoRecheckAllItemExports()
+	{
+		foreach (Building building in buildings)
+		{
+			building.ForceIdleCheck();
+		}
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// The colony's productivity is the average of its producing buildings'; it is added to the
+	/// history and to the whole game's average.
+	/// </summary>
+	void CalculateGlobalProductivity()
+	{
+		float total = 0f;
+		int count = 0;
+		foreach (Building building in buildings)
+		{
+			if (building.productionData != null)
+			{
+				total += building.productionData.productivity;
+				count++;
+			}
+		}
+		globalProductivity = count > 0 ? total / count : 0f;
+		globalProductivityHistory.Add(globalProductivity);
+		wholeGameGlobalProductivityValue += globalProductivity;
+		wholeGameGlobalProductivityCount++;
+		lastGlobalProductivityCheckTick = Game.instance.gameTick;
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	void ProcessCashMoneyRecords()
+	{
+		cashMoneyData.RecordAmount();
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// Adds to the list every building of the player that boosts what is near it.
+	/// </summary>
+	void GetProximityBoostBuildings(List<Building> outBuildings)
+	{
+		foreach (Building building in buildings)
+		{
+			if (building.GetDataComponent<BuildingProximityBoostData>() != null)
+			{
+				outBuildings.Add(building);
+			}
+		}
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	public void SetVerification(int verificationNum)
+	{
+		this.verificationNum = verificationNum;
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// After a load, checks that each recorded floor layer still holds the occupier it held when
+	/// the game was saved; each that does not is a mismatch.
+	/// </summary>
+	public void RunDebugFloorTileLayerLoadVerification()
+	{
+		mismatches.Clear();
+		foreach (PlayerDebugFloorTileLayerEntry entry in debugFloorTileLayerEntries)
+		{
+			FloorTile floorTile = Game.instance.floorData.GetFloorTile(entry.layerRef.coord);
+			FloorTileLayer layer = floorTile != null && entry.layerRef.layerIndex < floorTile.layers.Count ? floorTile.layers[entry.layerRef.layerIndex] : null;
+			int occupierUId = layer?.occupier != null ? layer.occupier.uid : -1;
+			if (occupierUId != entry.occupierUId)
+			{
+				mismatches.Add(new DebugFloorTileLayerLoadMismatch { entry = entry, foundOccupierUId = occupierUId });
+			}
+		}
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// Saves from before water-content groups were kept: the groups of the fish the player sees are
+	/// worked out from the fish.
+	/// </summary>
+	public void ProcessExistingVisibleWaterContents()
+	{
+		foreach (KeyValuePair<WaterContentID, HashSet<int>> pair in visibleWaterContentUIdDict)
+		{
+			foreach (int uid in pair.Value)
+			{
+				WaterContent waterContent = Game.instance.GetEntityByUId<WaterContent>(uid);
+				if (waterContent != null && waterContent.groupId > -1)
+				{
+					visibleWaterContentGroupIdDict[pair.Key].Add(waterContent.groupId);
+				}
+			}
+		}
+	}
+
+	//---------------------------------------------------------------------------------------------------
 	public bool HasResearchedTech(TechID techId)
 	{
 		return researchedTechHash != null && researchedTechHash.Contains(techId);
+	}
+
+	/// <summary>
+	/// After a load: the vanquisher read back as an id becomes the player again.
+	/// </summary>
+	public void OnPostDeserialise()
+	{
+		vanquisherPlayer = ppVanquisherPlayerId == NOT_USED ? null : Game.instance.playerManager.GetPlayerByGameId(ppVanquisherPlayerId);
 	}
 
 	#region ISerialisable
@@ -43,6 +438,7 @@ public partial class Player
 		offset = DataEncoder.Encode(colourId, buffer, offset);
 		offset = DataEncoder.Encode(seed, buffer, offset);
 		offset = DataEncoder.Encode(gameplayState, buffer, offset);
+		offset = DataEncoder.Encode(vanquisherPlayer != null ? vanquisherPlayer.gameId : NOT_USED, buffer, offset);
 		return DataEncoder.Encode(didConcede, buffer, offset);
 	}
 
@@ -54,6 +450,7 @@ public partial class Player
 		offset = DataEncoder.Decode(out colourId, buffer, offset);
 		offset = DataEncoder.Decode(out seed, buffer, offset);
 		offset = DataEncoder.Decode(out gameplayState, buffer, offset);
+		offset = DataEncoder.Decode(out ppVanquisherPlayerId, buffer, offset);
 		return DataEncoder.Decode(out didConcede, buffer, offset);
 	}
 	#endregion

@@ -1,3 +1,5 @@
 public class PlayerDebugFloorTileLayerEntry
 {
+	public FloorTileLayerRef layerRef;
+	public int occupierUId;
 }

@@ -1,4 +1,6 @@
 public class PlayerGameCompleteData
 {
 	public int gameCompleteTick;
+
+	public bool hasWon;
 }

@@ -10,6 +10,12 @@ public class ProjectRomeUser
 	public static ProjectRomeUser me;
 
 	public string name = "Player";
+	public bool hasCheckedMap;
+	public bool hasCheckedMarketPanel;
+	public bool hasCheckedPriorityLumberjack;
+	public bool hasSeenOverlayWatchtowerUpgrade;
+	public bool hasSeenOverlaySurfaceMineUpgrade;
+	public bool hasSeenOverlayShaftMineUnlock;
 
 	static string FilePath => Path.Combine(Application.persistentDataPath, "user.json");
 

@@ -1,8 +1,26 @@
+using System.Collections.Generic;
+
 /// <summary>
 /// Shared helpers that the UI calls on every refresh.
 /// </summary>
 public static class ReusableData
 {
+	static Stack<List<Building>> buildingLists = new Stack<List<Building>>();
+
+	/// <summary>
+	/// An empty list to borrow; give it back with Release.
+	/// </summary>
+	public static List<Building> GetBuildingList()
+	{
+		return buildingLists.Count > 0 ? buildingLists.Pop() : new List<Building>();
+	}
+
+	public static void Release(List<Building> list)
+	{
+		list.Clear();
+		buildingLists.Push(list);
+	}
+
 	public static string FormatString(string format, params object[] args)
 	{
 		return string.Format(format, args);

@@ -5,4 +5,11 @@
 public class SaveGameManager : BaseMonoBehaviour
 {
 	public static int currentDeserialiseBundleVersion;
+
+	/// <summary>
+	/// The bytes of the save being read; the first lastTempGameBufferLength of them are the save.
+	/// </summary>
+	public byte[] tempGameBuffer = new byte[0];
+	public byte[] tempSaveGameBuffer = new byte[0];
+	public int lastTempGameBufferLength;
 }

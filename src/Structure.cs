@@ -7,4 +7,9 @@ public class Structure : Entity
 	public enum State
 	{
 	}
+
+	public override EntityInfo.Type type
+	{
+		get { return EntityInfo.Type.STRUCTURE; }
+	}
 }

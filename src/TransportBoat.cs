@@ -2,6 +2,8 @@ using System.Collections.Generic;
 
 public class TransportBoat : Boat
 {
+	public bool isColonyShip;
+
 	public enum ControlState
 	{
 	}

@@ -6,6 +6,10 @@ public class UserCommand : IExtSerialisable
 {
 	public bool isReplay;
 	public int timestamp;
+	/// <summary>
+	/// The game id of the player who gave the command; Player.NO_ONE for the game itself.
+	/// </summary>
+	public byte playerId = Player.NO_ONE;
 
 	public virtual byte byteTypeId { get; set; }
 
@@ -24,16 +28,18 @@ public class UserCommand : IExtSerialisable
 
 	public override string ToString()
 	{
-		return "{0}({1}) - timestamp: {2}, isReplay: {3}".FormatString(GetType().Name, byteTypeId, timestamp, isReplay);
+		return "{0}({1}) - timestamp: {2}, playerId: {3}, isReplay: {4}".FormatString(GetType().Name, byteTypeId, timestamp, playerId, isReplay);
 	}
 
 	public virtual int Serialise(byte[] buffer, int offset)
 	{
-		return DataEncoder.Encode(timestamp, buffer, offset);
+		offset = DataEncoder.Encode(timestamp, buffer, offset);
+		return DataEncoder.Encode(playerId, buffer, offset);
 	}
 
 	public virtual int Deserialise(byte[] buffer, int offset)
 	{
-		return DataEncoder.Decode(out timestamp, buffer, offset);
+		offset = DataEncoder.Decode(out timestamp, buffer, offset);
+		return DataEncoder.Decode(out playerId, buffer, offset);
 	}
 }

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 public class VehicleStop
 {
 	public int uid;
+	public Building building;
 	public HashSet<ItemID> bannedFullItemTypeIds = new HashSet<ItemID>();
 	public HashSet<ItemID> bannedExceptStorageItemTypeIds = new HashSet<ItemID>();
 	/// <summary>
@@ -35,5 +36,13 @@ public class VehicleStop
 				break;
 		}
 		onTransportRulesUpdated?.Invoke(this);
+	}
+
+
+	public List<TransportConnection> outgoingTransportConnections = new List<TransportConnection>();
+
+	public void AddTransportConnection(TransportConnection transportConnection)
+	{
+		outgoingTransportConnections.Add(transportConnection);
 	}
 }

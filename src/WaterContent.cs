@@ -1,3 +1,13 @@
-public class WaterContent
+public class WaterContent : Environment
 {
+	public WaterContentID typeId;
+	/// <summary>
+	/// The shoal it belongs to; -1 for none.
+	/// </summary>
+	public int groupId = -1;
+
+	public override EntityInfo.Type type
+	{
+		get { return EntityInfo.Type.WATER_CONTENT; }
+	}
 }

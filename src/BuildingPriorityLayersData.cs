@@ -1,0 +1,24 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// The floor layers a building's workers are told to work first.
+/// </summary>
+public class BuildingPriorityLayersData : EntityDataComponent
+{
+	List<FloorTileLayer> layers = new List<FloorTileLayer>();
+
+	public List<FloorTileLayer> GetLayers()
+	{
+		return layers;
+	}
+
+	public void AddPriorityLayer(FloorTileLayer layer)
+	{
+		layers.Add(layer);
+	}
+
+	public bool TryRemovePriorityLayer(FloorTileLayer layer)
+	{
+		return layers.Remove(layer);
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// How much a building of a type boosts what is near it.
+/// </summary>
+public class BuildingProximityBoostDataInfo
+{
+	public float boost;
+}

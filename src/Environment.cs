@@ -1,0 +1,13 @@
+/// <summary>
+/// An entity of the natural world, such as a flora or a shoal of fish, that grows.
+/// </summary>
+public abstract class Environment : Entity
+{
+	public enum State
+	{
+		GROWING,
+		GROWN,
+	}
+
+	public State state;
+}

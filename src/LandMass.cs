@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// One island: the coords of its land tiles.
+/// </summary>
+public class LandMass
+{
+	public int id;
+	public List<FloorIntVector2> coords = new List<FloorIntVector2>();
+}

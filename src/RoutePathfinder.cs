@@ -1,0 +1,10 @@
+/// <summary>
+/// Route search across a game. It keeps nothing between searches yet, so there is nothing to
+/// forget when a game ends.
+/// </summary>
+public static class RoutePathfinder
+{
+	public static void Clear()
+	{
+	}
+}
