@@ -16,9 +16,9 @@ public class J02_J07_StartAndFrameworkTests
 	[Fact]
 	public void J02_Example_PrintsMainMenuOpen()
 	{
-		Environment.SetEnvironmentVariable("GAME_DATA_PATH", TestScene.DataPath);
+		System.Environment.SetEnvironmentVariable("GAME_DATA_PATH", TestScene.DataPath);
 		string screen = TestScene.Console(Program.Main);
-		Assert.Contains("WindowManager" + Environment.NewLine + "  MainMenuWindow" + Environment.NewLine, screen);
+		Assert.Contains("WindowManager" + System.Environment.NewLine + "  MainMenuWindow" + System.Environment.NewLine, screen);
 		Assert.IsType<MainMenuWindow>(WindowManager.instance.currentWindow);
 	}
 

@@ -227,7 +227,7 @@ public class J08_J12_SaveFormatTests
 		string text = TestScene.Console(record.Output);
 		Assert.StartsWith("#FRAME#FRAME WARNING[77] took 0.5000:", text);
 		Assert.Contains("[0]T:" + data.totalTime.ToString("0.0000") + " - player action:Check_Advice", text);
-		Assert.Contains("[1]T:0.1250" + Environment.NewLine, text);
+		Assert.Contains("[1]T:0.1250" + System.Environment.NewLine, text);
 		Assert.Contains("BUILDING:3", text);
 		Assert.DoesNotContain("FLORA", text);
 	}

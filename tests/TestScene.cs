@@ -13,11 +13,11 @@ using Xunit;
 /// </summary>
 public static class TestScene
 {
-	public static readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
+	public static readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + System.Environment.ProcessId);
 
 	public static void Build()
 	{
-		Environment.SetEnvironmentVariable("GAME_DATA_PATH", DataPath);
+		System.Environment.SetEnvironmentVariable("GAME_DATA_PATH", DataPath);
 		foreach (Component old in new Component[] { WindowManager.instance, GameUI.instance, CoreManager.instance })
 		{
 			if (old != null) UnityEngine.Object.Destroy(old.gameObject);
