@@ -13,6 +13,11 @@ public class PlayerCashMoneyData
 		return amount;
 	}
 
+	public void AddAmount(float change)
+	{
+		amount += change;
+	}
+
 	public void RecordAmount()
 	{
 		amountRecords.Add(amount);

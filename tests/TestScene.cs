@@ -26,6 +26,32 @@ public static class TestScene
 		StandIn.Frame();
 	}
 
+	/// <summary>
+	/// A new game with its floor, scenario, market, victory data and codex, and the local player in
+	/// it; the user profile is loaded as at the start.
+	/// </summary>
+	public static Player NewGame()
+	{
+		System.Environment.SetEnvironmentVariable("GAME_DATA_PATH", DataPath);
+		ProjectRomeUser.Load();
+		var game = new Game();
+		game.floorData = new FloorData { tiles = new FloorTile[0] };
+		game.scenarioData = new ScenarioData();
+		game.marketData = new MarketData();
+		game.victoryData = new VictoryData();
+		game.GenerateLatestCodex(false);
+		Player.me = NewPlayer(0, "Me");
+		return Player.me;
+	}
+
+	public static Player NewPlayer(byte gameId, string name)
+	{
+		var player = new Player();
+		player.OnCreation(gameId, name);
+		Game.instance.playerManager.players.Add(player);
+		return player;
+	}
+
 	/// <summary>What the action writes to the console (where the engine stand-in logs).</summary>
 	public static string Console(Action action)
 	{
