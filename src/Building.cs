@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-public class Building : Structure
+public class Building : Structure, ISerialisable
 {
 	public enum Category
 	{
@@ -27,6 +27,10 @@ public class Building : Structure
 	public int flagCount;
 	public List<TransportConnection> incomingTransportConnections = new List<TransportConnection>();
 	public List<TransportConnection> outgoingTransportConnections = new List<TransportConnection>();
+	/// <summary>
+	/// Where the building stands, as read from a save, until OnPostDeserialise finds the layer.
+	/// </summary>
+	FloorTileLayerRef ppMainBaseLayerRef;
 
 	/// <summary>
 	/// A building keeps its construction data until it is built.
@@ -93,5 +97,42 @@ public class Building : Structure
 	public void AddOutgoingTransportConnection(TransportConnection transportConnection)
 	{
 		outgoingTransportConnections.Add(transportConnection);
+	}
+
+	/// <summary>
+	/// A building is saved as its uid, type, place and whether it is still being built.
+	/// </summary>
+	public int Serialise(byte[] buffer, int offset)
+	{
+		offset = DataEncoder.Encode(uid, buffer, offset);
+		offset = DataEncoder.Encode(typeId, buffer, offset);
+		offset = DataEncoder.EncodeFloorTileLayer(occupierData.mainBaseLayer, buffer, offset);
+		return DataEncoder.Encode(IsUnderConstruction(), buffer, offset);
+	}
+
+	public int Deserialise(byte[] buffer, int offset)
+	{
+		offset = DataEncoder.Decode(out uid, buffer, offset);
+		offset = DataEncoder.Decode(out typeId, buffer, offset);
+		offset = DataEncoder.DecodeFloorTileLayer(out ppMainBaseLayerRef, buffer, offset);
+		bool isUnderConstruction;
+		offset = DataEncoder.Decode(out isUnderConstruction, buffer, offset);
+		constructionData = isUnderConstruction ? new BuildingConstructionData() : null;
+		return offset;
+	}
+
+	/// <summary>
+	/// Stands the building on its layer again and puts it back in the game under its uid.
+	/// </summary>
+	public void OnPostDeserialise()
+	{
+		if (ppMainBaseLayerRef != null)
+		{
+			FloorTileLayer layer = Game.instance.floorData.GetFloorTile(ppMainBaseLayerRef.coord).layers[ppMainBaseLayerRef.layerIndex];
+			occupierData.mainBaseLayer = layer;
+			occupierData.additionalBaseLayers.Add(layer);
+			layer.occupier = this;
+		}
+		Game.instance.AddEntity(this);
 	}
 }

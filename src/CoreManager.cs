@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using MiroRix.UI;
 
 /// <summary>
@@ -31,6 +32,11 @@ public class CoreManager : BaseMonoBehaviour
 	/// </summary>
 	public List<ModInstance> queuedChangedModInstances;
 
+	/// <summary>
+	/// The user scenario being test-played, to go back to in the editor.
+	/// </summary>
+	string testScenarioFilename;
+
 	//---------------------------------------------------------------------------------------------------
 	void Awake()
 	{
@@ -42,6 +48,160 @@ public class CoreManager : BaseMonoBehaviour
 	void Start()
 	{
 		WindowManager.instance.OpenWindow<MainMenuWindow>();
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// Each frame of a game is one tick of it.
+	/// </summary>
+	void Update()
+	{
+		if (IsInGame() && Game.instance != null)
+		{
+			Game.instance.ProcessTick();
+		}
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// A game on a new map made from the settings: the local player and a computer player for each
+	/// player spec, the settings' victory conditions and time limit.
+	/// </summary>
+	public void PlayRandomGame(MapGenerationSettings settings, string frontierId, bool isMultiplayer, List<string> modIds)
+	{
+		Game game = NewGame(Game.Mode.CORE);
+		game.mapGenerationSettings = settings;
+		game.activeFrontierId = frontierId ?? "";
+		game.networkMode = isMultiplayer ? Game.NetworkMode.Host : Game.NetworkMode.Offline;
+		game.activeModIds = new List<string>(modIds ?? new List<string>());
+		game.activeModInstances = game.activeModIds.Select(id => new ModInstance { id = id }).ToList();
+		if (settings.tickLimit > 0)
+		{
+			game.gameTickLimit = settings.tickLimit;
+		}
+		game.victoryData.victoryConditions.AddRange(settings.victoryConditions.Select(condition => condition.Clone() ?? condition));
+		settings.GenerateTerrain().CreateFloor(game);
+		CreatePlayers(game, settings.playerSpecs.Count + 1);
+		BeginGame(Mode.GAME);
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// A game of the scenario at the difficulty, on its own map, with its players and its victory
+	/// conditions for that difficulty.
+	/// </summary>
+	public void PlayScenario(ScenarioGame scenarioGame, ScenarioDifficulty difficulty, bool isMultiplayer, string rootDirectory, ulong publishedFileId)
+	{
+		Game game = NewGame(Game.Mode.CORE);
+		game.networkMode = isMultiplayer ? Game.NetworkMode.Host : Game.NetworkMode.Offline;
+		game.scenarioData = scenarioGame.scenarioData;
+		game.scenarioData.difficulty = difficulty;
+		game.publishedFileId = publishedFileId;
+		game.victoryData.victoryConditions.AddRange(scenarioGame.scenarioData.GetVictoryConditions(difficulty));
+		scenarioGame.terrainData.CreateFloor(game);
+		CreatePlayers(game, System.Math.Max(1, scenarioGame.scenarioData.players.Count));
+		BeginGame(Mode.GAME);
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// Test-plays a user scenario by the sandbox rules; ReturnFromTestScenario goes back to editing
+	/// it.
+	/// </summary>
+	public void PlayTestSandbox(string filename, ScenarioGame.Type type, ScenarioDifficulty difficulty, SandboxGameSettings settings)
+	{
+		testScenarioFilename = filename;
+		ScenarioGame scenarioGame = ResourceSingleton<ScenarioManager>.Instance.GetUserScenario(filename);
+		scenarioGame.type = type;
+		PlayScenario(scenarioGame, difficulty, false, null, 0);
+		settings.Apply(Game.instance);
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// Ends the test game and opens the tested scenario in the editor again.
+	/// </summary>
+	public void ReturnFromTestScenario()
+	{
+		ScenarioGame scenarioGame = ResourceSingleton<ScenarioManager>.Instance.GetUserScenario(testScenarioFilename);
+		Game game = NewGame(Game.Mode.EDITOR);
+		game.editorCurrentScenarioGame = scenarioGame;
+		game.scenarioData = scenarioGame.scenarioData;
+		scenarioGame.terrainData.CreateFloor(game);
+		CreatePlayers(game, 1);
+		BeginGame(Mode.SCENARIO_EDITOR);
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// Ends the running game and goes back to the main menu.
+	/// </summary>
+	public void LeaveGame()
+	{
+		EndGame();
+		mode = Mode.MAIN_MENU;
+		WindowManager.instance.OpenWindow<MainMenuWindow>();
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	void EndGame()
+	{
+		if (Game.instance == null)
+		{
+			return;
+		}
+		GameUI.instance.UnInitGame();
+		Game.instance.UnInit();
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	Game NewGame(Game.Mode gameMode)
+	{
+		EndGame();
+		var game = new Game();
+		game.OnCreation(gameMode, new GameSettings());
+		game.creationBundleVersion = game.currentBundleVersion = ResourceSingleton<ProjectRomeSettings>.Instance.bundleVersion;
+		game.gameTick = 0;
+		game.scenarioData = new ScenarioData();
+		game.victoryData = new VictoryData();
+		game.marketData = new MarketData();
+		game.GenerateLatestCodex(false);
+		return game;
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// The local player first, then computer players; Player.noone owns what nobody does.
+	/// </summary>
+	static void CreatePlayers(Game game, int count)
+	{
+		for (int i = 0; i < count; i++)
+		{
+			var player = new Player();
+			player.OnCreation((byte)i, i == 0 ? ProjectRomeUser.me.name : "Computer " + i);
+			game.playerManager.players.Add(player);
+			if (i == 0)
+			{
+				Player.me = player;
+			}
+			else
+			{
+				player.CreateAI(null);
+			}
+		}
+		Player.noone = new Player();
+		Player.noone.OnCreation(Player.NO_ONE, "");
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	void BeginGame(Mode newMode)
+	{
+		mode = newMode;
+		if (WindowManager.instance.currentWindow != null)
+		{
+			WindowManager.instance.CloseWindow(WindowManager.instance.currentWindow);
+		}
+		GameUI.instance.InitGame();
 	}
 
 	//---------------------------------------------------------------------------------------------------

@@ -8,6 +8,10 @@ public class FloorTileLayer
 	public Type type;
 	public bool isFertile;
 	/// <summary>
+	/// The corner heights and stored heights, twelve in all, as saves keep them.
+	/// </summary>
+	public int[] heights = new int[12];
+	/// <summary>
 	/// The entity standing on the layer: a building, a flora, a deposit.
 	/// </summary>
 	public Entity occupier;

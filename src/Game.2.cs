@@ -21,12 +21,15 @@ public partial class Game
 
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
-	/// Gives a new entity the next uid and puts it in the game, where it can be found by uid and by
-	/// kind.
+	/// Puts an entity in the game, where it can be found by uid and by kind. A new entity gets the
+	/// next uid; one read back from a save keeps its own.
 	/// </summary>
 	public void AddEntity(Entity entity)
 	{
-		entity.uid = ++currentEntityUId;
+		if (entity.uid <= 0)
+		{
+			entity.uid = ++currentEntityUId;
+		}
 		entityDict[entity.uid] = entity;
 		switch (entity)
 		{
@@ -69,8 +72,35 @@ public partial class Game
 		}
 		processedUserCommands.Add(userCommand);
 		sinceLastLoadProcessedUserCommands.Add(userCommand);
+		sinceLastAutoSaveProcessedUserCommands.Add(userCommand);
 		player?.userCommands.Add(userCommand);
 		return true;
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// One step of the game: the tick advances, and the commands recorded for it, such as those of a
+	/// replay, run.
+	/// </summary>
+	public void ProcessTick()
+	{
+		if (gameTick >= gameTickLimit)
+		{
+			return;
+		}
+		gameTick++;
+		List<UserCommand> userCommands;
+		if (allUserCommandsTimestampDict.TryGetValue(gameTick, out userCommands))
+		{
+			allUserCommandsTimestampDict.Remove(gameTick);
+			foreach (UserCommand userCommand in userCommands)
+			{
+				if (userCommand.Process())
+				{
+					processedUserCommands.Add(userCommand);
+				}
+			}
+		}
 	}
 
 	//---------------------------------------------------------------------------------------------------
@@ -114,7 +144,120 @@ public partial class Game
 		}
 		offset = DataEncoder.Encode(publishedFileId, buffer, offset);
 		offset = DataEncoder.Encode(currentEntityUId, buffer, offset);
+		offset = SerialiseFloor(buffer, offset);
+		offset = DataEncoder.EncodeExtList(victoryData.victoryConditions, buffer, offset);
+		offset = SerialiseMarket(buffer, offset);
 		return DataEncoder.EncodeList(playerManager.players, buffer, offset);
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// The floor: its size, then each tile's owner and layers, with each layer's type, fertility
+	/// and heights.
+	/// </summary>
+	int SerialiseFloor(byte[] buffer, int offset)
+	{
+		offset = DataEncoder.Encode(floorData.width, buffer, offset);
+		offset = DataEncoder.Encode(floorData.height, buffer, offset);
+		foreach (FloorTile tile in floorData.tiles)
+		{
+			offset = DataEncoder.Encode(tile.owner != null ? tile.owner.gameId : Player.NO_ONE, buffer, offset);
+			offset = DataEncoder.Encode(tile.layers.Count, buffer, offset);
+			foreach (FloorTileLayer layer in tile.layers)
+			{
+				offset = DataEncoder.Encode((byte)layer.type, buffer, offset);
+				offset = DataEncoder.Encode(layer.isFertile, buffer, offset);
+				offset = DataEncoder.EncodeFloorTileLayerHeights(layer.heights, buffer, offset);
+			}
+		}
+		return offset;
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// The owners are read as game ids, for when the players have been read.
+	/// </summary>
+	int DeserialiseFloor(byte[] buffer, int offset, out byte[] ownerIds)
+	{
+		floorData = new FloorData();
+		offset = DataEncoder.Decode(out floorData.width, buffer, offset);
+		offset = DataEncoder.Decode(out floorData.height, buffer, offset);
+		floorData.tiles = new FloorTile[floorData.width * floorData.height];
+		ownerIds = new byte[floorData.tiles.Length];
+		for (int i = 0; i < floorData.tiles.Length; i++)
+		{
+			var tile = new FloorTile { coord = new FloorIntVector2(i % floorData.width, i / floorData.width) };
+			offset = DataEncoder.Decode(out ownerIds[i], buffer, offset);
+			int layerCount;
+			offset = DataEncoder.Decode(out layerCount, buffer, offset);
+			for (int l = 0; l < layerCount; l++)
+			{
+				var layer = new FloorTileLayer { parentTile = tile, coord = tile.coord, layerIndex = l };
+				byte type;
+				offset = DataEncoder.Decode(out type, buffer, offset);
+				layer.type = (FloorTileLayer.Type)type;
+				offset = DataEncoder.Decode(out layer.isFertile, buffer, offset);
+				offset = DataEncoder.DecodeFloorTileLayerHeightsUsingRef(ref layer.heights, buffer, offset);
+				tile.layers.Add(layer);
+			}
+			floorData.tiles[i] = tile;
+		}
+		return offset;
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// The market: each item's availability and price, then the contracts, active and finished.
+	/// </summary>
+	int SerialiseMarket(byte[] buffer, int offset)
+	{
+		offset = DataEncoder.Encode(marketData.itemDict.Count, buffer, offset);
+		foreach (MarketItemData item in marketData.itemDict.Values)
+		{
+			offset = DataEncoder.Encode(item.itemTypeId, buffer, offset);
+			offset = DataEncoder.Encode(item.availabilityType, buffer, offset);
+			offset = DataEncoder.Encode(item.currentPrice, buffer, offset);
+		}
+		foreach (List<MarketContract> contracts in new[] { marketData.activeContracts, marketData.finishedContracts })
+		{
+			offset = DataEncoder.Encode(contracts.Count, buffer, offset);
+			foreach (MarketContract contract in contracts)
+			{
+				offset = DataEncoder.Encode(contract.uid, buffer, offset);
+				offset = DataEncoder.Encode(contract.status, buffer, offset);
+				offset = DataEncoder.Encode(contract.expirationTick, buffer, offset);
+			}
+		}
+		return offset;
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	int DeserialiseMarket(byte[] buffer, int offset)
+	{
+		marketData = new MarketData();
+		int count;
+		offset = DataEncoder.Decode(out count, buffer, offset);
+		for (int i = 0; i < count; i++)
+		{
+			var item = new MarketItemData();
+			offset = DataEncoder.Decode(out item.itemTypeId, buffer, offset);
+			offset = DataEncoder.Decode(out item.availabilityType, buffer, offset);
+			offset = DataEncoder.Decode(out item.currentPrice, buffer, offset);
+			marketData.itemDict[item.itemTypeId] = item;
+		}
+		foreach (List<MarketContract> contracts in new[] { marketData.activeContracts, marketData.finishedContracts })
+		{
+			offset = DataEncoder.Decode(out count, buffer, offset);
+			for (int i = 0; i < count; i++)
+			{
+				var contract = new MarketContract();
+				offset = DataEncoder.Decode(out contract.uid, buffer, offset);
+				offset = DataEncoder.Decode(out contract.status, buffer, offset);
+				offset = DataEncoder.Decode(out contract.expirationTick, buffer, offset);
+				contracts.Add(contract);
+			}
+		}
+		return offset;
 	}
 
 	//---------------------------------------------------------------------------------------------------
@@ -152,9 +295,18 @@ public partial class Game
 		}
 		offset = DataEncoder.Decode(out publishedFileId, buffer, offset);
 		offset = DataEncoder.Decode(out currentEntityUId, buffer, offset);
+		byte[] ownerIds;
+		offset = DeserialiseFloor(buffer, offset, out ownerIds);
+		victoryData = new VictoryData();
+		offset = DataEncoder.DecodeExtList(out victoryData.victoryConditions, buffer, offset);
+		offset = DeserialiseMarket(buffer, offset);
 		List<Player> players;
 		offset = DataEncoder.DecodeList(out players, buffer, offset);
 		playerManager.players = players;
+		for (int i = 0; i < ownerIds.Length; i++)
+		{
+			floorData.tiles[i].owner = playerManager.GetPlayerByGameId(ownerIds[i]);
+		}
 		return offset;
 	}
 
@@ -173,6 +325,7 @@ public partial class Game
 	/// </summary>
 	public void OnPostDeserialise()
 	{
+		Player.me = playerManager.GetPlayerByGameId(0);
 		foreach (Player player in playerManager.players)
 		{
 			player.OnPostDeserialise();

@@ -1,6 +1,7 @@
 /// <summary>
-/// Holds the in-game panels, one field each as the scene wires them; they start hidden. InitGame
-/// and UnInitGame pass on to every panel as a game starts and ends.
+/// Holds the in-game panels, one field each as the scene wires them; they start hidden. The game
+/// UI shows while a game runs: InitGame and UnInitGame pass on to every panel as a game starts and
+/// ends.
 /// </summary>
 public class GameUI : BaseMonoBehaviour
 {
@@ -29,11 +30,13 @@ public class GameUI : BaseMonoBehaviour
 		{
 			panel.gameObject.SetActive(false);
 		}
+		gameObject.SetActive(false);
 	}
 
 	//---------------------------------------------------------------------------------------------------
 	public void InitGame()
 	{
+		gameObject.SetActive(true);
 		foreach (var panel in Panels)
 		{
 			panel.InitGame();
@@ -47,5 +50,6 @@ public class GameUI : BaseMonoBehaviour
 		{
 			panel.UnInitGame();
 		}
+		gameObject.SetActive(false);
 	}
 }

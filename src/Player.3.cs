@@ -53,6 +53,12 @@ public partial class Player
 	{
 		this.gameId = gameId;
 		this.name = name;
+		AllocateCollections();
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	void AllocateCollections()
+	{
 		landRoutes = new List<LandRoute>();
 		boats = new List<Boat>();
 		trains = new List<Train>();
@@ -422,11 +428,17 @@ public partial class Player
 	}
 
 	/// <summary>
-	/// After a load: the vanquisher read back as an id becomes the player again.
+	/// After a load: the vanquisher read back as an id becomes the player again, and each building
+	/// stands on its floor layer again, in the game and in the player's lists.
 	/// </summary>
 	public void OnPostDeserialise()
 	{
 		vanquisherPlayer = ppVanquisherPlayerId == NOT_USED ? null : Game.instance.playerManager.GetPlayerByGameId(ppVanquisherPlayerId);
+		foreach (Building building in buildings)
+		{
+			building.OnPostDeserialise();
+			buildingsDict[building.typeId].Add(building);
+		}
 	}
 
 	#region ISerialisable
@@ -439,11 +451,21 @@ public partial class Player
 		offset = DataEncoder.Encode(seed, buffer, offset);
 		offset = DataEncoder.Encode(gameplayState, buffer, offset);
 		offset = DataEncoder.Encode(vanquisherPlayer != null ? vanquisherPlayer.gameId : NOT_USED, buffer, offset);
-		return DataEncoder.Encode(didConcede, buffer, offset);
+		offset = DataEncoder.Encode(didConcede, buffer, offset);
+		offset = DataEncoder.Encode(colonyName, buffer, offset);
+		offset = DataEncoder.Encode(cashMoneyData.GetAmount(), buffer, offset);
+		offset = DataEncoder.Encode(traderData.traderReputation, buffer, offset);
+		offset = DataEncoder.Encode(researchedTechHash.Count, buffer, offset);
+		foreach (TechID techId in researchedTechHash)
+		{
+			offset = DataEncoder.Encode(techId, buffer, offset);
+		}
+		return DataEncoder.EncodeList(buildings, buffer, offset);
 	}
 
 	public int Deserialise(byte[] buffer, int offset)
 	{
+		AllocateCollections();
 		offset = DataEncoder.Decode(out gameId, buffer, offset);
 		offset = DataEncoder.Decode(out uid, buffer, offset);
 		offset = DataEncoder.Decode(out name, buffer, offset);
@@ -451,7 +473,21 @@ public partial class Player
 		offset = DataEncoder.Decode(out seed, buffer, offset);
 		offset = DataEncoder.Decode(out gameplayState, buffer, offset);
 		offset = DataEncoder.Decode(out ppVanquisherPlayerId, buffer, offset);
-		return DataEncoder.Decode(out didConcede, buffer, offset);
+		offset = DataEncoder.Decode(out didConcede, buffer, offset);
+		offset = DataEncoder.Decode(out colonyName, buffer, offset);
+		float cash;
+		offset = DataEncoder.Decode(out cash, buffer, offset);
+		cashMoneyData.AddAmount(cash);
+		offset = DataEncoder.Decode(out traderData.traderReputation, buffer, offset);
+		int techCount;
+		offset = DataEncoder.Decode(out techCount, buffer, offset);
+		for (int i = 0; i < techCount; i++)
+		{
+			TechID techId;
+			offset = DataEncoder.Decode(out techId, buffer, offset);
+			researchedTechHash.Add(techId);
+		}
+		return DataEncoder.DecodeList(out buildings, buffer, offset);
 	}
 	#endregion
 }

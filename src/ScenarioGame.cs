@@ -1,3 +1,12 @@
+using System.Collections.Generic;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
+using Newtonsoft.Json.Linq;
+
+/// <summary>
+/// A scenario as a file holds it: title, kind, scenario data and map. Files are JSON; each victory
+/// condition is written with its type id and made back through SerialiseFactory.
+/// </summary>
 public class ScenarioGame
 {
 	public enum Type
@@ -14,5 +23,47 @@ public class ScenarioGame
 		Frontier,
 		Challenge,
 		Sandbox,
+	}
+
+	public string title;
+	public Type type;
+	public ScenarioData scenarioData = new ScenarioData();
+	public ScenarioTerrainData terrainData = new ScenarioTerrainData();
+
+	static readonly JsonSerializerSettings jsonSettings = new JsonSerializerSettings
+	{
+		Converters = { new StringEnumConverter(), new VictoryConditionConverter() },
+		Formatting = Formatting.Indented,
+	};
+
+	public string ToJson()
+	{
+		return JsonConvert.SerializeObject(this, jsonSettings);
+	}
+
+	public static ScenarioGame FromJson(string json)
+	{
+		return JsonConvert.DeserializeObject<ScenarioGame>(json, jsonSettings);
+	}
+
+	/// <summary>
+	/// Reads a victory condition as the class its type id names.
+	/// </summary>
+	class VictoryConditionConverter : JsonConverter<ScenarioVictoryConditionInfo>
+	{
+		public override bool CanWrite => false;
+
+		public override ScenarioVictoryConditionInfo ReadJson(JsonReader reader, System.Type objectType, ScenarioVictoryConditionInfo existingValue, bool hasExistingValue, JsonSerializer serializer)
+		{
+			JObject json = JObject.Load(reader);
+			var typeId = json["typeId"].ToObject<ScenarioVictoryID>(serializer);
+			var info = SerialiseFactory.Create<ScenarioVictoryConditionInfo>((byte)typeId);
+			serializer.Populate(json.CreateReader(), info);
+			return info;
+		}
+
+		public override void WriteJson(JsonWriter writer, ScenarioVictoryConditionInfo value, JsonSerializer serializer)
+		{
+		}
 	}
 }

@@ -1,3 +1,85 @@
+using System.Collections.Generic;
+using System.Text;
+
+/// <summary>
+/// A map as rows of tiles, one character a tile: land, water, a tree, a stone deposit, fish.
+/// </summary>
 public class ScenarioTerrainData
 {
+	public const char LAND = '.';
+	public const char WATER = '~';
+	public const char TREE = 'T';
+	public const char STONE = 'S';
+	public const char FISH = 'F';
+	/// <summary>
+	/// How much stone a deposit holds.
+	/// </summary>
+	const int STONE_AMOUNT = 100;
+
+	public int width;
+	public int height;
+	/// <summary>
+	/// Row y is the string at y; tile x of it is its character at x.
+	/// </summary>
+	public List<string> rows = new List<string>();
+
+	/// <summary>
+	/// Builds the game's floor from the map, putting each tree, deposit and fish in the game.
+	/// </summary>
+	public void CreateFloor(Game game)
+	{
+		game.floorData = new FloorData { width = width, height = height, tiles = new FloorTile[width * height] };
+		for (int y = 0; y < height; y++)
+		{
+			for (int x = 0; x < width; x++)
+			{
+				char c = rows[y][x];
+				var tile = new FloorTile { coord = new FloorIntVector2(x, y) };
+				bool isWater = c == WATER || c == FISH;
+				var layer = new FloorTileLayer { parentTile = tile, coord = tile.coord, type = isWater ? FloorTileLayer.Type.WATER : FloorTileLayer.Type.LAND, isFertile = !isWater };
+				tile.layers.Add(layer);
+				game.floorData.tiles[y * width + x] = tile;
+				Entity entity = c == TREE ? new Tree { state = Environment.State.GROWN }
+					: c == STONE ? new NaturalResource { typeId = NaturalResourceID.STONE, amount = STONE_AMOUNT }
+					: c == FISH ? (Entity)new WaterContent()
+					: null;
+				if (entity == null)
+				{
+					continue;
+				}
+				entity.occupierData.mainBaseLayer = layer;
+				entity.occupierData.additionalBaseLayers.Add(layer);
+				if (entity is WaterContent)
+				{
+					layer.environmentOccupiers.Add(entity);
+				}
+				else
+				{
+					layer.occupier = entity;
+				}
+				game.AddEntity(entity);
+			}
+		}
+	}
+
+	/// <summary>
+	/// The map of a game's floor, for saving a scenario being edited.
+	/// </summary>
+	public static ScenarioTerrainData FromFloor(FloorData floorData)
+	{
+		var terrain = new ScenarioTerrainData { width = floorData.width, height = floorData.height };
+		for (int y = 0; y < floorData.height; y++)
+		{
+			var row = new StringBuilder(floorData.width);
+			for (int x = 0; x < floorData.width; x++)
+			{
+				FloorTileLayer layer = floorData.tiles[y * floorData.width + x].layers[0];
+				row.Append(layer.type == FloorTileLayer.Type.WATER
+					? (layer.environmentOccupiers.Count > 0 ? FISH : WATER)
+					: layer.occupier is Tree ? TREE : layer.occupier is NaturalResource ? STONE : LAND);
+			}
+			terrain.rows.Add(row.ToString());
+		}
+		return terrain;
+	}
 }

@@ -66,6 +66,7 @@ public static class SerialiseFactory
 		switch (typeId)
 		{
 			case 1: return new LoadGameUserCommand();
+			case 10: return new ChangeColonyNameUserCommand();
 			case 108: return new AddBoatTransportRuleUserCommand();
 			case 137: return new AddAlliedTradeTerminalContributionRuleUserCommand();
 			case 139: return new AddAlliedTradeTerminalWithdrawalOrderUserCommand();
