@@ -13,10 +13,14 @@ public static class Scene
 		windowManager.AddComponent<WindowManager>();
 		var gameUI = new GameObject("GameUI");
 		gameUI.AddComponent<GameUI>();
+		var world = new GameObject("World");
+		world.AddComponent<CameraManager>();
+		world.AddComponent<GameRender>();
+		world.AddComponent<InputManager>();
 		var coreManager = new GameObject("CoreManager");
 		coreManager.AddComponent<CoreManager>();
 		StandIn.SceneLoaded("Main");
-		return new[] { windowManager, gameUI, coreManager };
+		return new[] { windowManager, gameUI, world, coreManager };
 	}
 }
 

@@ -52,6 +52,15 @@ public class AgeOverviewPanelUI : CorePanelUI
 	void DrawBuildings ()
 	{
 		ClearRows ();
+		rows.Clear ();
+		matchedBuildingInfos.Clear ();
+		matchedBuildingInfos.AddRange (Game.instance.codex.buildings.FindAll (buildingInfo => buildingInfo.age == currentAge));
+		foreach (BuildingInfo buildingInfo in matchedBuildingInfos) {
+			AgeOverviewBuildingsRowUI row = ResourceSingleton<AssetPoolManager>.Instance.Get<AgeOverviewBuildingsRowUI> ();
+			row.Init (buildingInfo);
+			row.Activate (rowHolder);
+			rows.Add (row);
+		}
 	}
 	
 	void ChangeAge (Age newAge)

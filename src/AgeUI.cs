@@ -14,9 +14,11 @@ public class AgeUI : BaseMonoBehaviour
 
 	public void InitGame ()
 	{
+		Refresh ();
 	}
 
 	public void Refresh ()
 	{
+		currentAgeLbl.text = Player.me.GetCurrentAge ().ToName ();
 	}
 }

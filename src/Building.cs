@@ -13,6 +13,7 @@ public class Building : Structure, ISerialisable
 	}
 
 	public BuildingID typeId;
+	public State state;
 	public BuildingConstructionData constructionData;
 	public BuildingDeconstructionData deconstructionData;
 	public BuildingAlliedTradeTerminalData alliedTradeTerminalData;
@@ -48,6 +49,24 @@ public class Building : Structure, ISerialisable
 	public override EntityInfo.Type type
 	{
 		get { return EntityInfo.Type.BUILDING; }
+	}
+
+	protected override int typeIdValue
+	{
+		get { return (int)typeId; }
+	}
+
+	/// <summary>
+	/// The name without its age.
+	/// </summary>
+	public string GetShortName()
+	{
+		return Lexicon.GetName(typeId);
+	}
+
+	public override string GetStatus()
+	{
+		return Lexicon.GetLocalizedText(IsUnderConstruction() ? "Status_UnderConstruction" : IsIdle() ? "Status_Idle" : "Status_Working");
 	}
 
 	public T GetDataComponent<T>() where T : EntityDataComponent

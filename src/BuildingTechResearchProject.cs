@@ -1,5 +1,7 @@
 public class BuildingTechResearchProject
 {
+	public TechID techId;
+
 	public enum State
 	{
 	}

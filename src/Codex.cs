@@ -1,7 +1,13 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
 
 /// <summary>
-/// The game's data: what each kind of building, item, flora and tech is.
+/// The game's data: each kind of building, flora, water content, deposit and item, the miners and
+/// the market. It ships as Resources/Codex.json beside the program.
 /// </summary>
 public class Codex
 {
@@ -11,6 +17,61 @@ public class Codex
 	public List<BuildingID> surfaceMinerBuildings = new List<BuildingID>();
 	public List<BuildingID> shaftMinerBuildings = new List<BuildingID>();
 	public CodexMarketInfo marketInfo = new CodexMarketInfo();
+	public List<BuildingInfo> buildings = new List<BuildingInfo>();
+	public List<FloraInfo> floras = new List<FloraInfo>();
+	public List<WaterContentInfo> waterContents = new List<WaterContentInfo>();
+	public List<NaturalResourceInfo> naturalResources = new List<NaturalResourceInfo>();
+	public List<ResourceInfo> resources = new List<ResourceInfo>();
+	/// <summary>
+	/// The trader reputation levels, lowest first.
+	/// </summary>
+	public List<TraderReputationLevelInfo> traderReputationLevels = new List<TraderReputationLevelInfo>();
+
+	static readonly JsonSerializerSettings jsonSettings = new JsonSerializerSettings
+	{
+		Converters = { new StringEnumConverter() },
+		Formatting = Formatting.Indented,
+	};
+
+	static string FilePath => Path.Combine(AppContext.BaseDirectory, "Resources", "Codex.json");
+
+	/// <summary>
+	/// Fills this codex from the data the game ships.
+	/// </summary>
+	public void Init()
+	{
+		JsonConvert.PopulateObject(File.ReadAllText(FilePath), this, jsonSettings);
+	}
+
+	/// <summary>
+	/// The info of the entity kind with the id; null when the codex has none.
+	/// </summary>
+	public T GetInfo<T>(EntityInfo.Type type, int typeId) where T : EntityInfo
+	{
+		switch (type)
+		{
+			case EntityInfo.Type.BUILDING: return buildings.Find(info => (int)info.typeId == typeId) as T;
+			case EntityInfo.Type.FLORA: return floras.Find(info => (int)info.typeId == typeId) as T;
+			case EntityInfo.Type.WATER_CONTENT: return waterContents.Find(info => (int)info.typeId == typeId) as T;
+			case EntityInfo.Type.NATURAL_RESOURCE: return naturalResources.Find(info => (int)info.typeId == typeId) as T;
+			case EntityInfo.Type.RESOURCE: return resources.Find(info => (int)info.typeId == typeId) as T;
+		}
+		return null;
+	}
+
+	public ItemID GetItemByNaturalResourceId(NaturalResourceID naturalResourceTypeId)
+	{
+		NaturalResourceInfo info = naturalResources.Find(resource => resource.typeId == naturalResourceTypeId);
+		return info != null ? info.itemTypeId : ItemID._NONE;
+	}
+
+	/// <summary>
+	/// The items, by name.
+	/// </summary>
+	public List<ResourceInfo> GetAlphabeticalResources()
+	{
+		return resources.OrderBy(info => info.GetName(), StringComparer.CurrentCulture).ToList();
+	}
 
 	/// <summary>
 	/// The codex holds together: every market item has a price that is not negative.

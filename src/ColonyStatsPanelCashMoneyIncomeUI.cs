@@ -28,6 +28,12 @@ public class ColonyStatsPanelCashMoneyIncomeUI : CorePanelUI
 	List<float> dataQueue1 = new List<float> ();
 	List<float> dataQueue2 = new List<float> ();
 
+	void Awake ()
+	{
+		lastMonthTgl.onValueChanged.AddListener (ClickViewModeGraphLastMonth);
+		lastYearTgl.onValueChanged.AddListener (ClickViewModeGraphLastYear);
+	}
+
 	public void Open ()
 	{
 		// On first open, switching the month toggle on calls ClickViewModeGraphLastMonth and picks

@@ -33,6 +33,12 @@ public class ColonyStatsPanelProductivityUI : CorePanelUI
     private List<float> dataQueue1 = new List<float>();
     private List<float> dataQueue2 = new List<float>();
 
+    void Awake()
+    {
+        lastWeekTgl.onValueChanged.AddListener(ClickViewModeGraphLastWeek);
+        lastMonthTgl.onValueChanged.AddListener(ClickViewModeGraphLastMonth);
+    }
+
     //----------------------------------------------------
     public void Open()
     {

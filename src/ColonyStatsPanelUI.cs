@@ -47,6 +47,14 @@ public class ColonyStatsPanelUI : CorePanelUI
     private ItemStatsMode graphStatsMode = ItemStatsMode.LAST_MONTH;
     private List<float> dataQueue1 = new List<float>();
     private List<float> dataQueue2 = new List<float>();
+
+    void Awake()
+    {
+        productivityTgl.onValueChanged.AddListener(ClickProductivityMode);
+        journeyTimesTgl.onValueChanged.AddListener(ClickProductionItemJourneyTimeMode);
+        cashMoneyTgl.onValueChanged.AddListener(ClickCashMoneyIncomeMode);
+        researchHistoryTgl.onValueChanged.AddListener(ClickResearchHistoryMode);
+    }
         
     //----------------------------------------------------
     public override void InitGame()

@@ -48,12 +48,19 @@ public class CorePanelUI : BaseMonoBehaviour
 	public virtual void Close()
 	{
 		refreshCo = null;
+		CloseHelp();
 		gameObject.SetActive(false);
 	}
 
 	//---------------------------------------------------------------------------------------------------
 	protected virtual void CustomRefresh()
 	{
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	public void ClickHelp()
+	{
+		OpenHelp();
 	}
 
 	//---------------------------------------------------------------------------------------------------

@@ -55,6 +55,17 @@ public class EnergyOverviewPanelUI : CorePanelUI
 
 	protected override void CustomRefresh ()
 	{
+		Player player = Player.me;
+		currentEnergyAmountLbl.text = Mathf.FloorToInt (player.energyBalance).ToString ();
+		currentEnergyFillImg.fillAmount = player.energyPotential > 0f ? player.energyGenerated / player.energyPotential : 0f;
+		happyResidencesCountLbl.text = (player.residences.Count - player.residenceUnsatisfactionCount).ToString ();
+		unhappyResidencesCountLbl.text = player.residenceUnsatisfactionCount.ToString ();
+		currentEnergyGenRateLbl.text = Mathf.FloorToInt (player.energyGenerated).ToString ();
+		potentialEnergyGenRateLbl.text = Mathf.FloorToInt (player.energyPotential).ToString ();
+		energyRateNoneImg.gameObject.SetActive (player.energyGenerated <= 0f);
+		energyRatePartialImg.gameObject.SetActive (player.energyGenerated > 0f && player.energyGenerated < player.energyPotential);
+		energyRateFullImg.gameObject.SetActive (player.energyGenerated > 0f && player.energyGenerated >= player.energyPotential);
+		militaryHeaderLbl.text = LocalizationManager.GetTranslation ("MilitarySize").FormatString (player.militarySize);
 	}
 
 	public override void Close ()

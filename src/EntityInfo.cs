@@ -1,4 +1,7 @@
-public class EntityInfo
+/// <summary>
+/// What a kind of entity is, as the codex holds it; the entity's kind and id name it.
+/// </summary>
+public abstract class EntityInfo
 {
 	public enum Type
 	{
@@ -12,4 +15,6 @@ public class EntityInfo
 		TRACK,
 		BUILDING,
 	}
+
+	public abstract string GetName();
 }

@@ -6,6 +6,7 @@ public abstract class Environment : Entity
 	public enum State
 	{
 		GROWING,
+		MATURE,
 		GROWN,
 	}
 

@@ -15,6 +15,11 @@ public class Flora : Environment
 
 	public FloraID typeId;
 
+	protected override int typeIdValue
+	{
+		get { return (int)typeId; }
+	}
+
 
 	public override EntityInfo.Type type
 	{

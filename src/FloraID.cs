@@ -1,4 +1,5 @@
 public enum FloraID
 {
 	Crashed_Colony_Ship,
+	Tree,
 }

@@ -59,6 +59,16 @@ public partial class Game
 
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
+	/// Takes the entity out of the game; whoever shows it is told.
+	/// </summary>
+	public void DestroyEntity(Entity entity)
+	{
+		entityDict.Remove(entity.uid);
+		entity.Destroy();
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
 	/// Stamps the command with the tick and the player who gave it, and runs it; a command that
 	/// runs is kept in the record that saves and replays are made from.
 	/// </summary>
@@ -317,6 +327,7 @@ public partial class Game
 	public void GenerateLatestCodex(bool isLoading)
 	{
 		codex = new Codex();
+		codex.Init();
 	}
 
 	//---------------------------------------------------------------------------------------------------

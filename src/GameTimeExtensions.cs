@@ -4,6 +4,32 @@
 public static class GameTimeExtensions
 {
 	public const int TICKS_PER_SECOND = 10;
+	/// <summary>
+	/// A game day lasts a minute of game time.
+	/// </summary>
+	public const int SECONDS_PER_DAY = 60;
+
+	public static float ToGameDays(this int ticks)
+	{
+		return ticks / (float)(TICKS_PER_SECOND * SECONDS_PER_DAY);
+	}
+
+	/// <summary>
+	/// A rate per game second as a rate per game day.
+	/// </summary>
+	public static float ToGameDayRateFromSeconds(this float ratePerSecond)
+	{
+		return ratePerSecond * SECONDS_PER_DAY;
+	}
+
+	/// <summary>
+	/// The time as hours, minutes and seconds: "1:05:09".
+	/// </summary>
+	public static string FormatGameTimeShort(this int ticks)
+	{
+		var time = System.TimeSpan.FromSeconds(ticks / TICKS_PER_SECOND);
+		return (int)time.TotalHours + time.ToString(@"\:mm\:ss");
+	}
 
 	/// <summary>
 	/// The time in its largest whole unit, rounded: "2 hours", "5 minutes", "1 second".

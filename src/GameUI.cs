@@ -14,12 +14,27 @@ public class GameUI : BaseMonoBehaviour
 	public TutorialDialogueOverlayPanelUI tutorialDialogueOverlayPanelUI;
 	public ScenarioCustomIntroPanelUI scenarioCustomIntroPanelUI;
 	public NotificationsPanelUI notificationsPanelUI;
+	public HelpPanelUI topLeftHelpPanelUI;
+	public ColonyStatsPanelUI colonyStatsPanelUI;
+	public MarketPanel marketPanel;
+	public AgeOverviewPanelUI ageOverviewPanelUI;
+	public AgeOverview2PanelUI ageOverview2PanelUI;
+	public EnergyOverviewPanelUI energyOverviewPanelUI;
+	public ColonyNameUI colonyNameUI;
+	public AgeUI ageUI;
+	public Tooltip2UI tooltip2UI;
 
 	CorePanelUI[] Panels => new CorePanelUI[]
 	{
 		tutorialDialogueOverlayPanelUI,
 		scenarioCustomIntroPanelUI,
 		notificationsPanelUI,
+		topLeftHelpPanelUI,
+		colonyStatsPanelUI,
+		marketPanel,
+		ageOverviewPanelUI,
+		ageOverview2PanelUI,
+		energyOverviewPanelUI,
 	};
 
 	//---------------------------------------------------------------------------------------------------
@@ -41,6 +56,8 @@ public class GameUI : BaseMonoBehaviour
 		{
 			panel.InitGame();
 		}
+		colonyNameUI.InitGame();
+		ageUI.InitGame();
 	}
 
 	//---------------------------------------------------------------------------------------------------
@@ -50,6 +67,24 @@ public class GameUI : BaseMonoBehaviour
 		{
 			panel.UnInitGame();
 		}
+		tooltip2UI.UnInitGame();
 		gameObject.SetActive(false);
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// Shows the help of the type beside a panel, in the holder the panel gives.
+	/// </summary>
+	public void OpenTopLeftHelpPanel(UnityEngine.Transform holder, Lexicon.HelpType helpType)
+	{
+		topLeftHelpPanelUI.transform.SetParent(holder, false);
+		topLeftHelpPanelUI.Init(helpType);
+		topLeftHelpPanelUI.Activate();
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	public void CloseTopLeftHelpPanel()
+	{
+		topLeftHelpPanelUI.Close();
 	}
 }

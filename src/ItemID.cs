@@ -11,4 +11,5 @@ public enum ItemID
 	CHARCOAL,
 	STONE,
 	WATER,
+	FISH,
 }

@@ -6,6 +6,15 @@ using UnityEngine;
 /// </summary>
 public static class Lexicon
 {
+	public enum HelpType
+	{
+		ColonyStatsPanel_GlobalProductivity,
+		ColonyStatsPanel_ResourceJourneyTimes,
+		ColonyStatsPanel_ColonyIncome,
+		MapPanel,
+		MarketPanel,
+	}
+
 	//---------------------------------------------------------------------------------------------------
 	public static string GetLocalizedText(string term)
 	{
@@ -36,9 +45,9 @@ public static class Lexicon
 	}
 
 	//---------------------------------------------------------------------------------------------------
-	public static string GetName(BuildingID buildingTypeId)
+	public static string GetDescription(BuildingID buildingTypeId)
 	{
-		return Term(buildingTypeId, "", buildingTypeId.ToString());
+		return Term(buildingTypeId, "_Description", "");
 	}
 
 	//---------------------------------------------------------------------------------------------------
@@ -54,27 +63,12 @@ public static class Lexicon
 	}
 
 	//---------------------------------------------------------------------------------------------------
-	public static string ToName(this BoatID boatTypeId)
+	/// <summary>
+	/// The name of any id: its term "{enum type}_{id}", else the id itself.
+	/// </summary>
+	public static string ToName<T>(this T id) where T : struct, System.Enum
 	{
-		return Term(boatTypeId, "", boatTypeId.ToString());
-	}
-
-	//---------------------------------------------------------------------------------------------------
-	public static string ToName(this ItemID itemTypeId)
-	{
-		return Term(itemTypeId, "", itemTypeId.ToString());
-	}
-
-	//---------------------------------------------------------------------------------------------------
-	public static string ToName(this TechID techId)
-	{
-		return Term(techId, "", techId.ToString());
-	}
-
-	//---------------------------------------------------------------------------------------------------
-	public static string ToName(this TraderReputation traderReputation)
-	{
-		return Term(traderReputation, "", traderReputation.ToString());
+		return Term(id, "", id.ToString());
 	}
 
 	//---------------------------------------------------------------------------------------------------
@@ -84,14 +78,20 @@ public static class Lexicon
 	}
 
 	//---------------------------------------------------------------------------------------------------
-	public static string GetName(this FullScreenMode fullScreenMode)
+	/// <summary>
+	/// The name of any id, as ToName gives it.
+	/// </summary>
+	public static string GetName<T>(this T id) where T : struct, System.Enum
 	{
-		return Term(fullScreenMode, "", fullScreenMode.ToString());
+		return id.ToName();
 	}
 
 	//---------------------------------------------------------------------------------------------------
-	public static string GetName(this HotKeyID hotKeyId)
+	/// <summary>
+	/// A floor layer is named by its kind: land or water.
+	/// </summary>
+	public static string GetName(FloorTileLayer floorTileLayer)
 	{
-		return Term(hotKeyId, "", hotKeyId.ToString());
+		return floorTileLayer.type.ToName();
 	}
 }

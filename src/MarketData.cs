@@ -12,6 +12,16 @@ public class MarketData
 
 	public event Action onContractsChanged;
 
+	public bool RemoveFinishedContract(int contractUid)
+	{
+		if (finishedContracts.RemoveAll(contract => contract.uid == contractUid) == 0)
+		{
+			return false;
+		}
+		onContractsChanged?.Invoke();
+		return true;
+	}
+
 	/// <summary>
 	/// Active contracts past their expiration tick expire and move to the finished ones.
 	/// </summary>

@@ -5,6 +5,7 @@ public class MarketItemInfo
 
 	public enum AvailabilityType
 	{
+		Buy_And_Sell,
 		Sell_Only,
 		Buy_Only,
 	}

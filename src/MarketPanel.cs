@@ -24,6 +24,11 @@ public class MarketPanel : CorePanelUI {
 	public Transform helpHolderTfm;
 
 	Dictionary<Section, MarketPanelSectionToggleUI> toggleDict = new Dictionary<Section, MarketPanelSectionToggleUI> ();
+
+	void Awake () {
+		marketTgl.mainTgl.onValueChanged.AddListener (ClickMarketSection);
+		contractsTgl.mainTgl.onValueChanged.AddListener (ClickContractsSection);
+	}
 	/// <summary>
 	/// Public, so it can be set in the inspector; it also sets the section opened first.
 	/// </summary>

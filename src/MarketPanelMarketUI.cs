@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Zenject;
 using UnityEngine;
 using I2.Loc;
 using UnityEngine.UI;

@@ -2,7 +2,6 @@ using I2.Loc;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using Zenject;
 
 /// <summary>
 /// Toggle for one market section, with an optional contract alert badge.

@@ -1,4 +1,3 @@
-using Zenject;
 using UnityEngine;
 using I2.Loc;
 using UnityEngine.UI;

@@ -1,9 +1,5 @@
-public class MountainNaturalResourceMine : Entity
+public class MountainNaturalResourceMine : Flora
 {
 	public NaturalResourceID naturalResourceTypeId;
 
-	public override EntityInfo.Type type
-	{
-		get { return EntityInfo.Type.RESOURCE; }
-	}
 }

@@ -7,6 +7,11 @@ public class NaturalResource : Entity
 	/// </summary>
 	public int groupId = -1;
 
+	protected override int typeIdValue
+	{
+		get { return (int)typeId; }
+	}
+
 	public override EntityInfo.Type type
 	{
 		get { return EntityInfo.Type.NATURAL_RESOURCE; }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 public partial class Player
 {
@@ -12,6 +13,7 @@ public partial class Player
 	/// </summary>
 	const int HISTORY_LENGTH = 30;
 	const int DAYS_PER_WEEK = 7;
+	const int RECENT_ARRIVAL_RECORD_COUNT = 50;
 
 	public enum GameplayState
 	{
@@ -150,8 +152,10 @@ public partial class Player
 		tradeTerminalItemSuppliedDict = new Dictionary<ItemID, int>();
 		debugFloorTileLayerEntries = new List<PlayerDebugFloorTileLayerEntry>();
 		mismatches = new List<DebugFloorTileLayerLoadMismatch>();
-		cashMoneyData = new PlayerCashMoneyData();
-		traderData = new PlayerTraderData();
+		buildingProductionSpeedMultiplierDict = new Dictionary<BuildingID, float>();
+		residences = new List<Building>();
+		cashMoneyData = new PlayerCashMoneyData { player = this };
+		traderData = new PlayerTraderData { player = this };
 		gameCompleteData = new PlayerGameCompleteData();
 	}
 
@@ -176,6 +180,65 @@ public partial class Player
 		onRoadCreated = null;
 		onPathCreated = null;
 		onColourChanged = null;
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// A tech is researched: it joins the research history, and whoever listens is told.
+	/// </summary>
+	public void CompleteResearch(TechID techId, int startResearchTick)
+	{
+		if (!researchedTechHash.Add(techId))
+		{
+			return;
+		}
+		researchStatEntries.Add(new PlayerResearchStatsEntry { techId = techId, startResearchTick = startResearchTick, completeResearchTick = Game.instance.gameTick });
+		onResearchedTech?.Invoke(techId);
+		if (IsMe())
+		{
+			GameEventAggregator.Emit("meResearchedTech");
+		}
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// An item reached the building it was sent to. The colony's journey-time factor is the average
+	/// of the recent arrivals.
+	/// </summary>
+	public void RecordItemArrival(BuildingItemArrivalRecord record)
+	{
+		recentBuildingItemArrivalRecords.Enqueue(record);
+		if (recentBuildingItemArrivalRecords.Count > RECENT_ARRIVAL_RECORD_COUNT)
+		{
+			recentBuildingItemArrivalRecords.Dequeue();
+		}
+		float total = 0f;
+		foreach (BuildingItemArrivalRecord recent in recentBuildingItemArrivalRecords)
+		{
+			total += recent.journeyTimeFactor;
+		}
+		globalProductionItemJourneyTimeFactor = total / recentBuildingItemArrivalRecords.Count;
+		if (IsMe())
+		{
+			GameEventAggregator.Emit("meColonyStatsGlobalProductionItemJourneyTimeChanged");
+		}
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// The latest age the player has a building of; the first age before it has any.
+	/// </summary>
+	public Age GetCurrentAge()
+	{
+		Age currentAge = Age.LEVEL_1;
+		foreach (KeyValuePair<Age, Dictionary<BuildingID, int>> pair in ageBuildingCountDict)
+		{
+			if (pair.Key > currentAge && pair.Value.Values.Any(count => count > 0))
+			{
+				currentAge = pair.Key;
+			}
+		}
+		return currentAge;
 	}
 
 	//---------------------------------------------------------------------------------------------------
@@ -373,6 +436,16 @@ public partial class Player
 				outBuildings.Add(building);
 			}
 		}
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// How much faster than normal buildings of the type produce; 1 unless boosted.
+	/// </summary>
+	public float GetBuildingProductionSpeedMultiplier(BuildingID buildingTypeId)
+	{
+		float multiplier;
+		return buildingProductionSpeedMultiplierDict.TryGetValue(buildingTypeId, out multiplier) ? multiplier : 1f;
 	}
 
 	//---------------------------------------------------------------------------------------------------

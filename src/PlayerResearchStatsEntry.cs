@@ -1,3 +1,6 @@
 public class PlayerResearchStatsEntry
 {
+	public TechID techId;
+	public int startResearchTick;
+	public int completeResearchTick;
 }

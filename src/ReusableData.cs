@@ -21,6 +21,19 @@ public static class ReusableData
 		buildingLists.Push(list);
 	}
 
+	static Stack<List<FloorTileLayerDirectionsItem>> directionsLists = new Stack<List<FloorTileLayerDirectionsItem>>();
+
+	public static List<FloorTileLayerDirectionsItem> GetFloorTileLayerDirectionsItemList()
+	{
+		return directionsLists.Count > 0 ? directionsLists.Pop() : new List<FloorTileLayerDirectionsItem>();
+	}
+
+	public static void Release(List<FloorTileLayerDirectionsItem> list)
+	{
+		list.Clear();
+		directionsLists.Push(list);
+	}
+
 	public static string FormatString(string format, params object[] args)
 	{
 		return string.Format(format, args);

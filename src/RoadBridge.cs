@@ -1,3 +1,9 @@
-public class RoadBridge
+using System.Collections.Generic;
+
+/// <summary>
+/// A bridge that carries a road across water, made of segments.
+/// </summary>
+public class RoadBridge : Structure
 {
+	public List<RoadBridgeSegment> segments = new List<RoadBridgeSegment>();
 }

@@ -67,6 +67,8 @@ public static class SerialiseFactory
 		{
 			case 1: return new LoadGameUserCommand();
 			case 10: return new ChangeColonyNameUserCommand();
+			case 11: return new IncreaseMilitarySizeUserCommand();
+			case 12: return new RemoveFinishedMarketContractUserCommand();
 			case 108: return new AddBoatTransportRuleUserCommand();
 			case 137: return new AddAlliedTradeTerminalContributionRuleUserCommand();
 			case 139: return new AddAlliedTradeTerminalWithdrawalOrderUserCommand();

@@ -9,6 +9,22 @@ public static class StringExtensions
 	}
 
 	/// <summary>
+	/// An item's name as it stands in a sentence.
+	/// </summary>
+	public static string ToItemName(this string name)
+	{
+		return name.ToLowerInvariant().Replace('_', ' ');
+	}
+
+	/// <summary>
+	/// A building's name as one building of the kind: "the Workshop".
+	/// </summary>
+	public static string ToBuildingInstance(this string name)
+	{
+		return "the " + name;
+	}
+
+	/// <summary>
 	/// Turns the game's own markup into rich text: a hotkey shows in bold.
 	/// </summary>
 	public static string ParseGameText(this string text)

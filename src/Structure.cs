@@ -8,6 +8,8 @@ public class Structure : Entity
 	{
 	}
 
+	public StructureID typeId;
+
 	public override EntityInfo.Type type
 	{
 		get { return EntityInfo.Type.STRUCTURE; }

@@ -138,7 +138,12 @@ public class Tooltip2UI : BaseMonoBehaviour
 	{
 		if (!(entity == currentEntity) || !(subMessage == this.subMessage) || state != this.state)
 		{
+			if (currentEntity != null)
+			{
+				currentEntity.onDestroyed -= CurrentEntity_onDestroyed;
+			}
 			currentEntity = entity;
+			currentEntity.onDestroyed += CurrentEntity_onDestroyed;
 			currentEntityInfo = null;
 			currentFloorTileLayer = null;
 			this.state = state;

@@ -8,6 +8,11 @@ public class Unit : Entity
 	public State state;
 	public bool isSleeping;
 
+	public override string GetStatus()
+	{
+		return Lexicon.GetLocalizedText(isSleeping ? "Status_Idle" : "Status_Working");
+	}
+
 	public override EntityInfo.Type type
 	{
 		get { return EntityInfo.Type.UNIT; }

@@ -6,6 +6,11 @@ public class WaterContent : Environment
 	/// </summary>
 	public int groupId = -1;
 
+	protected override int typeIdValue
+	{
+		get { return (int)typeId; }
+	}
+
 	public override EntityInfo.Type type
 	{
 		get { return EntityInfo.Type.WATER_CONTENT; }

@@ -18,7 +18,7 @@ public static class TestScene
 	public static void Build()
 	{
 		System.Environment.SetEnvironmentVariable("GAME_DATA_PATH", DataPath);
-		foreach (Component old in new Component[] { WindowManager.instance, GameUI.instance, CoreManager.instance })
+		foreach (Component old in new Component[] { WindowManager.instance, GameUI.instance, CameraManager.instance, CoreManager.instance })
 		{
 			if (old != null) UnityEngine.Object.Destroy(old.gameObject);
 		}
@@ -41,6 +41,16 @@ public static class TestScene
 		game.victoryData = new VictoryData();
 		game.GenerateLatestCodex(false);
 		Player.me = NewPlayer(0, "Me");
+		return Player.me;
+	}
+
+	/// <summary>
+	/// The scene, with a game of the core scenario running in it; returns the local player.
+	/// </summary>
+	public static Player PlayGame()
+	{
+		Build();
+		CoreManager.instance.PlayScenario(ResourceSingleton<ScenarioManager>.Instance.GetCoreScenario(ScenarioID.SCENARIO_B), ScenarioDifficulty.NORMAL, false, null, 0);
 		return Player.me;
 	}
 

@@ -1,0 +1,20 @@
+using TMPro;
+
+/// <summary>
+/// Help for the panel it is opened beside: a title and a text from the terms.
+/// </summary>
+public class HelpPanelUI : CorePanelUI
+{
+	public TextMeshProUGUI titleLbl;
+	public TextMeshProUGUI bodyLbl;
+
+	public Lexicon.HelpType helpType { get; private set; }
+
+	//---------------------------------------------------------------------------------------------------
+	public void Init(Lexicon.HelpType helpType)
+	{
+		this.helpType = helpType;
+		titleLbl.text = Lexicon.GetLocalizedText("Help_" + helpType + "_Title");
+		bodyLbl.text = Lexicon.GetLocalizedText("Help_" + helpType + "_Body").ParseGameText();
+	}
+}

@@ -1,0 +1,9 @@
+public class InputSculptState
+{
+	public enum SculptMode
+	{
+		CORNER,
+		SIDE_SNAP,
+		SIDE,
+	}
+}

@@ -1,0 +1,364 @@
+using System.Collections.Generic;
+using System.Linq;
+using ChartAndGraph;
+using DarkTonic.MasterAudio;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+public class J28_J39_J47_ColonyPanelsTests
+{
+	static float[] Points(GraphChartBase graph, string category = "Data1")
+	{
+		return graph.DataSource.GetCategory(category).points.Select(p => p.y).ToArray();
+	}
+
+	static T[] ActiveRows<T>(Transform holder) where T : Component
+	{
+		return holder.GetComponentsInChildren<T>().Where(c => c.transform.parent == holder).ToArray();
+	}
+
+	[Fact]
+	public void J28_ColonyStats_TabsHeadersHelpAndIncomeToggle()
+	{
+		TestScene.PlayGame();
+		var panel = GameUI.instance.colonyStatsPanelUI;
+		var help = GameUI.instance.topLeftHelpPanelUI;
+		Assert.False(panel.cashMoneyTgl.gameObject.activeSelf);
+		panel.Activate();
+		Assert.True(panel.productivityUI.gameObject.activeSelf);
+		Assert.Equal("Productivity", panel.subHeaderLbl.text);
+
+		var tabs = new (ColonyStatsPanelUI.Mode mode, Component ui, string header, bool hasHelp)[]
+		{
+			(ColonyStatsPanelUI.Mode.ProductionItemJourneyTimes, panel.productionItemJourneyTimesUI, "Late Deliveries", true),
+			(ColonyStatsPanelUI.Mode.CashMoneyIncome, panel.cashMoneyIncomeUI, "Income", true),
+			(ColonyStatsPanelUI.Mode.ResearchHistory, panel.researchHistoryUI, "Research History", false),
+			(ColonyStatsPanelUI.Mode.Productivity, panel.productivityUI, "Productivity", true),
+		};
+		foreach (var tab in tabs)
+		{
+			panel.SetMode(tab.mode);
+			Assert.True(tab.ui.gameObject.activeSelf);
+			Assert.Single(tabs, other => other.ui.gameObject.activeSelf);
+			Assert.Equal(tab.header, panel.subHeaderLbl.text);
+			GameUI.instance.CloseTopLeftHelpPanel();
+			panel.ClickHelp();
+			Assert.Equal(tab.hasHelp, help.gameObject.activeSelf);
+			if (tab.hasHelp) Assert.Equal(tab.header, help.titleLbl.text);
+		}
+		panel.Close();
+		Assert.False(help.gameObject.activeSelf);
+
+		Game.instance.isMarketEnabled = true;
+		panel.InitGame();
+		Assert.True(panel.cashMoneyTgl.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void J29_Productivity_LabelFillAndGraph()
+	{
+		Player me = TestScene.PlayGame();
+		me.globalProductivity = 0.62f;
+		me.globalProductivityHistory.AddRange(Enumerable.Range(1, 10).Select(i => i / 10f));
+		var panel = GameUI.instance.colonyStatsPanelUI;
+		panel.Activate();
+		var productivity = panel.productivityUI;
+		Assert.Equal("62", productivity.currentProductivityLbl.text);
+		Assert.Equal(0.62f, productivity.productivityCircleFillImg1.fillAmount, 3);
+		Assert.Equal(new[] { 0.4f, 0.5f, 0.6f, 0.7f, 0.8f, 0.9f, 1f }, Points(productivity.graph));
+		productivity.lastMonthTgl.isOn = true;
+		float[] month = Points(productivity.graph);
+		Assert.Equal(30, month.Length);
+		Assert.Equal(new float[20], month.Take(20));
+		Assert.Equal(1f, month.Last());
+	}
+
+	[Fact]
+	public void J30_LateDeliveries_FiltersSelectionAndRoute()
+	{
+		Player me = TestScene.PlayGame();
+		var route = new List<FloorTileLayerRef> { new FloorTileLayerRef(new FloorIntVector2(1, 1), 0), new FloorTileLayerRef(new FloorIntVector2(2, 1), 0) };
+		foreach (float factor in new[] { 0.5f, 0.9f, 1.4f })
+		{
+			me.RecordItemArrival(new BuildingItemArrivalRecord { itemTypeId = ItemID.STONE, journeyTimeFactor = factor, journeyLayerRefs = route });
+		}
+		var panel = GameUI.instance.colonyStatsPanelUI;
+		panel.Activate();
+		panel.SetMode(ColonyStatsPanelUI.Mode.ProductionItemJourneyTimes);
+		var journeys = panel.productionItemJourneyTimesUI;
+		ColonyStatsPanelProductionItemJourneyTimeRowUI[] Shown() => ActiveRows<ColonyStatsPanelProductionItemJourneyTimeRowUI>(journeys.rowHolder);
+
+		Assert.Equal(new[] { "90", "140" }, Shown().Select(r => r.timeFactorLbl.text));
+		journeys.ClickWarningsFilter(false);
+		Assert.Equal(new[] { "140" }, Shown().Select(r => r.timeFactorLbl.text));
+		journeys.ClickOnTimeFilter(true);
+		Assert.Equal(new[] { "50", "140" }, Shown().Select(r => r.timeFactorLbl.text));
+		journeys.ClickOnTimeFilter(false);
+		journeys.ClickAlertsFilter(false);
+		Assert.Empty(Shown());
+		Assert.True(journeys.noFiltersGrp.activeSelf);
+
+		journeys.ClickAlertsFilter(true);
+		var late = Shown().Single();
+		late.Click();
+		Assert.Equal(new Vector3(2f, 1f, 0f), CameraManager.instance.cam.transform.position);
+		var overlay = GameRender.instance.floorRender.routeOverlayRenderManager.overlays.Values.Single();
+		Assert.Equal(RouteOverlayRender.Type.ITEM_ROUTE_ALL_ALERT, overlay.type);
+		Assert.Equal(2, overlay.items.Count);
+		Assert.True(late.selectedGrp.activeSelf);
+		late.Click();
+		Assert.Empty(GameRender.instance.floorRender.routeOverlayRenderManager.overlays);
+		Assert.False(late.selectedGrp.activeSelf);
+	}
+
+	[Fact]
+	public void J31_Income_MonthAndYearPoints()
+	{
+		Player me = TestScene.PlayGame();
+		Game.instance.isMarketEnabled = true;
+		for (int day = 0; day < 14; day++)
+		{
+			me.cashMoneyData.AddAmount(day % 2 == 0 ? 30f : -12f);
+			me.cashMoneyData.RecordAmount();
+		}
+		var panel = GameUI.instance.colonyStatsPanelUI;
+		panel.Activate();
+		panel.SetMode(ColonyStatsPanelUI.Mode.CashMoneyIncome);
+		var income = panel.cashMoneyIncomeUI;
+		float[] month = Points(income.graph);
+		Assert.Equal(28, month.Length);
+		Assert.Equal(new[] { 30f, -12f }, month.Skip(14).Take(2));
+		Assert.Equal(("30", "-12"), (income.vertAxisTopLbl.text, income.vertAxisBottomLbl.text));
+		income.lastYearTgl.isOn = true;
+		float[] year = Points(income.graph);
+		Assert.Equal(48, year.Length);
+		Assert.Equal(new[] { 84f, 42f }, year.Skip(46));
+	}
+
+	[Fact]
+	public void J32_ResearchHistory_RowsOrEmpty()
+	{
+		Player me = TestScene.PlayGame();
+		var panel = GameUI.instance.colonyStatsPanelUI;
+		panel.Activate();
+		panel.SetMode(ColonyStatsPanelUI.Mode.ResearchHistory);
+		var research = panel.researchHistoryUI;
+		Assert.True(research.emptyGrp.activeSelf);
+
+		Game.instance.gameTick = 36600;
+		me.CompleteResearch(TechID.MINING_1, 600);
+		var row = ActiveRows<ColonyStatsPanelResearchHistoryRowUI>(research.rowHolderTfm).Single();
+		Assert.Equal("MINING_1", row.titleLbl.text);
+		Assert.Equal("Took 1:00:00", row.tookLbl.text);
+		Assert.Equal(36000, row.tookTicksTrigger.ticks);
+		Assert.False(research.emptyGrp.activeSelf);
+	}
+
+	[Fact]
+	public void J33_ColonyName_RecordedBlankIgnoredReplayRefused()
+	{
+		Player me = TestScene.PlayGame();
+		var colonyName = GameUI.instance.colonyNameUI;
+		colonyName.ClickStartNameEditing();
+		Assert.True(colonyName.nameIpt.gameObject.activeSelf);
+		colonyName.OnNameEndEdit("  New Haven ");
+		Assert.Equal("New Haven", me.colonyName);
+		Assert.Equal("New Haven", colonyName.nameLbl.text);
+		Assert.IsType<ChangeColonyNameUserCommand>(me.userCommands.Single());
+		Assert.False(colonyName.nameIpt.gameObject.activeSelf);
+
+		colonyName.OnNameEndEdit("   ");
+		Assert.Equal("New Haven", me.colonyName);
+		Assert.Single(me.userCommands);
+
+		typeof(Game).GetProperty("playbackMode").SetValue(Game.instance, Game.PlaybackMode.REPLAY);
+		colonyName.ClickStartNameEditing();
+		Assert.False(colonyName.nameIpt.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void J34_AgeOverview_TitleAndBuildingsOfTheAge()
+	{
+		Player me = TestScene.PlayGame();
+		var panel = GameUI.instance.ageOverviewPanelUI;
+		panel.Activate();
+		panel.ToggleMedievalAge(true);
+		Assert.Equal("LEVEL_2", panel.ageTitleLbl.text);
+		var rows = ActiveRows<AgeOverviewBuildingsRowUI>(panel.rowHolder);
+		Assert.Equal(new[] { "Harbour", "Blast_Furnace", "Monument_Small" }, rows.Select(r => r.titleLbl.text));
+		Assert.Equal("LEVEL_1", GameUI.instance.ageUI.currentAgeLbl.text);
+		me.ageBuildingCountDict[Age.LEVEL_2][BuildingID.Harbour] = 1;
+		GameUI.instance.ageUI.Refresh();
+		Assert.Equal("LEVEL_2", GameUI.instance.ageUI.currentAgeLbl.text);
+	}
+
+	[Fact]
+	public void J35_EnergyOverview_FiguresMilitaryAndScout()
+	{
+		Player me = TestScene.PlayGame();
+		me.energyGenerated = 30f;
+		me.energyPotential = 40f;
+		me.energyBalance = 12f;
+		me.residences.AddRange(new[] { new Building(), new Building(), new Building() });
+		me.residenceUnsatisfactionCount = 1;
+		var panel = GameUI.instance.energyOverviewPanelUI;
+		panel.Activate();
+		Assert.Equal(("12", "2", "1", "30", "40"), (panel.currentEnergyAmountLbl.text, panel.happyResidencesCountLbl.text, panel.unhappyResidencesCountLbl.text, panel.currentEnergyGenRateLbl.text, panel.potentialEnergyGenRateLbl.text));
+		Assert.Equal(0.75f, panel.currentEnergyFillImg.fillAmount);
+		Assert.True(panel.energyRatePartialImg.gameObject.activeSelf);
+		Assert.False(panel.energyRateFullImg.gameObject.activeSelf);
+
+		panel.ClickIncreaseMilitary();
+		Assert.Equal(1, me.militarySize);
+		Assert.IsType<IncreaseMilitarySizeUserCommand>(me.userCommands.Single());
+		Assert.Equal("Military size: 1", panel.militaryHeaderLbl.text);
+
+		panel.ClickScout();
+		Assert.False(panel.gameObject.activeSelf);
+		Assert.Equal(InputManager.InputMode.SCOUT, InputManager.instance.currentInputMode);
+	}
+
+	[Fact]
+	public void J36_Market_PricesMoneyReputationAndFirstHelp()
+	{
+		Player me = TestScene.PlayGame();
+		Game.instance.isMarketEnabled = true;
+		Game.instance.marketData.itemDict[ItemID.STONE] = new MarketItemData { itemTypeId = ItemID.STONE, currentPrice = 4.5f, availabilityType = MarketItemInfo.AvailabilityType.Sell_Only };
+		me.cashMoneyData.AddAmount(250f);
+		me.traderData.AddReputation(150f);
+		ProjectRomeUser.me.hasCheckedMarketPanel = false;
+		var panel = GameUI.instance.marketPanel;
+		panel.Activate();
+		Assert.True(GameUI.instance.topLeftHelpPanelUI.gameObject.activeSelf);
+		Assert.True(ProjectRomeUser.me.hasCheckedMarketPanel);
+
+		panel.marketTgl.mainTgl.isOn = true;
+		var market = panel.marketPanelUI;
+		Assert.True(market.gameObject.activeSelf);
+		var row = ActiveRows<MarketPanelRowUI>(market.rowHolder).Single();
+		Assert.Equal("4.5", row.priceLbl.text);
+		Assert.True(row.sellOnlyGrp.activeSelf);
+		Assert.Equal(("Known", "15"), (market.currentReputationTitleLbl.text, market.commissionRateLbl.text));
+		Assert.Equal(("Trusted", "50", "200"), (market.nextReputationTitleLbl.text, market.nextReputationCurrentAmountLbl.text, market.nextReputationTotalAmountLbl.text));
+		Assert.Equal(0.25f, market.nextReputationProgressSld.value);
+
+		me.traderData.AddReputation(150f);
+		Assert.Equal("Trusted", market.currentReputationTitleLbl.text);
+		me.cashMoneyData.AddAmount(50f);
+		Assert.Contains("300", market.currentMoneyLbl.text);
+	}
+
+	[Fact]
+	public void J37_Contracts_ActiveAndLastTenFinished_RemoveOne()
+	{
+		Player me = TestScene.PlayGame();
+		MarketData market = Game.instance.marketData;
+		market.activeContracts.Add(new MarketContract { uid = 100, title = "Open", expirationTick = 6000 });
+		for (int i = 1; i <= 12; i++)
+		{
+			market.finishedContracts.Add(new MarketContract { uid = i, status = MarketContract.Status.EXPIRED, title = "Done " + i });
+		}
+		var panel = GameUI.instance.marketPanel;
+		panel.Activate();
+		var contracts = panel.contractsPanelUI;
+		Assert.Equal("Open", ActiveRows<MarketPanelContractsRowUI>(contracts.activeRowHolder).Single().nameLbl.text);
+		var finished = ActiveRows<MarketPanelContractsRowUI>(contracts.finishedRowHolder);
+		Assert.Equal(Enumerable.Range(3, 10).Reverse().Select(i => "Done " + i), finished.Select(r => r.nameLbl.text));
+
+		finished[0].ClickRemove();
+		Assert.IsType<RemoveFinishedMarketContractUserCommand>(me.userCommands.Single());
+		Assert.DoesNotContain(market.finishedContracts, c => c.uid == 12);
+		Assert.Equal("Done 11", ActiveRows<MarketPanelContractsRowUI>(contracts.finishedRowHolder).First().nameLbl.text);
+	}
+
+	[Fact]
+	public void J38_Notifications_SoundLabelsTargetAndDismiss()
+	{
+		Player me = TestScene.PlayGame();
+		var mine = new MountainNaturalResourceMine { naturalResourceTypeId = NaturalResourceID.COAL };
+		var tile = Game.instance.floorData.GetFloorTile(new FloorIntVector2(4, 3));
+		mine.occupierData.mainBaseLayer = tile.layers[0];
+		tile.layers[0].occupier = mine;
+		me.ProcessGainedTile(tile);
+		Notification2 notification = me.notifications2.Single();
+
+		int logStart = MasterAudio.log.Count;
+		var row = ResourceSingleton<AssetPoolManager>.Instance.Get<NotificationItemUI>();
+		row.Init(notification);
+		row.Activate(GameUI.instance.transform);
+		Assert.Equal("play Notification_MOUNTAIN_NATURAL_RESOURCE_MINE_AVAILABLE", MasterAudio.log.Skip(logStart).Single());
+		Assert.Equal("Mine site found", row.titleLbl.text);
+		Assert.Equal("A mountain mine site is now in your territory.", row.bodyLbl.text);
+
+		row.OnPointerDown(new PointerEventData { button = PointerEventData.InputButton.Left });
+		Assert.Equal(new Vector3(4f, 3f, 0f), CameraManager.instance.cam.transform.position);
+		row.OnPointerDown(new PointerEventData { button = PointerEventData.InputButton.Right });
+		Assert.Empty(me.notifications2);
+
+		var fixedRow = new GameObject("fixed").AddComponent<FixedNotificationItemUI>();
+		fixedRow.Init(FixedNotificationItemUI.Type.LowStone);
+		Assert.Equal("NaturalResourceID_STONE", fixedRow.iconImg.sprite.name);
+	}
+
+	[Fact]
+	public void J39_ProductionWidgets_IconAmountAndRates()
+	{
+		Player me = TestScene.PlayGame();
+		var info = new BuildingProductionDataInfo { productionTime = 30f };
+		var coal = new BuildingProductionRequirement { itemTypeId = ItemID.COAL, amount = 2 };
+		info.requirements.Add(coal);
+		var iron = new ItemStack(ItemID.IRON, 1);
+		info.outputs.Add(iron);
+
+		var item = new GameObject("item").AddComponent<ProductionItemUI>();
+		item.Init(coal);
+		Assert.Equal(("ItemID_COAL", "2"), (item.iconImg.sprite.name, item.amountLbl.text));
+		item.Init(new BuildingProductionRequirement { naturalResourceTypeId = NaturalResourceID.STONE });
+		Assert.Equal("NaturalResourceID_STONE", item.iconImg.sprite.name);
+		Assert.False(item.amountLbl.gameObject.activeSelf);
+
+		var input = new GameObject("input").AddComponent<ProductionInfoGraphInputItemUI>();
+		input.Activate(info, coal, null);
+		Assert.Equal(("4.0/day", "2"), (input.rateLbl.text, input.amountLbl.text));
+		input.Activate(null, null, new BuildingFuelConsumptionRequirement { itemCategory = Item.Category.WATER, usageRatePerDay = 1.5f });
+		Assert.Equal(("1.5/day", "Category_WATER"), (input.rateLbl.text, input.rateItemIconImg.sprite.name));
+
+		var output = new GameObject("output").AddComponent<ProductionInfoGraphOutputItemUI>();
+		output.Init(BuildingID.Blast_Furnace, info, iron);
+		Assert.Equal(("2.0/day", "x1"), (output.rateLbl.text, output.amountLbl.text));
+	}
+
+	[Fact]
+	public void J47_Tooltip_EntityStatesAndMilitarySection()
+	{
+		TestScene.PlayGame();
+		var tooltip = Tooltip2UI.instance;
+		var workshop = new Building { typeId = BuildingID.Workshop };
+		Game.instance.AddEntity(workshop);
+		tooltip.Activate(workshop, Tooltip2UI.State.DEFAULT);
+		StandIn.Frame();
+		Assert.True(tooltip.content.activeSelf);
+		Assert.Equal("Workshop", tooltip.mainLabel.text);
+		Assert.False(tooltip.subLabel.gameObject.activeSelf);
+
+		var worker = new Unit { isSleeping = true };
+		Game.instance.AddEntity(worker);
+		tooltip.Activate(worker, Tooltip2UI.State.DEFAULT);
+		Assert.Equal("Idle", tooltip.subLabel.text);
+		Game.instance.DestroyEntity(worker);
+		Assert.False(tooltip.content.activeSelf);
+
+		tooltip.Activate(InputSculptState.SculptMode.CORNER, Tooltip2UI.State.INVALID_SCULPT);
+		Assert.Equal("CAN'T SCULPT CORNER", tooltip.mainLabel.text);
+		Assert.Equal(tooltip.invalidColour, tooltip.backgroundImg.color);
+
+		var military = new GameObject("military").AddComponent<TooltipExtraBuildingMilitaryUI>();
+		var status = new GameObject("status").AddComponent<TooltipExtraBuildingStatusUI>();
+		military.activeRowItems.Add(status);
+		military.gameObject.SetActive(false);
+		military.Init(new Building { typeId = BuildingID.Watchtower, constructionData = new BuildingConstructionData() });
+		Assert.True(military.gameObject.activeSelf);
+		Assert.Equal("Under construction", status.statusLbl.text);
+	}
+}
