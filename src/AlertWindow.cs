@@ -8,6 +8,7 @@ public class AlertWindowParams : WindowParams
 	public string title;
 	public string message;
 	public Action yesAction;
+	public bool showBackgroundFade;
 }
 
 /// <summary>
@@ -18,6 +19,7 @@ public class AlertWindow : ProjectRomeWindow
 	public TextMeshProUGUI titleLbl;
 	public TextMeshProUGUI messageLbl;
 	public GameObject yesGrp;
+	public GameObject backgroundFadeGrp;
 
 	AlertWindowParams param;
 
@@ -28,6 +30,7 @@ public class AlertWindow : ProjectRomeWindow
 		titleLbl.text = param.title ?? "";
 		messageLbl.text = param.message ?? "";
 		yesGrp.SetActive(param.yesAction != null);
+		backgroundFadeGrp.SetActive(param.showBackgroundFade);
 		return base.ProcessOpen(parameters);
 	}
 

@@ -4,10 +4,12 @@ using UnityEngine;
 
 /// <summary>
 /// Hands out pooled items by type, reusing a returned one before creating another, and takes
-/// live items back.
+/// live items back. A new item is a copy of the scene's prefab of its type, else a new object.
 /// </summary>
 public class AssetPoolManager : BaseMonoBehaviour
 {
+	public List<AssetPoolItem> prefabs;
+
 	Dictionary<Type, List<AssetPoolItem>> freeItems = new Dictionary<Type, List<AssetPoolItem>>();
 	Dictionary<Type, List<AssetPoolItem>> liveItems = new Dictionary<Type, List<AssetPoolItem>>();
 
@@ -23,10 +25,19 @@ public class AssetPoolManager : BaseMonoBehaviour
 		}
 		else
 		{
-			var go = new GameObject(typeof(T).Name);
-			go.SetActive(false);
-			go.transform.SetParent(transform, false);
-			item = go.AddComponent<T>();
+			T prefab = prefabs.Find(p => p is T) as T;
+			if (prefab != null)
+			{
+				item = Instantiate(prefab, transform);
+				item.gameObject.SetActive(false);
+			}
+			else
+			{
+				var go = new GameObject(typeof(T).Name);
+				go.SetActive(false);
+				go.transform.SetParent(transform, false);
+				item = go.AddComponent<T>();
+			}
 		}
 		item.transform.SetParent(null, false);
 		Items(liveItems, typeof(T)).Add(item);

@@ -44,6 +44,15 @@ public class Codex
 	}
 
 	/// <summary>
+	/// Writes the codex as it ships to DefaultCodex.json under persistentDataPath, for mod makers to
+	/// start from.
+	/// </summary>
+	public void ExportDefaultToJson()
+	{
+		File.WriteAllText(Path.Combine(UnityEngine.Application.persistentDataPath, "DefaultCodex.json"), JsonConvert.SerializeObject(this, jsonSettings));
+	}
+
+	/// <summary>
 	/// The info of the entity kind with the id; null when the codex has none.
 	/// </summary>
 	public T GetInfo<T>(EntityInfo.Type type, int typeId) where T : EntityInfo

@@ -205,6 +205,18 @@ public class CoreManager : BaseMonoBehaviour
 	}
 
 	//---------------------------------------------------------------------------------------------------
+	public void OpenWiki()
+	{
+		UnityEngine.Application.OpenURL(ResourceSingleton<ProjectRomeSettings>.Instance.wikiUrl);
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	public void OpenDiscord()
+	{
+		UnityEngine.Application.OpenURL(ResourceSingleton<ProjectRomeSettings>.Instance.discordUrl);
+	}
+
+	//---------------------------------------------------------------------------------------------------
 	public bool IsInGame()
 	{
 		return mode == Mode.GAME;

@@ -23,6 +23,15 @@ public static class GameTimeExtensions
 	}
 
 	/// <summary>
+	/// The time in hours, minutes and seconds: "1h 05m 09s".
+	/// </summary>
+	public static string FormatGameTime(this int ticks)
+	{
+		var time = System.TimeSpan.FromSeconds(ticks / TICKS_PER_SECOND);
+		return (int)time.TotalHours + "h " + time.ToString(@"mm\m\ ss\s");
+	}
+
+	/// <summary>
 	/// The time as hours, minutes and seconds: "1:05:09".
 	/// </summary>
 	public static string FormatGameTimeShort(this int ticks)

@@ -94,8 +94,8 @@ public class ModBrowserLocalModPanelUI : MonoBehaviour
 
         bool isPublishingPlatform = ResourceSingleton<ProjectRomeSettings>.Instance.platformType == ProjectRomeSettings.PlatformType.STEAM;
 
-        // Built-in mods cannot be published from the My Scenarios tab.
-        if (modEntry.type == ModType.BUILT_IN && tabType == ModBrowserWindow.TabType.MY_SCENARIOS)
+        // Built-in mods cannot be published from the My Mods tab.
+        if (modEntry.type == ModEntry.Type.Core && tabType == ModBrowserWindow.TabType.MyMods)
         {
             isPublishingPlatform = false;
         }

@@ -2,7 +2,6 @@ using System;
 using MiroRix.UI;
 using I2.Loc;
 using TMPro;
-using RenroTro.FriendlyUtils;
 using Newtonsoft.Json;
 using Steamworks;
 using UnityEngine;

@@ -806,7 +806,7 @@ public class ModBrowserWindow : ProjectRomeWindow
             if (tabDict.TryGetValue(param.pageMode, out var tabs))
             {
                 manageTabTgl.gameObject.SetActive(tabs.Contains(TabType.ChooseActive));
-                workshopTabTgl.gameObject.SetActive(tabs.Contains(TabType.Workshop) && ResourceSingleton<ProjectRomeSettings>.Instance.platformType == ProjectRomeSettings.PlatformType.Steam);
+                workshopTabTgl.gameObject.SetActive(tabs.Contains(TabType.Workshop) && ResourceSingleton<ProjectRomeSettings>.Instance.platformType == ProjectRomeSettings.PlatformType.STEAM);
                 myModsTabTgl.gameObject.SetActive(tabs.Contains(TabType.MyMods));
             }
 

@@ -1,4 +1,5 @@
 using System;
+using MiroRix.UI;
 using Steamworks;
 using TMPro;
 using UnityEngine;

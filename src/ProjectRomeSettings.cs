@@ -10,6 +10,32 @@ public class ProjectRomeSettings : BaseMonoBehaviour
 
 	public BuildType buildType = BuildType.Release;
 
+	public enum PlatformType
+	{
+		STEAM,
+		ITCHIO,
+	}
+
+	public PlatformType platformType = PlatformType.STEAM;
+
+	/// <summary>
+	/// The Workshop maps the map browser shows first.
+	/// </summary>
+	public ulong[] featuredWorkshopMapIds = new ulong[0];
+
+	/// <summary>
+	/// The Steam app id of the first DLC.
+	/// </summary>
+	public uint dlc1AppId = 2;
+
+	/// <summary>
+	/// Where the game's servers answer: scores, frontiers, uploads and bug reports.
+	/// </summary>
+	public string serverBaseUrl = "http://127.0.0.1:8085/";
+
+	public string wikiUrl = "https://studio.example/wiki";
+	public string discordUrl = "https://studio.example/discord";
+
 	/// <summary>
 	/// The version of this build; data written by an older build is read according to its own.
 	/// </summary>

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.IO;
+using Steamworks;
 using Newtonsoft.Json;
 using UnityEngine;
 
@@ -16,6 +18,13 @@ public class ProjectRomeUser
 	public bool hasSeenOverlayWatchtowerUpgrade;
 	public bool hasSeenOverlaySurfaceMineUpgrade;
 	public bool hasSeenOverlayShaftMineUnlock;
+	/// <summary>
+	/// The mods last chosen for a game, for a new map and for a multiplayer game, by unique id.
+	/// </summary>
+	public HashSet<string> lastSelectedModIds = new HashSet<string>();
+	public HashSet<string> lastSelectedCreateMapModIds = new HashSet<string>();
+	public HashSet<string> lastSelectedMultiplayerModIds = new HashSet<string>();
+	public HashSet<AchievementID> achievements = new HashSet<AchievementID>();
 
 	static string FilePath => Path.Combine(Application.persistentDataPath, "user.json");
 
@@ -23,6 +32,46 @@ public class ProjectRomeUser
 	public static void Load()
 	{
 		me = File.Exists(FilePath) ? JsonConvert.DeserializeObject<ProjectRomeUser>(File.ReadAllText(FilePath)) : new ProjectRomeUser();
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	public bool IsModLastSelected(ModEntry modEntry) => lastSelectedModIds.Contains(modEntry.GetUniqueId());
+	public bool IsModLastSelectedCreateMap(ModEntry modEntry) => lastSelectedCreateMapModIds.Contains(modEntry.GetUniqueId());
+	public bool IsModLastSelectedMultiplayer(ModEntry modEntry) => lastSelectedMultiplayerModIds.Contains(modEntry.GetUniqueId());
+
+	public void ToggleLastSelectedMod(ModEntry modEntry, bool isOn) => Toggle(lastSelectedModIds, modEntry, isOn);
+	public void ToggleLastSelectedCreateMapMod(ModEntry modEntry, bool isOn) => Toggle(lastSelectedCreateMapModIds, modEntry, isOn);
+	public void ToggleLastSelectedMultiplayerMod(ModEntry modEntry, bool isOn) => Toggle(lastSelectedMultiplayerModIds, modEntry, isOn);
+
+	void Toggle(HashSet<string> modIds, ModEntry modEntry, bool isOn)
+	{
+		if (isOn)
+		{
+			modIds.Add(modEntry.GetUniqueId());
+		}
+		else
+		{
+			modIds.Remove(modEntry.GetUniqueId());
+		}
+		Save();
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// Whether Steam says the player owns the first DLC.
+	/// </summary>
+	public bool HasDLC1()
+	{
+		return SteamApps.BIsDlcInstalled(new AppId_t(ResourceSingleton<ProjectRomeSettings>.Instance.dlc1AppId));
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	public void RegisterAchievement(AchievementID achievementId, int value)
+	{
+		if (achievements.Add(achievementId))
+		{
+			Save();
+		}
 	}
 
 	//---------------------------------------------------------------------------------------------------

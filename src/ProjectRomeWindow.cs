@@ -8,12 +8,12 @@ namespace MiroRix.UI
 	/// </summary>
 	public class ProjectRomeWindow : BaseMonoBehaviour
 	{
-		WindowParams windowParams;
+		System.Action closeFunc;
 
 		//---------------------------------------------------------------------------------------------------
 		internal IEnumerator Open(WindowParams parameters)
 		{
-			windowParams = parameters;
+			closeFunc = parameters?.closeFunc;
 			yield return ProcessOpen(parameters);
 			OnOpenComplete();
 		}
@@ -88,12 +88,19 @@ namespace MiroRix.UI
 
 		//---------------------------------------------------------------------------------------------------
 		/// <summary>
-		/// Closes this window, then runs the closeFunc it was opened with.
+		/// Closes this window, then runs its closeFunc: the one it was opened with, or the one set
+		/// since.
 		/// </summary>
 		protected void CloseSelf()
 		{
 			WindowManager.instance.CloseWindow(this);
-			windowParams?.closeFunc?.Invoke();
+			closeFunc?.Invoke();
+		}
+
+		//---------------------------------------------------------------------------------------------------
+		protected void SetCloseFunc(System.Action closeFunc)
+		{
+			this.closeFunc = closeFunc;
 		}
 	}
 }

@@ -507,22 +507,22 @@ public class ScenarioBrowserPanel : MonoBehaviour
     public void ClickPlay()
     {
         // The single play button always starts at Casual difficulty.
-        this.onPlayScenario?.Invoke(scenarioDetails, ScenarioDifficulty.Casual);
+        this.onPlayScenario?.Invoke(scenarioDetails, ScenarioDifficulty.CASUAL);
     }
 
     public void ClickPlayCasual()
     {
-        this.onPlayScenario?.Invoke(scenarioDetails, ScenarioDifficulty.Casual);
+        this.onPlayScenario?.Invoke(scenarioDetails, ScenarioDifficulty.CASUAL);
     }
 
     public void ClickPlayNormal()
     {
-        this.onPlayScenario?.Invoke(scenarioDetails, ScenarioDifficulty.Normal);
+        this.onPlayScenario?.Invoke(scenarioDetails, ScenarioDifficulty.NORMAL);
     }
 
     public void ClickPlayHard()
     {
-        this.onPlayScenario?.Invoke(scenarioDetails, ScenarioDifficulty.Hard);
+        this.onPlayScenario?.Invoke(scenarioDetails, ScenarioDifficulty.HARD);
     }
 
     /// <summary>

@@ -1,4 +1,6 @@
 public enum ScenarioDifficulty
 {
+	CASUAL,
 	NORMAL,
+	HARD,
 }

@@ -27,6 +27,15 @@ public class ScenarioGame
 
 	public string title;
 	public Type type;
+	/// <summary>
+	/// The version of the build that made the map.
+	/// </summary>
+	public int bundleVersion;
+	/// <summary>
+	/// Whether this build can play the map: it was made by this build or an older one.
+	/// </summary>
+	[JsonIgnore]
+	public bool isValidBundle = true;
 	public ScenarioData scenarioData = new ScenarioData();
 	public ScenarioTerrainData terrainData = new ScenarioTerrainData();
 

@@ -10,7 +10,13 @@ using UnityEngine;
 /// </summary>
 public class ScenarioManager : BaseMonoBehaviour
 {
+	/// <summary>
+	/// The file a map is kept in, in its folder.
+	/// </summary>
+	public const string SCENARIO_FILENAME = "scenario";
+
 	List<ScenarioGame> coreScenarios;
+	List<ScenarioFile> workshopScenarioFiles = new List<ScenarioFile>();
 
 	static string UserScenarioFolder
 	{
@@ -49,6 +55,38 @@ public class ScenarioManager : BaseMonoBehaviour
 	public ScenarioGame GetUserScenario(string filename)
 	{
 		return ScenarioGame.FromJson(File.ReadAllText(Path.Combine(UserScenarioFolder, filename + ".json")));
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// Finds the maps of the kind on disk again: for the Workshop, the installed items that hold a
+	/// map.
+	/// </summary>
+	public void RefreshScenarios(ScenarioGame.Type type)
+	{
+		if (type != ScenarioGame.Type.Workshop)
+		{
+			return;
+		}
+		workshopScenarioFiles.Clear();
+		foreach (ulong id in Steamworks.SteamUGC.GetSubscribedItems())
+		{
+			string folder = ResourceSingleton<WorkshopManager>.Instance.GetWorkshopFolder(new Steamworks.PublishedFileId_t(id));
+			if (File.Exists(Path.Combine(folder, SCENARIO_FILENAME + ".json")))
+			{
+				workshopScenarioFiles.Add(new ScenarioFile { filename = SCENARIO_FILENAME, rootDirectory = folder, publishedFileId = id });
+			}
+		}
+	}
+
+	public IEnumerable<ScenarioFile> GetWorkshopScenarioFiles() => workshopScenarioFiles;
+
+	//---------------------------------------------------------------------------------------------------
+	public ScenarioGame LoadScenarioGame(ScenarioFile scenarioFile)
+	{
+		ScenarioGame scenarioGame = ScenarioGame.FromJson(File.ReadAllText(Path.Combine(scenarioFile.rootDirectory, scenarioFile.filename + ".json")));
+		scenarioGame.isValidBundle = scenarioGame.bundleVersion <= ResourceSingleton<ProjectRomeSettings>.Instance.bundleVersion;
+		return scenarioGame;
 	}
 
 	//---------------------------------------------------------------------------------------------------

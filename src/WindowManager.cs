@@ -4,12 +4,15 @@ using UnityEngine;
 namespace MiroRix.UI
 {
 	/// <summary>
-	/// Opens one window at a time, with overlay windows stacked over it. A window is created from
-	/// its type when it opens and torn down when it closes.
+	/// Opens one window at a time, with overlay windows stacked over it. A window is created when it
+	/// opens, as a copy of the scene's prefab of its type or else from the type, and torn down when
+	/// it closes.
 	/// </summary>
 	public class WindowManager : BaseMonoBehaviour
 	{
 		public static WindowManager instance;
+
+		public List<ProjectRomeWindow> windowPrefabs;
 
 		public ProjectRomeWindow currentWindow { get; private set; }
 		List<ProjectRomeWindow> overlayWindows = new List<ProjectRomeWindow>();
@@ -75,6 +78,11 @@ namespace MiroRix.UI
 		//---------------------------------------------------------------------------------------------------
 		T CreateWindow<T>() where T : ProjectRomeWindow
 		{
+			T prefab = windowPrefabs.Find(p => p is T) as T;
+			if (prefab != null)
+			{
+				return Instantiate(prefab, transform);
+			}
 			var go = new GameObject(typeof(T).Name);
 			go.transform.SetParent(transform, false);
 			return go.AddComponent<T>();

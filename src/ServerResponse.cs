@@ -1,0 +1,9 @@
+/// <summary>
+/// What one of the game's servers answered.
+/// </summary>
+public class ServerResponse
+{
+	public bool isSuccess;
+	public string error;
+	public string text;
+}

@@ -1,0 +1,90 @@
+// Stand-in for the game's servers (frontiers, high scores, multiplayer uploads, bug reports): one
+// small HTTP server on 127.0.0.1 that stores what is posted to a path and serves it back. A POST
+// appends its body to the path's list; a GET answers the list as a JSON array.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+
+namespace Servers
+{
+	public class GameServer
+	{
+		readonly HttpListener listener = new HttpListener();
+		readonly Dictionary<string, List<string>> store = new Dictionary<string, List<string>>();
+
+		/// <summary>Where the server answers, ending with a slash.</summary>
+		public string baseUrl { get; }
+
+		public GameServer()
+		{
+			var probe = new TcpListener(IPAddress.Loopback, 0);
+			probe.Start();
+			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+			probe.Stop();
+			baseUrl = "http://127.0.0.1:" + port + "/";
+			listener.Prefixes.Add(baseUrl);
+		}
+
+		public GameServer Start()
+		{
+			listener.Start();
+			new Thread(Serve) { IsBackground = true }.Start();
+			return this;
+		}
+
+		public void Stop()
+		{
+			listener.Close();
+		}
+
+		/// <summary>What was posted to the path, oldest first.</summary>
+		public List<string> Posted(string path)
+		{
+			lock (store)
+			{
+				return store.TryGetValue(path.Trim('/'), out var list) ? new List<string>(list) : new List<string>();
+			}
+		}
+
+		void Serve()
+		{
+			while (listener.IsListening)
+			{
+				HttpListenerContext context;
+				try
+				{
+					context = listener.GetContext();
+				}
+				catch (Exception)
+				{
+					return;
+				}
+				string path = context.Request.Url.AbsolutePath.Trim('/');
+				string answer;
+				lock (store)
+				{
+					if (!store.TryGetValue(path, out var list))
+					{
+						list = store[path] = new List<string>();
+					}
+					if (context.Request.HttpMethod == "POST")
+					{
+						using (var reader = new StreamReader(context.Request.InputStream))
+						{
+							list.Add(reader.ReadToEnd());
+						}
+					}
+					answer = "[" + string.Join(",", list) + "]";
+				}
+				byte[] bytes = Encoding.UTF8.GetBytes(answer);
+				context.Response.ContentType = "application/json";
+				context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+				context.Response.Close();
+			}
+		}
+	}
+}
