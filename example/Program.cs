@@ -1,8 +1,10 @@
 // The start: does Unity's part and no more. It creates the scene's root objects, lets the engine
 // stand-in run frames, and prints the screen.
 using System;
+using System.Linq;
 using MiroRix.UI;
 using UnityEngine;
+using UnityEngine.UI;
 
 public static class Scene
 {
@@ -10,7 +12,7 @@ public static class Scene
 	public static GameObject[] Build()
 	{
 		var windowManager = new GameObject("WindowManager");
-		windowManager.AddComponent<WindowManager>();
+		GameObject prefabs = BuildPrefabs(windowManager.AddComponent<WindowManager>());
 		var gameUI = new GameObject("GameUI");
 		gameUI.AddComponent<GameUI>();
 		var world = new GameObject("World");
@@ -20,7 +22,46 @@ public static class Scene
 		var coreManager = new GameObject("CoreManager");
 		coreManager.AddComponent<CoreManager>();
 		StandIn.SceneLoaded("Main");
-		return new[] { windowManager, gameUI, world, coreManager };
+		return new[] { prefabs, windowManager, gameUI, world, coreManager };
+	}
+
+	/// <summary>
+	/// The prefabs the window manager and the asset pool copy, with the parts they hold in arrays:
+	/// five rating stars, three featured maps.
+	/// </summary>
+	static GameObject BuildPrefabs(WindowManager windowManager)
+	{
+		var prefabs = new GameObject("Prefabs");
+		prefabs.SetActive(false);
+		ResourceSingleton<AssetPoolManager>.Instance.prefabs.RemoveAll(prefab => prefab == null);
+		var localRow = Prefab<ModBrowserLocalRowUI>(prefabs);
+		localRow.ratingFills = Children<Image>(localRow, 5);
+		ResourceSingleton<AssetPoolManager>.Instance.prefabs.Add(localRow);
+		var modBrowser = Prefab<ModBrowserWindow>(prefabs);
+		modBrowser.modBrowserWorkshopModPanelUI.ratingFills = Children<Image>(modBrowser.modBrowserWorkshopModPanelUI, 5);
+		windowManager.windowPrefabs.Add(modBrowser);
+		var scenarioBrowser = Prefab<ScenarioBrowserWindow>(prefabs);
+		scenarioBrowser.scenarioBrowserPanel.ratingFills = Children<Image>(scenarioBrowser.scenarioBrowserPanel, 5);
+		scenarioBrowser.featuredItemUIs = Children<ScenarioBrowserFeaturedItemUI>(scenarioBrowser, 3);
+		windowManager.windowPrefabs.Add(scenarioBrowser);
+		return prefabs;
+	}
+
+	static T Prefab<T>(GameObject prefabs) where T : Component
+	{
+		var go = new GameObject(typeof(T).Name);
+		go.transform.SetParent(prefabs.transform);
+		return go.AddComponent<T>();
+	}
+
+	static T[] Children<T>(Component owner, int count) where T : Component
+	{
+		return Enumerable.Range(0, count).Select(i =>
+		{
+			var child = new GameObject(typeof(T).Name + i);
+			child.transform.SetParent(owner.transform);
+			return child.AddComponent<T>();
+		}).ToArray();
 	}
 }
 

@@ -34,6 +34,7 @@ public class ModBrowserLocalModPanelUI : MonoBehaviour
     public GameObject publishChangesGrp;
     public Button publishChangesBtn;
     public GameObject unpublishConfirmGrp;
+    public GameObject deleteConfirmGrp;
     public GameObject unpublishedChangesGameObject;
     public GameObject noChangesGameObject;
     public GameObject publishingProgressGameObject;
@@ -150,6 +151,7 @@ public class ModBrowserLocalModPanelUI : MonoBehaviour
 
     void TryDelete()
     {
+        deleteConfirmGrp.SetActive(true);
     }
 
     void ConfirmDelete()
@@ -162,6 +164,7 @@ public class ModBrowserLocalModPanelUI : MonoBehaviour
 
     void CancelDelete()
     {
+        deleteConfirmGrp.SetActive(false);
     }
 
     void SetVisibilityText()

@@ -280,7 +280,6 @@ public class ModBrowserWindow : ProjectRomeWindow
                     }
 
                     var llist = ResourceSingleton<ModManager>.Instance.GetMods();
-                    availableCount += llist.Count;
 
                     for (int i = 0; i < llist.Count; i++)
                     {
@@ -361,7 +360,6 @@ public class ModBrowserWindow : ProjectRomeWindow
                     {
                         var cList = ResourceSingleton<ModManager>.Instance.GetCoreMods();
 
-                        availableCount += cList.Count;
 
                         for (int i = 0; i < cList.Count; i++)
                         {
@@ -481,10 +479,9 @@ public class ModBrowserWindow : ProjectRomeWindow
                     {
                         var entry = list[i];
 
-                        // Matched by mod id against the previous row, which is why ClearMods has
-                        // to run after this check would otherwise lose it. Here selectedLocalRowUI
-                        // still points at the old pooled row during the loop.
-                        var isSelected = selectedLocalRowUI != null && selectedLocalRowUI.modEntry.id == entry.id;
+                        // Matched by the id kept when the row was selected, as ClearMods has
+                        // already dropped the old row.
+                        var isSelected = entry.id == selectedLocalId;
 
                         var w = ResourceSingleton<AssetPoolManager>.Instance.Get<ModBrowserLocalRowUI>();
                         w.Init(entry, isSelected);
@@ -701,6 +698,7 @@ public class ModBrowserWindow : ProjectRomeWindow
         WorkshopManager.onInstallEvent += OnInstallEvent;
         WorkshopManager.onModPublishComplete += WorkshopManagerOnonModPublishComplete;
         WorkshopManager.onModUnpublishComplete += WorkshopManagerOnonModUnpublishComplete;
+        modBrowserLocalModPanelUI.onDeleteMod += LocalModPanel_onDeleteMod;
 
         modBrowserWorkshopModPanelUI.Enable();
     }
@@ -716,6 +714,7 @@ public class ModBrowserWindow : ProjectRomeWindow
         WorkshopManager.onInstallEvent -= OnInstallEvent;
         WorkshopManager.onModPublishComplete -= WorkshopManagerOnonModPublishComplete;
         WorkshopManager.onModUnpublishComplete -= WorkshopManagerOnonModUnpublishComplete;
+        modBrowserLocalModPanelUI.onDeleteMod -= LocalModPanel_onDeleteMod;
 
         modBrowserWorkshopModPanelUI.Disable();
 
@@ -758,6 +757,14 @@ public class ModBrowserWindow : ProjectRomeWindow
     private void WorkshopManagerOnonModPublishComplete(ModEntry arg1, ulong arg2, EResult arg3, bool arg4)
     {
         modBrowserLocalModPanelUI.Refresh();
+    }
+
+    void LocalModPanel_onDeleteMod(ModEntry modEntry)
+    {
+        ResourceSingleton<ModManager>.Instance.DeleteMod(modEntry);
+        modBrowserLocalModPanelUI.gameObject.SetActive(false);
+        selectedLocalId = "";
+        UpdateView(currentTabType);
     }
 
     private void OnSearchCompleted()

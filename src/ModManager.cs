@@ -71,4 +71,14 @@ public class ModManager : BaseMonoBehaviour
 	{
 		return GetMods().Concat(GetWorkshopMods()).Concat(coreMods).FirstOrDefault(mod => mod.GetUniqueId() == uniqueId);
 	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// Deletes a local mod's folder.
+	/// </summary>
+	public void DeleteMod(ModEntry modEntry)
+	{
+		Directory.Delete(modEntry.folder, true);
+		RefreshMods();
+	}
 }

@@ -15,6 +15,8 @@ public static class TestScene
 {
 	public static readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + System.Environment.ProcessId);
 
+	static GameObject[] roots = new GameObject[0];
+
 	public static void Build()
 	{
 		System.Environment.SetEnvironmentVariable("GAME_DATA_PATH", DataPath);
@@ -22,7 +24,11 @@ public static class TestScene
 		{
 			if (old != null) UnityEngine.Object.Destroy(old.gameObject);
 		}
-		Scene.Build();
+		foreach (GameObject old in roots)
+		{
+			UnityEngine.Object.Destroy(old);
+		}
+		roots = Scene.Build();
 		StandIn.Frame();
 	}
 

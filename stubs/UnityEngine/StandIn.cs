@@ -391,6 +391,12 @@ namespace UnityEngine
 				type.Assembly == typeof(StandIn).Assembly ? StandInState(type) : Enumerable.Empty<FieldInfo>());
 			foreach (var f in fields)
 			{
+				// Unity does not serialise dictionaries, sets, queues or delegates: the copy keeps its own.
+				var ft = f.FieldType;
+				if (typeof(Delegate).IsAssignableFrom(ft) || (ft.IsGenericType && ft.GetGenericTypeDefinition() != typeof(List<>)))
+				{
+					continue;
+				}
 				var value = f.GetValue(from);
 				if (value is Object o && map.TryGetValue(o, out var mapped)) value = mapped;
 				else if (value is IList list && (f.FieldType.IsArray || f.FieldType.IsGenericType))
