@@ -682,6 +682,13 @@ public class ModBrowserWindow : ProjectRomeWindow
         modBrowserLocalModPanelUI.Init(rowUI.modEntry, currentTabType);
     }
 
+    void Awake()
+    {
+        manageTabTgl.onValueChanged.AddListener(ClickAvailable);
+        workshopTabTgl.onValueChanged.AddListener(ClickWorkshop);
+        myModsTabTgl.onValueChanged.AddListener(ClickMyMods);
+    }
+
     /// <summary>
     /// Every subscription here has a matching removal in Disable, so a closed window receives no
     /// manager events.
@@ -743,6 +750,8 @@ public class ModBrowserWindow : ProjectRomeWindow
         {
             return;
         }
+        // Answered: the panel's own query of the item must not open it again.
+        queryingWorkshopPublishedFileId = 0;
 
         modBrowserLocalModPanelUI.gameObject.SetActive(false);
         modBrowserWorkshopModPanelUI.gameObject.SetActive(true);

@@ -30,7 +30,10 @@ public class ModEntry
 	public DateTime lastUpdatedDateTime;
 	public DateTime lastUpdatedMetaDateTime;
 
-	public ulong workshopPublishedFileId => metaData != null ? metaData.workshopPublishedFileId : 0;
+	/// <summary>
+	/// The Workshop item: a Workshop mod's own id, else the item the mod was published to (0 for none).
+	/// </summary>
+	public ulong workshopPublishedFileId => type == Type.Workshop ? ulong.Parse(id) : metaData != null ? metaData.workshopPublishedFileId : 0;
 	public int workshopVisibility => metaData != null ? metaData.workshopVisibility : 0;
 	public DateTime lastPublishedDateTime => metaData != null ? metaData.lastPublishedDateTime : DateTime.MinValue;
 
@@ -58,7 +61,12 @@ public class ModEntry
 			metaData = null;
 		}
 		lastUpdatedMetaDateTime = File.Exists(metaFile) ? File.GetLastWriteTimeUtc(metaFile) : DateTime.MinValue;
-		thumbnail = File.Exists(Path.Combine(folder, THUMBNAIL_FILE)) ? new Texture2D(1, 1) { name = id } : null;
+		thumbnail = null;
+		if (File.Exists(Path.Combine(folder, THUMBNAIL_FILE)))
+		{
+			thumbnail = new Texture2D(1, 1) { name = id };
+			thumbnail.LoadImage(File.ReadAllBytes(Path.Combine(folder, THUMBNAIL_FILE)));
+		}
 		lastUpdatedDateTime = Directory.GetFiles(folder, "*", SearchOption.AllDirectories)
 			.Where(file => Path.GetFileName(file) != META_FILE)
 			.Select(File.GetLastWriteTimeUtc).DefaultIfEmpty(lastUpdatedMetaDateTime).Max();

@@ -8,8 +8,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Builds the scene as the example does, after tearing down the one before, and runs its first
-/// frame. The user profile goes to a folder of the test run's own.
+/// Builds the scene as the example does, after tearing down the one before (its pool of rows
+/// too), and runs its first frame. The user profile goes to a folder of the test run's own.
 /// </summary>
 public static class TestScene
 {
@@ -20,7 +20,7 @@ public static class TestScene
 	public static void Build()
 	{
 		System.Environment.SetEnvironmentVariable("GAME_DATA_PATH", DataPath);
-		foreach (Component old in new Component[] { WindowManager.instance, GameUI.instance, CameraManager.instance, CoreManager.instance })
+		foreach (Component old in new Component[] { WindowManager.instance, GameUI.instance, CameraManager.instance, CoreManager.instance, ResourceSingleton<AssetPoolManager>.Instance })
 		{
 			if (old != null) UnityEngine.Object.Destroy(old.gameObject);
 		}

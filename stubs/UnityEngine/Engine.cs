@@ -252,9 +252,24 @@ namespace UnityEngine
 		public int graphicsFormat => 8;
 		public int requestedMipmapLevel { get; set; }
 
-		/// <summary>A valid PNG of the placeholder's size, all transparent.</summary>
+		byte[] loaded;
+
+		/// <summary>Keeps the image's bytes and takes its size from a PNG header (ImageConversion.LoadImage).</summary>
+		public bool LoadImage(byte[] data)
+		{
+			loaded = data;
+			if (data.Length >= 24 && data[1] == 'P' && data[2] == 'N' && data[3] == 'G')
+			{
+				width = data[16] << 24 | data[17] << 16 | data[18] << 8 | data[19];
+				height = data[20] << 24 | data[21] << 16 | data[22] << 8 | data[23];
+			}
+			return true;
+		}
+
+		/// <summary>The image it loaded, else a valid PNG of the placeholder's size, all transparent.</summary>
 		public byte[] EncodeToPNG()
 		{
+			if (loaded != null) return loaded;
 			using (var ms = new MemoryStream())
 			{
 				void Chunk(string type, byte[] data)
