@@ -19,6 +19,7 @@ public static class Scene
 		world.AddComponent<CameraManager>();
 		world.AddComponent<GameRender>();
 		world.AddComponent<InputManager>();
+		world.AddComponent<UIManager>();
 		var coreManager = new GameObject("CoreManager");
 		coreManager.AddComponent<CoreManager>();
 		StandIn.SceneLoaded("Main");

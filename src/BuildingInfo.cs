@@ -1,10 +1,11 @@
 /// <summary>
-/// A kind of building: the age it belongs to.
+/// A kind of building: the age it belongs to, and whether it can be built in this game.
 /// </summary>
 public class BuildingInfo : EntityInfo
 {
 	public BuildingID typeId;
 	public Age age;
+	public bool isAvailable;
 
 	public override string GetName()
 	{

@@ -1,13 +1,19 @@
 using UnityEngine;
 
 /// <summary>
-/// The camera over the world: it can be turned off, and centred on a floor position.
+/// The camera over the world: it can be turned off, and centred on a floor position. The map
+/// camera shows the floor in the map overview: whole at zoom 0, MAX_MAP_ZOOM times closer at 1.
 /// </summary>
 public class CameraManager : BaseMonoBehaviour
 {
 	public static CameraManager instance;
 
 	public Camera cam;
+	public Camera mapCam;
+
+	const float MAX_MAP_ZOOM = 4f;
+	float mapZoomFactor;
+	Vector3 mapFocusPosition;
 
 	//---------------------------------------------------------------------------------------------------
 	void Awake()
@@ -28,5 +34,71 @@ public class CameraManager : BaseMonoBehaviour
 	public void CentreOnFloorPosition(FloorIntVector2 coord)
 	{
 		cam.transform.position = new Vector3(coord.x, coord.y, cam.transform.position.z);
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// Applies the zoom and keeps the map camera over the floor (centred where the view is wider).
+	/// </summary>
+	public void CustomMapCameraUpdate()
+	{
+		FloorData floorData = Game.instance.floorData;
+		mapCam.pixelsPerUnit = Mathf.Min(Camera.pixelWidth / floorData.width, Camera.pixelHeight / floorData.height) * (1f + mapZoomFactor * (MAX_MAP_ZOOM - 1f));
+		Vector3 pos = mapCam.transform.position;
+		mapCam.transform.position = new Vector3(ClampToFloor(pos.x, floorData.width, Camera.pixelWidth), ClampToFloor(pos.y, floorData.height, Camera.pixelHeight), pos.z);
+	}
+
+	float ClampToFloor(float centre, float floorSize, float viewPixels)
+	{
+		float halfView = viewPixels / mapCam.pixelsPerUnit / 2f;
+		return halfView * 2f >= floorSize ? floorSize / 2f : System.Math.Clamp(centre, halfView, floorSize - halfView);
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	public float GetZoomFactor()
+	{
+		return mapZoomFactor;
+	}
+
+	public void SetZoomFactor(float zoomFactor)
+	{
+		mapZoomFactor = System.Math.Clamp(zoomFactor, 0f, 1f);
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// Where the floor position is in the map camera's view, 0 to 1 across and up.
+	/// </summary>
+	public Vector3 GetPosForWorldObj(FloorIntVector2 coord)
+	{
+		return mapCam.WorldToViewportPoint(new Vector3(coord.x, coord.y, 0f));
+	}
+
+	Vector3 MapViewToWorld(Vector2 viewPos)
+	{
+		return mapCam.ScreenToWorldPoint(new Vector3(viewPos.x * Camera.pixelWidth, viewPos.y * Camera.pixelHeight, 0f));
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// Remembers the world position under the point of the map (0 to 1 across and up).
+	/// </summary>
+	public void SetMapFocusPoint(Vector2 viewPos)
+	{
+		mapFocusPosition = MapViewToWorld(viewPos);
+	}
+
+	public void CentreOnMapFocusPosition()
+	{
+		cam.transform.position = new Vector3(mapFocusPosition.x, mapFocusPosition.y, cam.transform.position.z);
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// Pans the map camera so the world under lastPos moves to newPos, as a drag does.
+	/// </summary>
+	public void MoveMapCam(Vector2 newPos, Vector2 lastPos)
+	{
+		mapCam.transform.position += MapViewToWorld(lastPos) - MapViewToWorld(newPos);
 	}
 }

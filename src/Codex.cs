@@ -74,6 +74,21 @@ public class Codex
 		return info != null ? info.itemTypeId : ItemID._NONE;
 	}
 
+	public List<WaterContentInfo> GetWaterContents()
+	{
+		return waterContents;
+	}
+
+	public List<NaturalResourceInfo> GetNaturalResources()
+	{
+		return naturalResources;
+	}
+
+	public IEnumerable<NaturalResourceID> GetNaturalResourceTypeIds()
+	{
+		return naturalResources.Select(info => info.typeId);
+	}
+
 	/// <summary>
 	/// The items, by name.
 	/// </summary>

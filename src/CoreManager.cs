@@ -87,8 +87,8 @@ public class CoreManager : BaseMonoBehaviour
 
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
-	/// A game of the scenario at the difficulty, on its own map, with its players and its victory
-	/// conditions for that difficulty.
+	/// A game of the scenario at the difficulty, on its own map, with its players (each with a
+	/// headquarters at its start) and its victory conditions for that difficulty.
 	/// </summary>
 	public void PlayScenario(ScenarioGame scenarioGame, ScenarioDifficulty difficulty, bool isMultiplayer, string rootDirectory, ulong publishedFileId)
 	{
@@ -100,6 +100,13 @@ public class CoreManager : BaseMonoBehaviour
 		game.victoryData.victoryConditions.AddRange(scenarioGame.scenarioData.GetVictoryConditions(difficulty));
 		scenarioGame.terrainData.CreateFloor(game);
 		CreatePlayers(game, System.Math.Max(1, scenarioGame.scenarioData.players.Count));
+		for (int i = 0; i < scenarioGame.scenarioData.players.Count; i++)
+		{
+			var headquarters = new Headquarters();
+			headquarters.occupierData.mainBaseLayer = game.floorData.GetFloorTile(scenarioGame.scenarioData.players[i].startCoord).layers[0];
+			game.AddEntity(headquarters);
+			game.playerManager.players[i].headquarters = headquarters;
+		}
 		BeginGame(Mode.GAME);
 	}
 

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Linq;
+
 /// <summary>
 /// A whole-number position on the floor grid; also used as a facing, one step along an axis.
 /// </summary>
@@ -20,6 +23,14 @@ public struct FloorIntVector2 : ISerialisable
 		new FloorIntVector2(0, -1),
 		new FloorIntVector2(-1, 0),
 	};
+
+	/// <summary>
+	/// The mean of the positions, rounded to a tile.
+	/// </summary>
+	public static FloorIntVector2 GetCentre(IEnumerable<FloorIntVector2> coords)
+	{
+		return new FloorIntVector2((int)System.Math.Round(coords.Average(coord => coord.x)), (int)System.Math.Round(coords.Average(coord => coord.y)));
+	}
 
 	/// <summary>
 	/// The larger of the two axis distances: cheap, and enough to sort by nearness.

@@ -23,6 +23,7 @@ public class GameUI : BaseMonoBehaviour
 	public ColonyNameUI colonyNameUI;
 	public AgeUI ageUI;
 	public Tooltip2UI tooltip2UI;
+	public MapOverviewPanelUI mapOverviewPanelUI;
 
 	CorePanelUI[] Panels => new CorePanelUI[]
 	{
@@ -35,6 +36,7 @@ public class GameUI : BaseMonoBehaviour
 		ageOverviewPanelUI,
 		ageOverview2PanelUI,
 		energyOverviewPanelUI,
+		mapOverviewPanelUI,
 	};
 
 	//---------------------------------------------------------------------------------------------------
@@ -86,5 +88,18 @@ public class GameUI : BaseMonoBehaviour
 	public void CloseTopLeftHelpPanel()
 	{
 		topLeftHelpPanelUI.Close();
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// The map overview closes: its own Close tells of it (false); a jump from its map asks for it
+	/// to be closed (true).
+	/// </summary>
+	public void CloseMapOverviewPanel(bool isClosingPanel)
+	{
+		if (isClosingPanel)
+		{
+			mapOverviewPanelUI.Close();
+		}
 	}
 }

@@ -1,9 +1,19 @@
 using UnityEngine;
 
 /// <summary>
-/// Art the UI shares.
+/// Art the UI shares, and whether the world is drawn in its map look (the map overview's).
 /// </summary>
 public class GlobalAssetManager : BaseMonoBehaviour
 {
+	public static GlobalAssetManager Instance => ResourceSingleton<GlobalAssetManager>.Instance;
+
 	public Texture2D defaultModThumbnail;
+
+	public bool isMapMode { get; private set; }
+
+	//---------------------------------------------------------------------------------------------------
+	public void ChangeMapMode(bool isMapMode)
+	{
+		this.isMapMode = isMapMode;
+	}
 }

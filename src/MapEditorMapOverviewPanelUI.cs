@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using PathfindingLib.utilities;
 
 /// <summary>
 /// Map overview panel: disables the game camera while open and switches between resource and fish

@@ -74,10 +74,10 @@ public class MapOverviewNaturalResourceIndicatorUI : AssetPoolItem {
 
 			// Players see only their visible amount; the map editor sees the full total. Other
 			// modes leave the text unchanged.
-			if (Game.instance.mode == Game.Mode.DEFAULT) {
+			if (Game.instance.mode == Game.Mode.CORE) {
 				amountLbl.text = naturalResourceGroup.GetVisibleAmount(Player.me).ToString();
             }
-            else if(Game.instance.mode == Game.Mode.MAP_EDITOR) {
+            else if(Game.instance.mode == Game.Mode.EDITOR) {
                 amountLbl.text = naturalResourceGroup.GetTotalAmount().ToString();
             }
 				

@@ -33,6 +33,10 @@ public class MapOverviewNaturalResourceRowUI : AssetPoolItem {
         Refresh();
     }
 
+    void Awake() {
+        indicatorTgl.onValueChanged.AddListener(OnClickIndicatorToggled);
+    }
+
     public override void Activate() {
         base.Activate();
     }

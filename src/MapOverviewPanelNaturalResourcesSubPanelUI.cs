@@ -69,9 +69,9 @@ public class MapOverviewPanelNaturalResourcesSubPanelUI : MapOverviewPanelSubPan
     {
         ClearRows();
 
-        // The unrevealed row is only initialised in tutorial mode; elsewhere it is hidden but is
+        // The unrevealed row is only initialised in a player's game; elsewhere it is hidden but is
         // still refreshed and has its toggle set by the other methods, so it must stay assigned.
-        if (Game.instance.mode == Game.Mode.TUTORIAL)
+        if (Game.instance.mode == Game.Mode.CORE)
         {
             unrevealedNaturalResourceRowUI.Init(this, NaturalResourceID._HIDDEN, true);
         }
@@ -113,9 +113,9 @@ public class MapOverviewPanelNaturalResourcesSubPanelUI : MapOverviewPanelSubPan
     {
         ClearIndicators();
         naturalResourceTypeIds.Clear();
-        // _HIDDEN is queued first and only in tutorial mode, which matches the only mode where its
+        // _HIDDEN is queued first and only in a player's game, which matches the only mode where its
         // row is initialised.
-        if (Game.instance.mode == Game.Mode.TUTORIAL)
+        if (Game.instance.mode == Game.Mode.CORE)
         {
             naturalResourceTypeIds.Add(NaturalResourceID._HIDDEN);
         }
@@ -222,9 +222,9 @@ public class MapOverviewPanelNaturalResourcesSubPanelUI : MapOverviewPanelSubPan
             }
             else
             {
-                // Outside tutorial and map editor modes, codex types draw no discovered markers at
+                // Outside a player's game and the map editor, codex types draw no discovered markers at
                 // all; only the _HIDDEN branch can add markers there.
-                if (Game.instance.mode == Game.Mode.TUTORIAL)
+                if (Game.instance.mode == Game.Mode.CORE)
                 {
                     // Check if discovered
                     if (Player.me.team != null)
@@ -322,7 +322,7 @@ public class MapOverviewPanelNaturalResourcesSubPanelUI : MapOverviewPanelSubPan
 
 
                 }
-                else if (Game.instance.mode == Game.Mode.MAP_EDITOR)
+                else if (Game.instance.mode == Game.Mode.EDITOR)
                 {
                     // The map editor ignores visibility and shows every group and mine of the
                     // toggled type.

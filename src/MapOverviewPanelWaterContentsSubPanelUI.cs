@@ -96,8 +96,8 @@ public class MapOverviewPanelWaterContentsSubPanelUI : MapOverviewPanelSubPanelU
 	void DrawResourceRows () {
 		ClearRows ();
 
-		// The unexplored-spots row is a fixed scene object, only used in story mode.
-		if (Game.instance.mode == Game.Mode.STORY) {
+		// The unexplored-spots row is a fixed scene object, only used in a player's game.
+		if (Game.instance.mode == Game.Mode.CORE) {
 			unrevealedWaterContentSpotsRowUI.Init(this, WaterContentID._HIDDEN, true);
 		} else {
 			unrevealedWaterContentSpotsRowUI.gameObject.SetActive (false);
@@ -139,8 +139,8 @@ public class MapOverviewPanelWaterContentsSubPanelUI : MapOverviewPanelSubPanelU
 
 		waterContentTypeIds.Clear ();
 
-		if (Game.instance.mode == Game.Mode.STORY) {
-			// In story mode _HIDDEN is checked first, so unexplored markers are added before known
+		if (Game.instance.mode == Game.Mode.CORE) {
+			// In a player's game _HIDDEN is checked first, so unexplored markers are added before known
 			// ones.
 			waterContentTypeIds.Add (WaterContentID._HIDDEN);	
 		}
@@ -196,7 +196,7 @@ public class MapOverviewPanelWaterContentsSubPanelUI : MapOverviewPanelSubPanelU
 						}
 					}
 				} else {
-					if (Game.instance.mode == Game.Mode.STORY) {
+					if (Game.instance.mode == Game.Mode.CORE) {
 						if (Player.me.team != null) {
 							// Merges the teammates' sets so a spot seen by several players draws
 							// one marker.
@@ -221,7 +221,7 @@ public class MapOverviewPanelWaterContentsSubPanelUI : MapOverviewPanelSubPanelU
 								}
 							}
 						} else {
-							// Solo story: seen groups draw one marker at the group centre.
+							// Solo game: seen groups draw one marker at the group centre.
 							HashSet<int> visibleWaterContentGroupIdHash;
 							if (Player.me.visibleWaterContentGroupIdDict.TryGetValue (waterContentTypeId, out visibleWaterContentGroupIdHash)) {
 								foreach (int groupId in visibleWaterContentGroupIdHash) {
@@ -251,7 +251,7 @@ public class MapOverviewPanelWaterContentsSubPanelUI : MapOverviewPanelSubPanelU
 							}
 						}
 
-					} else if (Game.instance.mode == Game.Mode.MAP_EDITOR) {
+					} else if (Game.instance.mode == Game.Mode.EDITOR) {
 						// The map editor shows every group regardless of visibility.
 						foreach (WaterContentGroup waterContentGroup in Game.instance.waterContentGroups) {
 							if (waterContentGroup.waterContentTypeId == waterContentTypeId) {

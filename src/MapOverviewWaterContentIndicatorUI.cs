@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using UnityEngine.Assertions;
 
 /// <summary>
 /// Map marker for a known water content spot or group, placed over its world coord.
@@ -43,7 +42,7 @@ public class MapOverviewWaterContentIndicatorUI : AssetPoolItem {
 
 	public override void Deactivate () {
 		waterContent = null;
-		waterContent = null;
+		waterContentGroup = null;
 		base.Deactivate ();
 	}
 

@@ -30,6 +30,10 @@ public class MapOverviewWaterContentRowUI : AssetPoolItem {
 		Refresh ();
 	}
 
+	void Awake () {
+		indicatorTgl.onValueChanged.AddListener (OnClickIndicatorToggled);
+	}
+
 	public override void Activate () {
 		base.Activate ();
 	}

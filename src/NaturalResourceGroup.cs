@@ -18,4 +18,17 @@ public class NaturalResourceGroup
 			? naturalResources.Sum(naturalResource => naturalResource.amount)
 			: 0;
 	}
+
+	public int GetTotalAmount()
+	{
+		return naturalResources.Sum(naturalResource => naturalResource.amount);
+	}
+
+	/// <summary>
+	/// The mean position of its deposits, rounded to a tile.
+	/// </summary>
+	public FloorIntVector2 GetCentreCoord()
+	{
+		return FloorIntVector2.GetCentre(naturalResources.Select(naturalResource => naturalResource.occupierData.mainBaseLayer.coord));
+	}
 }

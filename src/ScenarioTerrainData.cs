@@ -24,7 +24,8 @@ public class ScenarioTerrainData
 	public List<string> rows = new List<string>();
 
 	/// <summary>
-	/// Builds the game's floor from the map, putting each tree, deposit and fish in the game.
+	/// Builds the game's floor from the map, putting each tree, deposit and fish in the game; then
+	/// finds its land masses and its groups of fish and of deposits.
 	/// </summary>
 	public void CreateFloor(Game game)
 	{
@@ -60,6 +61,9 @@ public class ScenarioTerrainData
 				game.AddEntity(entity);
 			}
 		}
+		game.PostCreateTerrain();
+		game.OnProcessWaterContentGroups();
+		game.ForceProcessNaturalGroups();
 	}
 
 	/// <summary>
