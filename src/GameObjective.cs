@@ -12,6 +12,19 @@ public class GameObjective : ISerialisable
 	public event Action onComplete;
 	public event Action onUncomplete;
 
+	/// <summary>
+	/// Marks the objective done or not done; its rows hear of a change.
+	/// </summary>
+	public void SetComplete(bool isComplete)
+	{
+		if (this.isComplete == isComplete)
+		{
+			return;
+		}
+		this.isComplete = isComplete;
+		(isComplete ? onComplete : onUncomplete)?.Invoke();
+	}
+
 	public int Serialise(byte[] buffer, int offset)
 	{
 		offset = DataEncoder.Encode(dialogueId, buffer, offset);

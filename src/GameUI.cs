@@ -23,6 +23,10 @@ public class GameUI : BaseMonoBehaviour
 	public ColonyNameUI colonyNameUI;
 	public AgeUI ageUI;
 	public Tooltip2UI tooltip2UI;
+	public Tutorial1PanelUI tutorial1PanelUI;
+	public EntityInfoPanel2UI entityInfoPanel2UI;
+	public LiveVictoryConditionsPanelUI liveVictoryConditionsPanelUI;
+	public UnityEngine.GameObject topCentreGrp;
 
 	CorePanelUI[] Panels => new CorePanelUI[]
 	{
@@ -35,6 +39,8 @@ public class GameUI : BaseMonoBehaviour
 		ageOverviewPanelUI,
 		ageOverview2PanelUI,
 		energyOverviewPanelUI,
+		tutorial1PanelUI,
+		entityInfoPanel2UI,
 	};
 
 	//---------------------------------------------------------------------------------------------------
@@ -58,6 +64,7 @@ public class GameUI : BaseMonoBehaviour
 		}
 		colonyNameUI.InitGame();
 		ageUI.InitGame();
+		liveVictoryConditionsPanelUI.InitGame();
 	}
 
 	//---------------------------------------------------------------------------------------------------
@@ -68,6 +75,7 @@ public class GameUI : BaseMonoBehaviour
 			panel.UnInitGame();
 		}
 		tooltip2UI.UnInitGame();
+		liveVictoryConditionsPanelUI.UnInitGame();
 		gameObject.SetActive(false);
 	}
 

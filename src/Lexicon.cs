@@ -39,6 +39,12 @@ public static class Lexicon
 	}
 
 	//---------------------------------------------------------------------------------------------------
+	public static string GetTutorialDialogue(TutorialDialogueID dialogueId)
+	{
+		return Term(dialogueId, "", dialogueId.ToString());
+	}
+
+	//---------------------------------------------------------------------------------------------------
 	public static string GetDescription(ScenarioVictoryMeasurementId typeId)
 	{
 		return Term(typeId, "_Description", typeId.ToString());

@@ -49,9 +49,9 @@ public class LiveVictoryConditionsPanelUI : BaseMonoBehaviour
 			// With no saved key the default of 1 opens the panel on first play.
 			SetOpen(PlayerPrefs.GetInt(PP_ISOPEN, 1)==1);
 
-			// The panel only stays visible in networked play; every other network mode hides it
+			// The panel only stays visible in networked play (hosting or joined); offline hides it
 			// here.
-			gameObject.SetActive(Game.instance.networkMode==Game.NetworkMode.NETWORKED);
+			gameObject.SetActive(Game.instance.networkMode!=Game.NetworkMode.Offline);
 		}
 
 		public void UnInitGame() 

@@ -69,6 +69,7 @@ public static class SerialiseFactory
 			case 10: return new ChangeColonyNameUserCommand();
 			case 11: return new IncreaseMilitarySizeUserCommand();
 			case 12: return new RemoveFinishedMarketContractUserCommand();
+			case 13: return new AddPlayerUserCommand();
 			case 108: return new AddBoatTransportRuleUserCommand();
 			case 137: return new AddAlliedTradeTerminalContributionRuleUserCommand();
 			case 139: return new AddAlliedTradeTerminalWithdrawalOrderUserCommand();

@@ -69,7 +69,7 @@ public class Tutorial1PanelUI : CorePanelUI
 					strBld.AppendLine();
 					strBld.Append("<hotkey>Right-click</hotkey> and drag to move camera.");
 					strBld.AppendLine();
-					strBld.Append("<hotkey>Mouse wheel</hotkey>to zoom camera.");
+					strBld.Append("<hotkey>Mouse wheel</hotkey> to zoom camera.");
 					strBld.AppendLine();
 					strBld.Append("<hotkey>Middle mouse button</hotkey> to tilt the camera.");
 					strBld.AppendLine();
@@ -102,7 +102,7 @@ public class Tutorial1PanelUI : CorePanelUI
 			strBld.AppendLine();
 			strBld.Append("<hotkey>Right-click</hotkey> and drag to move camera.");
 			strBld.AppendLine();
-			strBld.Append("<hotkey>Mouse wheel</hotkey>to zoom camera.");
+			strBld.Append("<hotkey>Mouse wheel</hotkey> to zoom camera.");
 			strBld.AppendLine();
 			strBld.Append("<hotkey>Middle mouse button</hotkey> to tilt the camera.");
 			strBld.AppendLine();

@@ -6,6 +6,10 @@ using System.Collections.Generic;
 public class VictoryData
 {
 	public List<ScenarioVictoryConditionInfo> victoryConditions = new List<ScenarioVictoryConditionInfo>();
+	/// <summary>
+	/// A networked match's conditions in groups, as its host set them; null otherwise.
+	/// </summary>
+	public List<ScenarioVictoryConditionGroup> victoryConditionGroups;
 
 	/// <summary>
 	/// A player who meets every condition, alone or with its team, has won; the tick is recorded
