@@ -24,6 +24,10 @@ public class GameUI : BaseMonoBehaviour
 	public AgeUI ageUI;
 	public Tooltip2UI tooltip2UI;
 	public MapOverviewPanelUI mapOverviewPanelUI;
+	public Tutorial1PanelUI tutorial1PanelUI;
+	public EntityInfoPanel2UI entityInfoPanel2UI;
+	public LiveVictoryConditionsPanelUI liveVictoryConditionsPanelUI;
+	public UnityEngine.GameObject topCentreGrp;
 
 	CorePanelUI[] Panels => new CorePanelUI[]
 	{
@@ -37,6 +41,8 @@ public class GameUI : BaseMonoBehaviour
 		ageOverview2PanelUI,
 		energyOverviewPanelUI,
 		mapOverviewPanelUI,
+		tutorial1PanelUI,
+		entityInfoPanel2UI,
 	};
 
 	//---------------------------------------------------------------------------------------------------
@@ -60,6 +66,7 @@ public class GameUI : BaseMonoBehaviour
 		}
 		colonyNameUI.InitGame();
 		ageUI.InitGame();
+		liveVictoryConditionsPanelUI.InitGame();
 	}
 
 	//---------------------------------------------------------------------------------------------------
@@ -70,6 +77,7 @@ public class GameUI : BaseMonoBehaviour
 			panel.UnInitGame();
 		}
 		tooltip2UI.UnInitGame();
+		liveVictoryConditionsPanelUI.UnInitGame();
 		gameObject.SetActive(false);
 	}
 
