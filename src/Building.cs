@@ -18,6 +18,8 @@ public class Building : Structure, ISerialisable
 	public BuildingDeconstructionData deconstructionData;
 	public BuildingAlliedTradeTerminalData alliedTradeTerminalData;
 	public BuildingProductionData productionData;
+	public BuildingTradeTerminalData tradeTerminalData;
+	public BuildingPortData portData;
 	public BuildingPriorityLayersData priorityLayersData;
 	public BuildingPortExpeditionData portExpeditionData;
 	public List<EntityDataComponent> dataComponents = new List<EntityDataComponent>();

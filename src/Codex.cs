@@ -16,6 +16,7 @@ public class Codex
 	/// </summary>
 	public List<BuildingID> surfaceMinerBuildings = new List<BuildingID>();
 	public List<BuildingID> shaftMinerBuildings = new List<BuildingID>();
+	public CodexPlayerInfo playerInfo = new CodexPlayerInfo();
 	public CodexMarketInfo marketInfo = new CodexMarketInfo();
 	public List<BuildingInfo> buildings = new List<BuildingInfo>();
 	public List<FloraInfo> floras = new List<FloraInfo>();
@@ -80,6 +81,14 @@ public class Codex
 	public List<ResourceInfo> GetAlphabeticalResources()
 	{
 		return resources.OrderBy(info => info.GetName(), StringComparer.CurrentCulture).ToList();
+	}
+
+	/// <summary>
+	/// The item types, by name.
+	/// </summary>
+	public IEnumerable<ItemID> GetAlphabeticalItemTypes()
+	{
+		return GetAlphabeticalResources().Select(info => info.typeId);
 	}
 
 	/// <summary>

@@ -41,7 +41,7 @@ public class EntityTransportConnectionItemRuleRowUI : AssetPoolItem, IPointerEnt
     //========================================================
 
     private void OnRemove(){
-        
+        rule.vehicleStop.RemoveTransportRule(rule.itemTypeId, rule.type);
     }
 
     //========================================================

@@ -57,6 +57,19 @@ public static class GameTimeExtensions
 		return Wordy(UnityEngine.Mathf.RoundToInt(seconds), "second");
 	}
 
+	/// <summary>
+	/// The time in words, each unit that is not zero, then the suffix: "1 hour 5 minutes 9 seconds".
+	/// </summary>
+	public static string FormatGameTimeWordy(this int ticks, string suffix = "")
+	{
+		var time = System.TimeSpan.FromSeconds(ticks / TICKS_PER_SECOND);
+		var words = new System.Collections.Generic.List<string>();
+		if (time.TotalHours >= 1) words.Add(Wordy((int)time.TotalHours, "hour"));
+		if (time.Minutes > 0) words.Add(Wordy(time.Minutes, "minute"));
+		if (time.Seconds > 0 || words.Count == 0) words.Add(Wordy(time.Seconds, "second"));
+		return string.Join(" ", words) + suffix;
+	}
+
 	static string Wordy(int amount, string unit)
 	{
 		return amount + " " + unit + (amount == 1 ? "" : "s");

@@ -23,6 +23,8 @@ public class GameUI : BaseMonoBehaviour
 	public ColonyNameUI colonyNameUI;
 	public AgeUI ageUI;
 	public Tooltip2UI tooltip2UI;
+	public UITooltip2UI uiTooltip2UI;
+	public EntityInfoPanel2UI entityInfoPanel2UI;
 
 	CorePanelUI[] Panels => new CorePanelUI[]
 	{
@@ -35,6 +37,7 @@ public class GameUI : BaseMonoBehaviour
 		ageOverviewPanelUI,
 		ageOverview2PanelUI,
 		energyOverviewPanelUI,
+		entityInfoPanel2UI,
 	};
 
 	//---------------------------------------------------------------------------------------------------

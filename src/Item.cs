@@ -5,6 +5,10 @@ public class Item : Entity
 {
 	public ItemID typeId;
 	public Building destinationBuilding;
+	/// <summary>
+	/// The link the item takes next on its way; null when it has none.
+	/// </summary>
+	public TransportConnection nextTransportConnection;
 
 	protected override int typeIdValue
 	{

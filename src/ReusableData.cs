@@ -34,6 +34,32 @@ public static class ReusableData
 		directionsLists.Push(list);
 	}
 
+	static Stack<List<Item>> itemLists = new Stack<List<Item>>();
+
+	public static List<Item> GetItemList()
+	{
+		return itemLists.Count > 0 ? itemLists.Pop() : new List<Item>();
+	}
+
+	public static void Release(List<Item> list)
+	{
+		list.Clear();
+		itemLists.Push(list);
+	}
+
+	static Stack<List<ItemStack>> itemStackLists = new Stack<List<ItemStack>>();
+
+	public static List<ItemStack> GetItemStackList()
+	{
+		return itemStackLists.Count > 0 ? itemStackLists.Pop() : new List<ItemStack>();
+	}
+
+	public static void Release(List<ItemStack> list)
+	{
+		list.Clear();
+		itemStackLists.Push(list);
+	}
+
 	public static string FormatString(string format, params object[] args)
 	{
 		return string.Format(format, args);

@@ -17,6 +17,16 @@ public class TransportConnection
 	public Type type;
 	public Entity start;
 	public Entity end;
+	/// <summary>
+	/// The journey time in ticks, the same for every item, once a vehicle has made the journey.
+	/// </summary>
+	public int cost;
+	public bool hasRecordedCost;
+
+	public int GetCost(ItemID itemTypeId)
+	{
+		return cost;
+	}
 
 	public Flag GetStartFlag()
 	{

@@ -38,6 +38,29 @@ public class VehicleStop
 		onTransportRulesUpdated?.Invoke(this);
 	}
 
+	/// <summary>
+	/// A whitelist left empty is dropped: every item is allowed again.
+	/// </summary>
+	public void RemoveTransportRule(ItemID itemTypeId, TransportRuleType transportRuleType)
+	{
+		switch (transportRuleType)
+		{
+			case TransportRuleType.BLACKLIST_FULL:
+				bannedFullItemTypeIds.Remove(itemTypeId);
+				break;
+			case TransportRuleType.BLACKLIST_EXCEPTSTORAGE:
+				bannedExceptStorageItemTypeIds.Remove(itemTypeId);
+				break;
+			case TransportRuleType.WHITELIST_FULL:
+				if (allowedFullItemTypeIds != null && allowedFullItemTypeIds.Remove(itemTypeId) && allowedFullItemTypeIds.Count == 0) allowedFullItemTypeIds = null;
+				break;
+			case TransportRuleType.WHITELIST_ONLY_STORAGE:
+				if (allowedOnlyStorageItemTypeIds != null && allowedOnlyStorageItemTypeIds.Remove(itemTypeId) && allowedOnlyStorageItemTypeIds.Count == 0) allowedOnlyStorageItemTypeIds = null;
+				break;
+		}
+		onTransportRulesUpdated?.Invoke(this);
+	}
+
 
 	public List<TransportConnection> outgoingTransportConnections = new List<TransportConnection>();
 
