@@ -1,0 +1,199 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class J43_J46_EntityPanelsTests
+{
+	/// <summary>A part of the entity info panel, opened in the running game.</summary>
+	static T SubPanel<T>() where T : Component
+	{
+		GameUI.instance.entityInfoPanel2UI.Activate();
+		var go = new GameObject(typeof(T).Name);
+		go.transform.SetParent(GameUI.instance.entityInfoPanel2UI.transform);
+		return go.AddComponent<T>();
+	}
+
+	static T Pooled<T>() where T : AssetPoolItem
+	{
+		return ResourceSingleton<AssetPoolManager>.Instance.Get<T>();
+	}
+
+	static float[] Points(ChartAndGraph.GraphChartBase graph)
+	{
+		return graph.DataSource.GetCategory("Data1").points.Select(p => p.y).ToArray();
+	}
+
+	static string[] Icons(Transform grid)
+	{
+		return grid.GetComponentsInChildren<ItemStorageUI>().Where(c => c.transform.parent == grid)
+			.Select(icon => icon.iconImg.sprite.name + " x" + icon.amountLbl.text).ToArray();
+	}
+
+	static Item Cargo(ItemID itemTypeId, Building nextEnd)
+	{
+		return new Item { typeId = itemTypeId, nextTransportConnection = new TransportConnection { end = nextEnd } };
+	}
+
+	[Fact]
+	public void J43_ProductionStats_DayWeekMonthGraphAndBar()
+	{
+		TestScene.PlayGame();
+		var building = new Building { productionData = new BuildingProductionData() };
+		building.productionData.optimalItemProductionRateDayHistories[ItemID.IRON] = new Queue<float>(new[] { 0.5f, 1.5f });
+		building.productionData.optimalItemProductionRateWeekHistories[ItemID.IRON] = new Queue<float>(new[] { 0.5f, 0.75f, 1f });
+		building.productionData.optimalItemProductionRateMonthHistories[ItemID.IRON] = new Queue<float>(new[] { 0.4f });
+		var stats = SubPanel<EntityBuildingProductionStatsUI>();
+		stats.Init(building);
+
+		float[] day = Points(stats.graph);
+		Assert.Equal(24, day.Length);
+		Assert.Equal(new float[22], day.Take(22));
+		Assert.Equal(new[] { 0.5f, 1.5f }, day.Skip(22));
+		Assert.Equal(("1.5", "24 hours ago", "100"), (stats.vertAxisTopLbl.text, stats.horAxisLeftLbl.text, stats.productivityLbl.text));
+		Assert.Equal(1f, stats.productivityFillImg1.fillAmount);
+
+		stats.ClickViewModeLastWeek(true);
+		Assert.Equal(new[] { 0f, 0f, 0f, 0f, 0.5f, 0.75f, 1f }, Points(stats.graph));
+		Assert.Equal(("1.0", "0.5", "7 days ago", "75"), (stats.vertAxisTopLbl.text, stats.vertAxisMiddleLbl.text, stats.horAxisLeftLbl.text, stats.productivityLbl.text));
+
+		stats.ClickViewModeLastMonth(true);
+		stats.ClickViewModeLastDay(false);
+		float[] month = Points(stats.graph);
+		Assert.Equal(28, month.Length);
+		Assert.Equal(0.4f, month.Last());
+		Assert.Equal(("30 days ago", "40"), (stats.horAxisLeftLbl.text, stats.productivityLbl.text));
+		Assert.Equal(0.4f, stats.productivityFillImg2.fillAmount);
+	}
+
+	[Fact]
+	public void J44_RunningCostRow_AmountsAndSelectUnlessEngaged()
+	{
+		TestScene.PlayGame();
+		Game.instance.gameTick = 600;
+		var contract = new MarketContract { expirationTick = 3000 };
+		var runningCost = new RunningCost { cost = new ItemStack(ItemID.IRON, 50), currentAmount = 30, amountNeeded = 20 };
+		var terminal = new Building { tradeTerminalData = new BuildingTradeTerminalData() };
+		var sidePanel = SubPanel<EntityInfoSelectMarketContractSidePanelUI>();
+		var row = Pooled<EntityInfoSelectMarketContractRunningCostRowUI>();
+		row.Init(sidePanel, terminal, contract, runningCost);
+
+		Assert.Equal("ItemID_IRON", row.iconImg.sprite.name);
+		Assert.Equal(("30", "50", "120.0"), (row.currentAmountLbl.text, row.targetAmountLbl.text, row.avgItemRateLbl.text));
+		Assert.True(row.selectBtn.gameObject.activeSelf);
+		row.ClickSelect();
+		Assert.Same(row, sidePanel.selectedRowUI);
+
+		terminal.tradeTerminalData.engagedMarketContractDict[ItemID.IRON] = contract;
+		row.Init(sidePanel, terminal, contract, runningCost);
+		Assert.False(row.selectBtn.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void J45_BoatCargo_UnloadLoadOnBoardAndRedraws()
+	{
+		TestScene.PlayGame();
+		var port = new Building();
+		var boat = new TransportBoat();
+		boat.storageData.capacity = 10;
+		boat.storageData.storedItems.AddRange(new[] { Cargo(ItemID.IRON, port), Cargo(ItemID.COAL, new Building()), Cargo(ItemID.IRON, port) });
+		var stone = Cargo(ItemID.STONE, null);
+		boat.storageData.destinedItems.Add(stone);
+		var cargo = SubPanel<EntityTransportBoatStorageUI>();
+		cargo.Init(boat);
+
+		Assert.Equal("3/10", cargo.capacityLbl.text);
+		Assert.Equal(90.6f, cargo.capacityBar.rectTransform.sizeDelta.x, 3);
+		Assert.False(cargo.unloadingStorageGrp.activeSelf);
+		Assert.False(cargo.loadingStorageGrp.activeSelf);
+		Assert.Equal("On board (3)", cargo.mainStorageLbl.text);
+		Assert.Equal(new[] { "ItemID_IRON x2", "ItemID_COAL x1" }, Icons(cargo.mainItemGridTfm));
+
+		boat.SetDockedPort(port);
+		Assert.True(cargo.unloadingStorageGrp.activeSelf);
+		Assert.Equal("Unloading here (2)", cargo.unloadingStorageLbl.text);
+		Assert.Equal(new[] { "ItemID_IRON x2" }, Icons(cargo.unloadingItemGridTfm));
+		Assert.Equal("Loading (1)", cargo.loadingStorageLbl.text);
+		Assert.Equal(new[] { "ItemID_STONE x1" }, Icons(cargo.loadingItemGridTfm));
+
+		boat.storageData.AddItem(stone);
+		Assert.Equal("4/10", cargo.capacityLbl.text);
+		Assert.True(cargo.loadingEmptyGrp.activeSelf);
+		Assert.Equal(("Loading (0)", "On board (4)"), (cargo.loadingStorageLbl.text, cargo.mainStorageLbl.text));
+		Assert.Equal(3, Icons(cargo.mainItemGridTfm).Length);
+
+		cargo.Close();
+		boat.SetDockedPort(null);
+		Assert.True(cargo.unloadingStorageGrp.activeSelf);
+	}
+
+	[Fact]
+	public void J46_RouteStop_StatusJourneyMoveRemoveAndItemRules()
+	{
+		TestScene.PlayGame();
+		var harbour = new Building { typeId = BuildingID.Harbour, portData = new BuildingPortData() };
+		var boat = new TransportBoat { targetPort = harbour, progress = 0.4f };
+		var stops = Enumerable.Range(1, 3).Select(uid => new VehicleStop { uid = uid, building = harbour }).ToList();
+		VehicleStop stop = stops[0];
+		var connection = new TransportConnection { type = TransportConnection.Type.SEA, uid = 7, start = harbour, end = harbour, cost = 750 };
+		stop.outgoingTransportConnections.Add(connection);
+		boat.modifyingVehicleStops.AddRange(stops);
+		boat.currentVehicleStop = stop;
+		harbour.portData.queuedBoats.AddRange(new[] { new TransportBoat(), boat });
+		var row = Pooled<EntityTransportVehicleStopsRowUI>();
+		row.Init(boat, null, stop, 0, 3, false, false);
+		row.Activate(GameUI.instance.transform);
+
+		Assert.Equal(("A", "Harbour", "Queueing: number 2 in line"), (row.letterLbl.text, row.mainLbl.text, row.stopStatusLbl.text));
+		Assert.Equal(0f, row.currentStopProgressImg.fillAmount);
+		Assert.True(row.currentIndicatorGrp.activeSelf);
+		Assert.Equal("?", row.journeyTimeLbl.text);
+
+		connection.hasRecordedCost = true;
+		boat.storageData.storedItems.Add(Cargo(ItemID.IRON, harbour));
+		boat.SetDockedPort(harbour);
+		row.Refresh();
+		Assert.Equal(("1 minute 15 seconds", "Docked: unloading 1, loading 0"), (row.journeyTimeLbl.text, row.stopStatusLbl.text));
+
+		row.SetModifying(true);
+		Assert.Equal((false, true, true, false), (row.moveUpBtn.gameObject.activeSelf, row.moveDownBtn.gameObject.activeSelf, row.removeBtn.gameObject.activeSelf, row.journeyTimeGrp.activeSelf));
+		row.ClickMoveUp();
+		Assert.Equal(stops, boat.modifyingVehicleStops);
+		row.ClickMoveDown();
+		Assert.Equal(new[] { 2, 1, 3 }, boat.modifyingVehicleStops.Select(s => s.uid));
+		row.ClickRemove();
+		Assert.Equal(new[] { 2, 3 }, boat.modifyingVehicleStops.Select(s => s.uid));
+
+		var tooltip = GameUI.instance.uiTooltip2UI;
+		Assert.True(row.defaultAllItemsGrp.activeSelf);
+		row.defaultAllItemsRowUI.OnPointerEnter(null);
+		Assert.Equal(("_ALL_ITEMS", "All items are loaded and unloaded at this stop."), (tooltip.titleLbl.text, tooltip.bodyLbl.text));
+		stop.AddTransportRule(ItemID.COAL, TransportRuleType.BLACKLIST_EXCEPTSTORAGE);
+		Assert.False(row.defaultAllItemsGrp.activeSelf);
+		var ruleRow = row.itemRulesRowHolder.GetComponentsInChildren<EntityTransportConnectionRuleRowUI>().Single();
+		Assert.Equal((false, true), (ruleRow.blacklistFullImg.activeSelf, ruleRow.blacklistStorageImg.activeSelf));
+		ruleRow.OnPointerEnter(null);
+		Assert.Equal("COAL is not loaded or unloaded at this stop, except for storage.", tooltip.bodyLbl.text);
+		ruleRow.OnPointerExit(null);
+		Assert.False(tooltip.gameObject.activeSelf);
+
+		row.ClickAddItemRule();
+		var infoPanel = GameUI.instance.entityInfoPanel2UI;
+		Assert.Equal((boat, stop, true), (infoPanel.sidePanelBoat, infoPanel.sidePanelVehicleStop, infoPanel.isSidePanelModifying));
+
+		stop.AddTransportRule(ItemID.IRON, TransportRuleType.WHITELIST_FULL);
+		var itemRuleRow = Pooled<EntityTransportConnectionItemRuleRowUI>();
+		itemRuleRow.Init(new TransportConnectionRule { type = TransportRuleType.WHITELIST_FULL, itemTypeId = ItemID.IRON, vehicleStop = stop });
+		Assert.Equal("IRON", itemRuleRow.mainLbl.text);
+		itemRuleRow.OnPointerEnter(null);
+		Assert.Equal(("IRON", "Only allowed items such as IRON are loaded or unloaded at this stop."), (tooltip.titleLbl.text, tooltip.bodyLbl.text));
+		itemRuleRow.ClickRemove();
+		Assert.Null(stop.allowedFullItemTypeIds);
+		Assert.Single(row.itemRulesRowHolder.GetComponentsInChildren<EntityTransportConnectionRuleRowUI>());
+
+		var connectionRow = Pooled<EntityTransportConnectionsRowUI>();
+		connectionRow.Init(connection);
+		connectionRow.Refresh();
+		Assert.Equal("SEA 7: 0 -> 0", connectionRow.nameLabel.text);
+	}
+}
