@@ -28,6 +28,7 @@ public class GameUI : BaseMonoBehaviour
 	public EntityInfoPanel2UI entityInfoPanel2UI;
 	public LiveVictoryConditionsPanelUI liveVictoryConditionsPanelUI;
 	public UnityEngine.GameObject topCentreGrp;
+	public UITooltip2UI uiTooltip2UI;
 
 	CorePanelUI[] Panels => new CorePanelUI[]
 	{
