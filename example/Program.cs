@@ -14,7 +14,9 @@ public static class Scene
 		var windowManager = new GameObject("WindowManager");
 		GameObject prefabs = BuildPrefabs(windowManager.AddComponent<WindowManager>());
 		var gameUI = new GameObject("GameUI");
-		gameUI.AddComponent<GameUI>();
+		// The challenge panel's three tier rows, as the scene holds them.
+		ChallengePanelUI challengePanelUI = gameUI.AddComponent<GameUI>().challengePanelUI;
+		challengePanelUI.rowUIs = Children<ChallengePanelUIChallengeAchievementRowUI>(challengePanelUI, 3);
 		var world = new GameObject("World");
 		world.AddComponent<CameraManager>();
 		world.AddComponent<GameRender>();

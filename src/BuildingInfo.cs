@@ -5,6 +5,10 @@ public class BuildingInfo : EntityInfo
 {
 	public BuildingID typeId;
 	public Age age;
+	/// <summary>
+	/// How many of it a player may have; 0 for no limit.
+	/// </summary>
+	public int maxAmount;
 
 	public override string GetName()
 	{

@@ -71,8 +71,13 @@ public class CoreManager : BaseMonoBehaviour
 	{
 		Game game = NewGame(Game.Mode.CORE);
 		game.mapGenerationSettings = settings;
+		game.settings.seed = settings.seed;
 		game.activeFrontierId = frontierId ?? "";
 		game.networkMode = isMultiplayer ? Game.NetworkMode.Host : Game.NetworkMode.Offline;
+		if (isMultiplayer)
+		{
+			game.multiplayerGameSettings = new MultiplayerGameSettings { gameId = System.Guid.NewGuid().ToString("N") };
+		}
 		game.activeModIds = new List<string>(modIds ?? new List<string>());
 		game.activeModInstances = game.activeModIds.Select(id => new ModInstance { id = id }).ToList();
 		if (settings.tickLimit > 0)
@@ -94,6 +99,11 @@ public class CoreManager : BaseMonoBehaviour
 	{
 		Game game = NewGame(Game.Mode.CORE);
 		game.networkMode = isMultiplayer ? Game.NetworkMode.Host : Game.NetworkMode.Offline;
+		if (isMultiplayer)
+		{
+			game.multiplayerGameSettings = new MultiplayerGameSettings { gameId = System.Guid.NewGuid().ToString("N"), scenarioName = scenarioGame.title };
+		}
+		game.currentGameplayScenarioGame = scenarioGame;
 		game.scenarioData = scenarioGame.scenarioData;
 		game.scenarioData.difficulty = difficulty;
 		game.publishedFileId = publishedFileId;
@@ -114,6 +124,7 @@ public class CoreManager : BaseMonoBehaviour
 		ScenarioGame scenarioGame = ResourceSingleton<ScenarioManager>.Instance.GetUserScenario(filename);
 		scenarioGame.type = type;
 		PlayScenario(scenarioGame, difficulty, false, null, 0);
+		Game.instance.isScenarioTest = true;
 		settings.Apply(Game.instance);
 	}
 

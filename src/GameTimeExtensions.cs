@@ -57,6 +57,19 @@ public static class GameTimeExtensions
 		return Wordy(UnityEngine.Mathf.RoundToInt(seconds), "second");
 	}
 
+	/// <summary>
+	/// Hours, minutes and seconds in words, leaving out the parts that are 0.
+	/// </summary>
+	public static string FormatGameTimeWordy(this int ticks)
+	{
+		var time = System.TimeSpan.FromSeconds(ticks / TICKS_PER_SECOND);
+		var parts = new System.Collections.Generic.List<string>();
+		if ((int)time.TotalHours > 0) parts.Add(Wordy((int)time.TotalHours, "hour"));
+		if (time.Minutes > 0) parts.Add(Wordy(time.Minutes, "minute"));
+		if (time.Seconds > 0 || parts.Count == 0) parts.Add(Wordy(time.Seconds, "second"));
+		return string.Join(" ", parts);
+	}
+
 	static string Wordy(int amount, string unit)
 	{
 		return amount + " " + unit + (amount == 1 ? "" : "s");

@@ -23,6 +23,11 @@ public class GameUI : BaseMonoBehaviour
 	public ColonyNameUI colonyNameUI;
 	public AgeUI ageUI;
 	public Tooltip2UI tooltip2UI;
+	public InfoPanelUI infoPanelUI;
+	public ChallengePanelUI challengePanelUI;
+	public TechResearchOverview2PanelUI techResearchOverview2PanelUI;
+	public ConstructionPanelUI constructionPanelUI;
+	public UnityEngine.UI.RawImage debugMainDetailTextureImg;
 
 	CorePanelUI[] Panels => new CorePanelUI[]
 	{
@@ -35,6 +40,10 @@ public class GameUI : BaseMonoBehaviour
 		ageOverviewPanelUI,
 		ageOverview2PanelUI,
 		energyOverviewPanelUI,
+		infoPanelUI,
+		challengePanelUI,
+		techResearchOverview2PanelUI,
+		constructionPanelUI,
 	};
 
 	//---------------------------------------------------------------------------------------------------
@@ -86,5 +95,17 @@ public class GameUI : BaseMonoBehaviour
 	public void CloseTopLeftHelpPanel()
 	{
 		topLeftHelpPanelUI.Close();
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	public void SetDebugMainDetailTexture(UnityEngine.Texture2D texture)
+	{
+		debugMainDetailTextureImg.texture = texture;
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	public void SetDebugMainDetailTextureVis(bool isVisible)
+	{
+		debugMainDetailTextureImg.gameObject.SetActive(isVisible);
 	}
 }

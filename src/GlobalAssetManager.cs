@@ -1,9 +1,53 @@
 using UnityEngine;
 
 /// <summary>
-/// Art the UI shares.
+/// Art the UI shares, and the art a game loads: the main detail texture of the terrain.
 /// </summary>
 public class GlobalAssetManager : BaseMonoBehaviour
 {
+	const int MAIN_DETAIL_TEXTURE_SIZE = 1024;
+
 	public Texture2D defaultModThumbnail;
+	/// <summary>
+	/// How often the main texture has been deleted to be read back.
+	/// </summary>
+	public int debugCount;
+
+	Texture2D mainDetailTexture;
+
+	//---------------------------------------------------------------------------------------------------
+	public void InitGame()
+	{
+		mainDetailTexture = new Texture2D(MAIN_DETAIL_TEXTURE_SIZE, MAIN_DETAIL_TEXTURE_SIZE);
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	public void UnInitGame()
+	{
+		if (mainDetailTexture != null)
+		{
+			Destroy(mainDetailTexture);
+		}
+		mainDetailTexture = null;
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	public void DebugDeleteMainTexture()
+	{
+		UnInitGame();
+		++debugCount;
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// The main detail texture, loaded again when it has been deleted.
+	/// </summary>
+	public Texture2D GetDebugTexture()
+	{
+		if (mainDetailTexture == null)
+		{
+			InitGame();
+		}
+		return mainDetailTexture;
+	}
 }

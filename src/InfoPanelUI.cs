@@ -6,7 +6,6 @@ using UnityEngine.UI;
 using Steamworks;
 using I2.Loc;
 
-using GameplayVictory;
 
 public class InfoPanelUI : CorePanelUI {
     [Header("Mission Info - Campaign")]
@@ -232,7 +231,7 @@ public class InfoPanelUI : CorePanelUI {
                 randomGrp.SetActive(true);
                 randomSeedLbl.text = Game.instance.settings.seed.ToString();
                 randomSizeLbl.text = LocalizationManager.GetTranslation(string.Format("RandomMap_Size{0}", (int)Game.instance.mapGenerationSettings.sizeType)).FormatString(Game.instance.mapGenerationSettings.GetSize().ToString());
-                randomBiomeLbl.text = LocalizationManager.GetTranslation(string.Format("Biome{0}", (int)Game.instance.mapGenerationSettings.biomeType));
+                randomBiomeLbl.text = LocalizationManager.GetTranslation(string.Format("RandomMap_Biome{0}", (int)Game.instance.mapGenerationSettings.biomeType));
                 randomWaterLbl.text = LocalizationManager.GetTranslation(string.Format("RandomMap_Water{0}", (int)Game.instance.mapGenerationSettings.waterAmountType));
                 randomTreesLbl.text = LocalizationManager.GetTranslation(string.Format("RandomMap_Trees{0}", (int)Game.instance.mapGenerationSettings.treeAmountType));
                 randomNaturalResourcesLbl.text = LocalizationManager.GetTranslation(string.Format("RandomMap_NaturalResources{0}", (int)Game.instance.mapGenerationSettings.naturalResourceAmountType));
@@ -367,12 +366,12 @@ public class InfoPanelUI : CorePanelUI {
                         }
                         else
                         {
-                            frontierBestTimeValueLbl.text = "-";
+                            (Game.instance.frontierScoreMode == (int)Game.FrontierScoreMode.Time ? frontierBestTimeValueLbl : frontierBestScoreValueLbl).text = "-";
                         }
                     }
                     else
                     {
-                        frontierBestTimeValueLbl.text = "-";
+                        (Game.instance.frontierScoreMode == (int)Game.FrontierScoreMode.Time ? frontierBestTimeValueLbl : frontierBestScoreValueLbl).text = "-";
                     }
                 }
 
@@ -390,7 +389,7 @@ public class InfoPanelUI : CorePanelUI {
                 randomGrp.SetActive(true);
                 randomSeedLbl.text = Game.instance.settings.seed.ToString();
                 randomSizeLbl.text = LocalizationManager.GetTranslation(string.Format("RandomMap_Size{0}", (int)Game.instance.mapGenerationSettings.sizeType)).FormatString(Game.instance.mapGenerationSettings.GetSize().ToString());
-                randomBiomeLbl.text = LocalizationManager.GetTranslation(string.Format("Biome_{0}", (int)Game.instance.mapGenerationSettings.biomeType));
+                randomBiomeLbl.text = LocalizationManager.GetTranslation(string.Format("RandomMap_Biome{0}", (int)Game.instance.mapGenerationSettings.biomeType));
                 randomWaterLbl.text = LocalizationManager.GetTranslation(string.Format("RandomMap_Water{0}", (int)Game.instance.mapGenerationSettings.waterAmountType));
                 randomTreesLbl.text = LocalizationManager.GetTranslation(string.Format("RandomMap_Trees{0}", (int)Game.instance.mapGenerationSettings.treeAmountType));
                 randomNaturalResourcesLbl.text = LocalizationManager.GetTranslation(string.Format("RandomMap_NaturalResources{0}", (int)Game.instance.mapGenerationSettings.naturalResourceAmountType));
@@ -419,7 +418,7 @@ public class InfoPanelUI : CorePanelUI {
                 mapEditorTestGrp.SetActive(true);
                 mapEditorTestNameLbl.text = Game.instance.currentGameplayScenarioGame.title;
             }
-            else if (Game.instance.networkMode == Game.NetworkMode.NETWORKED &&
+            else if (Game.instance.networkMode != Game.NetworkMode.Offline &&
                 CustomEnumExt.GetScenarioGameType(Game.instance.scenarioData.scenarioId) != ScenarioGame.Type.Core_Multiplayer_Coop1)
             {
                 multiplayerGrp.SetActive(true);
@@ -771,7 +770,7 @@ public class InfoPanelUI : CorePanelUI {
         measurementsGrp.SetActive(!Game.instance.isChallengeEnabled && Game.instance.victoryData.victoryMeasurements.Count > 0);
         foreach (ScenarioVictoryMeasurementInfo victoryMeasurementInfo in Game.instance.victoryData.victoryMeasurements)
         {
-            if (victoryMeasurementInfo.typeId == ScenarioVictoryID.Cash_Money_Balance)
+            if (victoryMeasurementInfo.typeId == ScenarioVictoryMeasurementId.Cash_Money_Balance)
             {
                 measurementCashMoneyPanel.Init(victoryMeasurementInfo as ScenarioVictoryMeasurementCashMoneyInfo);
             }
@@ -852,7 +851,7 @@ public class InfoPanelUI : CorePanelUI {
 
             // In networked games, mods are looked up through the host's game id. In other games,
             // the published file id is used.
-            if (Game.instance.networkMode == Game.NetworkMode.NETWORKED)
+            if (Game.instance.networkMode != Game.NetworkMode.Offline)
             {
                 modEntry = ResourceSingleton<ModManager>.Instance.GetMod(activeModInstance.id, 0, ModManager.MultiplayerMode.Host, Game.instance.multiplayerGameSettings.gameId);
 
@@ -927,7 +926,7 @@ public class InfoPanelUI : CorePanelUI {
         MiroRix.UI.WindowManager.instance.OpenWindowOverlay<RankingsWindow>(new RankingsWindowParams()
         {
             frontierId = Game.instance.activeFrontierId,
-            frontierScoreMode = Game.instance.frontierScoreMode
+            frontierScoreMode = (RankingsWindow.FrontierScoreMode)Game.instance.frontierScoreMode
         });
     }
 

@@ -14,6 +14,15 @@ public class ModManager : BaseMonoBehaviour
 	List<ModEntry> workshopMods;
 	List<ModEntry> coreMods = new List<ModEntry>();
 
+	/// <summary>
+	/// Whose game a mod is looked up for: none, or the multiplayer game the player hosts.
+	/// </summary>
+	public enum MultiplayerMode
+	{
+		None,
+		Host,
+	}
+
 	public static string LocalModsFolder
 	{
 		get
@@ -70,6 +79,16 @@ public class ModManager : BaseMonoBehaviour
 	public ModEntry GetMod(string uniqueId)
 	{
 		return GetMods().Concat(GetWorkshopMods()).Concat(coreMods).FirstOrDefault(mod => mod.GetUniqueId() == uniqueId);
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// A mod of a game: of the map with the published file id, or of a multiplayer game. Mods are
+	/// kept on this machine only, so each is found by its unique id.
+	/// </summary>
+	public ModEntry GetMod(string uniqueId, ulong publishedFileId, MultiplayerMode multiplayerMode = MultiplayerMode.None, string multiplayerGameId = "")
+	{
+		return GetMod(uniqueId);
 	}
 
 	//---------------------------------------------------------------------------------------------------

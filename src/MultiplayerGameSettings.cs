@@ -3,4 +3,7 @@ public class MultiplayerGameSettings
 	public enum GameType
 	{
 	}
+
+	public string gameId;
+	public string scenarioName;
 }

@@ -25,6 +25,11 @@ public class ProjectRomeUser
 	public HashSet<string> lastSelectedCreateMapModIds = new HashSet<string>();
 	public HashSet<string> lastSelectedMultiplayerModIds = new HashSet<string>();
 	public HashSet<AchievementID> achievements = new HashSet<AchievementID>();
+	/// <summary>
+	/// The best result kept on this machine for each frontier's rankings: a time in ticks, or
+	/// int.MaxValue less the score.
+	/// </summary>
+	public Dictionary<string, int> bestFrontierTimes = new Dictionary<string, int>();
 
 	static string FilePath => Path.Combine(Application.persistentDataPath, "user.json");
 
@@ -75,6 +80,15 @@ public class ProjectRomeUser
 	}
 
 	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// -1 when no result is kept for the rankings.
+	/// </summary>
+	public int GetBestFrontierTime(string rankingsId)
+	{
+		int time;
+		return bestFrontierTimes.TryGetValue(rankingsId, out time) ? time : -1;
+	}
+
 	public void Save()
 	{
 		File.WriteAllText(FilePath, JsonConvert.SerializeObject(this, Formatting.Indented));

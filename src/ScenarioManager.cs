@@ -52,6 +52,35 @@ public class ScenarioManager : BaseMonoBehaviour
 	}
 
 	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// A core scenario against computer colonies.
+	/// </summary>
+	public bool IsMilitaryScenario(ScenarioID scenarioId)
+	{
+		ScenarioGame scenarioGame = GetCoreScenario(scenarioId);
+		return scenarioGame != null && scenarioGame.scenarioData.IsMilitary();
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// A core scenario won by building up the colony, with medal times.
+	/// </summary>
+	public bool IsEconomicScenario(ScenarioID scenarioId)
+	{
+		ScenarioGame scenarioGame = GetCoreScenario(scenarioId);
+		return scenarioGame != null && !scenarioGame.scenarioData.IsMilitary();
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// The mission's number in the campaign, counting from 1; 0 for a scenario that is not core.
+	/// </summary>
+	public int GetScenarioIdNumber(ScenarioID scenarioId)
+	{
+		return GetCoreScenarios().FindIndex(scenario => scenario.scenarioData.scenarioId == scenarioId) + 1;
+	}
+
+	//---------------------------------------------------------------------------------------------------
 	public ScenarioGame GetUserScenario(string filename)
 	{
 		return ScenarioGame.FromJson(File.ReadAllText(Path.Combine(UserScenarioFolder, filename + ".json")));

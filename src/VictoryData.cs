@@ -6,6 +6,28 @@ using System.Collections.Generic;
 public class VictoryData
 {
 	public List<ScenarioVictoryConditionInfo> victoryConditions = new List<ScenarioVictoryConditionInfo>();
+	/// <summary>
+	/// Null when the conditions are not grouped.
+	/// </summary>
+	public List<ScenarioVictoryConditionGroup> victoryConditionGroups;
+	public List<ScenarioVictoryMeasurementInfo> victoryMeasurements = new List<ScenarioVictoryMeasurementInfo>();
+	/// <summary>
+	/// The tick by which a medal is won, for each medal the scenario gives.
+	/// </summary>
+	public Dictionary<VictoryMedalType, int> victoryMedalTimeBoundariesDict = new Dictionary<VictoryMedalType, int>();
+
+	/// <summary>
+	/// The conditions become those of the scenario as it is now (the core scenario, else the one the
+	/// game was started from), at the game's difficulty.
+	/// </summary>
+	public void ReassignVictoryConditionsFromLatestScenarioGame()
+	{
+		ScenarioGame scenarioGame = ResourceSingleton<ScenarioManager>.Instance.GetCoreScenario(Game.instance.scenarioData.scenarioId) ?? Game.instance.currentGameplayScenarioGame;
+		if (scenarioGame != null)
+		{
+			victoryConditions = new List<ScenarioVictoryConditionInfo>(scenarioGame.scenarioData.GetVictoryConditions(Game.instance.scenarioData.difficulty));
+		}
+	}
 
 	/// <summary>
 	/// A player who meets every condition, alone or with its team, has won; the tick is recorded

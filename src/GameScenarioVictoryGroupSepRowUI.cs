@@ -1,0 +1,6 @@
+/// <summary>
+/// A pooled separator between two groups of victory conditions.
+/// </summary>
+public class GameScenarioVictoryGroupSepRowUI : AssetPoolItem
+{
+}
