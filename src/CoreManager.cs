@@ -71,6 +71,7 @@ public class CoreManager : BaseMonoBehaviour
 	{
 		Game game = NewGame(Game.Mode.CORE);
 		game.mapGenerationSettings = settings;
+		game.scenarioData.scenarioId = ScenarioID._RANDOM;
 		game.settings.seed = settings.seed;
 		game.activeFrontierId = frontierId ?? "";
 		game.networkMode = isMultiplayer ? Game.NetworkMode.Host : Game.NetworkMode.Offline;

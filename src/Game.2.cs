@@ -322,10 +322,11 @@ public partial class Game
 
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
-	/// Makes the codex the game plays by.
+	/// Makes the codex the game plays by, with the game's active mods.
 	/// </summary>
 	public void GenerateLatestCodex(bool isLoading)
 	{
+		activeModInstances = activeModIds.Select(id => new ModInstance { id = id }).ToList();
 		codex = new Codex();
 		codex.Init();
 	}
