@@ -29,6 +29,11 @@ public class GameUI : BaseMonoBehaviour
 	public LiveVictoryConditionsPanelUI liveVictoryConditionsPanelUI;
 	public UnityEngine.GameObject topCentreGrp;
 	public UITooltip2UI uiTooltip2UI;
+	public InfoPanelUI infoPanelUI;
+	public ChallengePanelUI challengePanelUI;
+	public TechResearchOverview2PanelUI techResearchOverview2PanelUI;
+	public ConstructionPanelUI constructionPanelUI;
+	public UnityEngine.UI.RawImage debugMainDetailTextureImg;
 
 	CorePanelUI[] Panels => new CorePanelUI[]
 	{
@@ -44,6 +49,10 @@ public class GameUI : BaseMonoBehaviour
 		mapOverviewPanelUI,
 		tutorial1PanelUI,
 		entityInfoPanel2UI,
+		infoPanelUI,
+		challengePanelUI,
+		techResearchOverview2PanelUI,
+		constructionPanelUI,
 	};
 
 	//---------------------------------------------------------------------------------------------------
@@ -110,5 +119,17 @@ public class GameUI : BaseMonoBehaviour
 		{
 			mapOverviewPanelUI.Close();
 		}
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	public void SetDebugMainDetailTexture(UnityEngine.Texture2D texture)
+	{
+		debugMainDetailTextureImg.texture = texture;
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	public void SetDebugMainDetailTextureVis(bool isVisible)
+	{
+		debugMainDetailTextureImg.gameObject.SetActive(isVisible);
 	}
 }
