@@ -1,5 +1,7 @@
 public class BuildingBaseOffset
 {
+	public FloorIntVector2 coord;
+
 	public enum AutoAdjustType
 	{
 	}

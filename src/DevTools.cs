@@ -4,4 +4,12 @@
 public class DevTools : BaseMonoBehaviour
 {
 	public bool isOn;
+
+	/// <summary>
+	/// Shift held while the tools are on: a developer override.
+	/// </summary>
+	public bool IsShift()
+	{
+		return isOn && (UnityEngine.Input.GetKey(UnityEngine.KeyCode.LeftShift) || UnityEngine.Input.GetKey(UnityEngine.KeyCode.RightShift));
+	}
 }

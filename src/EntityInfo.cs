@@ -14,6 +14,7 @@ public abstract class EntityInfo
 		STRUCTURE,
 		TRACK,
 		BUILDING,
+		UTILITY,
 	}
 
 	public abstract string GetName();

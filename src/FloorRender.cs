@@ -7,4 +7,5 @@ public class FloorRender : BaseMonoBehaviour
 {
 	public Transform floras;
 	public RouteOverlayRenderManager routeOverlayRenderManager = new RouteOverlayRenderManager();
+	public HighlightOverlayRenderManager highlightOverlayRenderManager = new HighlightOverlayRenderManager();
 }

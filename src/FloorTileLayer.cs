@@ -12,9 +12,15 @@ public class FloorTileLayer
 	/// </summary>
 	public LandRouteID landRouteTypeId = LandRouteID._None;
 	/// <summary>
-	/// The corner heights and stored heights, twelve in all, as saves keep them.
+	/// Twelve heights, as saves keep them: 0 to 3 the corner heights (TL, TR, BL, BR), 4 to 7 the
+	/// heights the map gave them, which a sculpt reset returns to.
 	/// </summary>
 	public int[] heights = new int[12];
+	/// <summary>
+	/// The corner heights before a drag, which the drag moves from.
+	/// </summary>
+	public int[] storedHeightData = new int[4];
+	int[] renderHeights;
 	/// <summary>
 	/// The entity standing on the layer: a building, a flora, a deposit.
 	/// </summary>
@@ -38,6 +44,124 @@ public class FloorTileLayer
 				layerIndex = layerRefs[i].layerIndex,
 				direction = new FloorIntVector2(next.x - layerRefs[i].coord.x, next.y - layerRefs[i].coord.y),
 			});
+		}
+	}
+
+	/// <summary>
+	/// The corner heights as drawn: a drag moves them; confirming or a sculpt command makes them the
+	/// layer's own.
+	/// </summary>
+	public int[] renderUpperHeightData
+	{
+		get
+		{
+			if (renderHeights == null)
+			{
+				renderHeights = new int[4];
+				System.Array.Copy(heights, renderHeights, 4);
+			}
+			return renderHeights;
+		}
+	}
+
+	public bool IsUnoccupied()
+	{
+		return occupier == null;
+	}
+
+	public bool CanSculpt()
+	{
+		string errorString = "";
+		return CanSculpt(ref errorString);
+	}
+
+	/// <summary>
+	/// Only the local player's own land with nothing on it can be sculpted.
+	/// </summary>
+	public bool CanSculpt(ref string errorString)
+	{
+		if (type != Type.LAND || parentTile.owner != Player.me)
+		{
+			errorString = I2.Loc.LocalizationManager.GetTranslation("CantSculpt_NotOwnLand");
+			return false;
+		}
+		if (!IsUnoccupied())
+		{
+			errorString = I2.Loc.LocalizationManager.GetTranslation("CantSculpt_Occupied");
+			return false;
+		}
+		return true;
+	}
+
+	/// <summary>
+	/// Heights are saved as bytes, 0 to 255; -1 asks whether the corner can be sculpted at all.
+	/// </summary>
+	public bool CanSetToHeight(int cornerIndex, int height, bool visualUpdate)
+	{
+		return cornerIndex >= 0 && cornerIndex < 4 && height >= -1 && height <= 255;
+	}
+
+	public void StoreCurrentHeight(bool visualUpdate)
+	{
+		System.Array.Copy(renderUpperHeightData, storedHeightData, 4);
+	}
+
+	public void AdjustCornerHeightFromStored(int cornerIndex, int delta, bool visualUpdate)
+	{
+		System.Array.Copy(storedHeightData, renderUpperHeightData, 4);
+		renderUpperHeightData[cornerIndex] += delta;
+	}
+
+	public void ResetFromStoredHeight()
+	{
+		System.Array.Copy(storedHeightData, renderUpperHeightData, 4);
+	}
+
+	public void ClearStoredHeight()
+	{
+		System.Array.Clear(storedHeightData, 0, 4);
+	}
+
+	public void ConfirmUpperHeights(bool visualUpdate)
+	{
+		System.Array.Copy(renderUpperHeightData, heights, 4);
+	}
+
+	/// <summary>
+	/// The corners take the heights given (TL, TR, BL, BR), drawn and kept.
+	/// </summary>
+	public void SetUpperHeights(int[] cornerHeights)
+	{
+		System.Array.Copy(cornerHeights, renderUpperHeightData, 4);
+		ConfirmUpperHeights(true);
+	}
+
+	/// <summary>
+	/// The two corners of a side (0 to 3 = S, W, E, N) go back to the map's heights.
+	/// </summary>
+	public void ResetSide(int sideIndex)
+	{
+		int[] corners = SIDE_CORNERS[sideIndex];
+		foreach (int corner in corners)
+		{
+			renderUpperHeightData[corner] = heights[4 + corner];
+		}
+		ConfirmUpperHeights(true);
+	}
+
+	static readonly int[][] SIDE_CORNERS = { new[] { 2, 3 }, new[] { 0, 2 }, new[] { 1, 3 }, new[] { 0, 1 } };
+
+	/// <summary>
+	/// Hides or shows what shares the layer, such as fish, while the layer is sculpted.
+	/// </summary>
+	public void SetEnvironmentOccupierVisibility(bool isVisible)
+	{
+		foreach (Entity entity in environmentOccupiers)
+		{
+			if (entity.TryGetRender(out EntityRender render))
+			{
+				render.gameObject.SetActive(isVisible);
+			}
 		}
 	}
 

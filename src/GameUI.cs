@@ -23,6 +23,7 @@ public class GameUI : BaseMonoBehaviour
 	public ColonyNameUI colonyNameUI;
 	public AgeUI ageUI;
 	public Tooltip2UI tooltip2UI;
+	public InfoToast infoToast;
 
 	CorePanelUI[] Panels => new CorePanelUI[]
 	{
@@ -35,6 +36,7 @@ public class GameUI : BaseMonoBehaviour
 		ageOverviewPanelUI,
 		ageOverview2PanelUI,
 		energyOverviewPanelUI,
+		infoToast,
 	};
 
 	//---------------------------------------------------------------------------------------------------
@@ -86,5 +88,11 @@ public class GameUI : BaseMonoBehaviour
 	public void CloseTopLeftHelpPanel()
 	{
 		topLeftHelpPanelUI.Close();
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	public void ActivateInfoToast(InfoToast.Type type, string title, string message)
+	{
+		infoToast.Activate(type, title, message);
 	}
 }

@@ -6,4 +6,5 @@ using UnityEngine;
 public class GlobalAssetManager : BaseMonoBehaviour
 {
 	public Texture2D defaultModThumbnail;
+	public System.Collections.Generic.Dictionary<PlayerColourId, Color> playerColourPrimaryColDict = new System.Collections.Generic.Dictionary<PlayerColourId, Color>();
 }

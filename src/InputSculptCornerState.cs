@@ -298,7 +298,7 @@ public class InputSculptCornerState : InputBaseState
         }
 
         // Single player records a command; other modes only confirm the heights locally.
-        if (Game.instance.mode == GameMode.SP)
+        if (Game.instance.networkMode == Game.NetworkMode.Offline)
         {
             Game.instance.RecordUserCommand(new DoSculptUserCommand(refData));
         }

@@ -18,6 +18,11 @@ public class ScenarioClearEntitiesPanel : DraggablePanel
 
     private bool isExternalSet;
 
+    private void Awake()
+    {
+        brushSizeSld.onValueChanged.AddListener(OnBrushSizeChanged);
+    }
+
     public void Activate()
     {
         // The slider value is the brush size times 10, so a size of 2.5 shows as 25.

@@ -69,6 +69,10 @@ public static class SerialiseFactory
 			case 10: return new ChangeColonyNameUserCommand();
 			case 11: return new IncreaseMilitarySizeUserCommand();
 			case 12: return new RemoveFinishedMarketContractUserCommand();
+			case 13: return new ScoutUserCommand();
+			case 14: return new DoSculptUserCommand();
+			case 15: return new DoSculptResetUserCommand();
+			case 16: return new DoSculptSideResetUserCommand();
 			case 108: return new AddBoatTransportRuleUserCommand();
 			case 137: return new AddAlliedTradeTerminalContributionRuleUserCommand();
 			case 139: return new AddAlliedTradeTerminalWithdrawalOrderUserCommand();

@@ -25,6 +25,14 @@ public static class StringExtensions
 	}
 
 	/// <summary>
+	/// Marks a key as a hotkey in the game's own markup.
+	/// </summary>
+	public static string ToHotkey(this string key)
+	{
+		return "<hotkey>" + key + "</hotkey>";
+	}
+
+	/// <summary>
 	/// Turns the game's own markup into rich text: a hotkey shows in bold.
 	/// </summary>
 	public static string ParseGameText(this string text)

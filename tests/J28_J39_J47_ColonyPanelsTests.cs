@@ -216,7 +216,7 @@ public class J28_J39_J47_ColonyPanelsTests
 
 		panel.ClickScout();
 		Assert.False(panel.gameObject.activeSelf);
-		Assert.Equal(InputManager.InputMode.SCOUT, InputManager.instance.currentInputMode);
+		Assert.Equal(InputManager.InputMode.SCOUT, InputManager.instance.currentInputState.inputMode);
 	}
 
 	[Fact]

@@ -124,6 +124,7 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode key) => StandIn.keysHeld.Contains(key);
 		public static bool GetKeyDown(KeyCode key) => StandIn.keysDown.Contains(key);
 		public static bool GetMouseButtonDown(int button) => StandIn.mouseButtonsDown.Contains(button);
+		public static bool GetMouseButtonUp(int button) => StandIn.mouseButtonsUp.Contains(button);
 	}
 
 	public enum KeyCode
@@ -138,6 +139,8 @@ namespace UnityEngine
 		Alpha6 = 54,
 		Alpha7 = 55,
 		R = 114,
+		RightShift = 303,
+		LeftShift = 304,
 		RightControl = 305,
 		LeftControl = 306,
 	}

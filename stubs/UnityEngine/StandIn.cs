@@ -24,6 +24,7 @@ namespace UnityEngine
 		internal static readonly HashSet<KeyCode> keysHeld = new HashSet<KeyCode>();
 		internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
 		internal static readonly HashSet<int> mouseButtonsDown = new HashSet<int>();
+		internal static readonly HashSet<int> mouseButtonsUp = new HashSet<int>();
 
 		public static Vector3 mousePosition { get; set; }
 
@@ -45,6 +46,18 @@ namespace UnityEngine
 		public static void ClickMouseButton(int button)
 		{
 			mouseButtonsDown.Add(button);
+			mouseButtonsUp.Add(button);
+		}
+
+		/// <summary>A mouse button goes down and stays held (a drag) until ReleaseMouseButton.</summary>
+		public static void PressMouseButton(int button)
+		{
+			mouseButtonsDown.Add(button);
+		}
+
+		public static void ReleaseMouseButton(int button)
+		{
+			mouseButtonsUp.Add(button);
 		}
 
 		/// <summary>The driver has built a scene's objects: tells the game, as Unity does once a scene has loaded.</summary>
@@ -80,6 +93,7 @@ namespace UnityEngine
 			}
 			keysDown.Clear();
 			mouseButtonsDown.Clear();
+			mouseButtonsUp.Clear();
 		}
 
 		public static void Frames(int count)

@@ -1,0 +1,6 @@
+/// <summary>
+/// A kind of cliff the map editor can place.
+/// </summary>
+public class CliffInfo
+{
+}

@@ -1,0 +1,5 @@
+public enum FogOfWarState
+{
+	CLEAR,
+	HIDDEN,
+}

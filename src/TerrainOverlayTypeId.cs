@@ -1,0 +1,23 @@
+public enum TerrainOverlayTypeId
+{
+	SelectionValid,
+	SelectionBlocked,
+	BuildValid,
+	SculptWhole,
+	SculptCornerTL,
+	SculptCornerTR,
+	SculptCornerBL,
+	SculptCornerBR,
+	SculptCornerTL_Invalid,
+	SculptCornerTR_Invalid,
+	SculptCornerBL_Invalid,
+	SculptCornerBR_Invalid,
+	SculptSideS,
+	SculptSideW,
+	SculptSideE,
+	SculptSideN,
+	SculptSideS_Invalid,
+	SculptSideW_Invalid,
+	SculptSideE_Invalid,
+	SculptSideN_Invalid,
+}
