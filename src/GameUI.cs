@@ -34,6 +34,7 @@ public class GameUI : BaseMonoBehaviour
 	public TechResearchOverview2PanelUI techResearchOverview2PanelUI;
 	public ConstructionPanelUI constructionPanelUI;
 	public UnityEngine.UI.RawImage debugMainDetailTextureImg;
+	public InfoToast infoToast;
 
 	CorePanelUI[] Panels => new CorePanelUI[]
 	{
@@ -53,6 +54,7 @@ public class GameUI : BaseMonoBehaviour
 		challengePanelUI,
 		techResearchOverview2PanelUI,
 		constructionPanelUI,
+		infoToast,
 	};
 
 	//---------------------------------------------------------------------------------------------------
@@ -131,5 +133,11 @@ public class GameUI : BaseMonoBehaviour
 	public void SetDebugMainDetailTextureVis(bool isVisible)
 	{
 		debugMainDetailTextureImg.gameObject.SetActive(isVisible);
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	public void ActivateInfoToast(InfoToast.Type type, string title, string message)
+	{
+		infoToast.Activate(type, title, message);
 	}
 }

@@ -61,4 +61,5 @@ public class GlobalAssetManager : BaseMonoBehaviour
 	{
 		this.isMapMode = isMapMode;
 	}
+	public System.Collections.Generic.Dictionary<PlayerColourId, Color> playerColourPrimaryColDict = new System.Collections.Generic.Dictionary<PlayerColourId, Color>();
 }
