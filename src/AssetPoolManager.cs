@@ -8,6 +8,8 @@ using UnityEngine;
 /// </summary>
 public class AssetPoolManager : BaseMonoBehaviour
 {
+	public static AssetPoolManager Instance => ResourceSingleton<AssetPoolManager>.Instance;
+
 	public List<AssetPoolItem> prefabs;
 
 	Dictionary<Type, List<AssetPoolItem>> freeItems = new Dictionary<Type, List<AssetPoolItem>>();

@@ -4,4 +4,6 @@ public class BuildingOverrideBuildingInfo
 	{
 		Disabled,
 	}
+
+	public BuildingPresetState presetState;
 }

@@ -1,6 +1,10 @@
+using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using BestHTTP;
 using MiroRix.UI;
+using Newtonsoft.Json;
 
 /// <summary>
 /// The start of the program, created with the scene: it loads the user profile, opens the main
@@ -16,7 +20,49 @@ public class CoreManager : BaseMonoBehaviour
 		SCENARIO_EDITOR,
 	}
 
+	/// <summary>
+	/// A monthly challenge from the game's server: a random map with its settings and rules, named
+	/// by its month (see FrontierExtensions).
+	/// </summary>
+	public class ServerFrontier
+	{
+		public enum Status
+		{
+			ACTIVE,
+			ENDED,
+		}
+
+		public class TechSettings
+		{
+			public List<TechOverrideTechInfo> overrideTechs = new List<TechOverrideTechInfo>();
+		}
+
+		public class BuildingSettings
+		{
+			public List<BuildingOverrideBuildingInfo> overrideBuildings = new List<BuildingOverrideBuildingInfo>();
+		}
+
+		public string id;
+		/// <summary>
+		/// 0 when the frontier is a race won on time; else the game ends at this tick and is scored.
+		/// </summary>
+		public int tickLimit;
+		/// <summary>
+		/// The oldest build that may play the frontier.
+		/// </summary>
+		public int minBundle;
+		public string[] modIds;
+		public bool isTerritoryDisabled;
+		public float monumentBoostMultiplier = 1f;
+		public PlayerOverridesInfo playerSettings;
+		public TechSettings techSettings;
+		public BuildingSettings buildingSettings;
+		public MapGenerationSettings settings = new MapGenerationSettings();
+	}
+
 	public static CoreManager instance;
+
+	public event Action onArchiveFrontiersLoaded;
 
 	public Mode mode = Mode.MAIN_MENU;
 	/// <summary>
@@ -37,6 +83,9 @@ public class CoreManager : BaseMonoBehaviour
 	/// </summary>
 	string testScenarioFilename;
 
+	List<ServerFrontier> frontiers = new List<ServerFrontier>();
+	List<ServerFrontier> archivedFrontiers = new List<ServerFrontier>();
+
 	//---------------------------------------------------------------------------------------------------
 	void Awake()
 	{
@@ -47,7 +96,51 @@ public class CoreManager : BaseMonoBehaviour
 	//---------------------------------------------------------------------------------------------------
 	void Start()
 	{
+		StartCoroutine(FetchFrontiers("frontiers", frontiers, null));
 		WindowManager.instance.OpenWindow<MainMenuWindow>();
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// The current frontiers from the server, newest first.
+	/// </summary>
+	public List<ServerFrontier> GetFrontiers()
+	{
+		return frontiers;
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// The past frontiers, newest first; empty until LoadArchivedFrontiers is answered.
+	/// </summary>
+	public List<ServerFrontier> GetArchivedFrontiers()
+	{
+		return archivedFrontiers;
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	public void LoadArchivedFrontiers()
+	{
+		StartCoroutine(FetchFrontiers("frontiers/archive", archivedFrontiers, () => onArchiveFrontiersLoaded?.Invoke()));
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// Asks the server on the next frame, as a request is answered after it is sent; an answer
+	/// replaces the list and runs onLoaded.
+	/// </summary>
+	IEnumerator FetchFrontiers(string path, List<ServerFrontier> list, Action onLoaded)
+	{
+		yield return null;
+		new HTTPRequest(new Uri(ResourceSingleton<ProjectRomeSettings>.Instance.serverBaseUrl + path), HTTPMethods.Get, (request, response) =>
+		{
+			if (response != null && response.IsSuccess)
+			{
+				list.Clear();
+				list.AddRange(JsonConvert.DeserializeObject<List<ServerFrontier>>(response.DataAsText, ScenarioGame.jsonSettings).OrderByDescending(frontier => frontier.id.ToFrontierStartDateTime()));
+				onLoaded?.Invoke();
+			}
+		}).Send();
 	}
 
 	//---------------------------------------------------------------------------------------------------

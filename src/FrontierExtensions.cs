@@ -6,9 +6,18 @@ using System.Globalization;
 /// </summary>
 public static class FrontierExtensions
 {
-	static DateTime ToFrontierStartDateTime(this string frontierId)
+	public static DateTime ToFrontierStartDateTime(this string frontierId)
 	{
 		return DateTime.ParseExact(frontierId.Substring(frontierId.LastIndexOf('_') + 1), "yyyyMM", CultureInfo.InvariantCulture);
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// The start of the month after the frontier's.
+	/// </summary>
+	public static DateTime ToFrontierEndDateTime(this string frontierId)
+	{
+		return frontierId.ToFrontierStartDateTime().AddMonths(1);
 	}
 
 	//---------------------------------------------------------------------------------------------------
@@ -17,8 +26,7 @@ public static class FrontierExtensions
 	/// </summary>
 	public static bool IsActiveFrontier(this string frontierId)
 	{
-		DateTime start = frontierId.ToFrontierStartDateTime();
-		return DateTime.UtcNow >= start && DateTime.UtcNow < start.AddMonths(1);
+		return DateTime.UtcNow >= frontierId.ToFrontierStartDateTime() && DateTime.UtcNow < frontierId.ToFrontierEndDateTime();
 	}
 
 	//---------------------------------------------------------------------------------------------------

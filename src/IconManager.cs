@@ -29,4 +29,5 @@ public class IconManager : BaseMonoBehaviour
 	public Sprite GetSpriteIcon(Game.MiscellaneousCategory miscellaneousCategory) => Get(miscellaneousCategory);
 	public Sprite GetSpriteIcon(TechID techId) => Get(techId);
 	public Sprite GetSpriteIcon(Notification2.Type notificationType) => Get(notificationType);
+	public Sprite GetSpriteIcon(ScenarioVictoryID victoryTypeId) => Get(victoryTypeId);
 }

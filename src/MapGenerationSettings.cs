@@ -58,6 +58,7 @@ public class MapGenerationSettings
 	public int tickLimit;
 	public List<string> modIds = new List<string>();
 	public List<ScenarioVictoryConditionInfo> victoryConditions = new List<ScenarioVictoryConditionInfo>();
+	public List<ScenarioVictoryMeasurementInfo> victoryMeasurements = new List<ScenarioVictoryMeasurementInfo>();
 	public List<PlayerSpec> playerSpecs = new List<PlayerSpec>();
 
 	public int GetSize()

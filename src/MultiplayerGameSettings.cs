@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 public class MultiplayerGameSettings
 {
 	public enum GameType
@@ -6,4 +8,12 @@ public class MultiplayerGameSettings
 
 	public string gameId;
 	public string scenarioName;
+	/// <summary>
+	/// 0 for no time limit.
+	/// </summary>
+	public int timeLimitInMonths;
+	/// <summary>
+	/// A player wins by meeting every condition of any one group.
+	/// </summary>
+	public List<ScenarioVictoryConditionGroup> victoryConditionGroups = new List<ScenarioVictoryConditionGroup>();
 }

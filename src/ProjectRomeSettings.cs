@@ -3,6 +3,8 @@
 /// </summary>
 public class ProjectRomeSettings : BaseMonoBehaviour
 {
+	public static ProjectRomeSettings Instance => ResourceSingleton<ProjectRomeSettings>.Instance;
+
 	public enum BuildType
 	{
 		Release,

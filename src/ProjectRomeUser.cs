@@ -30,13 +30,23 @@ public class ProjectRomeUser
 	/// int.MaxValue less the score.
 	/// </summary>
 	public Dictionary<string, int> bestFrontierTimes = new Dictionary<string, int>();
+	public HashSet<string> seenFrontierIds = new HashSet<string>();
+	/// <summary>
+	/// The settings last chosen for hosting a multiplayer game.
+	/// </summary>
+	public MultiplayerGameSettings multiplayerGameSettings = new MultiplayerGameSettings();
+	/// <summary>
+	/// The victory-condition group that the victory-condition windows add to and edit.
+	/// </summary>
+	[JsonIgnore]
+	public ScenarioVictoryConditionGroup currentEditingVictoryConditionGroup { get; set; }
 
 	static string FilePath => Path.Combine(Application.persistentDataPath, "user.json");
 
 	//---------------------------------------------------------------------------------------------------
 	public static void Load()
 	{
-		me = File.Exists(FilePath) ? JsonConvert.DeserializeObject<ProjectRomeUser>(File.ReadAllText(FilePath)) : new ProjectRomeUser();
+		me = File.Exists(FilePath) ? JsonConvert.DeserializeObject<ProjectRomeUser>(File.ReadAllText(FilePath), ScenarioGame.jsonSettings) : new ProjectRomeUser();
 	}
 
 	//---------------------------------------------------------------------------------------------------
@@ -74,6 +84,15 @@ public class ProjectRomeUser
 	public void RegisterAchievement(AchievementID achievementId, int value)
 	{
 		if (achievements.Add(achievementId))
+		{
+			Save();
+		}
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	public void RegisterSeenFrontier(string frontierId)
+	{
+		if (seenFrontierIds.Add(frontierId))
 		{
 			Save();
 		}

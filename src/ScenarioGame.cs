@@ -39,9 +39,9 @@ public class ScenarioGame
 	public ScenarioData scenarioData = new ScenarioData();
 	public ScenarioTerrainData terrainData = new ScenarioTerrainData();
 
-	static readonly JsonSerializerSettings jsonSettings = new JsonSerializerSettings
+	internal static readonly JsonSerializerSettings jsonSettings = new JsonSerializerSettings
 	{
-		Converters = { new StringEnumConverter(), new VictoryConditionConverter() },
+		Converters = { new StringEnumConverter(), new InfoConverter<ScenarioVictoryConditionInfo, ScenarioVictoryID>(), new InfoConverter<ScenarioVictoryMeasurementInfo, ScenarioVictoryMeasurementId>() },
 		Formatting = Formatting.Indented,
 	};
 
@@ -56,22 +56,22 @@ public class ScenarioGame
 	}
 
 	/// <summary>
-	/// Reads a victory condition as the class its type id names.
+	/// Reads a victory condition or measurement as the class its type id names.
 	/// </summary>
-	class VictoryConditionConverter : JsonConverter<ScenarioVictoryConditionInfo>
+	class InfoConverter<T, TId> : JsonConverter<T> where T : IExtSerialisable
 	{
 		public override bool CanWrite => false;
 
-		public override ScenarioVictoryConditionInfo ReadJson(JsonReader reader, System.Type objectType, ScenarioVictoryConditionInfo existingValue, bool hasExistingValue, JsonSerializer serializer)
+		public override T ReadJson(JsonReader reader, System.Type objectType, T existingValue, bool hasExistingValue, JsonSerializer serializer)
 		{
 			JObject json = JObject.Load(reader);
-			var typeId = json["typeId"].ToObject<ScenarioVictoryID>(serializer);
-			var info = SerialiseFactory.Create<ScenarioVictoryConditionInfo>((byte)typeId);
+			var typeId = json["typeId"].ToObject<TId>(serializer);
+			var info = SerialiseFactory.Create<T>(System.Convert.ToByte(typeId));
 			serializer.Populate(json.CreateReader(), info);
 			return info;
 		}
 
-		public override void WriteJson(JsonWriter writer, ScenarioVictoryConditionInfo value, JsonSerializer serializer)
+		public override void WriteJson(JsonWriter writer, T value, JsonSerializer serializer)
 		{
 		}
 	}
