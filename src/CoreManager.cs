@@ -126,8 +126,8 @@ public class CoreManager : BaseMonoBehaviour
 
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
-	/// Asks the server on the next frame, as a request is answered after it is sent; an answer
-	/// replaces the list and runs onLoaded.
+	/// Asks the server on the next frame, so that the caller goes on first as with a real request;
+	/// an answer replaces the list and runs onLoaded.
 	/// </summary>
 	IEnumerator FetchFrontiers(string path, List<ServerFrontier> list, Action onLoaded)
 	{
