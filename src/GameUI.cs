@@ -28,6 +28,7 @@ public class GameUI : BaseMonoBehaviour
 	public EntityInfoPanel2UI entityInfoPanel2UI;
 	public LiveVictoryConditionsPanelUI liveVictoryConditionsPanelUI;
 	public UnityEngine.GameObject topCentreGrp;
+	public InfoToast infoToast;
 
 	CorePanelUI[] Panels => new CorePanelUI[]
 	{
@@ -43,6 +44,7 @@ public class GameUI : BaseMonoBehaviour
 		mapOverviewPanelUI,
 		tutorial1PanelUI,
 		entityInfoPanel2UI,
+		infoToast,
 	};
 
 	//---------------------------------------------------------------------------------------------------
@@ -109,5 +111,11 @@ public class GameUI : BaseMonoBehaviour
 		{
 			mapOverviewPanelUI.Close();
 		}
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	public void ActivateInfoToast(InfoToast.Type type, string title, string message)
+	{
+		infoToast.Activate(type, title, message);
 	}
 }

@@ -16,4 +16,5 @@ public class GlobalAssetManager : BaseMonoBehaviour
 	{
 		this.isMapMode = isMapMode;
 	}
+	public System.Collections.Generic.Dictionary<PlayerColourId, Color> playerColourPrimaryColDict = new System.Collections.Generic.Dictionary<PlayerColourId, Color>();
 }

@@ -70,6 +70,10 @@ public static class SerialiseFactory
 			case 11: return new IncreaseMilitarySizeUserCommand();
 			case 12: return new RemoveFinishedMarketContractUserCommand();
 			case 13: return new AddPlayerUserCommand();
+			case 14: return new DoSculptUserCommand();
+			case 15: return new DoSculptResetUserCommand();
+			case 16: return new DoSculptSideResetUserCommand();
+			case 17: return new ScoutUserCommand();
 			case 108: return new AddBoatTransportRuleUserCommand();
 			case 137: return new AddAlliedTradeTerminalContributionRuleUserCommand();
 			case 139: return new AddAlliedTradeTerminalWithdrawalOrderUserCommand();
