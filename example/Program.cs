@@ -20,10 +20,21 @@ public static class Scene
 		world.AddComponent<GameRender>();
 		world.AddComponent<InputManager>();
 		world.AddComponent<UIManager>();
+		var mapEditorUI = new GameObject("MapEditorUI");
+		mapEditorUI.SetActive(false);
+		ToggleGroup menuIcons = mapEditorUI.AddComponent<MapEditorUI>().menuIconsTglGrp;
+		foreach (var mode in new[] { InputManager.InputMode.GOD_SELECT, InputManager.InputMode.GOD_SCULPT, InputManager.InputMode.GOD_PAINT_TERRAIN, InputManager.InputMode.GOD_PAINT_FLORA, InputManager.InputMode.GOD_PAINT_MOUNTAIN_MINES, InputManager.InputMode.GOD_PAINT_NATURAL_RESOURCES, InputManager.InputMode.GOD_PAINT_FISH, InputManager.InputMode.GOD_CLEAR_ENTITIES })
+		{
+			var icon = Prefab<Toggle>(menuIcons.gameObject).gameObject.AddComponent<MapEditorInputModeIcon>();
+			icon.inputMode = mode;
+			icon.mainTgl.group = menuIcons;
+		}
+		mapEditorUI.SetActive(true);
+		mapEditorUI.SetActive(false);
 		var coreManager = new GameObject("CoreManager");
 		coreManager.AddComponent<CoreManager>();
 		StandIn.SceneLoaded("Main");
-		return new[] { prefabs, windowManager, gameUI, world, coreManager };
+		return new[] { prefabs, windowManager, gameUI, world, mapEditorUI, coreManager };
 	}
 
 	/// <summary>

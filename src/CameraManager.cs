@@ -22,6 +22,17 @@ public class CameraManager : BaseMonoBehaviour
 	}
 
 	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// Whether the camera draws the water.
+	/// </summary>
+	public bool isWaterVisible = true;
+
+	public void ToggleWaterVisibility(bool isVisible)
+	{
+		isWaterVisible = isVisible;
+	}
+
+	//---------------------------------------------------------------------------------------------------
 	public void SetEnabled(bool isEnabled)
 	{
 		cam.enabled = isEnabled;

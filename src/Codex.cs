@@ -74,6 +74,11 @@ public class Codex
 		return info != null ? info.itemTypeId : ItemID._NONE;
 	}
 
+	public List<FloraInfo> GetFloras()
+	{
+		return floras;
+	}
+
 	public List<WaterContentInfo> GetWaterContents()
 	{
 		return waterContents;

@@ -158,6 +158,11 @@ public class CoreManager : BaseMonoBehaviour
 			return;
 		}
 		GameUI.instance.UnInitGame();
+		if (IsInScenarioEditor())
+		{
+			MapEditorUI.instance.UnInitGame();
+			MapEditorUI.instance.gameObject.SetActive(false);
+		}
 		Game.instance.UnInit();
 	}
 
@@ -209,6 +214,12 @@ public class CoreManager : BaseMonoBehaviour
 			WindowManager.instance.CloseWindow(WindowManager.instance.currentWindow);
 		}
 		GameUI.instance.InitGame();
+		if (IsInScenarioEditor())
+		{
+			MapEditorUI.instance.gameObject.SetActive(true);
+			InputManager.instance.RevertToSelectMode();
+			MapEditorUI.instance.InitGame();
+		}
 	}
 
 	//---------------------------------------------------------------------------------------------------

@@ -5,6 +5,14 @@ public class DevTools : BaseMonoBehaviour
 {
 	public bool isOn;
 
+	public static event System.Action<bool> onToggled;
+
+	public void Toggle(bool isOn)
+	{
+		this.isOn = isOn;
+		onToggled?.Invoke(isOn);
+	}
+
 	/// <summary>
 	/// Shift held while the tools are on: a developer override.
 	/// </summary>

@@ -6,6 +6,10 @@ public class FloorTile
 	public List<FloorTileLayer> layers = new List<FloorTileLayer>();
 	public Player owner;
 	/// <summary>
+	/// Where the floor render draws the tile.
+	/// </summary>
+	public UnityEngine.Vector3 renderPosition;
+	/// <summary>
 	/// Players who have scouted the tile.
 	/// </summary>
 	public List<Player> scoutedPlayers = new List<Player>();

@@ -14,6 +14,8 @@ public class Flora : Environment
 	}
 
 	public FloraID typeId;
+	public float scale = 1f;
+	public UnityEngine.Color colour;
 
 	protected override int typeIdValue
 	{

@@ -2,4 +2,6 @@ public enum FloraID
 {
 	Crashed_Colony_Ship,
 	Tree,
+	Boulder,
+	Flower,
 }

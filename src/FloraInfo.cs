@@ -10,6 +10,7 @@ public class FloraInfo : EntityInfo
 	public float minScale = 1f;
 	public float maxScale = 1f;
 	public bool isMapEditorPlaceable;
+	public Flora.ColourPaletteCategory colourPaletteCategory;
 	/// <summary>
 	/// What a mature one yields; null for nothing.
 	/// </summary>

@@ -10,6 +10,12 @@ public class GlobalAssetManager : BaseMonoBehaviour
 	public Texture2D defaultModThumbnail;
 
 	public bool isMapMode { get; private set; }
+	public bool isContourMode { get; private set; }
+
+	public void ChangeContourMode(bool isContourMode)
+	{
+		this.isContourMode = isContourMode;
+	}
 
 	//---------------------------------------------------------------------------------------------------
 	public void ChangeMapMode(bool isMapMode)

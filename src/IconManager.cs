@@ -25,6 +25,7 @@ public class IconManager : BaseMonoBehaviour
 	public Sprite GetSpriteIcon(Item.Category itemCategory) => Get(itemCategory);
 	public Sprite GetSpriteIcon(NaturalResourceID naturalResourceTypeId) => Get(naturalResourceTypeId);
 	public Sprite GetSpriteIcon(WaterContentID waterContentTypeId) => Get(waterContentTypeId);
+	public Sprite GetSpriteIcon(FloraID floraTypeId) => Get(floraTypeId);
 	public Sprite GetSpriteIcon(AnimalID animalTypeId) => Get(animalTypeId);
 	public Sprite GetSpriteIcon(Game.MiscellaneousCategory miscellaneousCategory) => Get(miscellaneousCategory);
 	public Sprite GetSpriteIcon(TechID techId) => Get(techId);

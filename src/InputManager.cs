@@ -70,7 +70,10 @@ public class InputManager : BaseMonoBehaviour
 			case InputMode.SCULPT_RESET: state = new InputSculptResetState(inputMode, false); break;
 			case InputMode.SCULPT_SIDE_RESET: state = new InputSculptSideResetState(inputMode, false); break;
 			case InputMode.SCENARIO_PLAYER_START_POSITION: state = new InputScenarioPlayerStartPositionState(inputMode, false); break;
-			case InputMode.GOD_SCULPT: state = new InputGodBlockSculptState(inputMode, false); break;
+			case InputMode.GOD_SELECT: state = new InputGodSelectState(inputMode, false); break;
+			case InputMode.GOD_SCULPT: state = new InputGodSculptState(inputMode, false); break;
+			case InputMode.GOD_PAINT_FLORA: state = new InputGodPaintFloraState(inputMode, false); break;
+			case InputMode.GOD_PAINT_FISH: state = new InputGodPaintWaterContentState(inputMode, false); break;
 			case InputMode.GOD_CLEAR_ENTITIES: state = new InputGodClearEntitiesState(inputMode, false); break;
 			default: state = new InputBaseState(inputMode, false); break;
 		}
@@ -84,7 +87,7 @@ public class InputManager : BaseMonoBehaviour
 	//---------------------------------------------------------------------------------------------------
 	public void RevertToSelectMode()
 	{
-		SwitchInputMode(InputMode.SELECT);
+		SwitchInputMode(CoreManager.instance.IsInScenarioEditor() ? InputMode.GOD_SELECT : InputMode.SELECT);
 	}
 
 	//---------------------------------------------------------------------------------------------------

@@ -45,6 +45,12 @@ public static class Lexicon
 	}
 
 	//---------------------------------------------------------------------------------------------------
+	public static string GetDescription(InputManager.InputMode inputMode)
+	{
+		return Term(inputMode, "_Description", "");
+	}
+
+	//---------------------------------------------------------------------------------------------------
 	public static string GetDescription(ScenarioVictoryMeasurementId typeId)
 	{
 		return Term(typeId, "_Description", typeId.ToString());

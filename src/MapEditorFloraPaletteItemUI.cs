@@ -17,7 +17,7 @@ public class MapEditorFloraPaletteItemUI : AssetPoolItem {
 
         mainTgl.isOn = isSelected;
         iconImg.sprite = IconManager.instance.GetSpriteIcon(floraTypeId);
-        nameLbl.text = CustomEnumExt.ToName(floraTypeId);
+        nameLbl.text = floraTypeId.ToName();
     }
     /// <summary>
     /// Clears onSelect before pooling, because panels subscribe with += and would otherwise stack

@@ -28,7 +28,7 @@ public class MapEditorIcePanelUI : BaseMonoBehaviour {
         clearBtn.interactable = (Game.instance.GetFishCount() > 0);
     }
     private void ClearAllIce() {
-
+        Game.instance.GetAllIces().Clear();
     }
     public void ClickClearAllIce() {
         ClearAllIce();

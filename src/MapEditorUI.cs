@@ -1,14 +1,11 @@
 using System;
 using System.Collections.Generic;
 using MiroRix.UI;
-using MiroRix.UI.Components;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using UnityEngine.Serialization;
 using I2.Loc;
-using UnityEngine.Profiling;
-using UnityEngine.Rendering.PostProcessing;
 using TMPro;
 
 /// <summary>
@@ -82,6 +79,7 @@ public class MapEditorUI : BaseMonoBehaviour {
 	/// order, and index 0 is the fallback mode used by OnMenuChanged.
 	/// </summary>
 	void Awake() {
+		instance = this;
 		foreach (MapEditorInputModeIcon menuIcon in menuIconsTglGrp.GetComponentsInChildren<MapEditorInputModeIcon>()) {
 			menuIcon.mainTgl.onValueChanged.AddListener(a => OnMenuChanged(menuIcon));
 			toggles.Add(menuIcon.mainTgl);

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using MiroRix.UI;
-using MiroRix.UI.Components;
 using UnityEngine;
 using UnityEngine.Serialization;
 using I2.Loc;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using MiroRix.UI;
-using MiroRix.UI.Components;
 using UnityEngine;
 using UnityEngine.Serialization;
 using I2.Loc;
@@ -85,7 +84,7 @@ public class MapEditorVictoryConditionsPanelUI : BaseMonoBehaviour
         gameObject.SetActive(false);
     }
 
-    public void ClickClose() { }
+    public void ClickClose() { Close(); }
 
 	public void ClickAddCondition() {
 		WindowManager.instance.OpenWindow<SelectVictoryConditionTypeWindow>(new SelectVictoryConditionTypeWindow.SelectVictoryConditionTypeWindowParam(){

@@ -1,5 +1,4 @@
 using MiroRix.UI;
-using MiroRix.UI.Components;
 using UnityEngine;
 using UnityEngine.Serialization;
 using I2.Loc;

@@ -7,4 +7,7 @@ public class PlayerFixedOverlayCoordEntry
 	public enum DisplayType
 	{
 	}
+
+	public FloorIntVector2 coord;
+	public UnityEngine.Color colour;
 }

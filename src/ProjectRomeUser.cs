@@ -21,6 +21,8 @@ public class ProjectRomeUser
 	/// <summary>
 	/// The mods last chosen for a game, for a new map and for a multiplayer game, by unique id.
 	/// </summary>
+	public bool isMapEditorHeadquartersOverlayOn = true;
+	public SandboxGameSettings testScenarioSandboxGameSettings = new SandboxGameSettings();
 	public HashSet<string> lastSelectedModIds = new HashSet<string>();
 	public HashSet<string> lastSelectedCreateMapModIds = new HashSet<string>();
 	public HashSet<string> lastSelectedMultiplayerModIds = new HashSet<string>();
@@ -75,6 +77,22 @@ public class ProjectRomeUser
 	}
 
 	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// Forgets last selected mods that are no longer there.
+	/// </summary>
+	public void VerifyLastSelectedMods()
+	{
+		lastSelectedModIds.RemoveWhere(id => ResourceSingleton<ModManager>.Instance.GetMod(id) == null);
+	}
+
+	public bool IsMapEditorHeadquartersOverlayOn() => isMapEditorHeadquartersOverlayOn;
+
+	public void ChangeMapEditorHeadquartersOverlay(bool isOn)
+	{
+		isMapEditorHeadquartersOverlayOn = isOn;
+		Save();
+	}
+
 	public void Save()
 	{
 		File.WriteAllText(FilePath, JsonConvert.SerializeObject(this, Formatting.Indented));

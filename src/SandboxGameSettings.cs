@@ -15,6 +15,9 @@ public class SandboxGameSettings
 	public GameSettingUnrestrictedElevatedRail unrestrictedElevatedRail;
 	public GameSettingTechResearch techResearchSetting;
 	public ScenarioGame.Type scenarioGameType;
+	public ScenarioID scenarioId;
+	[Newtonsoft.Json.JsonIgnore]
+	public ScenarioGame loadedScenario;
 
 	/// <summary>
 	/// Sets the game's flags from these rules.

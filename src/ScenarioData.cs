@@ -8,6 +8,10 @@ public class ScenarioData
 	public ScenarioID scenarioId = ScenarioID._NO_SCENARIO;
 	public ScenarioDifficulty difficulty;
 	public bool isMilitary;
+	/// <summary>
+	/// Whether the map uses the first expansion's content.
+	/// </summary>
+	public bool isDLC1Enabled;
 	public List<ScenarioPlayer> players = new List<ScenarioPlayer>();
 	public Dictionary<ScenarioDifficulty, List<ScenarioVictoryConditionInfo>> victoryConditions = new Dictionary<ScenarioDifficulty, List<ScenarioVictoryConditionInfo>>();
 
@@ -30,5 +34,38 @@ public class ScenarioData
 			conditions = victoryConditions[difficulty] = new List<ScenarioVictoryConditionInfo>();
 		}
 		return conditions;
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	public void AddVictoryCondition(ScenarioDifficulty difficulty, ScenarioVictoryConditionInfo victoryCondition)
+	{
+		GetVictoryConditions(difficulty).Add(victoryCondition);
+	}
+
+	public void RemoveVictoryCondition(ScenarioDifficulty difficulty, ScenarioVictoryConditionInfo victoryCondition)
+	{
+		GetVictoryConditions(difficulty).Remove(victoryCondition);
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// The map editor marks each coordinate the local player has an overlay entry for.
+	/// </summary>
+	public void LoadCoordOverlays()
+	{
+		if (Player.me != null && Player.me.fixedOverlayCoordDict != null)
+		{
+			foreach (PlayerFixedOverlayCoordEntry entry in Player.me.fixedOverlayCoordDict.Values)
+			{
+				MapEditorUI.instance.AddCoordOverlay(entry);
+			}
+		}
+	}
+
+	/// <summary>
+	/// Each frame in the map editor; the scenario has nothing to run there.
+	/// </summary>
+	public void CustomUpdate()
+	{
 	}
 }

@@ -37,6 +37,13 @@ public class ScenarioGame
 	[JsonIgnore]
 	public bool isValidBundle = true;
 	public ScenarioData scenarioData = new ScenarioData();
+	/// <summary>
+	/// The faults the map editor's last verification found; null before it runs.
+	/// </summary>
+	[JsonIgnore]
+	public List<ScenarioGameVerificationError> tempVerificationErrors;
+	[JsonIgnore]
+	public bool isVerifiedPlayable;
 	public ScenarioTerrainData terrainData = new ScenarioTerrainData();
 
 	static readonly JsonSerializerSettings jsonSettings = new JsonSerializerSettings

@@ -52,6 +52,13 @@ public class ScenarioManager : BaseMonoBehaviour
 	}
 
 	//---------------------------------------------------------------------------------------------------
+	public bool IsMilitaryScenario(ScenarioID scenarioId)
+	{
+		ScenarioGame scenarioGame = GetCoreScenario(scenarioId);
+		return scenarioGame != null && scenarioGame.scenarioData.IsMilitary();
+	}
+
+	//---------------------------------------------------------------------------------------------------
 	public ScenarioGame GetUserScenario(string filename)
 	{
 		return ScenarioGame.FromJson(File.ReadAllText(Path.Combine(UserScenarioFolder, filename + ".json")));

@@ -35,7 +35,7 @@ public class ScenarioTerrainData
 			for (int x = 0; x < width; x++)
 			{
 				char c = rows[y][x];
-				var tile = new FloorTile { coord = new FloorIntVector2(x, y) };
+				var tile = new FloorTile { coord = new FloorIntVector2(x, y), renderPosition = new UnityEngine.Vector3(x, y, 0f) };
 				bool isWater = c == WATER || c == FISH;
 				var layer = new FloorTileLayer { parentTile = tile, coord = tile.coord, type = isWater ? FloorTileLayer.Type.WATER : FloorTileLayer.Type.LAND, isFertile = !isWater };
 				tile.layers.Add(layer);

@@ -4,6 +4,7 @@
 public class WaterContentInfo : EntityInfo
 {
 	public WaterContentID typeId;
+	public bool isAvailable;
 	public WaterContentFishProviderDataInfo fishProvider;
 
 	/// <summary>

@@ -1,0 +1,6 @@
+public enum ColourRangeID
+{
+	SNOW,
+	GREEN,
+	GREY,
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// A map editor panel that the editor only shows.
+/// </summary>
+public class MapEditorMountainMinesPanelUI : BaseMonoBehaviour
+{
+	public void Activate()
+	{
+		gameObject.SetActive(true);
+	}
+}
