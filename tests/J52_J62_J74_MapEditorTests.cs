@@ -1,0 +1,118 @@
+using System.Linq;
+using MiroRix.UI;
+using UnityEngine;
+using Xunit;
+
+public class J52_J62_J74_MapEditorTests
+{
+	/// <summary>The scene with the core map open in the editor, after a test play of it.</summary>
+	static MapEditorUI Editor()
+	{
+		TestScene.Build();
+		ResourceSingleton<ScenarioManager>.Instance.SaveUserScenario(ResourceSingleton<ScenarioManager>.Instance.GetCoreScenario(ScenarioID.SCENARIO_B), "_last_tested");
+		CoreManager.instance.PlayTestSandbox("_last_tested", ScenarioGame.Type.User, ScenarioDifficulty.NORMAL, new SandboxGameSettings());
+		CoreManager.instance.ReturnFromTestScenario();
+		StandIn.Frame();
+		return MapEditorUI.instance;
+	}
+
+	static MapEditorInputModeIcon Icon(MapEditorUI ui, InputManager.InputMode mode)
+	{
+		return ui.menuIconsTglGrp.GetComponentsInChildren<MapEditorInputModeIcon>().Single(icon => icon.inputMode == mode);
+	}
+
+	static T State<T>() where T : InputBaseState
+	{
+		return Assert.IsType<T>(InputManager.instance.currentInputState);
+	}
+
+	/// <summary>A click on the floor tile (x, y) in the current input mode.</summary>
+	static void ClickTile(int x, int y)
+	{
+		StandIn.mousePosition = CameraManager.instance.cam.WorldToScreenPoint(new Vector3(x, y, 0f));
+		StandIn.ClickMouseButton(0);
+		StandIn.Frame();
+	}
+
+	[Fact]
+	public void J52_ToolBar_SwitchesInputModeHeaderAndInfo()
+	{
+		MapEditorUI ui = Editor();
+		State<InputGodSelectState>();
+		Assert.True(Icon(ui, InputManager.InputMode.GOD_SELECT).mainTgl.isOn);
+		Assert.True(ui.godSelectPanelUI.gameObject.activeSelf);
+		Assert.Equal(("Select", "Pick something on the map to change it."), (ui.headerLbl.text, ui.infoLbl.text));
+
+		Icon(ui, InputManager.InputMode.GOD_SCULPT).mainTgl.isOn = true;
+		State<InputGodSculptState>();
+		Assert.Equal("Sculpt", ui.headerLbl.text);
+		Assert.True(ui.godSculptPanelUI.gameObject.activeSelf);
+		Assert.False(ui.godSelectPanelUI.gameObject.activeSelf);
+		Assert.False(Icon(ui, InputManager.InputMode.GOD_SELECT).mainTgl.isOn);
+
+		ui.ReceiveHotkey(HotKeyID.MapEditorSelectFish);
+		State<InputGodPaintWaterContentState>();
+		Assert.Equal(("Fish", "Place fishing spots."), (ui.headerLbl.text, ui.infoLbl.text));
+		Assert.True(ui.waterContentPanelUI.gameObject.activeSelf);
+		Assert.True(Icon(ui, InputManager.InputMode.GOD_PAINT_FISH).mainTgl.isOn);
+		ui.ReceiveHotkey(HotKeyID.MapEditorSelectRemoveBrush);
+		Assert.True(ui.removeBrushUI.gameObject.activeSelf);
+		Assert.Equal("Remove", ui.headerLbl.text);
+
+		Assert.False(ui.debugGrp.activeSelf);
+		ResourceSingleton<DevTools>.Instance.Toggle(true);
+		Assert.True(ui.debugGrp.activeSelf);
+		ResourceSingleton<DevTools>.Instance.Toggle(false);
+	}
+
+	[Fact]
+	public void J53_Select_FloraNameAndScale()
+	{
+		MapEditorUI ui = Editor();
+		MapEditorGodSelectPanelUI panel = ui.godSelectPanelUI;
+		Assert.Equal("Nothing selected", panel.selectedLbl.text);
+		Assert.False(panel.scaleGrp.activeSelf);
+
+		ClickTile(4, 1);
+		var tree = Assert.IsType<Tree>(State<InputGodSelectState>().selectedEntity);
+		Assert.Equal("Tree", panel.selectedLbl.text);
+		Assert.True(panel.scaleGrp.activeSelf);
+		Assert.Equal((0.8f, 1.2f), (panel.scaleSld.minValue, panel.scaleSld.maxValue));
+		panel.scaleSld.value = 1.1f;
+		panel.OnScaleChanged(1.1f);
+		Assert.Equal(1.1f, tree.scale);
+		Assert.Equal("1.1", panel.scaleLbl.text);
+		panel.OnEndEditScale("big");
+		Assert.Equal(1.1f, tree.scale);
+
+		ClickTile(0, 0);
+		Assert.Equal("Nothing selected", panel.selectedLbl.text);
+		Assert.False(panel.scaleGrp.activeSelf);
+	}
+
+	[Fact]
+	public void J54_Sculpt_BrushFlowAndAutoTerrainKept()
+	{
+		MapEditorUI ui = Editor();
+		ui.ReceiveHotkey(HotKeyID.MapEditorSelectGodSculpt);
+		MapEditorGodSculptPanelUI panel = ui.godSculptPanelUI;
+		var state = State<InputGodSculptState>();
+		Assert.Equal(("20", "10"), (panel.brushSizeIpt.text, panel.flowAmountIpt.text));
+		Assert.True(panel.autoTerrainOnTgl.isOn);
+
+		panel.OnBrushSizeChanged(55f);
+		panel.OnEndFlowAmountSize("30");
+		panel.OnFlowAmountChanged(panel.flowAmountSld.value);
+		Assert.Equal((5.5f, 3f), (state.currentBrushSize, state.currentFlowAmount));
+		Assert.Equal(("55", "30"), (panel.brushSizeIpt.text, panel.flowAmountIpt.text));
+
+		panel.OnToggleAutoTerrainOff(true);
+		Assert.False(ui.isAutoTerrain);
+		ui = Editor();
+		ui.ReceiveHotkey(HotKeyID.MapEditorSelectGodSculpt);
+		Assert.False(ui.isAutoTerrain);
+		Assert.True(ui.godSculptPanelUI.autoTerrainOffTgl.isOn);
+		ui.godSculptPanelUI.OnToggleAutoTerrainOn(true);
+		Assert.True(ui.isAutoTerrain);
+	}
+}
