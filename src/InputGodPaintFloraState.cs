@@ -3,10 +3,15 @@ using System;
 
 /// <summary>
 /// Map-editor flora painting: the kind, its colour range and the range of sizes a click places it
-/// at, on free land under the pointer.
+/// at, on free land under the pointer, up to the map's limit.
 /// </summary>
 public class InputGodPaintFloraState : InputBaseState
 {
+	/// <summary>
+	/// No more flora is placed once the map holds this many.
+	/// </summary>
+	public const int MAX_FLORA_COUNT = 10000;
+
 	public static event Action<FloraID> onFloraTypeChanged;
 	public static event Action onFloraCountChanged;
 
@@ -66,7 +71,7 @@ public class InputGodPaintFloraState : InputBaseState
 	//---------------------------------------------------------------------------------------------------
 	public override void OnLeftMouseDown()
 	{
-		if (currentFloorTileLayer == null || !currentFloorTileLayer.IsUnoccupied())
+		if (currentFloorTileLayer == null || !currentFloorTileLayer.IsUnoccupied() || Game.instance.GetFloraCount() >= MAX_FLORA_COUNT)
 		{
 			return;
 		}

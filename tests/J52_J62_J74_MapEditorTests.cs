@@ -115,4 +115,53 @@ public class J52_J62_J74_MapEditorTests
 		ui.godSculptPanelUI.OnToggleAutoTerrainOn(true);
 		Assert.True(ui.isAutoTerrain);
 	}
+
+	static T[] Shown<T>(Transform holder) where T : Component
+	{
+		return holder.GetComponentsInChildren<T>().Where(c => c.transform.parent == holder).ToArray();
+	}
+
+	[Fact]
+	public void J55_FloraPalettes_PickKindColourScaleAndLimit()
+	{
+		MapEditorUI ui = Editor();
+		ui.ReceiveHotkey(HotKeyID.MapEditorSelectPaintFlora);
+		MapEditorFloraPanelUI panel = ui.floraPanelUI;
+		var state = State<InputGodPaintFloraState>();
+		Assert.Equal(new[] { FloraID.Tree }, Shown<MapEditorFloraPaletteItemUI>(panel.treeItemHolder).Select(item => item.floraTypeId));
+		var rock = Shown<MapEditorFloraPaletteItemUI>(panel.rockItemHolder).Single();
+		Assert.Equal(FloraID.Boulder, rock.floraTypeId);
+		Assert.Equal(new[] { FloraID.Crashed_Colony_Ship, FloraID.Flower }, Shown<MapEditorFloraPaletteItemUI>(panel.decorativeItemHolder).Select(item => item.floraTypeId));
+
+		Shown<MapEditorFloraPaletteItemUI>(panel.treeItemHolder)[0].OnToggle(true);
+		Assert.Equal(FloraID.Tree, state.currentFloraTypeId);
+		Assert.Equal((0.8f, 1.2f), (panel.minScaleSld.minValue, panel.maxScaleSld.maxValue));
+		var colours = Shown<MapEditorColourRangePaletteItemUI>(panel.envItemHolder);
+		Assert.Equal(new[] { ColourRangeID.GREEN, ColourRangeID.SNOW }, colours.Select(item => item.colourRange.id));
+		colours[1].OnToggle(true);
+		Assert.Equal(ColourRangeID.SNOW, state.currentColourRange1.id);
+		panel.minScaleSld.value = 0.9f;
+		panel.OnMinSliderChanged(0.9f);
+		panel.maxScaleSld.value = 1.1f;
+		panel.OnMaxSliderChanged(1.1f);
+		Assert.Equal((0.9f, 1.1f), (state.minScale, state.maxScale));
+		Assert.Equal(("0.9", "1.1"), (panel.minScaleLbl.text, panel.maxScaleLbl.text));
+		rock.OnToggle(true);
+		Assert.Equal(new[] { ColourRangeID.GREY, ColourRangeID.SNOW }, Shown<MapEditorColourRangePaletteItemUI>(panel.envItemHolder).Select(item => item.colourRange.id));
+
+		Assert.Equal(("7", "10000"), (panel.limitCurrentValueLbl.text, panel.limitTotalValueLbl.text));
+		ClickTile(3, 1);
+		Assert.Equal(FloraID.Boulder, Assert.IsType<Flora>(Game.instance.floorData.GetFloorTile(new FloorIntVector2(3, 1)).layers[0].occupier).typeId);
+		Assert.Equal("8", panel.limitCurrentValueLbl.text);
+		Assert.False(panel.limitBlockedGrp.activeSelf);
+		for (int i = 8; i < 9999; i++)
+		{
+			Game.instance.AddEntity(new Flora());
+		}
+		ClickTile(2, 1);
+		Assert.Equal("10000", panel.limitCurrentValueLbl.text);
+		Assert.True(panel.limitBlockedGrp.activeSelf);
+		ClickTile(6, 1);
+		Assert.Null(Game.instance.floorData.GetFloorTile(new FloorIntVector2(6, 1)).layers[0].occupier);
+	}
 }
