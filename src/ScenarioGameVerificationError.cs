@@ -20,7 +20,7 @@ public class ScenarioGameVerificationError
 	//---------------------------------------------------------------------------------------------------
 	public string GetName()
 	{
-		return type.ToName();
+		return I2.Loc.LocalizationManager.GetTranslation("ScenarioGameVerificationError_" + type) ?? type.ToString();
 	}
 
 	//---------------------------------------------------------------------------------------------------

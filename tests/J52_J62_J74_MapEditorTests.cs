@@ -164,4 +164,59 @@ public class J52_J62_J74_MapEditorTests
 		ClickTile(6, 1);
 		Assert.Null(Game.instance.floorData.GetFloorTile(new FloorIntVector2(6, 1)).layers[0].occupier);
 	}
+
+	[Fact]
+	public void J56_FishPalette_NoExpansionFishPickAndClearAll()
+	{
+		MapEditorUI ui = Editor();
+		ui.ReceiveHotkey(HotKeyID.MapEditorSelectFish);
+		MapEditorWaterContentPanelUI panel = ui.waterContentPanelUI;
+		var row = Shown<MapEditorWaterContentPaletteItemUI>(panel.mainRowHolder).Single();
+		Assert.Equal((WaterContentID.ROCK_FISH, "Rock Fish"), (row.waterContentTypeId, row.nameLbl.text));
+		row.OnToggle(true);
+		Assert.Equal(WaterContentID.ROCK_FISH, State<InputGodPaintWaterContentState>().currentWaterContentTypeId);
+
+		Assert.True(Game.instance.GetFishCount() > 0);
+		panel.ClickClearAllFish();
+		Assert.Equal(0, Game.instance.GetFishCount());
+	}
+
+	[Fact]
+	public void J57_ClearAllIce()
+	{
+		Editor();
+		var panel = new GameObject("MapEditorIcePanelUI").AddComponent<MapEditorIcePanelUI>();
+		Game.instance.GetAllIces().Add(new Ice());
+		panel.ClickClearAllIce();
+		Assert.Empty(Game.instance.GetAllIces());
+	}
+
+	[Fact]
+	public void J58_Verify_ErrorsWithGoToOrPassed()
+	{
+		MapEditorUI ui = Editor();
+		ScenarioGame map = Game.instance.editorCurrentScenarioGame;
+		map.title = "";
+		map.scenarioData.players[1].startCoord = new FloorIntVector2(0, 2);
+		MapEditorVerificationPanelUI panel = ui.verificationPanelUI;
+		ui.OnToggleVerificationPanel(true);
+		Assert.True(panel.unverifiedGrp.activeSelf);
+
+		panel.ClickVerify();
+		Assert.True(panel.errorsGrp.activeSelf);
+		Assert.Equal("2 errors", panel.errorsLbl.text);
+		var rows = Shown<MapEditorVerificationPanelRowUI>(panel.rowHolder);
+		Assert.Equal(new[] { "The map has no title", "A player starts off land" }, rows.Select(row => row.titleLbl.text));
+		rows[1].ClickGoTo();
+		Assert.Equal((0f, 2f), (CameraManager.instance.cam.transform.position.x, CameraManager.instance.cam.transform.position.y));
+
+		map.title = "Isles";
+		panel.ClickVerify();
+		Assert.Equal("1 error", panel.errorsLbl.text);
+		map.scenarioData.players[1].startCoord = new FloorIntVector2(8, 4);
+		panel.ClickVerify();
+		Assert.True(panel.passedGrp.activeSelf);
+		Assert.False(panel.errorsGrp.activeSelf);
+		Assert.Empty(Shown<MapEditorVerificationPanelRowUI>(panel.rowHolder));
+	}
 }
