@@ -219,4 +219,71 @@ public class J52_J62_J74_MapEditorTests
 		Assert.False(panel.errorsGrp.activeSelf);
 		Assert.Empty(Shown<MapEditorVerificationPanelRowUI>(panel.rowHolder));
 	}
+
+	[Fact]
+	public void J59_TestPlay_AlertOrSandboxWindowThenGame()
+	{
+		MapEditorUI ui = Editor();
+		ScenarioGame map = Game.instance.editorCurrentScenarioGame;
+		var players = map.scenarioData.players.ToList();
+		map.scenarioData.players.Clear();
+		ui.TestScenario();
+		StandIn.Frame();
+		Assert.Equal("Fix the map's errors before testing it.", Object.FindObjectOfType<AlertWindow>().messageLbl.text);
+		Assert.Null(Object.FindObjectOfType<TestScenarioSandboxWindow>());
+
+		map.scenarioData.players.AddRange(players);
+		map.title = "";
+		ui.TestScenario();
+		StandIn.Frames(2);
+		var window = Assert.IsType<TestScenarioSandboxWindow>(WindowManager.instance.currentWindow);
+		Assert.True(window.aiGrp.activeSelf);
+		window.ClickMarketOn(true);
+		window.ClickPlay();
+		StandIn.Frames(3);
+		Assert.Equal("", ResourceSingleton<ScenarioManager>.Instance.GetUserScenario("_last_tested").title);
+		Assert.True(CoreManager.instance.IsInGame());
+		Assert.True(Game.instance.isSandbox && Game.instance.isMarketEnabled);
+		Assert.False(ui.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void J60_MenuSettingsPanelsAndVictoryConditions()
+	{
+		MapEditorUI ui = Editor();
+		ui.ClickMenu();
+		Assert.IsType<ScenarioMenuWindow>(WindowManager.instance.currentWindow);
+
+		var panels = new Component[] { ui.playersPanelUI, ui.infoPanelUI, ui.settingsPanelUI, ui.marketPanelUI, ui.verificationPanelUI, ui.victoryConditionsPanelUI };
+		var toggles = new System.Action<bool>[] { ui.OnTogglePlayersPanel, ui.OnToggleInfoPanel, ui.OnToggleSettingsPanel, ui.OnToggleMarketSettingsPanel, ui.OnToggleVerificationPanel, ui.OnToggleVictoryConditionsPanel };
+		for (int i = 0; i < panels.Length; i++)
+		{
+			toggles[i](true);
+			Assert.Equal(panels.Select((panel, j) => j == i), panels.Select(panel => panel.gameObject.activeSelf));
+		}
+
+		MapEditorVictoryConditionsPanelUI victory = ui.victoryConditionsPanelUI;
+		Assert.Single(Shown<MapEditorVictoryConditionsPanelRowUI>(victory.rowHolder));
+		for (int i = 0; i < 2; i++)
+		{
+			victory.ClickAddCondition();
+			StandIn.Frame();
+			Assert.IsType<SelectVictoryConditionTypeWindow>(WindowManager.instance.currentWindow).ClickConfirm(ScenarioVictoryID.Fulfil_Supply_Task);
+		}
+		var conditions = Game.instance.editorCurrentScenarioGame.scenarioData.GetVictoryConditions(ScenarioDifficulty.NORMAL);
+		var market = Assert.IsType<ScenarioVictoryFulfilMarketContractsInfo>(conditions[1]);
+		Assert.Equal((ItemID.GOLD, 100), (market.itemStacks.Single().itemTypeId, market.itemStacks.Single().quantity));
+		var rows = Shown<MapEditorVictoryConditionsPanelRowUI>(victory.rowHolder);
+		Assert.Equal(3, rows.Length);
+		Assert.True(victory.limitReachedGrp.activeSelf);
+		Assert.False(victory.addNewGrp.activeSelf);
+
+		rows[0].ClickRemove();
+		Assert.Equal(2, conditions.Count);
+		Assert.IsType<ScenarioVictoryFulfilMarketContractsInfo>(conditions[0]);
+		Assert.Equal(2, Shown<MapEditorVictoryConditionsPanelRowUI>(victory.rowHolder).Length);
+		Assert.True(victory.addNewGrp.activeSelf);
+		victory.ClickClose();
+		Assert.False(victory.gameObject.activeSelf);
+	}
 }
