@@ -286,4 +286,55 @@ public class J52_J62_J74_MapEditorTests
 		victory.ClickClose();
 		Assert.False(victory.gameObject.activeSelf);
 	}
+
+	[Fact]
+	public void J61_DisplayOptions_HeadquartersContoursWaterTrees()
+	{
+		MapEditorVisualOptionsPanelUI panel = Editor().visualOptionsPanelUI;
+		Assert.True(panel.colonyShipOverlayOnTgl.isOn && panel.waterOnTgl.isOn && panel.treesOnTgl.isOn && panel.contoursOffTgl.isOn);
+		panel.OnColonyShipOverlayToggledOff(true);
+		panel.OnContourToggledOn(true);
+		panel.OnWaterToggledOff(true);
+		Assert.True(GlobalAssetManager.Instance.isContourMode);
+		Assert.False(CameraManager.instance.isWaterVisible);
+		Transform floras = GameRender.instance.floorRender.floras;
+		var tree = new GameObject("Tree").AddComponent<TreeRender>();
+		var other = new GameObject("Rock").AddComponent<EntityRender>();
+		tree.transform.SetParent(floras);
+		other.transform.SetParent(floras);
+		panel.OnTreesToggledOff(true);
+		Assert.False(tree.gameObject.activeSelf);
+		Assert.True(other.gameObject.activeSelf);
+		panel.OnTreesToggledOn(true);
+		Assert.True(tree.gameObject.activeSelf);
+
+		panel = Editor().visualOptionsPanelUI;
+		Assert.True(panel.colonyShipOverlayOffTgl.isOn);
+		Assert.False(panel.colonyShipOverlayOnTgl.isOn);
+		panel.OnColonyShipOverlayToggledOn(true);
+		ProjectRomeUser.Load();
+		Assert.True(ProjectRomeUser.me.IsMapEditorHeadquartersOverlayOn());
+	}
+
+	[Fact]
+	public void J62_CoordOverlays_AddUpdateRefreshRemove()
+	{
+		MapEditorUI ui = Editor();
+		var coord = new FloorIntVector2(5, 5);
+		var entry = new PlayerFixedOverlayCoordEntry { coord = coord, colour = new Color(1f, 0f, 0f) };
+		ui.AddCoordOverlay(entry);
+		var marker = Shown<InWorldCoordOverlayUI>(ui.inWorldOverlayHolder).Single();
+		Assert.Equal((new Vector3(5f, 5f, 0f), new Color(1f, 0f, 0f)), (marker.transform.position, marker.iconImg.color));
+
+		entry.colour = new Color(0f, 0f, 1f);
+		ui.UpdateFixedCoordOverlay(entry);
+		Assert.Equal(new Color(0f, 0f, 1f), marker.iconImg.color);
+		Game.instance.floorData.GetFloorTile(coord).renderPosition = new Vector3(5f, 5f, 2f);
+		ui.RefreshCoordOverlay(coord);
+		Assert.Equal(new Vector3(5f, 5f, 2f), marker.transform.position);
+
+		ui.RemoveCoordOverlay(coord);
+		Assert.Empty(Shown<InWorldCoordOverlayUI>(ui.inWorldOverlayHolder));
+		Assert.Empty(ui.fixedCoordOverlayDict);
+	}
 }
