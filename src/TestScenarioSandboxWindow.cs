@@ -87,6 +87,12 @@ public class TestScenarioSandboxWindow : ProjectRomeWindow
 	bool isSettingToggles = true;
 
 	//---------------------------------------------------------------------------------------------------
+	void Awake()
+	{
+		fogOfWarOffTgl.onValueChanged.AddListener(ClickFogOfWarOff);
+	}
+
+	//---------------------------------------------------------------------------------------------------
 	private void DoBack()
 	{
 		switch (param.mode)

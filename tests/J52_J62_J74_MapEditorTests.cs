@@ -337,4 +337,44 @@ public class J52_J62_J74_MapEditorTests
 		Assert.Empty(Shown<InWorldCoordOverlayUI>(ui.inWorldOverlayHolder));
 		Assert.Empty(ui.fixedCoordOverlayDict);
 	}
+
+	static TestScenarioSandboxWindow OpenSandbox(string filename)
+	{
+		WindowManager.instance.OpenWindow<TestScenarioSandboxWindow>(new TestScenarioSandboxWindow.Param { mode = TestScenarioSandboxWindow.Mode.MainMenu, scenarioFilename = filename });
+		StandIn.Frames(2);
+		return Assert.IsType<TestScenarioSandboxWindow>(WindowManager.instance.currentWindow);
+	}
+
+	[Fact]
+	public void J74_SandboxFromMainMenu_AiTerritoryFogMarketThenPlay()
+	{
+		TestScene.Build();
+		ScenarioManager scenarios = ResourceSingleton<ScenarioManager>.Instance;
+		ScenarioGame map = scenarios.GetCoreScenario(ScenarioID.SCENARIO_B);
+		scenarios.SaveUserScenario(map, "isles");
+		map.scenarioData.players.RemoveAt(1);
+		scenarios.SaveUserScenario(map, "solo");
+		Assert.False(OpenSandbox("solo").aiGrp.activeSelf);
+
+		TestScenarioSandboxWindow window = OpenSandbox("isles");
+		Assert.True(window.aiGrp.activeSelf);
+		window.ClickAIHard(true);
+		window.ClickFogOfWarOn(true);
+		window.ClickTerritoryOff(true);
+		Assert.True(window.fogOfWarOffTgl.isOn);
+		Assert.False(window.fogOfWarOnTgl.interactable);
+		window.ClickMarketOff(true);
+		Assert.False(window.unlimitedSpacePortsOnTgl.interactable || window.unlimitedSpacePortsOffTgl.interactable);
+		window.ClickMarketOn(true);
+		Assert.True(window.unlimitedSpacePortsOnTgl.interactable);
+		window.ClickUnlimitedSpacePortsOn(true);
+
+		window.ClickPlay();
+		StandIn.Frames(3);
+		Game game = Game.instance;
+		Assert.True(CoreManager.instance.IsInGame());
+		Assert.Equal((ScenarioDifficulty.HARD, 2), (game.scenarioData.difficulty, game.playerManager.players.Count));
+		Assert.True(game.isSandbox && game.isMarketEnabled && game.isSpacePortsUnlimited);
+		Assert.False(game.isFogOfWar || game.isTerritoryEnabled);
+	}
 }
