@@ -217,7 +217,7 @@ public class CoreManager : BaseMonoBehaviour
 		if (IsInScenarioEditor())
 		{
 			MapEditorUI.instance.gameObject.SetActive(true);
-			InputManager.instance.RevertToSelectMode();
+			InputManager.instance.SwitchInputMode(InputManager.InputMode.GOD_SELECT);
 			MapEditorUI.instance.InitGame();
 		}
 	}

@@ -87,7 +87,7 @@ public class InputManager : BaseMonoBehaviour
 	//---------------------------------------------------------------------------------------------------
 	public void RevertToSelectMode()
 	{
-		SwitchInputMode(CoreManager.instance.IsInScenarioEditor() ? InputMode.GOD_SELECT : InputMode.SELECT);
+		SwitchInputMode(InputMode.SELECT);
 	}
 
 	//---------------------------------------------------------------------------------------------------
