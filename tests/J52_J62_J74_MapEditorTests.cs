@@ -182,6 +182,26 @@ public class J52_J62_J74_MapEditorTests
 	}
 
 	[Fact]
+	public void J56_FishPalette_ExpansionFishNeedOwnershipAndTheMapsSetting()
+	{
+		MapEditorUI ui = Editor();
+		var dlc1 = new Steamworks.AppId_t(ResourceSingleton<ProjectRomeSettings>.Instance.dlc1AppId);
+		Steamworks.SteamApps.SetDlcOwned(dlc1, true);
+		try
+		{
+			ui.ReceiveHotkey(HotKeyID.MapEditorSelectFish);
+			Assert.Single(Shown<MapEditorWaterContentPaletteItemUI>(ui.waterContentPanelUI.mainRowHolder));
+			Game.instance.editorCurrentScenarioGame.scenarioData.isDLC1Enabled = true;
+			ui.waterContentPanelUI.Activate();
+			Assert.Equal(4, Shown<MapEditorWaterContentPaletteItemUI>(ui.waterContentPanelUI.mainRowHolder).Length);
+		}
+		finally
+		{
+			Steamworks.SteamApps.SetDlcOwned(dlc1, false);
+		}
+	}
+
+	[Fact]
 	public void J57_ClearAllIce()
 	{
 		Editor();
