@@ -263,6 +263,11 @@ public class CoreManager : BaseMonoBehaviour
 			return;
 		}
 		GameUI.instance.UnInitGame();
+		if (IsInScenarioEditor())
+		{
+			MapEditorUI.instance.UnInitGame();
+			MapEditorUI.instance.gameObject.SetActive(false);
+		}
 		Game.instance.UnInit();
 	}
 
@@ -314,6 +319,12 @@ public class CoreManager : BaseMonoBehaviour
 			WindowManager.instance.CloseWindow(WindowManager.instance.currentWindow);
 		}
 		GameUI.instance.InitGame();
+		if (IsInScenarioEditor())
+		{
+			MapEditorUI.instance.gameObject.SetActive(true);
+			InputManager.instance.SwitchInputMode(InputManager.InputMode.GOD_SELECT);
+			MapEditorUI.instance.InitGame();
+		}
 	}
 
 	//---------------------------------------------------------------------------------------------------

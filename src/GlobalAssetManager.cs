@@ -55,6 +55,12 @@ public class GlobalAssetManager : BaseMonoBehaviour
 	}
 
 	public bool isMapMode { get; private set; }
+	public bool isContourMode { get; private set; }
+
+	public void ChangeContourMode(bool isContourMode)
+	{
+		this.isContourMode = isContourMode;
+	}
 
 	//---------------------------------------------------------------------------------------------------
 	public void ChangeMapMode(bool isMapMode)
