@@ -92,6 +92,7 @@ public class HostMultiplayerChooseScenarioWindow : ProjectRomeWindow
     void ClearScenarioRows()
     {
         ResourceSingleton<AssetPoolManager>.Instance.ResetItems<PlaySandboxChooseScenarioRowUI>();
+        ResourceSingleton<AssetPoolManager>.Instance.ResetItems<HostMultiplayerChooseScenarioRowUI>();
     }
 
     /// <summary>
@@ -161,10 +162,8 @@ public class HostMultiplayerChooseScenarioWindow : ProjectRomeWindow
 
                     foreach (var scenarioFile in scenarioFiles)
                     {
-                        var scenario = ResourceSingleton<ScenarioManager>.Instance.GetScenarioGameMeta(scenarioFile);
-
-                        var row = ResourceSingleton<AssetPoolManager>.Instance.Get<PlaySandboxChooseScenarioRowUI>();
-                        row.Init(scenario);
+                        var row = ResourceSingleton<AssetPoolManager>.Instance.Get<HostMultiplayerChooseScenarioRowUI>();
+                        row.Init(scenarioFile);
                         row.Activate(resolutionRowHolder);
 
                         row.onSelectFile += SelectScenarioFile;
@@ -338,7 +337,7 @@ public class HostMultiplayerChooseScenarioWindow : ProjectRomeWindow
 
         togglesGrp.SetActive(true);
 
-        if (ResourceSingleton<ProjectRomeSettings>.Instance.platformType != ProjectRomeSettings.PlatformType.Steam)
+        if (ResourceSingleton<ProjectRomeSettings>.Instance.platformType != ProjectRomeSettings.PlatformType.STEAM)
         {
             workshopTgl.gameObject.SetActive(false);
         }
@@ -360,7 +359,7 @@ public class HostMultiplayerChooseScenarioWindow : ProjectRomeWindow
             currentTeamCount = MIN_TEAM_COUNT;
             currentTeamPlayerCount = MIN_TEAM_PLAYER_COUNT;
         }
-        currentPvPPlayerCount = param.multiplayerGameSettings.playerSpecs.Count;
+        currentPvPPlayerCount = Mathf.Max(MIN_PVP_PLAYER_COUNT, param.multiplayerGameSettings.playerSpecs.Count);
 
         // Settings that already carry map generation reopen on the random filter. Otherwise the
         // filter follows the scenario type, with official as the default.

@@ -3,7 +3,6 @@ using Steamworks;
 using MiroRix.UI;
 using I2.Loc;
 using TMPro;
-using UI;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -53,6 +53,10 @@ public class MapGenerationSettings
 	public BiomeId biomeType;
 	public int seed;
 	/// <summary>
+	/// The version of the terrain generator the map is made with.
+	/// </summary>
+	public int terrainGenVersion;
+	/// <summary>
 	/// The tick the game ends at; 0 for none.
 	/// </summary>
 	public int tickLimit;

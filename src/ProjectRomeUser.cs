@@ -11,6 +11,8 @@ public class ProjectRomeUser
 {
 	public static ProjectRomeUser me;
 
+	public event System.Action onRegister;
+
 	public string name = "Player";
 	public bool hasCheckedMap;
 	public bool hasCheckedMarketPanel;
@@ -37,6 +39,10 @@ public class ProjectRomeUser
 	/// The settings last chosen for hosting a multiplayer game.
 	/// </summary>
 	public MultiplayerGameSettings multiplayerGameSettings = new MultiplayerGameSettings();
+	/// <summary>
+	/// The settings last chosen for a random map.
+	/// </summary>
+	public MapGenerationSettings mapGenerationSettings = new MapGenerationSettings();
 	/// <summary>
 	/// The victory-condition group that the victory-condition windows add to and edit.
 	/// </summary>

@@ -13,6 +13,8 @@ public class ScenarioData
 	/// </summary>
 	public bool isDLC1Enabled;
 	public List<ScenarioPlayer> players = new List<ScenarioPlayer>();
+	public List<ScenarioTeam> teams = new List<ScenarioTeam>();
+	public bool isTerritoryFogOfWarEnabled;
 	public Dictionary<ScenarioDifficulty, List<ScenarioVictoryConditionInfo>> victoryConditions = new Dictionary<ScenarioDifficulty, List<ScenarioVictoryConditionInfo>>();
 
 	/// <summary>

@@ -6,4 +6,5 @@ public class ScenarioFile
 	public string filename;
 	public string rootDirectory;
 	public ulong publishedFileId;
+	public System.DateTime timestamp;
 }

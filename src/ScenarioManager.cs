@@ -62,6 +62,13 @@ public class ScenarioManager : BaseMonoBehaviour
 	}
 
 	//---------------------------------------------------------------------------------------------------
+	public bool IsCoreMultiplayerScenario(ScenarioID scenarioId)
+	{
+		ScenarioGame scenarioGame = GetCoreScenario(scenarioId);
+		return scenarioGame != null && scenarioGame.type == ScenarioGame.Type.Core_Multiplayer;
+	}
+
+	//---------------------------------------------------------------------------------------------------
 	/// <summary>
 	/// A core scenario won by building up the colony, with medal times.
 	/// </summary>
@@ -109,6 +116,26 @@ public class ScenarioManager : BaseMonoBehaviour
 	}
 
 	public IEnumerable<ScenarioFile> GetWorkshopScenarioFiles() => workshopScenarioFiles;
+
+	public ScenarioFile GetWorkshopScenarioFile(ulong publishedFileId) => workshopScenarioFiles.Find(file => file.publishedFileId == publishedFileId);
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// The player's own maps as they are on disk now.
+	/// </summary>
+	public List<ScenarioFile> GetUserScenarioFiles()
+	{
+		return Directory.GetFiles(UserScenarioFolder, "*.json").Select(file => new ScenarioFile
+		{
+			filename = Path.GetFileNameWithoutExtension(file), rootDirectory = UserScenarioFolder, timestamp = File.GetLastWriteTimeUtc(file),
+		}).ToList();
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	public ScenarioGame LoadScenarioGame(ScenarioGame.Type type, string filename, string folder)
+	{
+		return LoadScenarioGame(new ScenarioFile { filename = filename, rootDirectory = folder });
+	}
 
 	//---------------------------------------------------------------------------------------------------
 	public ScenarioGame LoadScenarioGame(ScenarioFile scenarioFile)
