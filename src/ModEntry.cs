@@ -103,4 +103,16 @@ public class ModEntry
 	{
 		return type + "_" + id;
 	}
+
+	/// <summary>
+	/// The mod's own id: the unique id without its type prefix.
+	/// </summary>
+	public static string GetIdFromScenarioDataUniqueId(string uniqueId)
+	{
+		foreach (Type type in Enum.GetValues(typeof(Type)))
+		{
+			if (uniqueId.StartsWith(type + "_")) return uniqueId.Substring(type.ToString().Length + 1);
+		}
+		return uniqueId;
+	}
 }

@@ -1,6 +1,10 @@
 using System.Collections.Generic;
 
-public class MultiplayerGameSettings
+/// <summary>
+/// A multiplayer game as the host sets it up: the map, the players (in teams or in one list), the
+/// active mods and the rules; it travels to the server and into the room serialised.
+/// </summary>
+public class MultiplayerGameSettings : ISerialisable
 {
 	public enum GameType
 	{
@@ -16,4 +20,68 @@ public class MultiplayerGameSettings
 	/// A player wins by meeting every condition of any one group.
 	/// </summary>
 	public List<ScenarioVictoryConditionGroup> victoryConditionGroups = new List<ScenarioVictoryConditionGroup>();
+	public bool isPrivateGame;
+	public ScenarioGame.Type scenarioGameType;
+	public string serverRegion = "";
+	public List<string> modIds = new List<string>();
+	/// <summary>
+	/// The players when the game has no teams.
+	/// </summary>
+	public List<MultiplayerPlayerSpec> playerSpecs = new List<MultiplayerPlayerSpec>();
+	public List<MultiplayerTeamSpec> teamSpecs = new List<MultiplayerTeamSpec>();
+
+	//---------------------------------------------------------------------------------------------------
+	public int Serialise(byte[] buffer, int offset)
+	{
+		offset = DataEncoder.Encode(gameId, buffer, offset);
+		offset = DataEncoder.Encode(scenarioName, buffer, offset);
+		offset = DataEncoder.Encode(timeLimitInMonths, buffer, offset);
+		offset = DataEncoder.Encode(isPrivateGame, buffer, offset);
+		offset = DataEncoder.Encode(scenarioGameType, buffer, offset);
+		offset = DataEncoder.Encode(serverRegion, buffer, offset);
+		offset = DataEncoder.Encode(modIds.Count, buffer, offset);
+		foreach (string modId in modIds)
+		{
+			offset = DataEncoder.Encode(modId, buffer, offset);
+		}
+		offset = DataEncoder.EncodeList(playerSpecs, buffer, offset);
+		offset = DataEncoder.EncodeList(teamSpecs, buffer, offset);
+		offset = DataEncoder.Encode(victoryConditionGroups.Count, buffer, offset);
+		foreach (ScenarioVictoryConditionGroup group in victoryConditionGroups)
+		{
+			offset = DataEncoder.EncodeExtList(group.victoryConditionInfos, buffer, offset);
+		}
+		return offset;
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	public int Deserialise(byte[] buffer, int offset)
+	{
+		offset = DataEncoder.Decode(out gameId, buffer, offset);
+		offset = DataEncoder.Decode(out scenarioName, buffer, offset);
+		offset = DataEncoder.Decode(out timeLimitInMonths, buffer, offset);
+		offset = DataEncoder.Decode(out isPrivateGame, buffer, offset);
+		offset = DataEncoder.Decode(out scenarioGameType, buffer, offset);
+		offset = DataEncoder.Decode(out serverRegion, buffer, offset);
+		int count;
+		offset = DataEncoder.Decode(out count, buffer, offset);
+		modIds = new List<string>();
+		for (int i = 0; i < count; i++)
+		{
+			string modId;
+			offset = DataEncoder.Decode(out modId, buffer, offset);
+			modIds.Add(modId);
+		}
+		offset = DataEncoder.DecodeList(out playerSpecs, buffer, offset);
+		offset = DataEncoder.DecodeList(out teamSpecs, buffer, offset);
+		offset = DataEncoder.Decode(out count, buffer, offset);
+		victoryConditionGroups = new List<ScenarioVictoryConditionGroup>();
+		for (int i = 0; i < count; i++)
+		{
+			var group = new ScenarioVictoryConditionGroup();
+			offset = DataEncoder.DecodeExtList(out group.victoryConditionInfos, buffer, offset);
+			victoryConditionGroups.Add(group);
+		}
+		return offset;
+	}
 }

@@ -42,4 +42,10 @@ public class ProjectRomeSettings : BaseMonoBehaviour
 	/// The version of this build; data written by an older build is read according to its own.
 	/// </summary>
 	public int bundleVersion = 1700;
+
+	/// <summary>
+	/// The oldest build that can play multiplayer with this one: hosted rooms carry it.
+	/// </summary>
+	public int lastSupportedMultiplayerBundleVersion = 1700;
+	public string lastSupportedMultiplayerVersion = "1.7.0";
 }

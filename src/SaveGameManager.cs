@@ -22,6 +22,10 @@ public class SaveGameManager : BaseMonoBehaviour
 	public byte[] tempGameBuffer = new byte[BUFFER_SIZE];
 	public byte[] tempSaveGameBuffer = new byte[BUFFER_SIZE];
 	public int lastTempGameBufferLength;
+	/// <summary>
+	/// Where a multiplayer game's settings are serialised for the server and the room.
+	/// </summary>
+	public byte[] tempMultiplayerUploadBuffer = new byte[BUFFER_SIZE];
 
 	//---------------------------------------------------------------------------------------------------
 	public static string GetSaveGamePath(string filename)
@@ -97,6 +101,12 @@ public class SaveGameManager : BaseMonoBehaviour
 		offset = DecodeBytes(out previous.lastSaveGameData, bytes, offset);
 		DataEncoder.DecodeExtList(out previous.lastSaveReplayUserCommands, bytes, offset);
 		return saveGame;
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	public FileInfo GetSaveGameFile(string filePath)
+	{
+		return new FileInfo(filePath);
 	}
 
 	//---------------------------------------------------------------------------------------------------

@@ -14,6 +14,8 @@ namespace BestHTTP
 
 	public delegate void OnRequestFinishedDelegate(HTTPRequest originalRequest, HTTPResponse response);
 
+	public delegate void OnUploadProgressDelegate(HTTPRequest originalRequest, long uploaded, long uploadLength);
+
 	public class HTTPResponse
 	{
 		public int StatusCode { get; internal set; }
@@ -33,12 +35,19 @@ namespace BestHTTP
 		public HTTPResponse Response { get; private set; }
 		/// <summary>Why the request failed without a response; null when it got one.</summary>
 		public Exception Exception { get; private set; }
+		/// <summary>Called as the body goes out, after each piece of it.</summary>
+		public event OnUploadProgressDelegate OnUploadProgress;
 
 		public HTTPRequest(Uri uri, HTTPMethods methodType, OnRequestFinishedDelegate callback)
 		{
 			Uri = uri;
 			MethodType = methodType;
 			this.callback = callback;
+		}
+
+		internal void ReportUpload(long uploaded, long uploadLength)
+		{
+			OnUploadProgress?.Invoke(this, uploaded, uploadLength);
 		}
 
 		public HTTPRequest Send()
@@ -48,7 +57,7 @@ namespace BestHTTP
 				var message = new HttpRequestMessage(MethodType == HTTPMethods.Post ? HttpMethod.Post : HttpMethod.Get, Uri);
 				if (RawData != null)
 				{
-					message.Content = new ByteArrayContent(RawData);
+					message.Content = new UploadContent(this);
 				}
 				using (HttpResponseMessage response = client.Send(message))
 				{
@@ -65,6 +74,42 @@ namespace BestHTTP
 			}
 			callback?.Invoke(this, Response);
 			return this;
+		}
+	}
+
+	/// <summary>The request's body, sent in pieces with the request's upload progress after each.</summary>
+	class UploadContent : HttpContent
+	{
+		const int PIECE = 16 * 1024;
+		readonly HTTPRequest request;
+
+		public UploadContent(HTTPRequest request)
+		{
+			this.request = request;
+		}
+
+		protected override void SerializeToStream(System.IO.Stream stream, System.Net.TransportContext context, System.Threading.CancellationToken cancellationToken)
+		{
+			byte[] data = request.RawData;
+			for (int sent = 0; sent < data.Length;)
+			{
+				int piece = Math.Min(PIECE, data.Length - sent);
+				stream.Write(data, sent, piece);
+				sent += piece;
+				request.ReportUpload(sent, data.Length);
+			}
+		}
+
+		protected override System.Threading.Tasks.Task SerializeToStreamAsync(System.IO.Stream stream, System.Net.TransportContext context)
+		{
+			SerializeToStream(stream, context, default);
+			return System.Threading.Tasks.Task.CompletedTask;
+		}
+
+		protected override bool TryComputeLength(out long length)
+		{
+			length = request.RawData.Length;
+			return true;
 		}
 	}
 }

@@ -1,0 +1,12 @@
+using MiroRix.UI;
+
+/// <summary>
+/// Opened by other windows; its own content is not part of this source.
+/// </summary>
+public class ContinueMultiplayerRoomWindow : ProjectRomeWindow
+{
+	public class Params : WindowParams
+	{
+		public bool isLiveGame;
+	}
+}

@@ -1,0 +1,12 @@
+using MiroRix.UI;
+
+/// <summary>
+/// Opened by other windows; its own content is not part of this source.
+/// </summary>
+public class HostMultiplayerWindow : ProjectRomeWindow
+{
+	public class Param : WindowParams
+	{
+		public bool isPrivate;
+	}
+}

@@ -1,0 +1,11 @@
+using MiroRix.UI;
+
+/// <summary>
+/// Opened by other windows; its own content is not part of this source.
+/// </summary>
+public class UnloadingGameWindow : ProjectRomeWindow
+{
+	public enum Mode
+	{
+	}
+}
