@@ -1,13 +1,29 @@
 /// <summary>
-/// One place in a multiplayer game: who holds it in the room, and whether the computer plays it.
+/// A slot of a multiplayer game: a person (known by the name last seen in it) or the computer, and
+/// the room's actor playing it (-1 for none yet).
 /// </summary>
-public class MultiplayerPlayerSpec
+public class MultiplayerPlayerSpec : ISerialisable
 {
-	/// <summary>
-	/// The room's number for the player in this place; -1 for none yet.
-	/// </summary>
 	public int actorNumber = -1;
-	public bool isAI;
 	public bool isHost;
+	public bool isAI;
 	public string lastPlayerName;
+
+	//---------------------------------------------------------------------------------------------------
+	public int Serialise(byte[] buffer, int offset)
+	{
+		offset = DataEncoder.Encode(actorNumber, buffer, offset);
+		offset = DataEncoder.Encode(isHost, buffer, offset);
+		offset = DataEncoder.Encode(isAI, buffer, offset);
+		return DataEncoder.Encode(lastPlayerName, buffer, offset);
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	public int Deserialise(byte[] buffer, int offset)
+	{
+		offset = DataEncoder.Decode(out actorNumber, buffer, offset);
+		offset = DataEncoder.Decode(out isHost, buffer, offset);
+		offset = DataEncoder.Decode(out isAI, buffer, offset);
+		return DataEncoder.Decode(out lastPlayerName, buffer, offset);
+	}
 }
