@@ -20,25 +20,32 @@ public class BetaChatPanel : DraggablePanel
 	bool isEnabled;
 
 	/// <summary>
-	/// The listener is added on enable and removed on disable so repeated enables never stack
+	/// The listeners are added on enable and removed on disable so repeated enables never stack
 	/// handlers.
 	/// </summary>
 	void OnEnable ()
 	{
 		enableBtn.onClick.AddListener (DoEnable);
+		disableBtn.onClick.AddListener (DoDisable);
+		Refresh ();
 	}
 
 	void OnDisable ()
 	{
 		enableBtn.onClick.RemoveListener (DoEnable);
+		disableBtn.onClick.RemoveListener (DoDisable);
 	}
 
 	void DoEnable ()
 	{
+		isEnabled = true;
+		Refresh ();
 	}
 
 	void DoDisable ()
 	{
+		isEnabled = false;
+		Refresh ();
 	}
 
 	void ToggleEnabled ()

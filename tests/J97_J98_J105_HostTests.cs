@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using MiroRix.Network;
 using MiroRix.UI;
 using UnityEngine;
 using Xunit;
@@ -62,5 +63,50 @@ public class J97_J98_J105_HostTests
 		Assert.Equal(ScenarioGame.Type.Random, settings.scenarioGameType);
 		Assert.Same(ProjectRomeUser.me.mapGenerationSettings, settings.mapGenerationSettings);
 		Assert.IsType<HostMultiplayerWindow>(WindowManager.instance.currentWindow);
+	}
+
+	[Fact]
+	public void J98_HostMenuListsARowPerPresetUnderItsTitleAndOpensACustomGame()
+	{
+		TestScene.Build();
+		var presets = ResourceSingleton<MultiplayerManager>.Instance.competitiveMultiplayerPresets;
+		presets.Clear();
+		presets.Add(new MultiplayerGameSettings { scenarioName = "Duel" });
+		presets.Add(new MultiplayerGameSettings { scenarioName = "Skirmish" });
+		HostMultiplayerMenuWindow window = null;
+		foreach (bool isPrivate in new[] { true, false })
+		{
+			window = WindowManager.instance.OpenWindow<HostMultiplayerMenuWindow>(new HostMultiplayerMenuWindow.Params { isPrivate = isPrivate });
+			StandIn.Frames(3);
+			Assert.Equal(new[] { "Duel", "Skirmish" }, window.rowHolderTfm.GetComponentsInChildren<PlayMultiplayerCompetitiveWindowRowUI>().Select(row => row.titleLbl.text));
+		}
+		Assert.Equal("Host a public game", window.titleLbl.text);
+		window.ClickHostCustomGame();
+		Assert.IsType<HostMultiplayerWindow>(WindowManager.instance.currentWindow);
+	}
+
+	[Fact]
+	public void J105_DebugPanelHostsAndDisconnectsChatPanelSwitchesGroupsModRowShowsItsSource()
+	{
+		TestScene.Build();
+		var debugPanel = new GameObject("MultiplayerPanel").AddComponent<MultiplayerPanel>().debugPanel;
+		debugPanel.ClickStartHost();
+		StandIn.Frames(3);
+		Assert.True(GameNetworkManager.instance.IsConnected());
+		Assert.Contains(Servers.Lobby.instance.rooms, room => room.players[1] == ProjectRomeUser.me.name && !room.isVisible);
+		debugPanel.ClickDisconnect();
+		Assert.False(GameNetworkManager.instance.IsConnected());
+
+		var chat = new GameObject("BetaChatPanel").AddComponent<BetaChatPanel>();
+		Assert.Equal((true, false), (chat.unconnectedGrp.activeSelf, chat.connectedGrp.activeSelf));
+		chat.enableBtn.onClick.Invoke();
+		Assert.Equal((false, true), (chat.unconnectedGrp.activeSelf, chat.connectedGrp.activeSelf));
+		chat.disableBtn.onClick.Invoke();
+		Assert.Equal((true, false), (chat.unconnectedGrp.activeSelf, chat.connectedGrp.activeSelf));
+
+		var mod = new ModEntry("1", ModEntry.Type.Local, TestScene.DataPath) { metaData = new ModMetaData { title = "Rivers" } };
+		var modRow = ResourceSingleton<AssetPoolManager>.Instance.Get<HostMultiplayerActiveModRowUI>();
+		modRow.Init(mod, ModEntry.Type.Workshop);
+		Assert.Equal(("Rivers", true, false), (modRow.titleTxt.text, modRow.workshopGrp.activeSelf, modRow.localGrp.activeSelf));
 	}
 }
