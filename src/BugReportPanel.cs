@@ -47,6 +47,7 @@ public class BugReportPanel : BaseMonoBehaviour
 		sendingGrp.SetActive (true);
 		mainIpt.gameObject.SetActive (false);
 		submitBtn.gameObject.SetActive (false);
+		StartCoroutine (DoRequest (new WWW (ResourceSingleton<ProjectRomeSettings>.Instance.serverBaseUrl + "bugreports", System.Text.Encoding.UTF8.GetBytes (mainIpt.text))));
 	}
 
 	public void ClickSubmit ()

@@ -1,0 +1,77 @@
+using System;
+using System.Linq;
+using System.Threading;
+using MiroRix.UI;
+using UnityEngine;
+using Xunit;
+using Analytics = UnityEngine.Analytics.Analytics;
+
+public class J101_J104_ScoresAndFeedbackTests
+{
+	/// <summary>Runs frames until the condition holds (the server answers on its own thread).</summary>
+	static void Until(Func<bool> condition)
+	{
+		for (int i = 0; i < 500 && !condition(); i++)
+		{
+			StandIn.Frame();
+			Thread.Sleep(10);
+		}
+		Assert.True(condition());
+	}
+
+	static T WithServer<T>(Func<Servers.GameServer, T> run)
+	{
+		var server = new Servers.GameServer().Start();
+		string baseUrl = ResourceSingleton<ProjectRomeSettings>.Instance.serverBaseUrl;
+		ResourceSingleton<ProjectRomeSettings>.Instance.serverBaseUrl = server.baseUrl;
+		try
+		{
+			return run(server);
+		}
+		finally
+		{
+			ResourceSingleton<ProjectRomeSettings>.Instance.serverBaseUrl = baseUrl;
+			server.Stop();
+		}
+	}
+
+	[Fact]
+	public void J103_FeedbackLinksOpenTheirPagesAndAreRecorded()
+	{
+		TestScene.Build();
+		Analytics.sentEvents.Clear();
+		var window = WindowManager.instance.OpenWindow<FeedbackWindow>();
+		StandIn.Frame();
+		window.ClickTwitter();
+		Assert.Equal("http://twitter.com/examplestudio", Application.lastOpenedURL);
+		window.ClickDoCommunity();
+		Assert.Equal("http://twitter.com/examplestudio", Application.lastOpenedURL);
+		ResourceSingleton<ProjectRomeSettings>.Instance.platformType = ProjectRomeSettings.PlatformType.ITCHIO;
+		window.ClickDoCommunity();
+		ResourceSingleton<ProjectRomeSettings>.Instance.platformType = ProjectRomeSettings.PlatformType.STEAM;
+		Assert.Equal("https://studio.example/community", Application.lastOpenedURL);
+		window.ClickEmail();
+		Assert.Equal("mailto:info@studio.example", Application.lastOpenedURL);
+		Assert.Equal(new[] { "Open_Feedback", "Click_Twitter", "Click_Community", "Click_Community", "Click_Email" }, Analytics.sentEvents);
+	}
+
+	[Fact]
+	public void J104_BugReportIsSentThenConfirmedBackToAnEmptyForm()
+	{
+		TestScene.Build();
+		var panel = new GameObject("BugReportPanel").AddComponent<BugReportPanel>();
+		string posted = WithServer(server =>
+		{
+			panel.mainIpt.text = "The harbour floods";
+			panel.ClickSubmit();
+			Assert.True(panel.sendingGrp.activeSelf && !panel.mainIpt.gameObject.activeSelf && !panel.submitBtn.gameObject.activeSelf);
+			Until(() => panel.sentGrp.activeSelf);
+			return server.Posted("bugreports").Single();
+		});
+		Assert.Equal("The harbour floods", posted);
+		Assert.False(panel.sendingGrp.activeSelf);
+		panel.ClickConfirmSent();
+		Assert.Equal("", panel.mainIpt.text);
+		Assert.True(panel.mainIpt.gameObject.activeSelf && panel.submitBtn.gameObject.activeSelf && !panel.sentGrp.activeSelf);
+	}
+}
