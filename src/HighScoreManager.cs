@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using BestHTTP;
 using Newtonsoft.Json;
+using UnityEngine;
 
 /// <summary>
 /// The leaderboards on the game's server, one per map or frontier: scores are times, lowest first.
@@ -10,6 +13,8 @@ using Newtonsoft.Json;
 public class HighScoreManager : BaseMonoBehaviour
 {
 	Dictionary<string, HighScoreEntry[]> scoresDict = new Dictionary<string, HighScoreEntry[]>();
+
+	string SubmitFilePath => Path.Combine(Application.persistentDataPath, "highscore_submit.zip");
 
 	//---------------------------------------------------------------------------------------------------
 	public bool HasLatestScoresByScenario(string scenarioKey)
@@ -27,7 +32,7 @@ public class HighScoreManager : BaseMonoBehaviour
 		var uri = new Uri(ResourceSingleton<ProjectRomeSettings>.Instance.serverBaseUrl + "scores/" + scenarioKey);
 		return new HTTPRequest(uri, HTTPMethods.Get, (request, response) =>
 		{
-			var serverResponse = new ServerResponse { isSuccess = response != null && response.IsSuccess, text = response?.DataAsText, error = request.Exception?.Message };
+			ServerResponse serverResponse = ToServerResponse(request, response);
 			if (serverResponse.isSuccess)
 			{
 				HighScoreEntry[] entries = JsonConvert.DeserializeObject<HighScoreEntry[]>(response.DataAsText)
@@ -56,5 +61,48 @@ public class HighScoreManager : BaseMonoBehaviour
 	public HighScoreEntry GetMyScore(string scenarioKey)
 	{
 		return GetScoresByScenario(scenarioKey).FirstOrDefault(entry => entry.Name == ProjectRomeUser.me.name);
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// Writes the finished game's score, for its frontier or Workshop map board, into the zip that
+	/// waits to be sent; returns its path.
+	/// </summary>
+	public string CreateSubmitFile()
+	{
+		string board = Game.instance.activeFrontierId != "" ? Game.instance.activeFrontierId.ToFrontierRankingsId() : Game.instance.publishedFileId.ToString();
+		string score = JsonConvert.SerializeObject(new { board, Name = ProjectRomeUser.me.name, Score = Player.me.gameCompleteData.gameCompleteTick.ToString() });
+		File.Delete(SubmitFilePath);
+		using (ZipArchive zip = ZipFile.Open(SubmitFilePath, ZipArchiveMode.Create))
+		using (var writer = new StreamWriter(zip.CreateEntry("score.json").Open()))
+		{
+			writer.Write(score);
+		}
+		return SubmitFilePath;
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// A request that posts the queued zip to the high-score server; the callback gets its answer.
+	/// </summary>
+	public HTTPRequest SubmitQueuedHighScore(string zipPath, Action<ServerResponse> callback)
+	{
+		var uri = new Uri(ResourceSingleton<ProjectRomeSettings>.Instance.serverBaseUrl + "scores/submit");
+		return new HTTPRequest(uri, HTTPMethods.Post, (request, response) => callback?.Invoke(ToServerResponse(request, response)))
+		{
+			RawData = File.ReadAllBytes(zipPath),
+		};
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	public void ClearSubmitFile()
+	{
+		File.Delete(SubmitFilePath);
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	static ServerResponse ToServerResponse(HTTPRequest request, HTTPResponse response)
+	{
+		return new ServerResponse { isSuccess = response != null && response.IsSuccess, message = response?.DataAsText, error = request.Exception?.Message };
 	}
 }

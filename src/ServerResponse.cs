@@ -5,5 +5,5 @@ public class ServerResponse
 {
 	public bool isSuccess;
 	public string error;
-	public string text;
+	public string message;
 }

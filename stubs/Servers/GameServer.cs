@@ -15,6 +15,7 @@ namespace Servers
 	{
 		readonly HttpListener listener = new HttpListener();
 		readonly Dictionary<string, List<string>> store = new Dictionary<string, List<string>>();
+		readonly Dictionary<string, List<byte[]>> bodies = new Dictionary<string, List<byte[]>>();
 
 		/// <summary>Where the server answers, ending with a slash.</summary>
 		public string baseUrl { get; }
@@ -50,6 +51,15 @@ namespace Servers
 			}
 		}
 
+		/// <summary>The bodies posted to the path as sent (files such as zips), oldest first.</summary>
+		public List<byte[]> PostedData(string path)
+		{
+			lock (store)
+			{
+				return bodies.TryGetValue(path.Trim('/'), out var list) ? new List<byte[]>(list) : new List<byte[]>();
+			}
+		}
+
 		void Serve()
 		{
 			while (listener.IsListening)
@@ -73,10 +83,11 @@ namespace Servers
 					}
 					if (context.Request.HttpMethod == "POST")
 					{
-						using (var reader = new StreamReader(context.Request.InputStream))
-						{
-							list.Add(reader.ReadToEnd());
-						}
+						var body = new MemoryStream();
+						context.Request.InputStream.CopyTo(body);
+						list.Add(Encoding.UTF8.GetString(body.ToArray()));
+						if (!bodies.ContainsKey(path)) bodies[path] = new List<byte[]>();
+						bodies[path].Add(body.ToArray());
 					}
 					answer = "[" + string.Join(",", list) + "]";
 				}

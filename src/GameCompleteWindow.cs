@@ -1,0 +1,8 @@
+using MiroRix.UI;
+
+/// <summary>
+/// Opened by other windows; its own content is not part of this source.
+/// </summary>
+public class GameCompleteWindow : ProjectRomeWindow
+{
+}
