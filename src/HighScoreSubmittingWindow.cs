@@ -29,11 +29,13 @@ public class HighScoreSubmittingWindow : ProjectRomeWindow
     protected override void Enable()
     {
         base.Enable();
+        ResourceSingleton<MultiplayerManager>.Instance.onUploadMultiplayerNewGameResult += InstanceOnonUploadMultiplayerNewGameResult;
     }
 
     protected override void Disable()
     {
         base.Disable();
+        ResourceSingleton<MultiplayerManager>.Instance.onUploadMultiplayerNewGameResult -= InstanceOnonUploadMultiplayerNewGameResult;
     }
 
     void InstanceOnonUploadMultiplayerNewGameResult(MultiplayerManager.MultiplayerResult obj)

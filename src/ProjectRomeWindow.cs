@@ -10,6 +10,11 @@ namespace MiroRix.UI
 	{
 		System.Action closeFunc;
 
+		/// <summary>
+		/// How long the close animation keeps the window up, in seconds; none unless a window sets it.
+		/// </summary>
+		protected float animationLength;
+
 		//---------------------------------------------------------------------------------------------------
 		internal IEnumerator Open(WindowParams parameters)
 		{
@@ -35,7 +40,7 @@ namespace MiroRix.UI
 		//---------------------------------------------------------------------------------------------------
 		protected virtual IEnumerator ProcessClose()
 		{
-			yield break;
+			if (animationLength > 0f) yield return new WaitForSeconds(animationLength);
 		}
 
 		//---------------------------------------------------------------------------------------------------

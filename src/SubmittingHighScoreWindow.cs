@@ -68,7 +68,7 @@ public class SubmittingHighScoreWindow : ProjectRomeWindow
 		// again.
 		ResourceSingleton<HighScoreManager>.Instance.ClearSubmitFile();
 
-		if (Game.instance.networkMode == Game.NetworkMode.NETWORKED)
+		if (Game.instance.networkMode != Game.NetworkMode.Offline)
 		{
 			GameNetworkManager.instance.SendHostScoreSubmitted();
 			// telling clients to show respective complete windows

@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Threading;
 using MiroRix.UI;
@@ -33,6 +35,51 @@ public class J101_J104_ScoresAndFeedbackTests
 			ResourceSingleton<ProjectRomeSettings>.Instance.serverBaseUrl = baseUrl;
 			server.Stop();
 		}
+	}
+
+	[Fact]
+	public void J101_ScoreZipIsSubmittedThenTheGameCompleteWindowOpens()
+	{
+		Player me = TestScene.PlayGame();
+		me.gameCompleteData.gameCompleteTick = 4321;
+		Game.instance.activeFrontierId = "frontier_202401";
+		byte[] zip = WithServer(server =>
+		{
+			var window = WindowManager.instance.OpenWindow<SubmittingHighScoreWindow>();
+			Assert.Equal("Submitting score...", window.messageLbl.text);
+			Until(() => WindowManager.instance.currentWindow is GameCompleteWindow);
+			Assert.Equal("Score submitted", window.messageLbl.text);
+
+			Game.instance.networkMode = Game.NetworkMode.Host;
+			WindowManager.instance.OpenWindow<SubmittingHighScoreWindow>();
+			Until(() => WindowManager.instance.currentWindow is GameCompleteMultiplayerWindow);
+			return server.PostedData("scores/submit")[0];
+		});
+		using (var archive = new ZipArchive(new MemoryStream(zip)))
+		using (var reader = new StreamReader(archive.GetEntry("score.json").Open()))
+		{
+			Assert.Equal("{\"board\":\"rankings_frontier_202401\",\"Name\":\"Player\",\"Score\":\"4321\"}", reader.ReadToEnd());
+		}
+		Assert.False(File.Exists(Path.Combine(Application.persistentDataPath, "highscore_submit.zip")));
+	}
+
+	[Fact]
+	public void J102_ResultUploadFillsTheBarAndReportsAFailure()
+	{
+		TestScene.PlayGame();
+		Game.instance.multiplayerGameSettings = new MultiplayerGameSettings { gameId = "g102" };
+		WithServer(server =>
+		{
+			var window = WindowManager.instance.OpenWindow<HighScoreSubmittingWindow>();
+			StandIn.Frames(3);
+			Assert.Equal(1f, window.progressImg.fillAmount);
+			Assert.Contains("\"gameId\":\"g102\"", server.Posted("multiplayer/g102").Single());
+			server.Stop();
+			WindowManager.instance.OpenWindow<HighScoreSubmittingWindow>();
+			Until(() => WindowManager.instance.currentWindow is AlertWindow);
+			Assert.StartsWith("Upload failed", ((AlertWindow)WindowManager.instance.currentWindow).messageLbl.text);
+			return 0;
+		});
 	}
 
 	[Fact]
