@@ -17,7 +17,7 @@ public class MultiplayerDebugPanel : DraggablePanel
     IEnumerator StartHostCo()
     {
         GameNetworkManager.instance.InitialiseNetwork("");
-        while (!GameNetworkManager.instance.IsInLobby()) yield return null;
+        while (GameNetworkManager.instance.IsBusy() || !GameNetworkManager.instance.IsInLobby()) yield return null;
         GameNetworkManager.instance.HostGame(System.Guid.NewGuid().ToString("N"), 2, 8, true, new Dictionary<string, string>());
     }
 

@@ -1,0 +1,124 @@
+using System;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Threading;
+using MiroRix.UI;
+using UnityEngine;
+using Xunit;
+using Analytics = UnityEngine.Analytics.Analytics;
+
+public class J101_J104_ScoresAndFeedbackTests
+{
+	/// <summary>Runs frames until the condition holds (the server answers on its own thread).</summary>
+	static void Until(Func<bool> condition)
+	{
+		for (int i = 0; i < 500 && !condition(); i++)
+		{
+			StandIn.Frame();
+			Thread.Sleep(10);
+		}
+		Assert.True(condition());
+	}
+
+	static T WithServer<T>(Func<Servers.GameServer, T> run)
+	{
+		var server = new Servers.GameServer().Start();
+		string baseUrl = ResourceSingleton<ProjectRomeSettings>.Instance.serverBaseUrl;
+		ResourceSingleton<ProjectRomeSettings>.Instance.serverBaseUrl = server.baseUrl;
+		try
+		{
+			return run(server);
+		}
+		finally
+		{
+			ResourceSingleton<ProjectRomeSettings>.Instance.serverBaseUrl = baseUrl;
+			server.Stop();
+		}
+	}
+
+	[Fact]
+	public void J101_ScoreZipIsSubmittedThenTheGameCompleteWindowOpens()
+	{
+		Player me = TestScene.PlayGame();
+		me.gameCompleteData.gameCompleteTick = 4321;
+		Game.instance.activeFrontierId = "frontier_202401";
+		byte[] zip = WithServer(server =>
+		{
+			var window = WindowManager.instance.OpenWindow<SubmittingHighScoreWindow>();
+			Assert.Equal("Submitting score...", window.messageLbl.text);
+			Until(() => WindowManager.instance.currentWindow is GameCompleteWindow);
+			Assert.Equal("Score submitted", window.messageLbl.text);
+
+			Game.instance.networkMode = Game.NetworkMode.Host;
+			WindowManager.instance.OpenWindow<SubmittingHighScoreWindow>();
+			Until(() => WindowManager.instance.currentWindow is GameCompleteMultiplayerWindow);
+			return server.PostedData("scores/submit")[0];
+		});
+		using (var archive = new ZipArchive(new MemoryStream(zip)))
+		using (var reader = new StreamReader(archive.GetEntry("score.json").Open()))
+		{
+			Assert.Equal("{\"board\":\"rankings_frontier_202401\",\"Name\":\"Player\",\"Score\":\"4321\"}", reader.ReadToEnd());
+		}
+		Assert.False(File.Exists(Path.Combine(Application.persistentDataPath, "highscore_submit.zip")));
+	}
+
+	[Fact]
+	public void J102_ResultUploadFillsTheBarAndReportsAFailure()
+	{
+		TestScene.PlayGame();
+		Game.instance.multiplayerGameSettings = new MultiplayerGameSettings { gameId = "g102" };
+		WithServer(server =>
+		{
+			var window = WindowManager.instance.OpenWindow<HighScoreSubmittingWindow>();
+			StandIn.Frames(3);
+			Assert.Equal(1f, window.progressImg.fillAmount);
+			Assert.Contains("\"gameId\":\"g102\"", server.Posted("multiplayer/g102").Single());
+			server.Stop();
+			WindowManager.instance.OpenWindow<HighScoreSubmittingWindow>();
+			Until(() => WindowManager.instance.currentWindow is AlertWindow);
+			Assert.StartsWith("Upload failed", ((AlertWindow)WindowManager.instance.currentWindow).messageLbl.text);
+			return 0;
+		});
+	}
+
+	[Fact]
+	public void J103_FeedbackLinksOpenTheirPagesAndAreRecorded()
+	{
+		TestScene.Build();
+		Analytics.sentEvents.Clear();
+		var window = WindowManager.instance.OpenWindow<FeedbackWindow>();
+		StandIn.Frame();
+		window.ClickTwitter();
+		Assert.Equal("http://twitter.com/examplestudio", Application.lastOpenedURL);
+		window.ClickDoCommunity();
+		Assert.Equal("http://twitter.com/examplestudio", Application.lastOpenedURL);
+		ResourceSingleton<ProjectRomeSettings>.Instance.platformType = ProjectRomeSettings.PlatformType.ITCHIO;
+		window.ClickDoCommunity();
+		ResourceSingleton<ProjectRomeSettings>.Instance.platformType = ProjectRomeSettings.PlatformType.STEAM;
+		Assert.Equal("https://studio.example/community", Application.lastOpenedURL);
+		window.ClickEmail();
+		Assert.Equal("mailto:info@studio.example", Application.lastOpenedURL);
+		Assert.Equal(new[] { "Open_Feedback", "Click_Twitter", "Click_Community", "Click_Community", "Click_Email" }, Analytics.sentEvents);
+	}
+
+	[Fact]
+	public void J104_BugReportIsSentThenConfirmedBackToAnEmptyForm()
+	{
+		TestScene.Build();
+		var panel = new GameObject("BugReportPanel").AddComponent<BugReportPanel>();
+		string posted = WithServer(server =>
+		{
+			panel.mainIpt.text = "The harbour floods";
+			panel.ClickSubmit();
+			Assert.True(panel.sendingGrp.activeSelf && !panel.mainIpt.gameObject.activeSelf && !panel.submitBtn.gameObject.activeSelf);
+			Until(() => panel.sentGrp.activeSelf);
+			return server.Posted("bugreports").Single();
+		});
+		Assert.Equal("The harbour floods", posted);
+		Assert.False(panel.sendingGrp.activeSelf);
+		panel.ClickConfirmSent();
+		Assert.Equal("", panel.mainIpt.text);
+		Assert.True(panel.mainIpt.gameObject.activeSelf && panel.submitBtn.gameObject.activeSelf && !panel.sentGrp.activeSelf);
+	}
+}
