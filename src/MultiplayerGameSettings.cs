@@ -47,6 +47,10 @@ public class MultiplayerGameSettings : ISerialisable
 		offset = DataEncoder.Encode(isPrivateGame, buffer, offset);
 		offset = DataEncoder.Encode(scenarioGameType, buffer, offset);
 		offset = DataEncoder.Encode(serverRegion, buffer, offset);
+		offset = DataEncoder.Encode(scenarioId, buffer, offset);
+		offset = DataEncoder.Encode(scenarioFilename ?? "", buffer, offset);
+		offset = DataEncoder.Encode(scenarioPublishedFileId, buffer, offset);
+		offset = DataEncoder.Encode(fogOfWar, buffer, offset);
 		offset = DataEncoder.Encode(modIds.Count, buffer, offset);
 		foreach (string modId in modIds)
 		{
@@ -71,6 +75,10 @@ public class MultiplayerGameSettings : ISerialisable
 		offset = DataEncoder.Decode(out isPrivateGame, buffer, offset);
 		offset = DataEncoder.Decode(out scenarioGameType, buffer, offset);
 		offset = DataEncoder.Decode(out serverRegion, buffer, offset);
+		offset = DataEncoder.Decode(out scenarioId, buffer, offset);
+		offset = DataEncoder.Decode(out scenarioFilename, buffer, offset);
+		offset = DataEncoder.Decode(out scenarioPublishedFileId, buffer, offset);
+		offset = DataEncoder.Decode(out fogOfWar, buffer, offset);
 		int count;
 		offset = DataEncoder.Decode(out count, buffer, offset);
 		modIds = new List<string>();

@@ -19,7 +19,7 @@ public class J99_J100_UploadTests
 
 	static MultiplayerGameSettings Settings(string gameId, params MultiplayerPlayerSpec[] players)
 	{
-		return new MultiplayerGameSettings { gameId = gameId, scenarioName = "Twin Rivers", scenarioGameType = ScenarioGame.Type.Core_Multiplayer, playerSpecs = new System.Collections.Generic.List<MultiplayerPlayerSpec>(players) };
+		return new MultiplayerGameSettings { gameId = gameId, scenarioName = "Twin Rivers", scenarioId = ScenarioID.SCENARIO_B, scenarioGameType = ScenarioGame.Type.Core_Multiplayer, playerSpecs = new System.Collections.Generic.List<MultiplayerPlayerSpec>(players) };
 	}
 
 	static T Top<T>() where T : Component
@@ -43,6 +43,7 @@ public class J99_J100_UploadTests
 			var roomSettings = new MultiplayerGameSettings();
 			roomSettings.Deserialise(Convert.FromBase64String(room.properties["Settings"]), 0);
 			Assert.Equal(("g99", "us", 1, true, -1), (roomSettings.gameId, roomSettings.serverRegion, roomSettings.playerSpecs[0].actorNumber, roomSettings.playerSpecs[0].isHost, roomSettings.playerSpecs[1].actorNumber));
+			Assert.Equal(ScenarioID.SCENARIO_B, roomSettings.scenarioId);
 			Assert.NotNull(Top<PlayMultiplayerRoomWindow>());
 
 			server.Stop();
