@@ -393,37 +393,48 @@ public partial class Game
 	{
 		waterContentGroups.Clear();
 		waterContentGroupDict.Clear();
-		foreach (WaterContent waterContent in waterContents)
+		foreach (List<WaterContent> members in GroupTouching(waterContents, (a, b) => a.typeId == b.typeId))
 		{
-			waterContent.groupId = -1;
+			var group = new WaterContentGroup { id = waterContentGroups.Count, waterContentTypeId = members[0].typeId, waterContents = members };
+			members.ForEach(waterContent => waterContent.groupId = group.id);
+			waterContentGroups.Add(group);
+			waterContentGroupDict[group.id] = group;
 		}
-		foreach (WaterContent first in waterContents)
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// The items in groups of one kind whose members touch, side or corner, each group in the order
+	/// it is found.
+	/// </summary>
+	static List<List<T>> GroupTouching<T>(List<T> items, System.Func<T, T, bool> isSameKind) where T : Entity
+	{
+		var groups = new List<List<T>>();
+		var grouped = new HashSet<T>();
+		foreach (T first in items)
 		{
-			if (first.groupId > -1)
+			if (!grouped.Add(first))
 			{
 				continue;
 			}
-			var group = new WaterContentGroup { id = waterContentGroups.Count, waterContentTypeId = first.typeId };
-			var open = new Stack<WaterContent>();
-			first.groupId = group.id;
+			var group = new List<T>();
+			var open = new Stack<T>();
 			open.Push(first);
 			while (open.Count > 0)
 			{
-				WaterContent waterContent = open.Pop();
-				group.waterContents.Add(waterContent);
-				foreach (WaterContent other in waterContents)
+				T item = open.Pop();
+				group.Add(item);
+				foreach (T other in items)
 				{
-					if (other.groupId == -1 && other.typeId == group.waterContentTypeId
-						&& FloorIntVector2.VeryCheapDistance(other.occupierData.mainBaseLayer.coord, waterContent.occupierData.mainBaseLayer.coord) <= 1f)
+					if (isSameKind(first, other) && FloorIntVector2.VeryCheapDistance(other.occupierData.mainBaseLayer.coord, item.occupierData.mainBaseLayer.coord) <= 1f && grouped.Add(other))
 					{
-						other.groupId = group.id;
 						open.Push(other);
 					}
 				}
 			}
-			waterContentGroups.Add(group);
-			waterContentGroupDict[group.id] = group;
+			groups.Add(group);
 		}
+		return groups;
 	}
 
 	//---------------------------------------------------------------------------------------------------

@@ -25,34 +25,10 @@ public partial class Game
 		naturalResources = entityDict.Values.OfType<NaturalResource>().ToList();
 		naturalResourceGroups.Clear();
 		naturalResourceGroupDict.Clear();
-		foreach (NaturalResource naturalResource in naturalResources)
+		foreach (List<NaturalResource> members in GroupTouching(naturalResources, (a, b) => a.typeId == b.typeId))
 		{
-			naturalResource.groupId = -1;
-		}
-		foreach (NaturalResource first in naturalResources)
-		{
-			if (first.groupId > -1)
-			{
-				continue;
-			}
-			var group = new NaturalResourceGroup { id = naturalResourceGroups.Count, naturalResourceTypeId = first.typeId };
-			var open = new Stack<NaturalResource>();
-			first.groupId = group.id;
-			open.Push(first);
-			while (open.Count > 0)
-			{
-				NaturalResource naturalResource = open.Pop();
-				group.naturalResources.Add(naturalResource);
-				foreach (NaturalResource other in naturalResources)
-				{
-					if (other.groupId == -1 && other.typeId == group.naturalResourceTypeId
-						&& FloorIntVector2.VeryCheapDistance(other.occupierData.mainBaseLayer.coord, naturalResource.occupierData.mainBaseLayer.coord) <= 1f)
-					{
-						other.groupId = group.id;
-						open.Push(other);
-					}
-				}
-			}
+			var group = new NaturalResourceGroup { id = naturalResourceGroups.Count, naturalResourceTypeId = members[0].typeId, naturalResources = members };
+			members.ForEach(naturalResource => naturalResource.groupId = group.id);
 			naturalResourceGroups.Add(group);
 			naturalResourceGroupDict[group.id] = group;
 		}
