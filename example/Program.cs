@@ -83,8 +83,12 @@ public static class Program
 {
 	public static void Main()
 	{
+		// The game's servers, on this machine.
+		var server = new Servers.GameServer().Start();
 		Scene.Build();
+		ResourceSingleton<ProjectRomeSettings>.Instance.serverBaseUrl = server.baseUrl;
 		StandIn.Frames(2);
 		Console.Write(StandIn.Screen());
+		server.Stop();
 	}
 }
