@@ -12,11 +12,6 @@ public class BuildingPriorityLayersData : EntityDataComponent
 		return layers;
 	}
 
-	public void AddPriorityLayer(FloorTileLayer layer)
-	{
-		layers.Add(layer);
-	}
-
 	public bool TryRemovePriorityLayer(FloorTileLayer layer)
 	{
 		return layers.Remove(layer);

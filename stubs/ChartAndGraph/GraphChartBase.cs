@@ -17,17 +17,13 @@ namespace ChartAndGraph
 		public bool AutomaticVerticallView { get; set; } = true;
 		public double VerticalViewOrigin { get; set; }
 		public double VerticalViewSize { get; set; }
-		/// <summary>True between StartBatch and EndBatch.</summary>
-		public bool IsBatching { get; private set; }
 
 		public void StartBatch()
 		{
-			IsBatching = true;
 		}
 
 		public void EndBatch()
 		{
-			IsBatching = false;
 		}
 
 		public void ClearCategory(string category)

@@ -25,8 +25,6 @@ namespace Steamworks
 	public static class SteamUser
 	{
 		public static readonly CSteamID localUser = new CSteamID(76561190000000001);
-
-		public static CSteamID GetSteamID() => localUser;
 	}
 
 	public static class SteamFriends
@@ -432,7 +430,5 @@ namespace Steamworks
 				onItemInstalled?.Invoke(new PublishedFileId_t(id));
 			}
 		}
-
-		public static bool IsUpdating() => pendingUpdates.Count > 0;
 	}
 }

@@ -61,7 +61,6 @@ namespace Steamworks
 
 	public struct PersonaStateChange_t
 	{
-		public ulong m_ulSteamID;
 	}
 
 	[Flags]

@@ -148,8 +148,6 @@ namespace UnityEngine
 	public enum FullScreenMode
 	{
 		ExclusiveFullScreen,
-		FullScreenWindow,
-		MaximizedWindow,
 		Windowed,
 	}
 
