@@ -16,7 +16,6 @@ public class EntityInfoPanel2UI : CorePanelUI
 	/// as it is being edited.
 	/// </summary>
 	public TransportBoat sidePanelBoat;
-	public Train sidePanelTrain;
 	public bool isSidePanelModifying;
 	public VehicleStop sidePanelVehicleStop;
 
@@ -30,7 +29,6 @@ public class EntityInfoPanel2UI : CorePanelUI
 	public void OpenSelectVehicleStopTransportRulesSidePanel(TransportBoat boat, Train train, bool isModifying, VehicleStop vehicleStop)
 	{
 		sidePanelBoat = boat;
-		sidePanelTrain = train;
 		isSidePanelModifying = isModifying;
 		sidePanelVehicleStop = vehicleStop;
 		selectVehicleStopTransportRulesSidePanelGrp.SetActive(true);

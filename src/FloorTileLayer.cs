@@ -31,18 +31,16 @@ public class FloorTileLayer
 	public List<Entity> environmentOccupiers = new List<Entity>();
 
 	/// <summary>
-	/// Turns the layers of a route into steps, each pointing to the next.
+	/// Turns the layers of a route into steps.
 	/// </summary>
 	public static void ConvertListToDirections(List<FloorTileLayerRef> layerRefs, List<FloorTileLayerDirectionsItem> items)
 	{
 		for (int i = 0; i < layerRefs.Count; i++)
 		{
-			FloorIntVector2 next = i + 1 < layerRefs.Count ? layerRefs[i + 1].coord : layerRefs[i].coord;
 			items.Add(new FloorTileLayerDirectionsItem
 			{
 				coord = layerRefs[i].coord,
 				layerIndex = layerRefs[i].layerIndex,
-				direction = new FloorIntVector2(next.x - layerRefs[i].coord.x, next.y - layerRefs[i].coord.y),
 			});
 		}
 	}

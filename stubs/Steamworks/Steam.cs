@@ -190,7 +190,6 @@ namespace Steamworks
 				m_rtimeUpdated = item.TimeUpdated,
 				m_unVotesUp = item.VotesUp,
 				m_unVotesDown = item.VotesDown,
-				m_eVisibility = (ERemoteStoragePublishedFileVisibility)item.Visibility,
 			};
 		}
 

@@ -54,7 +54,6 @@ namespace Steamworks
 		public uint m_rtimeUpdated;
 		public uint m_unVotesUp;
 		public uint m_unVotesDown;
-		public ERemoteStoragePublishedFileVisibility m_eVisibility;
 
 		public override string ToString() => m_nPublishedFileId + " " + m_rgchTitle;
 	}

@@ -111,7 +111,6 @@ namespace UnityEngine
 		static readonly Stopwatch clock = Stopwatch.StartNew();
 
 		public static float time { get; internal set; }
-		public static float deltaTime { get; internal set; }
 		public static int frameCount { get; internal set; }
 		public static float realtimeSinceStartup => (float)clock.Elapsed.TotalSeconds;
 	}

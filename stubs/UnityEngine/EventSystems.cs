@@ -60,12 +60,10 @@ namespace UnityEngine.EventSystems
 		public static EventSystem current { get; } = new EventSystem();
 
 		public bool alreadySelecting { get; private set; }
-		public GameObject currentSelectedGameObject { get; private set; }
 
 		public void SetSelectedGameObject(GameObject selected)
 		{
 			alreadySelecting = true;
-			currentSelectedGameObject = selected;
 			alreadySelecting = false;
 		}
 	}

@@ -72,7 +72,6 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			Time.time += FrameStep;
-			Time.deltaTime = FrameStep;
 			Time.frameCount++;
 			var behaviours = AllBehaviours().ToList();
 			foreach (var mb in behaviours)
