@@ -96,7 +96,6 @@ namespace Steamworks
 	public enum EResult
 	{
 		k_EResultOK = 1,
-		k_EResultFail = 2,
 		k_EResultFileNotFound = 9,
 	}
 

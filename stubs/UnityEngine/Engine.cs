@@ -228,7 +228,7 @@ namespace UnityEngine
 	{
 	}
 
-	public enum FilterMode { Point, Bilinear, Trilinear }
+	public enum FilterMode { Bilinear }
 	public enum TextureFormat { RGBA32 = 4 }
 
 	public class Texture : Object

@@ -9,7 +9,7 @@ namespace UnityEngine.EventSystems
 
 	public class PointerEventData : BaseEventData
 	{
-		public enum InputButton { Left, Right, Middle }
+		public enum InputButton { Left, Right }
 
 		public InputButton button { get; set; }
 		public Vector2 position { get; set; }

@@ -11,7 +11,7 @@ namespace UnityEngine.SceneManagement
 		public string name { get; internal set; }
 	}
 
-	public enum LoadSceneMode { Single, Additive }
+	public enum LoadSceneMode { Single }
 
 	public static class SceneManager
 	{
