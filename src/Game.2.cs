@@ -9,10 +9,6 @@ public partial class Game
 		TREES,
 	}
 
-	public enum Type
-	{
-	}
-
 	/// <summary>
 	/// Debug counters that UnInit reports.
 	/// </summary>

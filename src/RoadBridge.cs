@@ -1,9 +1,6 @@
-using System.Collections.Generic;
-
 /// <summary>
 /// A bridge that carries a road across water, made of segments.
 /// </summary>
 public class RoadBridge : Structure
 {
-	public List<RoadBridgeSegment> segments = new List<RoadBridgeSegment>();
 }

@@ -12,7 +12,6 @@ namespace UnityEngine.EventSystems
 		public enum InputButton { Left, Right }
 
 		public InputButton button { get; set; }
-		public Vector2 position { get; set; }
 	}
 
 	public interface IEventSystemHandler

@@ -54,11 +54,6 @@ namespace UnityEngine
 			else obj.destroyed = true;
 		}
 
-		public static T Instantiate<T>(T original) where T : Object
-		{
-			return (T)StandIn.Clone(original, null);
-		}
-
 		public static T Instantiate<T>(T original, Transform parent) where T : Object
 		{
 			return (T)StandIn.Clone(original, parent);
@@ -148,7 +143,6 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() => owner.GetComponent<T>();
-		public Component GetComponent(Type type) => owner.GetComponent(type);
 		public T GetComponentInChildren<T>(bool includeInactive = false) => owner.GetComponentInChildren<T>(includeInactive);
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => owner.GetComponentsInChildren<T>(includeInactive);
 
@@ -188,14 +182,6 @@ namespace UnityEngine
 		public void StopCoroutine(Coroutine routine)
 		{
 			if (routine != null) routine.Stop();
-		}
-
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (var co in coroutines.ToArray())
-			{
-				if (co.routine == routine) co.Stop();
-			}
 		}
 
 		public void StopAllCoroutines()
