@@ -38,7 +38,6 @@ public class AI2LogicData
 			AI2Job job = jobs.Dequeue();
 			if (territoryCoords.Contains(job.coord))
 			{
-				job.isDone = true;
 				return;
 			}
 		}

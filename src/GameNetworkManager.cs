@@ -105,7 +105,6 @@ namespace MiroRix.Network
 			pending = () =>
 			{
 				room = Lobby.instance.CreateRoom(gameId, region, maxPlayers, !isPrivate, properties, LocalNickName);
-				room.minPlayers = minPlayers;
 				actorNumber = 1;
 			};
 			return true;

@@ -103,6 +103,6 @@ public class HighScoreManager : BaseMonoBehaviour
 	//---------------------------------------------------------------------------------------------------
 	static ServerResponse ToServerResponse(HTTPRequest request, HTTPResponse response)
 	{
-		return new ServerResponse { isSuccess = response != null && response.IsSuccess, message = response?.DataAsText, error = request.Exception?.Message };
+		return new ServerResponse { isSuccess = response != null && response.IsSuccess, message = response?.DataAsText };
 	}
 }

@@ -4,6 +4,5 @@
 public class ServerResponse
 {
 	public bool isSuccess;
-	public string error;
 	public string message;
 }

@@ -32,7 +32,6 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		readonly MonoBehaviour owner;
-		internal readonly IEnumerator routine;
 		readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		int resumeFrame;
 		float resumeTime;
@@ -42,7 +41,6 @@ namespace UnityEngine
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			this.owner = owner;
-			this.routine = routine;
 			stack.Push(routine);
 		}
 

@@ -386,28 +386,15 @@ namespace UnityEngine
 
 		public WWW(string url, byte[] postData = null)
 		{
-			this.url = url;
 			task = RunAsync(url, postData);
 		}
 
-		public string url { get; }
-		public string text { get; private set; }
-		public string error { get; private set; }
 		public bool isDone => task.IsCompleted;
 		public override bool keepWaiting => !isDone;
 
 		async System.Threading.Tasks.Task RunAsync(string url, byte[] postData)
 		{
-			try
-			{
-				var response = postData == null ? await client.GetAsync(url) : await client.PostAsync(url, new ByteArrayContent(postData));
-				text = await response.Content.ReadAsStringAsync();
-				if (!response.IsSuccessStatusCode) error = ((int)response.StatusCode).ToString();
-			}
-			catch (Exception e)
-			{
-				error = e.Message;
-			}
+			await (postData == null ? client.GetAsync(url) : client.PostAsync(url, new ByteArrayContent(postData)));
 		}
 	}
 

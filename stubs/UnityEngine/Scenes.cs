@@ -8,7 +8,6 @@ namespace UnityEngine.SceneManagement
 {
 	public struct Scene
 	{
-		public string name { get; internal set; }
 	}
 
 	public enum LoadSceneMode { Single }
@@ -19,7 +18,7 @@ namespace UnityEngine.SceneManagement
 
 		internal static void RaiseSceneLoaded(string sceneName)
 		{
-			sceneLoaded?.Invoke(new Scene { name = sceneName }, LoadSceneMode.Single);
+			sceneLoaded?.Invoke(new Scene(), LoadSceneMode.Single);
 		}
 	}
 }
