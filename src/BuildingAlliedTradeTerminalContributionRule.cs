@@ -4,7 +4,6 @@ public class BuildingAlliedTradeTerminalContributionRule
 	{
 	}
 
-	public Type type;
 	public ItemID itemTypeId;
 	public int amount;
 }

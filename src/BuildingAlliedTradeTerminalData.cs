@@ -18,7 +18,7 @@ public class BuildingAlliedTradeTerminalData
 		{
 			return false;
 		}
-		contributionRules.Add(new BuildingAlliedTradeTerminalContributionRule { type = type, itemTypeId = itemTypeId, amount = amount });
+		contributionRules.Add(new BuildingAlliedTradeTerminalContributionRule { itemTypeId = itemTypeId, amount = amount });
 		return true;
 	}
 
@@ -31,7 +31,7 @@ public class BuildingAlliedTradeTerminalData
 		{
 			return false;
 		}
-		withdrawalOrders.Add(new BuildingAlliedTradeTerminalWithdrawalOrder { type = type, itemTypeId = itemTypeId, amount = amount });
+		withdrawalOrders.Add(new BuildingAlliedTradeTerminalWithdrawalOrder { itemTypeId = itemTypeId, amount = amount });
 		return true;
 	}
 }

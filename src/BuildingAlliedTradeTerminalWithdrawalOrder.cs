@@ -4,7 +4,6 @@ public class BuildingAlliedTradeTerminalWithdrawalOrder
 	{
 	}
 
-	public Type type;
 	public ItemID itemTypeId;
 	public int amount;
 }

@@ -354,7 +354,7 @@ public partial class Game
 			{
 				continue;
 			}
-			var landMass = new LandMass { id = floorData.landMasses.Count };
+			var landMass = new LandMass();
 			var open = new Stack<FloorIntVector2>();
 			open.Push(tile.coord);
 			while (open.Count > 0)

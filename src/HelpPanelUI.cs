@@ -8,12 +8,9 @@ public class HelpPanelUI : CorePanelUI
 	public TextMeshProUGUI titleLbl;
 	public TextMeshProUGUI bodyLbl;
 
-	public Lexicon.HelpType helpType { get; private set; }
-
 	//---------------------------------------------------------------------------------------------------
 	public void Init(Lexicon.HelpType helpType)
 	{
-		this.helpType = helpType;
 		titleLbl.text = Lexicon.GetLocalizedText("Help_" + helpType + "_Title");
 		bodyLbl.text = Lexicon.GetLocalizedText("Help_" + helpType + "_Body").ParseGameText();
 	}

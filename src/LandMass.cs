@@ -5,6 +5,5 @@ using System.Collections.Generic;
 /// </summary>
 public class LandMass
 {
-	public int id;
 	public List<FloorIntVector2> coords = new List<FloorIntVector2>();
 }

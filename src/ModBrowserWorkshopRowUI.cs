@@ -13,13 +13,11 @@ public class ModBrowserWorkshopRowUI : AssetPoolItem
 
 	public event Action<ModBrowserWorkshopRowUI> onSelect;
 
-	public int index { get; private set; }
 	public SteamUGCDetails_t workshopModEntryDetails { get; private set; }
 
 	//---------------------------------------------------------------------------------------------------
 	public void Init(int index, SteamUGCDetails_t details, bool isSelected)
 	{
-		this.index = index;
 		workshopModEntryDetails = details;
 		titleLbl.text = details.m_rgchTitle;
 		selectTgl.SetIsOnWithoutNotify(isSelected);

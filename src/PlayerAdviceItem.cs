@@ -1,13 +1,12 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// A hint shown to the player, with the entities it is about and, for a count, the count.
+/// A hint shown to the player, with the entities it is about.
 /// </summary>
 public class PlayerAdviceItem
 {
 	public AdviceType type;
 	public List<Entity> entities = new List<Entity>();
-	public int targetCount = -1;
 
 	public void OnCreate(AdviceType type, List<Entity> entities)
 	{
@@ -22,6 +21,5 @@ public class PlayerAdviceItem
 		{
 			this.entities.AddRange(entities);
 		}
-		this.targetCount = targetCount;
 	}
 }
