@@ -147,6 +147,32 @@ public partial class DataEncoder
 	}
 	#endregion
 
+	#region STRING LISTS
+	public static int Encode(List<string> strings, byte[] buffer, int offset)
+	{
+		offset = Encode(strings.Count, buffer, offset);
+		foreach (string s in strings)
+		{
+			offset = Encode(s, buffer, offset);
+		}
+		return offset;
+	}
+
+	public static int Decode(out List<string> strings, byte[] buffer, int offset)
+	{
+		int numElem;
+		offset = Decode(out numElem, buffer, offset);
+		strings = new List<string>(numElem);
+		for (int i = 0; i < numElem; ++i)
+		{
+			string s;
+			offset = Decode(out s, buffer, offset);
+			strings.Add(s);
+		}
+		return offset;
+	}
+	#endregion
+
 	#region TUTORIAL ACTION TYPES
 	public static int Encode(List<TutorialActionType> types, byte[] buffer, int offset)
 	{

@@ -143,11 +143,7 @@ public partial class Game
 		}
 		offset = DataEncoder.Encode(activeFrontierId, buffer, offset);
 		offset = DataEncoder.Encode(frontierScoreMode, buffer, offset);
-		offset = DataEncoder.Encode(activeModIds.Count, buffer, offset);
-		foreach (string modId in activeModIds)
-		{
-			offset = DataEncoder.Encode(modId, buffer, offset);
-		}
+		offset = DataEncoder.Encode(activeModIds, buffer, offset);
 		offset = DataEncoder.Encode(publishedFileId, buffer, offset);
 		offset = DataEncoder.Encode(currentEntityUId, buffer, offset);
 		offset = SerialiseFloor(buffer, offset);
@@ -290,15 +286,7 @@ public partial class Game
 		offset = DataEncoder.Decode(out isChallengeEnabled, buffer, offset);
 		offset = DataEncoder.Decode(out activeFrontierId, buffer, offset);
 		offset = DataEncoder.Decode(out frontierScoreMode, buffer, offset);
-		int modCount;
-		offset = DataEncoder.Decode(out modCount, buffer, offset);
-		activeModIds = new List<string>(modCount);
-		for (int i = 0; i < modCount; i++)
-		{
-			string modId;
-			offset = DataEncoder.Decode(out modId, buffer, offset);
-			activeModIds.Add(modId);
-		}
+		offset = DataEncoder.Decode(out activeModIds, buffer, offset);
 		offset = DataEncoder.Decode(out publishedFileId, buffer, offset);
 		offset = DataEncoder.Decode(out currentEntityUId, buffer, offset);
 		byte[] ownerIds;

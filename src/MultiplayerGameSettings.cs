@@ -51,11 +51,7 @@ public class MultiplayerGameSettings : ISerialisable
 		offset = DataEncoder.Encode(scenarioFilename ?? "", buffer, offset);
 		offset = DataEncoder.Encode(scenarioPublishedFileId, buffer, offset);
 		offset = DataEncoder.Encode(fogOfWar, buffer, offset);
-		offset = DataEncoder.Encode(modIds.Count, buffer, offset);
-		foreach (string modId in modIds)
-		{
-			offset = DataEncoder.Encode(modId, buffer, offset);
-		}
+		offset = DataEncoder.Encode(modIds, buffer, offset);
 		offset = DataEncoder.EncodeList(playerSpecs, buffer, offset);
 		offset = DataEncoder.EncodeList(teamSpecs, buffer, offset);
 		offset = DataEncoder.Encode(victoryConditionGroups.Count, buffer, offset);
@@ -79,15 +75,8 @@ public class MultiplayerGameSettings : ISerialisable
 		offset = DataEncoder.Decode(out scenarioFilename, buffer, offset);
 		offset = DataEncoder.Decode(out scenarioPublishedFileId, buffer, offset);
 		offset = DataEncoder.Decode(out fogOfWar, buffer, offset);
+		offset = DataEncoder.Decode(out modIds, buffer, offset);
 		int count;
-		offset = DataEncoder.Decode(out count, buffer, offset);
-		modIds = new List<string>();
-		for (int i = 0; i < count; i++)
-		{
-			string modId;
-			offset = DataEncoder.Decode(out modId, buffer, offset);
-			modIds.Add(modId);
-		}
 		offset = DataEncoder.DecodeList(out playerSpecs, buffer, offset);
 		offset = DataEncoder.DecodeList(out teamSpecs, buffer, offset);
 		offset = DataEncoder.Decode(out count, buffer, offset);
