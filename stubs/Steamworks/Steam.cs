@@ -407,6 +407,10 @@ namespace Steamworks
 				onItemUpdated?.Invoke(new PublishedFileId_t(update.id), EResult.k_EResultOK);
 			}
 			UserState user = LoadUser();
+			if (user.Downloading.Count == 0)
+			{
+				return;
+			}
 			var finished = new List<ulong>();
 			foreach (ulong id in user.Downloading.Keys.ToList())
 			{
