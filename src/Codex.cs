@@ -32,6 +32,7 @@ public class Codex
 	{
 		Converters = { new StringEnumConverter() },
 		Formatting = Formatting.Indented,
+		ObjectCreationHandling = ObjectCreationHandling.Replace,
 	};
 
 	static string FilePath => Path.Combine(AppContext.BaseDirectory, "Resources", "Codex.json");
@@ -42,6 +43,19 @@ public class Codex
 	public void Init()
 	{
 		JsonConvert.PopulateObject(File.ReadAllText(FilePath), this, jsonSettings);
+	}
+
+	/// <summary>
+	/// Applies a mod's codex file, made from the exported base codex, over this codex: each part the
+	/// file holds replaces this codex's.
+	/// </summary>
+	public void ApplyMod(ModEntry modEntry)
+	{
+		string file = Path.Combine(modEntry.folder, ModEntry.CODEX_FILE);
+		if (File.Exists(file))
+		{
+			JsonConvert.PopulateObject(File.ReadAllText(file), this, jsonSettings);
+		}
 	}
 
 	/// <summary>

@@ -313,6 +313,11 @@ public partial class Game
 		activeModInstances = activeModIds.Select(id => new ModInstance { id = id }).ToList();
 		codex = new Codex();
 		codex.Init();
+		foreach (string id in activeModIds)
+		{
+			ModEntry modEntry = ResourceSingleton<ModManager>.Instance.GetMod(id, publishedFileId);
+			if (modEntry != null) codex.ApplyMod(modEntry);
+		}
 	}
 
 	//---------------------------------------------------------------------------------------------------

@@ -54,6 +54,7 @@ public class ModBrowserLocalModPanelUI : MonoBehaviour
     {
         this.modEntry = modEntry;
         this.tabType = tabType;
+        deleteConfirmGrp.SetActive(false);
         Refresh();
     }
 

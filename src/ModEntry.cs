@@ -6,8 +6,8 @@ using UnityEngine;
 
 /// <summary>
 /// A mod: a folder with mod.json (title, description, version, and where it is published) and
-/// thumbnail.png. Local mods are the player's own under persistentDataPath/Mods; workshop mods are
-/// the installed items the player is subscribed to.
+/// thumbnail.png, and codex.json to change the game's codex. Local mods are the player's own under
+/// persistentDataPath/MyScenarios; workshop mods are the installed items the player is subscribed to.
 /// </summary>
 public class ModEntry
 {
@@ -21,6 +21,7 @@ public class ModEntry
 
 	public const string META_FILE = "mod.json";
 	public const string THUMBNAIL_FILE = "thumbnail.png";
+	public const string CODEX_FILE = "codex.json";
 
 	public string id;
 	public Type type;

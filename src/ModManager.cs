@@ -5,8 +5,9 @@ using Steamworks;
 using UnityEngine;
 
 /// <summary>
-/// The mods there are: the player's local mods under persistentDataPath/Mods, the Workshop mods the
-/// player is subscribed to and has installed, and the core mods the game ships (none).
+/// The mods there are: the player's local mods under persistentDataPath/MyScenarios, the folder they
+/// share with the player's maps, the Workshop mods the player is subscribed to and has installed,
+/// and the core mods the game ships (none).
 /// </summary>
 public class ModManager : BaseMonoBehaviour
 {
@@ -27,10 +28,33 @@ public class ModManager : BaseMonoBehaviour
 	{
 		get
 		{
-			string folder = Path.Combine(Application.persistentDataPath, "Mods");
+			string folder = Path.Combine(Application.persistentDataPath, "MyScenarios");
 			Directory.CreateDirectory(folder);
 			return folder;
 		}
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	void Awake()
+	{
+		WorkshopManager.onInstallEvent += OnWorkshopModsChanged;
+		WorkshopManager.onUnsubscribeEvent += OnWorkshopModsChanged;
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	void OnDestroy()
+	{
+		WorkshopManager.onInstallEvent -= OnWorkshopModsChanged;
+		WorkshopManager.onUnsubscribeEvent -= OnWorkshopModsChanged;
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// An item was installed or unsubscribed: the mods are read again when next asked for.
+	/// </summary>
+	void OnWorkshopModsChanged(ulong publishedFileId)
+	{
+		workshopMods = null;
 	}
 
 	//---------------------------------------------------------------------------------------------------

@@ -23,7 +23,7 @@ public class ProjectRomeSettings : BaseMonoBehaviour
 	/// <summary>
 	/// The Workshop maps the map browser shows first.
 	/// </summary>
-	public ulong[] featuredWorkshopMapIds = new ulong[0];
+	public ulong[] featuredWorkshopMapIds = { 3001, 3002, 3003 };
 
 	/// <summary>
 	/// The Steam app id of the first DLC.

@@ -29,6 +29,27 @@ public class ScenarioManager : BaseMonoBehaviour
 	}
 
 	//---------------------------------------------------------------------------------------------------
+	void Awake()
+	{
+		WorkshopManager.onInstallEvent += OnItemInstalled;
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	void OnDestroy()
+	{
+		WorkshopManager.onInstallEvent -= OnItemInstalled;
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// A map installed while the game runs can be played at once.
+	/// </summary>
+	void OnItemInstalled(ulong publishedFileId)
+	{
+		RefreshScenarios(ScenarioGame.Type.Workshop);
+	}
+
+	//---------------------------------------------------------------------------------------------------
 	public List<ScenarioGame> GetCoreScenarios()
 	{
 		if (coreScenarios == null)

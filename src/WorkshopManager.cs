@@ -306,8 +306,8 @@ public class WorkshopManager : BaseMonoBehaviour
 
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
-	/// Uploads the mod's folder, title, description, thumbnail and metadata, to a new item or to
-	/// the one it was published to; onModPublishComplete tells when it is done.
+	/// Uploads the mod's folder, title, description, thumbnail, metadata and change notes, to a new
+	/// item or to the one it was published to; onModPublishComplete tells when it is done.
 	/// </summary>
 	public void PublishMod(ModEntry modEntry, int visibility, string changeNotes)
 	{
@@ -318,7 +318,7 @@ public class WorkshopManager : BaseMonoBehaviour
 		string thumbnail = Path.Combine(modEntry.folder, ModEntry.THUMBNAIL_FILE);
 		publishing[fileId.m_PublishedFileId] = (modEntry, isNew);
 		SteamUGC.SubmitItemUpdate(fileId, modEntry.metaData.title, modEntry.metaData.description, new List<string> { MOD_TAG }, metadata.EncodeToStr(),
-			(ERemoteStoragePublishedFileVisibility)visibility, modEntry.folder, File.Exists(thumbnail) ? thumbnail : null);
+			(ERemoteStoragePublishedFileVisibility)visibility, modEntry.folder, File.Exists(thumbnail) ? thumbnail : null, changeNotes);
 	}
 
 	//---------------------------------------------------------------------------------------------------

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using MiroRix.UI;
+using Newtonsoft.Json.Linq;
 using Steamworks;
 using UnityEngine;
 using Xunit;
@@ -168,7 +170,18 @@ public class J40_J42_J49_MissionInfoTests
 	public void J41_MissionInfoButtons()
 	{
 		WorkshopFixture.Reset();
-		WorkshopFixture.LocalMod("alpha", "Alpha");
+		ModEntry alpha = WorkshopFixture.LocalMod("alpha", "Alpha");
+		Codex codex = new Codex();
+		codex.Init();
+		codex.ExportDefaultToJson();
+		var modCodex = JObject.Parse(File.ReadAllText(Path.Combine(TestScene.DataPath, "DefaultCodex.json")));
+		Action<int> setMonumentLimit = limit =>
+		{
+			modCodex["buildings"].Single(building => (string)building["typeId"] == "Monument_Small")["maxAmount"] = limit;
+			File.WriteAllText(Path.Combine(alpha.folder, ModEntry.CODEX_FILE), modCodex.ToString());
+		};
+		Func<int> monumentLimit = () => Game.instance.codex.GetInfo<BuildingInfo>(EntityInfo.Type.BUILDING, (int)BuildingID.Monument_Small).maxAmount;
+		setMonumentLimit(3);
 		TestScene.PlayGame();
 		Game.instance.victoryData.victoryConditions.Clear();
 		InfoPanelUI panel = Info();
@@ -184,19 +197,19 @@ public class J40_J42_J49_MissionInfoTests
 		panel.ClickEditSandboxSettings();
 		Assert.NotNull(Window<EditSandboxWindow>());
 
-		Codex codex = Game.instance.codex;
+		Assert.Equal(1, monumentLimit());
 		panel.ClickEditMods();
 		var modBrowser = Assert.IsType<ModBrowserWindow>(WindowManager.instance.currentWindow);
 		StandIn.Frames(3);
 		modBrowser.manageAvailableRowHolderTfm.GetComponentsInChildren<ModBrowserManageRowUI>().Single(row => row.titleLbl.text == "Alpha").ClickToggle(true);
 		Assert.Equal(new[] { "Local_alpha" }, Game.instance.activeModIds);
 		modBrowser.ClickClose();
-		Assert.NotSame(codex, Game.instance.codex);
+		Assert.Equal(3, monumentLimit());
 		Assert.Equal(new[] { "Alpha" }, Rows<GameScenarioPanelPanelActiveModRowUI>(panel.modRowHolderTfm, row => row.titleLbl));
 
-		codex = Game.instance.codex;
+		setMonumentLimit(5);
 		panel.ClickReloadCodex();
-		Assert.NotSame(codex, Game.instance.codex);
+		Assert.Equal(5, monumentLimit());
 		Assert.Equal(Game.instance.codex.buildings.Count, GameUI.instance.constructionPanelUI.buildingIds.Count);
 
 		PlayFrontier(CurrentFrontier, Game.FrontierScoreMode.Score);

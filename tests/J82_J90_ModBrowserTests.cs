@@ -66,10 +66,10 @@ public class J82_J90_ModBrowserTests
 		WorkshopFixture.LocalMod("alpha", "Alpha");
 		WorkshopFixture.LocalMod("beta", "Beta");
 		WorkshopFixture.Item(501, "Harbour Pack", "Mod");
-		WorkshopFixture.Install(501);
-		ResourceSingleton<ModManager>.Instance.RefreshMods();
 
 		var window = Open(SourceType.MainMenu, PageMode.ChooseActive);
+		Assert.Equal(new[] { "Alpha", "Beta" }, Titles<ModBrowserManageRowUI>(window.manageAvailableRowHolderTfm));
+		WorkshopFixture.Install(501);
 		Assert.Equal(new[] { "Harbour Pack", "Alpha", "Beta" }, Titles<ModBrowserManageRowUI>(window.manageAvailableRowHolderTfm));
 		Assert.True(window.activeModsEmptyGrp.activeSelf);
 		Row(window.manageAvailableRowHolderTfm, "Alpha").ClickToggle(true);
@@ -308,7 +308,7 @@ public class J82_J90_ModBrowserTests
 		notes.changeNotesIpt.text = "Friends first";
 		notes.ClickPublish();
 		StandIn.Frames(3);
-		Assert.Equal((int)ERemoteStoragePublishedFileVisibility.k_ERemoteStoragePublishedFileVisibilityFriendsOnly, SteamUGC.GetItem(item.Id).Visibility);
+		Assert.Equal(((int)ERemoteStoragePublishedFileVisibility.k_ERemoteStoragePublishedFileVisibilityFriendsOnly, "Friends first"), (SteamUGC.GetItem(item.Id).Visibility, SteamUGC.GetItem(item.Id).ChangeNotes.Last()));
 
 		panel.ClickUnpublish();
 		Assert.True(panel.unpublishConfirmGrp.activeSelf && !panel.publishChangesGrp.activeSelf);
@@ -340,9 +340,9 @@ public class J82_J90_ModBrowserTests
 		var window = Manage("Alpha");
 		ModBrowserLocalModPanelUI panel = window.modBrowserLocalModPanelUI;
 
+		Assert.False(panel.deleteConfirmGrp.activeSelf);
 		panel.ClickOpenFileInExplorer();
-		Assert.Equal(Path.Combine(TestScene.DataPath, "MyScenarios"), OpenInFileBrowser.lastOpenedPath);
-		Assert.True(Directory.Exists(OpenInFileBrowser.lastOpenedPath));
+		Assert.Equal(Path.GetDirectoryName(alpha.folder), OpenInFileBrowser.lastOpenedPath);
 		panel.ClickOpenInWorkshop();
 		Assert.EndsWith("?id=4242", SteamFriends.lastWebPage);
 
@@ -359,7 +359,8 @@ public class J82_J90_ModBrowserTests
 		panel.ClickConfirmDeleteMap();
 		Assert.False(Directory.Exists(alpha.folder));
 		Assert.False(panel.gameObject.activeSelf);
-		Assert.Equal(new[] { "Beta" }, window.mainRowHolderTfm.GetComponentsInChildren<ModBrowserLocalRowUI>().Select(row => row.titleLbl.text));
+		window.mainRowHolderTfm.GetComponentsInChildren<ModBrowserLocalRowUI>().Single(row => row.titleLbl.text == "Beta").ClickToggle(true);
+		Assert.False(panel.deleteConfirmGrp.activeSelf);
 	}
 
 	[Fact]

@@ -37,15 +37,14 @@ public class J91_J96_MapBrowserTests
 	{
 		WorkshopFixture.Reset();
 		TestScene.Build();
-		WorkshopFixture.Item(901, "Twin Bays", "Map");
-		WorkshopFixture.Item(902, "High Ridge", "Map");
-		ResourceSingleton<ProjectRomeSettings>.Instance.featuredWorkshopMapIds = new ulong[] { 902, 901 };
+		ulong[] featured = ResourceSingleton<ProjectRomeSettings>.Instance.featuredWorkshopMapIds;
+		WorkshopFixture.Item(featured[0], "High Ridge", "Map");
+		WorkshopFixture.Item(featured[1], "Twin Bays", "Map");
 		var window = Open();
-		ResourceSingleton<ProjectRomeSettings>.Instance.featuredWorkshopMapIds = new ulong[0];
 
 		Assert.True(window.featuredGrp.activeSelf);
 		Assert.False(window.headerGrp.activeSelf || window.scrollListGrp.activeSelf || window.footerPageInfoGrp.activeSelf);
-		Assert.Equal(new[] { "High Ridge", "Twin Bays" }, window.featuredItemUIs.Take(2).Select(item => item.nameText.text));
+		Assert.Equal(new[] { "High Ridge", "Twin Bays", "..." }, window.featuredItemUIs.Select(item => item.nameText.text));
 		Assert.Equal("Ann", window.featuredItemUIs[0].authorText.text);
 		window.featuredItemUIs[1].Click();
 		Assert.True(window.scenarioBrowserPanel.gameObject.activeSelf);
@@ -214,10 +213,10 @@ public class J91_J96_MapBrowserTests
 		SteamUGC.Item future = WorkshopFixture.Item(942, "Far Future", "Map", content: Scenario("Far Future", 999999));
 		future.Tags.Add("Peaceful");
 		SteamUGC.SaveItem(future);
-		WorkshopFixture.Install(940);
-		WorkshopFixture.Install(942);
 		var window = Open();
 		window.SetSearchType_All(true);
+		WorkshopFixture.Install(940);
+		WorkshopFixture.Install(942);
 
 		Select(window, "Far Future").ClickPlay();
 		StandIn.Frames(2);

@@ -5,7 +5,7 @@ using UnityEngine;
 
 /// <summary>
 /// A Workshop folder and local mods a test makes: the Workshop stand-in's items, the player's
-/// mods under persistentDataPath/Mods, and a fresh profile and preferences.
+/// mods under persistentDataPath/MyScenarios, and a fresh profile and preferences.
 /// </summary>
 public static class WorkshopFixture
 {
@@ -14,7 +14,7 @@ public static class WorkshopFixture
 	public static void Reset()
 	{
 		System.Environment.SetEnvironmentVariable("GAME_DATA_PATH", TestScene.DataPath);
-		foreach (string folder in new[] { SteamUGC.Root, Path.Combine(TestScene.DataPath, "Mods"), Path.Combine(TestScene.DataPath, "MyScenarios") })
+		foreach (string folder in new[] { SteamUGC.Root, Path.Combine(TestScene.DataPath, "MyScenarios") })
 		{
 			if (Directory.Exists(folder)) Directory.Delete(folder, true);
 		}

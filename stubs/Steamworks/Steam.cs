@@ -91,6 +91,8 @@ namespace Steamworks
 			public string Metadata { get; set; } = "";
 			public List<ulong> Children { get; set; } = new List<ulong>();
 			public int Subscriptions { get; set; }
+			/// <summary>Each update's change notes, oldest first.</summary>
+			public List<string> ChangeNotes { get; set; } = new List<string>();
 		}
 
 		class UserState
@@ -376,7 +378,7 @@ namespace Steamworks
 		}
 
 		/// <summary>Uploads the item's new details and content; it is on the Workshop at the next RunCallbacks.</summary>
-		public static void SubmitItemUpdate(PublishedFileId_t nPublishedFileID, string title, string description, List<string> tags, string metadata, ERemoteStoragePublishedFileVisibility visibility, string contentFolder, string previewFile)
+		public static void SubmitItemUpdate(PublishedFileId_t nPublishedFileID, string title, string description, List<string> tags, string metadata, ERemoteStoragePublishedFileVisibility visibility, string contentFolder, string previewFile, string changeNote)
 		{
 			Item item = GetItem(nPublishedFileID.m_PublishedFileId);
 			item.Title = title;
@@ -384,6 +386,7 @@ namespace Steamworks
 			item.Tags = tags;
 			item.Metadata = metadata;
 			item.Visibility = (int)visibility;
+			item.ChangeNotes.Add(changeNote);
 			item.TimeUpdated = Math.Max(Now(), item.TimeUpdated + 1);
 			pendingUpdates.Add(new Update { id = item.Id, item = item, contentFolder = contentFolder, previewFile = previewFile });
 		}
