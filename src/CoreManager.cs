@@ -186,10 +186,12 @@ public class CoreManager : BaseMonoBehaviour
 
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
-	/// A game of the scenario at the difficulty, on its own map, with its players (each with a
-	/// headquarters at its start) and its victory conditions for that difficulty.
+	/// A game of the scenario at the difficulty, on its own map, with its players (those of its teams
+	/// when it has teams; each with a headquarters at its start, holding its island) and its victory
+	/// conditions for that difficulty. A test game of a user scenario is played by its sandbox rules,
+	/// in force before the game's panels open.
 	/// </summary>
-	public void PlayScenario(ScenarioGame scenarioGame, ScenarioDifficulty difficulty, bool isMultiplayer, string rootDirectory, ulong publishedFileId)
+	public void PlayScenario(ScenarioGame scenarioGame, ScenarioDifficulty difficulty, bool isMultiplayer, string rootDirectory, ulong publishedFileId, SandboxGameSettings testSettings = null)
 	{
 		Game game = NewGame(Game.Mode.CORE);
 		game.networkMode = isMultiplayer ? Game.NetworkMode.Host : Game.NetworkMode.Offline;
@@ -203,13 +205,20 @@ public class CoreManager : BaseMonoBehaviour
 		game.publishedFileId = publishedFileId;
 		game.victoryData.victoryConditions.AddRange(scenarioGame.scenarioData.GetVictoryConditions(difficulty));
 		scenarioGame.terrainData.CreateFloor(game);
-		CreatePlayers(game, System.Math.Max(1, scenarioGame.scenarioData.players.Count));
-		for (int i = 0; i < scenarioGame.scenarioData.players.Count; i++)
+		List<ScenarioPlayer> scenarioPlayers = game.scenarioData.teams.Count > 0 ? game.scenarioData.teams.SelectMany(team => team.players).ToList() : game.scenarioData.players;
+		CreatePlayers(game, System.Math.Max(1, scenarioPlayers.Count));
+		for (int i = 0; i < scenarioPlayers.Count; i++)
 		{
 			var headquarters = new Headquarters();
-			headquarters.occupierData.mainBaseLayer = game.floorData.GetFloorTile(scenarioGame.scenarioData.players[i].startCoord).layers[0];
+			headquarters.occupierData.mainBaseLayer = game.floorData.GetFloorTile(scenarioPlayers[i].startCoord).layers[0];
 			game.AddEntity(headquarters);
 			game.playerManager.players[i].headquarters = headquarters;
+		}
+		game.playerManager.players.FindAll(player => player.headquarters != null).ForEach(player => player.ClaimHomeLand());
+		if (testSettings != null)
+		{
+			game.isScenarioTest = true;
+			testSettings.Apply(game);
 		}
 		BeginGame(Mode.GAME);
 	}
@@ -224,9 +233,7 @@ public class CoreManager : BaseMonoBehaviour
 		testScenarioFilename = filename;
 		ScenarioGame scenarioGame = ResourceSingleton<ScenarioManager>.Instance.GetUserScenario(filename);
 		scenarioGame.type = type;
-		PlayScenario(scenarioGame, difficulty, false, null, 0);
-		Game.instance.isScenarioTest = true;
-		settings.Apply(Game.instance);
+		PlayScenario(scenarioGame, difficulty, false, null, 0, settings);
 	}
 
 	//---------------------------------------------------------------------------------------------------
@@ -288,7 +295,8 @@ public class CoreManager : BaseMonoBehaviour
 
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
-	/// The local player first, then computer players; Player.noone owns what nobody does.
+	/// The local player first, then computer players, in the teams of the scenario in turn;
+	/// Player.noone owns what nobody does.
 	/// </summary>
 	static void CreatePlayers(Game game, int count)
 	{
@@ -306,6 +314,14 @@ public class CoreManager : BaseMonoBehaviour
 				player.CreateAI(null);
 			}
 		}
+		int teamStart = 0;
+		foreach (ScenarioTeam scenarioTeam in game.scenarioData.teams)
+		{
+			var team = new Team { players = game.playerManager.players.Skip(teamStart).Take(scenarioTeam.players.Count).ToList() };
+			team.players.ForEach(player => player.team = team);
+			game.playerManager.teams.Add(team);
+			teamStart += scenarioTeam.players.Count;
+		}
 		Player.noone = new Player();
 		Player.noone.OnCreation(Player.NO_ONE, "");
 	}
@@ -317,6 +333,10 @@ public class CoreManager : BaseMonoBehaviour
 		if (WindowManager.instance.currentWindow != null)
 		{
 			WindowManager.instance.CloseWindow(WindowManager.instance.currentWindow);
+		}
+		if (IsInGame())
+		{
+			Game.instance.OnStart();
 		}
 		GameUI.instance.InitGame();
 		if (IsInScenarioEditor())

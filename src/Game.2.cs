@@ -85,8 +85,8 @@ public partial class Game
 
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
-	/// One step of the game: the tick advances, and the commands recorded for it, such as those of a
-	/// replay, run.
+	/// One step of the game: the tick advances, the commands recorded for it, such as those of a
+	/// replay, run, and then the players' periodic steps booked for it.
 	/// </summary>
 	public void ProcessTick()
 	{
@@ -107,6 +107,49 @@ public partial class Game
 				}
 			}
 		}
+		List<PlayerActionTimestamp> playerActions;
+		if (playerActionTimestampDict.TryGetValue(gameTick, out playerActions))
+		{
+			playerActionTimestampDict.Remove(gameTick);
+			foreach (PlayerActionTimestamp playerAction in playerActions)
+			{
+				playerAction.player.ProcessAction((int)playerAction.action);
+				if (playerAction.interval > 0)
+				{
+					AddPlayerActionTimestamp(gameTick + playerAction.interval, playerAction);
+				}
+			}
+		}
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// The game starts running: each player's periodic steps are booked, and a market game's items
+	/// are made from the codex, as a save with an empty market is repaired.
+	/// </summary>
+	public void OnStart()
+	{
+		playerManager.players.ForEach(player => player.BookActions(this));
+		if (isMarketEnabled && marketData.itemDict.Count == 0)
+		{
+			foreach (KeyValuePair<ItemID, MarketItemInfo> entry in codex.marketInfo.itemInfoDict)
+			{
+				var marketItemData = new MarketItemData();
+				marketItemData.OnCreation(entry.Key, entry.Value);
+				marketData.itemDict.Add(marketItemData.itemTypeId, marketItemData);
+			}
+		}
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	public void AddPlayerActionTimestamp(int tick, PlayerActionTimestamp playerAction)
+	{
+		List<PlayerActionTimestamp> playerActions;
+		if (!playerActionTimestampDict.TryGetValue(tick, out playerActions))
+		{
+			playerActions = playerActionTimestampDict[tick] = new List<PlayerActionTimestamp>();
+		}
+		playerActions.Add(playerAction);
 	}
 
 	//---------------------------------------------------------------------------------------------------

@@ -12,6 +12,17 @@ public class NotificationsPanelUI : CorePanelUI
 	public TextMeshProUGUI stoneAlertLbl;
 
 	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// The panel shows all through a game, each alert as the local player's colony stands.
+	/// </summary>
+	public override void InitGame()
+	{
+		Activate();
+		Player.me.ProcessAvailableTreesAlert();
+		Player.me.ProcessAvailableStoneAlert();
+	}
+
+	//---------------------------------------------------------------------------------------------------
 	public void ToggleTreeAlert(bool isOn, int treeCount)
 	{
 		treeAlertGrp.SetActive(isOn);

@@ -14,6 +14,22 @@ public partial class Player
 	const int HISTORY_LENGTH = 30;
 	const int DAYS_PER_WEEK = 7;
 	const int RECENT_ARRIVAL_RECORD_COUNT = 50;
+	/// <summary>
+	/// The periodic steps and their intervals in ticks: the item histories are taken once a game
+	/// day, and the checks that have no interval of their own run every second.
+	/// </summary>
+	static readonly Dictionary<Action, int> actionIntervals = new Dictionary<Action, int>
+	{
+		{ Action.Check_Advice, ADVICE_CHECK_PROCESS_INTERVAL },
+		{ Action.Calculate_Global_Productivity, CALCULATE_GLOBAL_PRODUCTIVITY_PROCESS_INTERVAL },
+		{ Action.Process_Cash_Money_Records, CASH_MONEY_RECORDS_PROCESS_INTERVAL },
+		{ Action.Process_Item_History, GameTimeExtensions.TICKS_PER_SECOND * GameTimeExtensions.SECONDS_PER_DAY },
+		{ Action.Process_Item_Rates_History, GameTimeExtensions.TICKS_PER_SECOND * GameTimeExtensions.SECONDS_PER_DAY },
+		{ Action.Check_Notification_Expirations, GameTimeExtensions.TICKS_PER_SECOND },
+		{ Action.Recheck_Item_Exports, GameTimeExtensions.TICKS_PER_SECOND },
+		{ Action.Check_Market_Contracts, GameTimeExtensions.TICKS_PER_SECOND },
+		{ Action.Recheck_Victory_Conditions, GameTimeExtensions.TICKS_PER_SECOND },
+	};
 
 	public enum GameplayState
 	{
@@ -157,6 +173,83 @@ public partial class Player
 		cashMoneyData = new PlayerCashMoneyData { player = this };
 		traderData = new PlayerTraderData { player = this };
 		gameCompleteData = new PlayerGameCompleteData();
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// Books the first run of each periodic step in the game, of a computer player's jobs too, and
+	/// the time-up at the game's tick limit.
+	/// </summary>
+	public void BookActions(Game game)
+	{
+		foreach (KeyValuePair<Action, int> pair in actionIntervals)
+		{
+			game.AddPlayerActionTimestamp(game.gameTick + pair.Value, new PlayerActionTimestamp { player = this, action = pair.Key, interval = pair.Value });
+		}
+		if (ai2 != null)
+		{
+			game.AddPlayerActionTimestamp(game.gameTick + GameTimeExtensions.TICKS_PER_SECOND, new PlayerActionTimestamp { player = this, action = Action.AI2_Process_Job, interval = GameTimeExtensions.TICKS_PER_SECOND });
+		}
+		if (game.gameTickLimit < int.MaxValue)
+		{
+			game.AddPlayerActionTimestamp(game.gameTickLimit, new PlayerActionTimestamp { player = this, action = Action.Game_Time_Up });
+		}
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// At the start the player holds the island its headquarters stands on, and knows it. An island
+	/// shared with other headquarters is split: each tile goes to the nearest, the first player on a
+	/// tie.
+	/// </summary>
+	public void ClaimHomeLand()
+	{
+		FloorTile headquartersTile = headquarters.occupierData.mainBaseLayer.parentTile;
+		Discover(headquartersTile);
+		LandMass landMass = Game.instance.floorData.landMasses.Find(land => land.coords.Contains(headquartersTile.coord));
+		foreach (FloorIntVector2 coord in landMass != null ? landMass.coords : new List<FloorIntVector2> { headquartersTile.coord })
+		{
+			FloorTile floorTile = Game.instance.floorData.GetFloorTile(coord);
+			float distance = FloorIntVector2.VeryCheapDistance(coord, headquartersTile.coord);
+			if (floorTile.owner == null && Game.instance.playerManager.players.TrueForAll(player => player.headquarters == null || FloorIntVector2.VeryCheapDistance(coord, player.headquarters.occupierData.mainBaseLayer.coord) >= distance))
+			{
+				floorTile.owner = this;
+				ProcessGainedTile(floorTile);
+			}
+		}
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// The player comes to know the tile: the island it is part of, with the deposits and mines on
+	/// that island, and the fish on the tile.
+	/// </summary>
+	public void Discover(FloorTile floorTile)
+	{
+		List<LandMass> landMasses = Game.instance.floorData.landMasses;
+		int index = landMasses.FindIndex(landMass => landMass.coords.Contains(floorTile.coord));
+		foreach (FloorIntVector2 coord in index > -1 && discoveredLandMasses.Add(index) ? landMasses[index].coords : new List<FloorIntVector2> { floorTile.coord })
+		{
+			foreach (FloorTileLayer layer in Game.instance.floorData.GetFloorTile(coord).layers)
+			{
+				if (layer.HasOccupier(out NaturalResource naturalResource) && naturalResource.groupId > -1 && visibleNaturalResourceGroupIdDict[naturalResource.typeId].Add(naturalResource.groupId))
+				{
+					visibleNaturalResourceCount[naturalResource.typeId] += Game.instance.naturalResourceGroupDict[naturalResource.groupId].GetTotalAmount();
+				}
+				if (layer.HasOccupier(out MountainNaturalResourceMine mine))
+				{
+					visibleMountainNaturalResourceMineUIdDict[mine.naturalResourceTypeId].Add(mine.uid);
+				}
+				foreach (WaterContent waterContent in layer.environmentOccupiers.OfType<WaterContent>())
+				{
+					visibleWaterContentUIdDict[waterContent.typeId].Add(waterContent.uid);
+					if (waterContent.groupId > -1)
+					{
+						visibleWaterContentGroupIdDict[waterContent.typeId].Add(waterContent.groupId);
+					}
+				}
+			}
+		}
 	}
 
 	//---------------------------------------------------------------------------------------------------

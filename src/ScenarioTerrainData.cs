@@ -2,7 +2,8 @@ using System.Collections.Generic;
 using System.Text;
 
 /// <summary>
-/// A map as rows of tiles, one character a tile: land, water, a tree, a stone deposit, fish.
+/// A map as rows of tiles, one character a tile: land, water, a tree, a stone deposit, fish (the
+/// digit of its kind's number in WaterContentID).
 /// </summary>
 public class ScenarioTerrainData
 {
@@ -10,7 +11,10 @@ public class ScenarioTerrainData
 	public const char WATER = '~';
 	public const char TREE = 'T';
 	public const char STONE = 'S';
-	public const char FISH = 'F';
+	/// <summary>
+	/// A fish of the first kind; the digits after it are the other kinds.
+	/// </summary>
+	public const char FISH = '0';
 	/// <summary>
 	/// How much stone a deposit holds.
 	/// </summary>
@@ -36,13 +40,14 @@ public class ScenarioTerrainData
 			{
 				char c = rows[y][x];
 				var tile = new FloorTile { coord = new FloorIntVector2(x, y), renderPosition = new UnityEngine.Vector3(x, y, 0f) };
-				bool isWater = c == WATER || c == FISH;
+				bool isFish = char.IsDigit(c);
+				bool isWater = c == WATER || isFish;
 				var layer = new FloorTileLayer { parentTile = tile, coord = tile.coord, type = isWater ? FloorTileLayer.Type.WATER : FloorTileLayer.Type.LAND, isFertile = !isWater };
 				tile.layers.Add(layer);
 				game.floorData.tiles[y * width + x] = tile;
 				Entity entity = c == TREE ? new Tree { state = Environment.State.GROWN }
 					: c == STONE ? new NaturalResource { typeId = NaturalResourceID.STONE, amount = STONE_AMOUNT }
-					: c == FISH ? (Entity)new WaterContent()
+					: isFish ? (Entity)new WaterContent { typeId = (WaterContentID)(c - FISH) }
 					: null;
 				if (entity == null)
 				{
@@ -79,7 +84,7 @@ public class ScenarioTerrainData
 			{
 				FloorTileLayer layer = floorData.tiles[y * floorData.width + x].layers[0];
 				row.Append(layer.type == FloorTileLayer.Type.WATER
-					? (layer.environmentOccupiers.Count > 0 ? FISH : WATER)
+					? (layer.environmentOccupiers.Count > 0 ? (char)(FISH + (int)((WaterContent)layer.environmentOccupiers[0]).typeId) : WATER)
 					: layer.occupier is Tree ? TREE : layer.occupier is NaturalResource ? STONE : LAND);
 			}
 			terrain.rows.Add(row.ToString());

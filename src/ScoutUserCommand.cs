@@ -1,5 +1,5 @@
 /// <summary>
-/// The player scouts a tile: its fog of war clears for that player.
+/// The player scouts a tile: its fog of war clears for that player, who comes to know it.
 /// </summary>
 public class ScoutUserCommand : UserCommand
 {
@@ -37,6 +37,7 @@ public class ScoutUserCommand : UserCommand
 			return false;
 		}
 		layer.parentTile.scoutedPlayers.Add(player);
+		player.Discover(layer.parentTile);
 		return true;
 	}
 

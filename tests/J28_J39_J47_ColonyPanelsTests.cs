@@ -281,7 +281,7 @@ public class J28_J39_J47_ColonyPanelsTests
 		mine.occupierData.mainBaseLayer = tile.layers[0];
 		tile.layers[0].occupier = mine;
 		me.ProcessGainedTile(tile);
-		Notification2 notification = me.notifications2.Single();
+		Notification2 notification = me.notifications2.Single(n => n.type == Notification2.Type.MOUNTAIN_NATURAL_RESOURCE_MINE_AVAILABLE);
 
 		int logStart = MasterAudio.log.Count;
 		var row = ResourceSingleton<AssetPoolManager>.Instance.Get<NotificationItemUI>();
@@ -294,7 +294,7 @@ public class J28_J39_J47_ColonyPanelsTests
 		row.OnPointerDown(new PointerEventData { button = PointerEventData.InputButton.Left });
 		Assert.Equal(new Vector3(4f, 3f, 0f), CameraManager.instance.cam.transform.position);
 		row.OnPointerDown(new PointerEventData { button = PointerEventData.InputButton.Right });
-		Assert.Empty(me.notifications2);
+		Assert.DoesNotContain(notification, me.notifications2);
 
 		var fixedRow = new GameObject("fixed").AddComponent<FixedNotificationItemUI>();
 		fixedRow.Init(FixedNotificationItemUI.Type.LowStone);

@@ -25,8 +25,7 @@ public class J63_J68_MapOverviewTests
 	[Fact]
 	public void J63_Overview_IslandsHeadquartersZoomAndFirstHelp()
 	{
-		Player me = TestScene.PlayGame();
-		me.discoveredLandMasses.Add(0);
+		TestScene.PlayGame();
 		ProjectRomeUser.me.hasCheckedMap = false;
 		var panel = GameUI.instance.mapOverviewPanelUI;
 		panel.Activate();
@@ -66,34 +65,37 @@ public class J63_J68_MapOverviewTests
 	public void J64_ResourcesTab_RowsKnownAndUnknownMarkersAndToggles()
 	{
 		Player me = TestScene.PlayGame();
-		var mine = Put(new MountainNaturalResourceMine { naturalResourceTypeId = NaturalResourceID.COAL }, 6, 3);
+		// A coal mine on the other island: the home island's two stone deposits are known from the start.
+		var mine = Put(new MountainNaturalResourceMine { naturalResourceTypeId = NaturalResourceID.COAL }, 10, 0);
+		mine.occupierData.mainBaseLayer.occupier = mine;
 		Game.instance.mountainNaturalResourceMines.Add(mine);
-		int seenGroup = Game.instance.naturalResourceGroups.Single(group => group.GetCentreCoord().x == 3).id;
-		me.visibleNaturalResourceGroupIdDict[NaturalResourceID.STONE].Add(seenGroup);
-		me.visibleNaturalResourceCount[NaturalResourceID.STONE] = 100;
-		me.visibleMountainNaturalResourceMineUIdDict[NaturalResourceID.COAL].Add(mine.uid);
 		var panel = GameUI.instance.mapOverviewPanelUI;
 		panel.Activate();
 		var tab = panel.naturalResourceSubPanelUI;
+		MapOverviewNaturalResourceIndicatorUI[] Known() => Shown<MapOverviewNaturalResourceIndicatorUI>(tab.indicatorHolderTfm);
+		Assert.Equal(("0", "200"), (Shown<MapOverviewNaturalResourceRowUI>(tab.rowHolder)[0].infiniteAmountLbl.text, Shown<MapOverviewNaturalResourceRowUI>(tab.rowHolder)[0].depositAmountLbl.text));
+		Assert.Equal("1", tab.unrevealedNaturalResourceRowUI.infiniteAmountLbl.text);
+		Assert.Single(Shown<MapOverviewUnknownNaturalResourceIndicatorUI>(tab.indicatorHolderTfm));
+		Assert.Equal(new[] { "100", "100" }, Known().Select(marker => marker.amountLbl.text));
+		Assert.Equal(("1", "2"), (panel.currentDiscoveredIslandsLbl.text, panel.totalIslandsLbl.text));
 
+		panel.Close();
+		Assert.True(Game.instance.RecordUserCommand(new ScoutUserCommand(mine.occupierData.mainBaseLayer), me));
+		panel.Activate();
 		var rows = Shown<MapOverviewNaturalResourceRowUI>(tab.rowHolder);
 		Assert.Equal(new[] { "Stone", "Coal", "Iron Ore" }, rows.Select(row => row.titleLbl.text));
-		Assert.Equal(("0", "100"), (rows[0].infiniteAmountLbl.text, rows[0].depositAmountLbl.text));
 		Assert.Equal(("1", "0"), (rows[1].infiniteAmountLbl.text, rows[1].depositAmountLbl.text));
 		Assert.Equal(new[] { true, false, false }, rows.Select(row => row.indicatorTgl.isOn));
 		Assert.True(tab.unrevealedNaturalResourceRowUI.gameObject.activeSelf);
-		Assert.Equal("1", tab.unrevealedNaturalResourceRowUI.infiniteAmountLbl.text);
-
-		MapOverviewNaturalResourceIndicatorUI[] Known() => Shown<MapOverviewNaturalResourceIndicatorUI>(tab.indicatorHolderTfm);
-		Assert.Single(Shown<MapOverviewUnknownNaturalResourceIndicatorUI>(tab.indicatorHolderTfm));
-		Assert.Equal("100", Known().Single().amountLbl.text);
+		Assert.Equal("0", tab.unrevealedNaturalResourceRowUI.infiniteAmountLbl.text);
+		Assert.Equal(("2", "2"), (panel.currentDiscoveredIslandsLbl.text, panel.totalIslandsLbl.text));
 
 		rows[1].indicatorTgl.isOn = true;
-		Assert.Equal(2, Known().Length);
+		Assert.Equal(3, Known().Length);
 		Assert.Single(Known(), marker => marker.infinityImg.gameObject.activeSelf);
 		panel.ClickVisHeader();
 		Assert.True(rows.All(row => row.indicatorTgl.isOn));
-		Assert.Equal(2, Known().Length);
+		Assert.Equal(3, Known().Length);
 		panel.ClickVisHeader();
 		Assert.Empty(Known());
 		Assert.Empty(Shown<MapOverviewUnknownNaturalResourceIndicatorUI>(tab.indicatorHolderTfm));
@@ -103,10 +105,10 @@ public class J63_J68_MapOverviewTests
 	public void J65_FishTab_RowsMarkersAndDeepSeaByFishingStation()
 	{
 		Player me = TestScene.PlayGame();
-		var fish = new[] { Put(new WaterContent { typeId = WaterContentID.ROCK_FISH }, 0, 1), Put(new WaterContent { typeId = WaterContentID.ROCK_FISH }, 1, 1) };
 		Put(new WaterContent { typeId = WaterContentID.DEEP_SEA_ROCK_FISH }, 0, 7);
 		Game.instance.ForceProcessWaterContentGroups();
-		me.visibleWaterContentGroupIdDict[WaterContentID.ROCK_FISH].Add(fish[0].groupId);
+		// The map's rock fish: one of its two spots is scouted.
+		Assert.True(Game.instance.RecordUserCommand(new ScoutUserCommand(Game.instance.floorData.GetFloorTile(new FloorIntVector2(10, 3)).layers[0]), me));
 		var panel = GameUI.instance.mapOverviewPanelUI;
 		panel.Activate();
 		panel.ClickFishCat(true);
@@ -117,8 +119,8 @@ public class J63_J68_MapOverviewTests
 		Assert.Equal(new[] { "1", "0", "0" }, rows.Select(row => row.infiniteAmountLbl.text));
 		Assert.True(tab.unrevealedWaterContentSpotsRowUI.gameObject.activeSelf);
 		MapOverviewWaterContentIndicatorUI[] Known() => Shown<MapOverviewWaterContentIndicatorUI>(tab.indicatorHolderTfm);
-		// Unseen: the two lobster spots of the map and the deep-sea spot, one marker a group.
-		Assert.Equal(3, Shown<MapOverviewUnknownWaterContentIndicatorUI>(tab.indicatorHolderTfm).Length);
+		// Unseen: the other rock fish spot and the deep-sea spot, one marker a group.
+		Assert.Equal(2, Shown<MapOverviewUnknownWaterContentIndicatorUI>(tab.indicatorHolderTfm).Length);
 		Assert.Single(Known());
 
 		rows[0].indicatorTgl.isOn = false;
@@ -181,7 +183,6 @@ public class J63_J68_MapOverviewTests
 		ResourceSingleton<ScenarioManager>.Instance.SaveUserScenario(ResourceSingleton<ScenarioManager>.Instance.GetCoreScenario(ScenarioID.SCENARIO_B), "_last_tested");
 		CoreManager.instance.PlayTestSandbox("_last_tested", ScenarioGame.Type.User, ScenarioDifficulty.NORMAL, new SandboxGameSettings());
 		CoreManager.instance.ReturnFromTestScenario();
-		Put(new WaterContent { typeId = WaterContentID.ROCK_FISH }, 0, 1);
 		var panel = new GameObject("MapEditorMapOverviewPanelUI").AddComponent<MapEditorMapOverviewPanelUI>();
 		panel.InitGame();
 		panel.Activate();
@@ -198,8 +199,8 @@ public class J63_J68_MapOverviewTests
 		panel.ClickFishCat(true);
 		var fish = panel.waterContentsSubPanelUI;
 		Assert.False(resources.gameObject.activeSelf);
-		Assert.Equal("1", Shown<MapOverviewWaterContentRowUI>(fish.rowHolder)[0].infiniteAmountLbl.text);
-		Assert.Single(Shown<MapOverviewWaterContentIndicatorUI>(fish.indicatorHolderTfm));
+		Assert.Equal("2", Shown<MapOverviewWaterContentRowUI>(fish.rowHolder)[0].infiniteAmountLbl.text);
+		Assert.Equal(2, Shown<MapOverviewWaterContentIndicatorUI>(fish.indicatorHolderTfm).Length);
 		Assert.Empty(Shown<MapOverviewUnknownWaterContentIndicatorUI>(fish.indicatorHolderTfm));
 	}
 

@@ -35,6 +35,19 @@ public class J69_J73_InputStatesTests
 			.First();
 	}
 
+	/// <summary>
+	/// In a played game: a land layer the local player holds from the start, with land to its north
+	/// and south and another player's land to its east, nothing on them.
+	/// </summary>
+	static FloorTileLayer BorderLand()
+	{
+		FloorData floor = Game.instance.floorData;
+		return floor.tiles.Select(tile => floor.GetLandLayer(tile.coord))
+			.Where(l => l != null && l.parentTile.owner == Player.me && floor.GetLandLayer(l.coord + new FloorIntVector2(1, 0))?.parentTile.owner is Player other && other != Player.me
+				&& new[] { new FloorIntVector2(0, 1), new FloorIntVector2(1, 0), new FloorIntVector2(0, -1) }.All(d => floor.GetLandLayer(l.coord + d) is FloorTileLayer n && n.IsUnoccupied()) && l.IsUnoccupied())
+			.First();
+	}
+
 	static HighlightOverlayGroup Overlays()
 	{
 		return GameRender.instance.floorRender.highlightOverlayRenderManager.groups.Single();
@@ -54,7 +67,7 @@ public class J69_J73_InputStatesTests
 	public void J69_ScoutAFoggedTile()
 	{
 		Player me = TestScene.PlayGame();
-		FloorTileLayer layer = FreeLand();
+		FloorTileLayer layer = Game.instance.floorData.GetLandLayer(BorderLand().coord + new FloorIntVector2(1, 0));
 		Assert.Equal(FogOfWarState.HIDDEN, layer.parentTile.GetFogOfWar(me));
 		InputManager.instance.SwitchInputMode(InputManager.InputMode.SCOUT);
 		PointAt(layer.coord.x, layer.coord.y);
@@ -79,10 +92,9 @@ public class J69_J73_InputStatesTests
 	[Fact]
 	public void J70_DragACorner()
 	{
-		Player me = TestScene.PlayGame();
-		FloorTileLayer layer = FreeLand();
+		TestScene.PlayGame();
+		FloorTileLayer layer = BorderLand();
 		FloorTileLayer east = Game.instance.floorData.GetLandLayer(layer.coord + new FloorIntVector2(1, 0));
-		layer.parentTile.owner = me;
 		float x = layer.coord.x + 0.25f, y = layer.coord.y + 0.25f;
 		InputManager.instance.SwitchInputMode(InputManager.InputMode.SCULPT_CORNER);
 		PointAt(x, y);
@@ -131,12 +143,10 @@ public class J69_J73_InputStatesTests
 	[Fact]
 	public void J71_ResetATileOrOneSide()
 	{
-		Player me = TestScene.PlayGame();
-		Player rival = Game.instance.playerManager.players[1];
-		FloorTileLayer layer = FreeLand();
+		TestScene.PlayGame();
+		FloorTileLayer layer = BorderLand();
 		FloorTileLayer other = Game.instance.floorData.GetLandLayer(layer.coord + new FloorIntVector2(1, 0));
-		layer.parentTile.owner = me;
-		other.parentTile.owner = rival;
+		Assert.Same(Game.instance.playerManager.players[1], other.parentTile.owner);
 		layer.SetUpperHeights(new[] { 4, 4, 4, 4 });
 		other.SetUpperHeights(new[] { 4, 4, 4, 4 });
 
@@ -167,7 +177,7 @@ public class J69_J73_InputStatesTests
 	public void J70_J71_SculptCommandsReplayFromTheirBytes()
 	{
 		Player me = TestScene.PlayGame();
-		FloorTileLayer layer = FreeLand();
+		FloorTileLayer layer = Game.instance.floorData.GetLandLayer(BorderLand().coord + new FloorIntVector2(1, 0));
 		var buffer = new byte[256];
 		var heightRef = new FloorTileLayerHeightRef { layerRef = layer.GetRef(), cornerHeights = new[] { 1, 2, 3, 4 } };
 		foreach (UserCommand command in new UserCommand[] { new DoSculptUserCommand(new List<FloorTileLayerHeightRef> { heightRef }), new DoSculptSideResetUserCommand(layer, 3), new ScoutUserCommand(layer) })
