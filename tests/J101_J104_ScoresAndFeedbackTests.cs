@@ -41,7 +41,8 @@ public class J101_J104_ScoresAndFeedbackTests
 	public void J101_ScoreZipIsSubmittedThenTheGameCompleteWindowOpens()
 	{
 		Player me = TestScene.PlayGame();
-		me.gameCompleteData.gameCompleteTick = 4321;
+		me.buildingsDict[BuildingID.Monument_Small].Add(new Building { typeId = BuildingID.Monument_Small });
+		for (int tick = 0; tick < 20; tick++) Game.instance.ProcessTick();
 		Game.instance.activeFrontierId = "frontier_202401";
 		byte[] zip = WithServer(server =>
 		{
@@ -58,7 +59,7 @@ public class J101_J104_ScoresAndFeedbackTests
 		using (var archive = new ZipArchive(new MemoryStream(zip)))
 		using (var reader = new StreamReader(archive.GetEntry("score.json").Open()))
 		{
-			Assert.Equal("{\"board\":\"rankings_frontier_202401\",\"Name\":\"Player\",\"Score\":\"4321\"}", reader.ReadToEnd());
+			Assert.Equal("{\"board\":\"rankings_frontier_202401\",\"Name\":\"Player\",\"Score\":\"10\"}", reader.ReadToEnd());
 		}
 		Assert.False(File.Exists(Path.Combine(Application.persistentDataPath, "highscore_submit.zip")));
 	}

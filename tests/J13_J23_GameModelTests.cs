@@ -90,12 +90,20 @@ public class J13_J23_GameModelTests
 	[Fact]
 	public void J16_VictoryConditions_MetOnceStateMeetsThem()
 	{
-		Player me = TestScene.NewGame();
-		Player rival = TestScene.NewPlayer(1, "Rival");
-		var meTeam = new Team { players = { me } };
-		var rivalTeam = new Team { players = { rival } };
-		me.team = meTeam;
-		Game.instance.playerManager.teams.AddRange(new[] { meTeam, rivalTeam });
+		// The map's two players, each in a team of its own.
+		TestScene.Build();
+		ScenarioGame scenario = ResourceSingleton<ScenarioManager>.Instance.GetCoreScenario(ScenarioID.SCENARIO_B);
+		scenario.scenarioData.teams.AddRange(scenario.scenarioData.players.Select(player => new ScenarioTeam { players = { player } }));
+		scenario.scenarioData.players.Clear();
+		CoreManager.instance.PlayScenario(scenario, ScenarioDifficulty.NORMAL, false, null, 0);
+		Player me = Player.me;
+		Player rival = Game.instance.playerManager.players[1];
+		Team meTeam = me.team;
+		Team rivalTeam = rival.team;
+		Assert.Equal(new[] { meTeam, rivalTeam }, Game.instance.playerManager.teams);
+		Assert.Equal(new[] { me }, meTeam.players);
+		Assert.Equal(new[] { rival }, rivalTeam.players);
+		Assert.Equal(new FloorIntVector2(8, 4), rival.headquarters.occupierData.mainBaseLayer.coord);
 
 		var monuments = new ScenarioVictoryConstructBuildingsInfo { buildingTypeId = BuildingID.Monument_Small, buildingAge = Age._NONE, amount = 2 };
 		var first = new Building { typeId = BuildingID.Monument_Small };
@@ -119,7 +127,6 @@ public class J13_J23_GameModelTests
 		Assert.Equal(500f, ((ScenarioVictoryCashMoneyBalanceInfo)cash.Clone()).targetAmount);
 
 		var domination = new ScenarioVictoryDominationInfo();
-		rival.headquarters = new Headquarters();
 		Assert.False(domination.HasMet(me));
 		Assert.False(domination.HasMet(meTeam));
 		rival.gameplayState = Player.GameplayState.Defeated;
@@ -268,6 +275,35 @@ public class J13_J23_GameModelTests
 	}
 
 	[Fact]
+	public void J19_PlayedGame_RunsStepsByTheirIntervalsUntilWonOrTimeUp()
+	{
+		Player me = TestScene.PlayGame();
+		void Ticks(int count)
+		{
+			for (int i = 0; i < count; i++) Game.instance.ProcessTick();
+		}
+		Ticks(599);
+		Assert.Empty(me.itemQuantityDayHistoryDict[ItemID.STONE]);
+		Assert.Single(me.globalProductivityHistory);
+		Assert.NotEmpty(me.currentAdviceItems);
+		Ticks(1);
+		Assert.Single(me.itemQuantityDayHistoryDict[ItemID.STONE]);
+		Assert.Equal(2, me.globalProductivityHistory.Count);
+		Ticks(1200);
+		Assert.Single(me.cashMoneyData.amountRecords);
+		Assert.False(me.gameCompleteData.hasWon);
+
+		// The colony has its monument: the next check completes the game at its tick.
+		me.buildingsDict[BuildingID.Monument_Small].Add(new Building { typeId = BuildingID.Monument_Small });
+		Ticks(10);
+		Assert.Equal((true, 1810), (me.gameCompleteData.hasWon, me.gameCompleteData.gameCompleteTick));
+
+		CoreManager.instance.PlayRandomGame(new MapGenerationSettings { seed = 5, tickLimit = 50 }, null, false, null);
+		Ticks(60);
+		Assert.Equal((50, Player.GameplayState.Defeated, 50), (Game.instance.gameTick, Player.me.gameplayState, Player.me.gameCompleteData.gameCompleteTick));
+	}
+
+	[Fact]
 	public void J20_TerritoryGainedAndLost_CountsAndGroups()
 	{
 		TestScene.Build();
@@ -332,6 +368,16 @@ public class J13_J23_GameModelTests
 		me.OnHarvestNaturalResourceCount(NaturalResourceID.STONE, 40);
 		Assert.Equal((0, 0), (me.availableNaturalResourceCount[NaturalResourceID.STONE], me.visibleNaturalResourceCount[NaturalResourceID.STONE]));
 		Assert.True(alert.stoneAlertGrp.activeSelf);
+
+		// A played game: the panel shows, counting the trees of the land held from the start.
+		Player player = TestScene.PlayGame();
+		alert = GameUI.instance.notificationsPanelUI;
+		FloorTile[] held = Game.instance.floorData.tiles.Where(tile => tile.owner == player).ToArray();
+		Assert.Equal(held.Length, player.ccOwnedTileCoords.Count);
+		Assert.True(alert.gameObject.activeInHierarchy);
+		Assert.True(alert.treeAlertGrp.activeSelf);
+		Assert.Equal(held.Count(tile => tile.layers[0].occupier is Tree).ToString(), alert.treeAlertLbl.text);
+		Assert.False(alert.stoneAlertGrp.activeSelf);
 	}
 
 	[Fact]

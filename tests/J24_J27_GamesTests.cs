@@ -48,10 +48,13 @@ public class J24_J27_GamesTests
 		var monument = Assert.IsType<ScenarioVictoryConstructBuildingsInfo>(Game.instance.victoryData.victoryConditions.Single());
 		Assert.Equal(BuildingID.Monument_Small, monument.buildingTypeId);
 		Assert.Equal(12, Game.instance.floorData.width);
+		Assert.Equal(CoreScenario().terrainData.rows, ScenarioTerrainData.FromFloor(Game.instance.floorData).rows);
+		Assert.Equal(new[] { WaterContentID.ROCK_FISH, WaterContentID.ROCK_FISH }, Game.instance.waterContentGroups.Select(group => group.waterContentTypeId));
 
 		ResourceSingleton<ScenarioManager>.Instance.SaveUserScenario(CoreScenario(), "_last_tested");
 		CoreManager.instance.PlayTestSandbox("_last_tested", ScenarioGame.Type.User, ScenarioDifficulty.NORMAL, new SandboxGameSettings { marketSetting = GameSettingMarket.ON });
 		Assert.True(Game.instance.isSandbox && Game.instance.isMarketEnabled);
+		Assert.True(GameUI.instance.colonyStatsPanelUI.cashMoneyTgl.gameObject.activeSelf);
 		CoreManager.instance.ReturnFromTestScenario();
 		Assert.Equal(Game.Mode.EDITOR, Game.instance.mode);
 		Assert.True(CoreManager.instance.IsInScenarioEditor());

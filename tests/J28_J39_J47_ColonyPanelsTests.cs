@@ -18,6 +18,15 @@ public class J28_J39_J47_ColonyPanelsTests
 		return holder.GetComponentsInChildren<T>().Where(c => c.transform.parent == holder).ToArray();
 	}
 
+	/// <summary>The core scenario test-played with the market on.</summary>
+	static Player PlayMarketGame()
+	{
+		TestScene.Build();
+		ResourceSingleton<ScenarioManager>.Instance.SaveUserScenario(ResourceSingleton<ScenarioManager>.Instance.GetCoreScenario(ScenarioID.SCENARIO_B), "_last_tested");
+		CoreManager.instance.PlayTestSandbox("_last_tested", ScenarioGame.Type.User, ScenarioDifficulty.NORMAL, new SandboxGameSettings { marketSetting = GameSettingMarket.ON });
+		return Player.me;
+	}
+
 	[Fact]
 	public void J28_ColonyStats_TabsHeadersHelpAndIncomeToggle()
 	{
@@ -115,12 +124,11 @@ public class J28_J39_J47_ColonyPanelsTests
 	[Fact]
 	public void J31_Income_MonthAndYearPoints()
 	{
-		Player me = TestScene.PlayGame();
-		Game.instance.isMarketEnabled = true;
+		Player me = PlayMarketGame();
 		for (int day = 0; day < 14; day++)
 		{
 			me.cashMoneyData.AddAmount(day % 2 == 0 ? 30f : -12f);
-			me.cashMoneyData.RecordAmount();
+			for (int tick = 0; tick < 1800; tick++) Game.instance.ProcessTick();
 		}
 		var panel = GameUI.instance.colonyStatsPanelUI;
 		panel.Activate();
@@ -222,9 +230,7 @@ public class J28_J39_J47_ColonyPanelsTests
 	[Fact]
 	public void J36_Market_PricesMoneyReputationAndFirstHelp()
 	{
-		Player me = TestScene.PlayGame();
-		Game.instance.isMarketEnabled = true;
-		Game.instance.marketData.itemDict[ItemID.STONE] = new MarketItemData { itemTypeId = ItemID.STONE, currentPrice = 4.5f, availabilityType = MarketItemInfo.AvailabilityType.Sell_Only };
+		Player me = PlayMarketGame();
 		me.cashMoneyData.AddAmount(250f);
 		me.traderData.AddReputation(150f);
 		ProjectRomeUser.me.hasCheckedMarketPanel = false;
@@ -236,9 +242,9 @@ public class J28_J39_J47_ColonyPanelsTests
 		panel.marketTgl.mainTgl.isOn = true;
 		var market = panel.marketPanelUI;
 		Assert.True(market.gameObject.activeSelf);
-		var row = ActiveRows<MarketPanelRowUI>(market.rowHolder).Single();
-		Assert.Equal("4.5", row.priceLbl.text);
-		Assert.True(row.sellOnlyGrp.activeSelf);
+		var rows = ActiveRows<MarketPanelRowUI>(market.rowHolder);
+		Assert.Equal(Game.instance.codex.marketInfo.itemInfoDict.Count, rows.Length);
+		Assert.Equal("8", rows.Single(row => row.sellOnlyGrp.activeSelf).priceLbl.text);
 		Assert.Equal(("Known", "15"), (market.currentReputationTitleLbl.text, market.commissionRateLbl.text));
 		Assert.Equal(("Trusted", "50", "200"), (market.nextReputationTitleLbl.text, market.nextReputationCurrentAmountLbl.text, market.nextReputationTotalAmountLbl.text));
 		Assert.Equal(0.25f, market.nextReputationProgressSld.value);
