@@ -75,6 +75,11 @@ namespace UnityEngine
 						if (other.done) continue;
 						waitingFor = other;
 						return;
+					case CustomYieldInstruction custom:
+						// As in Unity, keepWaiting is first asked on the next frame.
+						stack.Push(custom);
+						resumeFrame = Time.frameCount + 1;
+						return;
 					case IEnumerator nested:
 						stack.Push(nested);
 						continue;
