@@ -15,8 +15,12 @@ public static class Scene
 		GameObject prefabs = BuildPrefabs(windowManager.AddComponent<WindowManager>());
 		var gameUI = new GameObject("GameUI");
 		// The challenge panel's three tier rows, as the scene holds them.
-		ChallengePanelUI challengePanelUI = gameUI.AddComponent<GameUI>().challengePanelUI;
+		GameUI gameUIComponent = gameUI.AddComponent<GameUI>();
+		ChallengePanelUI challengePanelUI = gameUIComponent.challengePanelUI;
 		challengePanelUI.rowUIs = Children<ChallengePanelUIChallengeAchievementRowUI>(challengePanelUI, 3);
+		// The tooltip's military section and its status row.
+		TooltipExtraBuildingMilitaryUI military = gameUIComponent.tooltip2UI.extraBuildingMilitaryUI;
+		military.activeRowItems.AddRange(Children<TooltipExtraBuildingStatusUI>(military, 1));
 		var world = new GameObject("World");
 		world.AddComponent<CameraManager>();
 		world.AddComponent<GameRender>();

@@ -18,6 +18,12 @@ public class ChallengePanelUI : CorePanelUI
 	public override void InitGame ()
 	{
 		base.InitGame ();
+		// Shown for the whole of a challenge game only.
+		if (Game.instance.isChallengeEnabled) {
+			Activate ();
+		} else {
+			Close ();
+		}
 	}
 
 	public override void Activate (float customRefreshDelay = -1f)

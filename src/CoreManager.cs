@@ -187,7 +187,8 @@ public class CoreManager : BaseMonoBehaviour
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
 	/// A game of the scenario at the difficulty, on its own map, with its players (each with a
-	/// headquarters at its start) and its victory conditions for that difficulty.
+	/// headquarters at its start), its victory conditions for that difficulty and its medal times; a
+	/// challenge scenario plays as the challenge, and a tutorial one starts its first segment.
 	/// </summary>
 	public void PlayScenario(ScenarioGame scenarioGame, ScenarioDifficulty difficulty, bool isMultiplayer, string rootDirectory, ulong publishedFileId)
 	{
@@ -202,6 +203,8 @@ public class CoreManager : BaseMonoBehaviour
 		game.scenarioData.difficulty = difficulty;
 		game.publishedFileId = publishedFileId;
 		game.victoryData.victoryConditions.AddRange(scenarioGame.scenarioData.GetVictoryConditions(difficulty));
+		game.victoryData.victoryMedalTimeBoundariesDict = scenarioGame.scenarioData.victoryMedalTimeBoundariesDict;
+		game.isChallengeEnabled = scenarioGame.type == ScenarioGame.Type.Challenge;
 		scenarioGame.terrainData.CreateFloor(game);
 		CreatePlayers(game, System.Math.Max(1, scenarioGame.scenarioData.players.Count));
 		for (int i = 0; i < scenarioGame.scenarioData.players.Count; i++)
@@ -212,6 +215,11 @@ public class CoreManager : BaseMonoBehaviour
 			game.playerManager.players[i].headquarters = headquarters;
 		}
 		BeginGame(Mode.GAME);
+		if (scenarioGame.scenarioData.tutorialSegments.Count > 0)
+		{
+			game.tutorialManager2 = new TutorialManager2(scenarioGame.scenarioData.tutorialSegments);
+			game.tutorialManager2.Advance();
+		}
 	}
 
 	//---------------------------------------------------------------------------------------------------

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -8,6 +10,15 @@ using UnityEngine.UI;
 public class EntityInfoPanel2UI : CorePanelUI
 {
 	public Button closeBtn;
+	public TextMeshProUGUI titleLbl;
+
+	[Header("Sub Panels")]
+	public EntityBuildingProductionStatsUI productionStatsUI;
+	public EntityInfoSelectMarketContractSidePanelUI selectMarketContractSidePanelUI;
+	public EntityTransportBoatStorageUI boatStorageUI;
+	public Transform vehicleStopsRowHolder;
+	public Transform connectionsRowHolder;
+	public Entity entity;
 
 	[Header("Vehicle Stop Transport Rules")]
 	public GameObject selectVehicleStopTransportRulesSidePanelGrp;
@@ -18,6 +29,78 @@ public class EntityInfoPanel2UI : CorePanelUI
 	public TransportBoat sidePanelBoat;
 	public bool isSidePanelModifying;
 	public VehicleStop sidePanelVehicleStop;
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// Opens for the entity with the parts that fit it: a building's productivity, the market
+	/// contracts a trade terminal can take, a boat's cargo, route stops and their connections.
+	/// </summary>
+	public void Open(Entity entity)
+	{
+		CloseSubPanels();
+		this.entity = entity;
+		titleLbl.text = entity.GetName();
+		Building building = entity as Building;
+		TransportBoat boat = entity as TransportBoat;
+		AssetPoolManager pool = ResourceSingleton<AssetPoolManager>.Instance;
+		if (building != null && building.productionData != null)
+		{
+			productionStatsUI.Init(building);
+		}
+		if (building != null && building.tradeTerminalData != null)
+		{
+			selectMarketContractSidePanelUI.gameObject.SetActive(true);
+			foreach (MarketContract marketContract in Game.instance.marketData.activeContracts)
+			{
+				foreach (RunningCost runningCost in marketContract.runningCosts)
+				{
+					EntityInfoSelectMarketContractRunningCostRowUI row = pool.Get<EntityInfoSelectMarketContractRunningCostRowUI>();
+					row.Init(selectMarketContractSidePanelUI, building, marketContract, runningCost);
+					row.Activate(selectMarketContractSidePanelUI.transform);
+				}
+			}
+		}
+		if (boat != null)
+		{
+			boatStorageUI.Init(boat);
+			for (int i = 0; i < boat.vehicleStops.Count; i++)
+			{
+				EntityTransportVehicleStopsRowUI row = pool.Get<EntityTransportVehicleStopsRowUI>();
+				row.Init(boat, null, boat.vehicleStops[i], i, boat.vehicleStops.Count, i == boat.vehicleStops.Count - 1, false);
+				row.Activate(vehicleStopsRowHolder);
+				foreach (TransportConnection transportConnection in boat.vehicleStops[i].outgoingTransportConnections)
+				{
+					EntityTransportConnectionsRowUI connectionRow = pool.Get<EntityTransportConnectionsRowUI>();
+					connectionRow.Init(transportConnection);
+					connectionRow.Refresh();
+					connectionRow.Activate(connectionsRowHolder);
+				}
+			}
+		}
+		Activate();
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	public override void Close()
+	{
+		CloseSubPanels();
+		entity = null;
+		base.Close();
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	void CloseSubPanels()
+	{
+		productionStatsUI.Close();
+		boatStorageUI.Close();
+		selectMarketContractSidePanelUI.gameObject.SetActive(false);
+		selectVehicleStopTransportRulesSidePanelGrp.SetActive(false);
+		AssetPoolManager pool = ResourceSingleton<AssetPoolManager>.Instance;
+		pool.ResetItems<EntityInfoSelectMarketContractRunningCostRowUI>();
+		pool.ResetItems<EntityTransportVehicleStopsRowUI>();
+		pool.ResetItems<EntityTransportConnectionsRowUI>();
+		pool.ResetItems<EntityTransportConnectionItemRuleRowUI>();
+	}
 
 	//---------------------------------------------------------------------------------------------------
 	public void SetCloseable(bool isCloseable)
@@ -32,5 +115,23 @@ public class EntityInfoPanel2UI : CorePanelUI
 		isSidePanelModifying = isModifying;
 		sidePanelVehicleStop = vehicleStop;
 		selectVehicleStopTransportRulesSidePanelGrp.SetActive(true);
+		// The stop's rules, each with its remove button.
+		ResourceSingleton<AssetPoolManager>.Instance.ResetItems<EntityTransportConnectionItemRuleRowUI>();
+		var ruleSets = new Dictionary<TransportRuleType, HashSet<ItemID>>
+		{
+			{ TransportRuleType.BLACKLIST_FULL, vehicleStop.bannedFullItemTypeIds },
+			{ TransportRuleType.BLACKLIST_EXCEPTSTORAGE, vehicleStop.bannedExceptStorageItemTypeIds },
+			{ TransportRuleType.WHITELIST_FULL, vehicleStop.allowedFullItemTypeIds ?? new HashSet<ItemID>() },
+			{ TransportRuleType.WHITELIST_ONLY_STORAGE, vehicleStop.allowedOnlyStorageItemTypeIds ?? new HashSet<ItemID>() },
+		};
+		foreach (KeyValuePair<TransportRuleType, HashSet<ItemID>> ruleSet in ruleSets)
+		{
+			foreach (ItemID itemTypeId in ruleSet.Value)
+			{
+				EntityTransportConnectionItemRuleRowUI row = ResourceSingleton<AssetPoolManager>.Instance.Get<EntityTransportConnectionItemRuleRowUI>();
+				row.Init(new TransportConnectionRule { type = ruleSet.Key, itemTypeId = itemTypeId, vehicleStop = vehicleStop });
+				row.Activate(selectVehicleStopTransportRulesSidePanelGrp.transform);
+			}
+		}
 	}
 }

@@ -12,6 +12,8 @@ public class GameUI : BaseMonoBehaviour
 	public static GameUI instance;
 
 	public TutorialDialogueOverlayPanelUI tutorialDialogueOverlayPanelUI;
+	public TutorialBlackoutDialogueOverlayUI tutorialBlackoutDialogueOverlayUI;
+	public TutorialBlackoutDialogueGlobalEnergyOverlayUI tutorialBlackoutDialogueGlobalEnergyOverlayUI;
 	public ScenarioCustomIntroPanelUI scenarioCustomIntroPanelUI;
 	public NotificationsPanelUI notificationsPanelUI;
 	public HelpPanelUI topLeftHelpPanelUI;
@@ -65,6 +67,8 @@ public class GameUI : BaseMonoBehaviour
 		{
 			panel.gameObject.SetActive(false);
 		}
+		tutorialBlackoutDialogueOverlayUI.gameObject.SetActive(false);
+		tutorialBlackoutDialogueGlobalEnergyOverlayUI.gameObject.SetActive(false);
 		gameObject.SetActive(false);
 	}
 
@@ -79,6 +83,7 @@ public class GameUI : BaseMonoBehaviour
 		colonyNameUI.InitGame();
 		ageUI.InitGame();
 		liveVictoryConditionsPanelUI.InitGame();
+		GameEventAggregator.Listen<TutorialSegment, TutorialSegment>(this, "tutorialSegmentAdvanced", OnTutorialSegmentAdvanced);
 	}
 
 	//---------------------------------------------------------------------------------------------------
@@ -90,7 +95,56 @@ public class GameUI : BaseMonoBehaviour
 		}
 		tooltip2UI.UnInitGame();
 		liveVictoryConditionsPanelUI.UnInitGame();
+		GameEventAggregator.StopListening(this, "tutorialSegmentAdvanced");
+		OnTutorialSegmentAdvanced(null, null);
+		tutorial1PanelUI.Close();
+		tutorialDialogueOverlayPanelUI.Close();
 		gameObject.SetActive(false);
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// Each tutorial segment shows through the overlay whose code handles its dialogue: the controls
+	/// in the dialogue panel beside their hints (Hide goes on), the global energy in its overlay, any
+	/// other in the blackout overlay (Next goes on); its objectives are listed under it.
+	/// </summary>
+	void OnTutorialSegmentAdvanced(TutorialSegment prevSegment, TutorialSegment segment)
+	{
+		tutorialBlackoutDialogueOverlayUI.gameObject.SetActive(false);
+		tutorialBlackoutDialogueGlobalEnergyOverlayUI.gameObject.SetActive(false);
+		ResourceSingleton<AssetPoolManager>.Instance.ResetItems<TutorialDialoguePanelGameObjectiveRowUI>();
+		if (segment == null)
+		{
+			return;
+		}
+		UnityEngine.Component overlay;
+		switch (segment.dialogueId)
+		{
+			case TutorialDialogueID.T1_KeyboardControls:
+			case TutorialDialogueID.T1_MouseControls:
+			case TutorialDialogueID.T1_SpeedControls:
+				tutorial1PanelUI.Activate();
+				tutorialDialogueOverlayPanelUI.Init(new System.Collections.Generic.List<string> { Lexicon.GetTutorialDialogue(segment.dialogueId) });
+				overlay = tutorialDialogueOverlayPanelUI;
+				break;
+			case TutorialDialogueID.T1_ExplainGlobalEnergy2:
+			case TutorialDialogueID.T1_ExplainGlobalEnergy2aa:
+			case TutorialDialogueID.T1_ExplainGlobalEnergy2a:
+			case TutorialDialogueID.T1_ExplainGlobalEnergy2b:
+				tutorialBlackoutDialogueGlobalEnergyOverlayUI.Init(segment);
+				overlay = tutorialBlackoutDialogueGlobalEnergyOverlayUI;
+				break;
+			default:
+				tutorialBlackoutDialogueOverlayUI.Init(segment);
+				overlay = tutorialBlackoutDialogueOverlayUI;
+				break;
+		}
+		foreach (GameObjective objective in segment.objectives)
+		{
+			TutorialDialoguePanelGameObjectiveRowUI row = ResourceSingleton<AssetPoolManager>.Instance.Get<TutorialDialoguePanelGameObjectiveRowUI>();
+			row.Init(objective);
+			row.Activate(overlay.transform);
+		}
 	}
 
 	//---------------------------------------------------------------------------------------------------

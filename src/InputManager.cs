@@ -56,7 +56,7 @@ public class InputManager : BaseMonoBehaviour
 	void Awake()
 	{
 		instance = this;
-		currentInputState = new InputBaseState(InputMode.SELECT, false);
+		currentInputState = new InputSelectState(InputMode.SELECT, false);
 	}
 
 	//---------------------------------------------------------------------------------------------------
@@ -65,6 +65,7 @@ public class InputManager : BaseMonoBehaviour
 		InputBaseState state;
 		switch (inputMode)
 		{
+			case InputMode.SELECT: state = new InputSelectState(inputMode, false); break;
 			case InputMode.SCOUT: state = new InputScoutState(inputMode, false); break;
 			case InputMode.SCULPT_CORNER: state = new InputSculptCornerState(inputMode, false); break;
 			case InputMode.SCULPT_RESET: state = new InputSculptResetState(inputMode, false); break;

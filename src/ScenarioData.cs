@@ -16,6 +16,14 @@ public class ScenarioData
 	public List<ScenarioTeam> teams = new List<ScenarioTeam>();
 	public bool isTerritoryFogOfWarEnabled;
 	public Dictionary<ScenarioDifficulty, List<ScenarioVictoryConditionInfo>> victoryConditions = new Dictionary<ScenarioDifficulty, List<ScenarioVictoryConditionInfo>>();
+	/// <summary>
+	/// The tick by which each medal is won; the game's victory data takes them when it starts.
+	/// </summary>
+	public Dictionary<VictoryMedalType, int> victoryMedalTimeBoundariesDict = new Dictionary<VictoryMedalType, int>();
+	/// <summary>
+	/// The tutorial's steps, for a tutorial scenario; empty for any other.
+	/// </summary>
+	public List<TutorialSegment> tutorialSegments = new List<TutorialSegment>();
 
 	/// <summary>
 	/// Only military scenarios keep a difficulty of their own.

@@ -6,4 +6,5 @@ public enum ScenarioID
 	_RANDOM,
 	_UNASSIGNED,
 	SCENARIO_B,
+	TUTORIAL_1,
 }

@@ -78,6 +78,11 @@ public class Tooltip2UI : BaseMonoBehaviour
 	public RectTransform targetHolder;
 
 	/// <summary>
+	/// Shown for a hovered military building (a watchtower).
+	/// </summary>
+	public TooltipExtraBuildingMilitaryUI extraBuildingMilitaryUI;
+
+	/// <summary>
 	/// Seconds to wait before the content appears. Zero or less shows it at once, and Deactivate
 	/// resets it to -1.
 	/// </summary>
@@ -395,6 +400,11 @@ public class Tooltip2UI : BaseMonoBehaviour
 	{
 		subLabel.gameObject.SetActive(true);
 		iconImg.gameObject.SetActive(false);
+		extraBuildingMilitaryUI.gameObject.SetActive(false);
+		if (state == State.DEFAULT && currentEntity is Building building && building.typeId == BuildingID.Watchtower)
+		{
+			extraBuildingMilitaryUI.Init(building);
+		}
 		switch (state)
 		{
 		case State.DEFAULT:

@@ -59,6 +59,10 @@ public class TutorialDialogueOverlayPanelUI : CorePanelUI
 		private void DoComplete()
 		{
 			Close();
+			// The tutorial goes on once its texts are hidden.
+			if (Game.instance.tutorialManager2 != null) {
+				Game.instance.tutorialManager2.Advance();
+			}
 		}
 
 		public void ClickNext()

@@ -48,8 +48,18 @@ public class J02_J07_StartAndFrameworkTests
 	[Fact]
 	public void J04_TutorialDialogue_NextToLastTextThenHide()
 	{
+		// The tutorial's control segments show in the panel once its energy segments are gone on from.
 		TestScene.Build();
+		CoreManager.instance.PlayScenario(ResourceSingleton<ScenarioManager>.Instance.GetCoreScenario(ScenarioID.TUTORIAL_1), ScenarioDifficulty.NORMAL, false, null, 0);
+		for (int i = 0; i < 4; i++)
+		{
+			GameUI.instance.tutorialBlackoutDialogueGlobalEnergyOverlayUI.ClickNext();
+		}
 		var panel = GameUI.instance.tutorialDialogueOverlayPanelUI;
+		Assert.Equal(("Use the keyboard to move and rotate the camera.", false, true), (panel.bodyLbl.text, panel.nextBtn.gameObject.activeSelf, panel.hideBtn.gameObject.activeSelf));
+		panel.ClickHide();
+		Assert.Equal(TutorialDialogueID.T1_MouseControls, Game.instance.tutorialManager2.currentSegment.dialogueId);
+
 		panel.Init(new System.Collections.Generic.List<string> { "one", "two", "three <hotkey>R</hotkey>" });
 		Assert.True(panel.gameObject.activeSelf);
 		Assert.Equal("one", panel.bodyLbl.text);
@@ -61,6 +71,8 @@ public class J02_J07_StartAndFrameworkTests
 		Assert.False(panel.nextBtn.gameObject.activeSelf);
 		Assert.True(panel.hideBtn.gameObject.activeSelf);
 
+		panel.ClickHide();
+		Assert.Equal(("Slow the game down, speed it up or pause it.", TutorialDialogueID.T1_SpeedControls), (panel.bodyLbl.text, Game.instance.tutorialManager2.currentSegment.dialogueId));
 		panel.ClickHide();
 		Assert.False(panel.gameObject.activeSelf);
 	}

@@ -334,17 +334,17 @@ public class J28_J39_J47_ColonyPanelsTests
 	{
 		TestScene.PlayGame();
 		var tooltip = Tooltip2UI.instance;
-		var workshop = new Building { typeId = BuildingID.Workshop };
-		Game.instance.AddEntity(workshop);
-		tooltip.Activate(workshop, Tooltip2UI.State.DEFAULT);
+		TestScene.Place(new Building { typeId = BuildingID.Workshop }, 2, 4);
+		TestScene.PointAt(2, 4);
 		StandIn.Frame();
 		Assert.True(tooltip.content.activeSelf);
 		Assert.Equal("Workshop", tooltip.mainLabel.text);
-		Assert.False(tooltip.subLabel.gameObject.activeSelf);
+		Assert.False(tooltip.subLabel.gameObject.activeSelf || tooltip.extraBuildingMilitaryUI.gameObject.activeSelf);
+		TestScene.PointAt(2, 6);
+		Assert.False(tooltip.content.activeSelf);
 
-		var worker = new Unit { isSleeping = true };
-		Game.instance.AddEntity(worker);
-		tooltip.Activate(worker, Tooltip2UI.State.DEFAULT);
+		var worker = TestScene.Place(new Unit { isSleeping = true }, 3, 4);
+		TestScene.PointAt(3, 4);
 		Assert.Equal("Idle", tooltip.subLabel.text);
 		Game.instance.DestroyEntity(worker);
 		Assert.False(tooltip.content.activeSelf);
@@ -353,12 +353,9 @@ public class J28_J39_J47_ColonyPanelsTests
 		Assert.Equal("CAN'T SCULPT CORNER", tooltip.mainLabel.text);
 		Assert.Equal(tooltip.invalidColour, tooltip.backgroundImg.color);
 
-		var military = new GameObject("military").AddComponent<TooltipExtraBuildingMilitaryUI>();
-		var status = new GameObject("status").AddComponent<TooltipExtraBuildingStatusUI>();
-		military.activeRowItems.Add(status);
-		military.gameObject.SetActive(false);
-		military.Init(new Building { typeId = BuildingID.Watchtower, constructionData = new BuildingConstructionData() });
-		Assert.True(military.gameObject.activeSelf);
-		Assert.Equal("Under construction", status.statusLbl.text);
+		TestScene.Place(new Building { typeId = BuildingID.Watchtower, constructionData = new BuildingConstructionData() }, 1, 4);
+		TestScene.PointAt(1, 4);
+		Assert.True(tooltip.extraBuildingMilitaryUI.gameObject.activeSelf);
+		Assert.Equal("Under construction", tooltip.extraBuildingMilitaryUI.activeRowItems.Single().statusLbl.text);
 	}
 }

@@ -39,10 +39,7 @@ public class J40_J42_J49_MissionInfoTests
 	static void PlayChallenge()
 	{
 		TestScene.Build();
-		ScenarioGame challenge = CoreScenario();
-		challenge.scenarioData.scenarioId = ScenarioID.SCENARIO_K;
-		CoreManager.instance.PlayScenario(challenge, ScenarioDifficulty.NORMAL, false, null, 0);
-		Game.instance.isChallengeEnabled = true;
+		CoreManager.instance.PlayScenario(ResourceSingleton<ScenarioManager>.Instance.GetCoreScenario(ScenarioID.SCENARIO_K), ScenarioDifficulty.NORMAL, false, null, 0);
 	}
 
 	static void PlayFrontier(string frontierId, Game.FrontierScoreMode scoreMode)
@@ -80,8 +77,6 @@ public class J40_J42_J49_MissionInfoTests
 
 		// A core scenario: the campaign header, its goal, its medal times and measurement, no mods.
 		TestScene.PlayGame();
-		Game.instance.victoryData.victoryMedalTimeBoundariesDict[VictoryMedalType.GOLD] = 36000;
-		Game.instance.victoryData.victoryMedalTimeBoundariesDict[VictoryMedalType.BRONZE] = 72000;
 		Game.instance.victoryData.victoryMeasurements.Add(new ScenarioVictoryMeasurementCashMoneyInfo());
 		panel = Info();
 		Assert.Equal(new[] { "campaign" }, Shown(panel));
@@ -270,11 +265,15 @@ public class J40_J42_J49_MissionInfoTests
 		PlayChallenge();
 		ProjectRomeUser.me.achievements.Add(AchievementID.CHALLENGE_0_EXPERT);
 		ChallengePanelUI panel = GameUI.instance.challengePanelUI;
+		Assert.True(panel.gameObject.activeSelf);
 		panel.Activate();
 		Assert.Equal(("The Clipper Race", "Build a clipper as fast as you can."), (panel.headerLbl.text, panel.descriptionLbl.text));
 		Assert.Equal(new[] { "Expert", "Champion", "Legendary" }, panel.rowUIs.Select(row => row.levelLbl.text));
 		Assert.Equal(new[] { "2h 00m 00s", "1h 00m 00s", "0h 30m 00s" }, panel.rowUIs.Select(row => row.timeLbl.text));
 		Assert.Equal(new[] { true, false, false }, panel.rowUIs.Select(row => row.achievedGrp.activeSelf));
 		ProjectRomeUser.me.achievements.Remove(AchievementID.CHALLENGE_0_EXPERT);
+
+		TestScene.PlayGame();
+		Assert.False(GameUI.instance.challengePanelUI.gameObject.activeSelf || Game.instance.isChallengeEnabled);
 	}
 }

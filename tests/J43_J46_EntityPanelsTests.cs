@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -5,18 +6,15 @@ using Xunit;
 
 public class J43_J46_EntityPanelsTests
 {
-	/// <summary>A part of the entity info panel, opened in the running game.</summary>
-	static T SubPanel<T>() where T : Component
-	{
-		GameUI.instance.entityInfoPanel2UI.Activate();
-		var go = new GameObject(typeof(T).Name);
-		go.transform.SetParent(GameUI.instance.entityInfoPanel2UI.transform);
-		return go.AddComponent<T>();
-	}
+	static EntityInfoPanel2UI Panel => GameUI.instance.entityInfoPanel2UI;
 
-	static T Pooled<T>() where T : AssetPoolItem
+	/// <summary>The entity, placed in the running game on the tile at (x, y), clicked.</summary>
+	static void PlaceAndClick(Entity entity, int x, int y)
 	{
-		return ResourceSingleton<AssetPoolManager>.Instance.Get<T>();
+		TestScene.Place(entity, x, y);
+		TestScene.Click(x, y);
+		Assert.Same(entity, Panel.entity);
+		Assert.True(Panel.gameObject.activeSelf);
 	}
 
 	static float[] Points(ChartAndGraph.GraphChartBase graph)
@@ -43,8 +41,10 @@ public class J43_J46_EntityPanelsTests
 		building.productionData.optimalItemProductionRateDayHistories[ItemID.IRON] = new Queue<float>(new[] { 0.5f, 1.5f });
 		building.productionData.optimalItemProductionRateWeekHistories[ItemID.IRON] = new Queue<float>(new[] { 0.5f, 0.75f, 1f });
 		building.productionData.optimalItemProductionRateMonthHistories[ItemID.IRON] = new Queue<float>(new[] { 0.4f });
-		var stats = SubPanel<EntityBuildingProductionStatsUI>();
-		stats.Init(building);
+		PlaceAndClick(building, 2, 4);
+		var stats = Panel.productionStatsUI;
+		Assert.True(stats.gameObject.activeSelf);
+		Assert.False(Panel.boatStorageUI.gameObject.activeSelf || Panel.selectMarketContractSidePanelUI.gameObject.activeSelf);
 
 		float[] day = Points(stats.graph);
 		Assert.Equal(24, day.Length);
@@ -70,13 +70,17 @@ public class J43_J46_EntityPanelsTests
 	public void J44_RunningCostRow_AmountsAndSelectUnlessEngaged()
 	{
 		TestScene.PlayGame();
-		Game.instance.gameTick = 600;
 		var contract = new MarketContract { expirationTick = 3000 };
 		var runningCost = new RunningCost { cost = new ItemStack(ItemID.IRON, 50), currentAmount = 30, amountNeeded = 20 };
 		var terminal = new Building { tradeTerminalData = new BuildingTradeTerminalData() };
-		var sidePanel = SubPanel<EntityInfoSelectMarketContractSidePanelUI>();
-		var row = Pooled<EntityInfoSelectMarketContractRunningCostRowUI>();
-		row.Init(sidePanel, terminal, contract, runningCost);
+		contract.runningCosts.Add(runningCost);
+		Game.instance.marketData.activeContracts.Add(contract);
+		PlaceAndClick(terminal, 2, 4);
+		var sidePanel = Panel.selectMarketContractSidePanelUI;
+		Func<EntityInfoSelectMarketContractRunningCostRowUI> Row = () => sidePanel.GetComponentsInChildren<EntityInfoSelectMarketContractRunningCostRowUI>().Single(r => r.marketContract == contract);
+		var row = Row();
+		Game.instance.gameTick = 600;
+		row.Refresh();
 
 		Assert.Equal("ItemID_IRON", row.iconImg.sprite.name);
 		Assert.Equal(("30", "50", "120.0"), (row.currentAmountLbl.text, row.targetAmountLbl.text, row.avgItemRateLbl.text));
@@ -85,8 +89,8 @@ public class J43_J46_EntityPanelsTests
 		Assert.Same(row, sidePanel.selectedRowUI);
 
 		terminal.tradeTerminalData.engagedMarketContractDict[ItemID.IRON] = contract;
-		row.Init(sidePanel, terminal, contract, runningCost);
-		Assert.False(row.selectBtn.gameObject.activeSelf);
+		TestScene.Click(2, 4);
+		Assert.False(Row().selectBtn.gameObject.activeSelf);
 	}
 
 	[Fact]
@@ -99,8 +103,9 @@ public class J43_J46_EntityPanelsTests
 		boat.storageData.storedItems.AddRange(new[] { Cargo(ItemID.IRON, port), Cargo(ItemID.COAL, new Building()), Cargo(ItemID.IRON, port) });
 		var stone = Cargo(ItemID.STONE, null);
 		boat.storageData.destinedItems.Add(stone);
-		var cargo = SubPanel<EntityTransportBoatStorageUI>();
-		cargo.Init(boat);
+		PlaceAndClick(boat, 2, 6);
+		var cargo = Panel.boatStorageUI;
+		Assert.False(Panel.productionStatsUI.gameObject.activeSelf);
 
 		Assert.Equal("3/10", cargo.capacityLbl.text);
 		Assert.Equal(90.6f, cargo.capacityBar.rectTransform.sizeDelta.x, 3);
@@ -137,12 +142,14 @@ public class J43_J46_EntityPanelsTests
 		VehicleStop stop = stops[0];
 		var connection = new TransportConnection { type = TransportConnection.Type.SEA, uid = 7, start = harbour, end = harbour, cost = 750 };
 		stop.outgoingTransportConnections.Add(connection);
+		boat.vehicleStops.AddRange(stops);
 		boat.modifyingVehicleStops.AddRange(stops);
 		boat.currentVehicleStop = stop;
 		harbour.portData.queuedBoats.AddRange(new[] { new TransportBoat(), boat });
-		var row = Pooled<EntityTransportVehicleStopsRowUI>();
-		row.Init(boat, null, stop, 0, 3, false, false);
-		row.Activate(GameUI.instance.transform);
+		PlaceAndClick(boat, 2, 6);
+		var stopRows = Panel.vehicleStopsRowHolder.GetComponentsInChildren<EntityTransportVehicleStopsRowUI>();
+		Assert.Equal(3, stopRows.Length);
+		var row = stopRows[0];
 
 		Assert.Equal(("A", "Harbour", "Queueing: number 2 in line"), (row.letterLbl.text, row.mainLbl.text, row.stopStatusLbl.text));
 		Assert.Equal(0f, row.currentStopProgressImg.fillAmount);
@@ -177,23 +184,19 @@ public class J43_J46_EntityPanelsTests
 		ruleRow.OnPointerExit(null);
 		Assert.False(tooltip.gameObject.activeSelf);
 
-		row.ClickAddItemRule();
-		var infoPanel = GameUI.instance.entityInfoPanel2UI;
-		Assert.Equal((boat, stop, true), (infoPanel.sidePanelBoat, infoPanel.sidePanelVehicleStop, infoPanel.isSidePanelModifying));
-
 		stop.AddTransportRule(ItemID.IRON, TransportRuleType.WHITELIST_FULL);
-		var itemRuleRow = Pooled<EntityTransportConnectionItemRuleRowUI>();
-		itemRuleRow.Init(new TransportConnectionRule { type = TransportRuleType.WHITELIST_FULL, itemTypeId = ItemID.IRON, vehicleStop = stop });
-		Assert.Equal("IRON", itemRuleRow.mainLbl.text);
+		row.ClickAddItemRule();
+		Assert.Equal((boat, stop, true), (Panel.sidePanelBoat, Panel.sidePanelVehicleStop, Panel.isSidePanelModifying));
+		var itemRuleRows = Panel.selectVehicleStopTransportRulesSidePanelGrp.GetComponentsInChildren<EntityTransportConnectionItemRuleRowUI>();
+		Assert.Equal(new[] { "COAL", "IRON" }, itemRuleRows.Select(itemRow => itemRow.mainLbl.text));
+		var itemRuleRow = itemRuleRows[1];
 		itemRuleRow.OnPointerEnter(null);
 		Assert.Equal(("IRON", "Only allowed items such as IRON are loaded or unloaded at this stop."), (tooltip.titleLbl.text, tooltip.bodyLbl.text));
 		itemRuleRow.ClickRemove();
 		Assert.Null(stop.allowedFullItemTypeIds);
 		Assert.Single(row.itemRulesRowHolder.GetComponentsInChildren<EntityTransportConnectionRuleRowUI>());
 
-		var connectionRow = Pooled<EntityTransportConnectionsRowUI>();
-		connectionRow.Init(connection);
-		connectionRow.Refresh();
+		var connectionRow = Panel.connectionsRowHolder.GetComponentsInChildren<EntityTransportConnectionsRowUI>().Single();
 		Assert.Equal("SEA 7: 0 -> 0", connectionRow.nameLabel.text);
 	}
 }

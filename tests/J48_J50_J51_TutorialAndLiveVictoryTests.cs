@@ -6,9 +6,18 @@ using Xunit;
 
 public class J48_J50_J51_TutorialAndLiveVictoryTests
 {
-	static TutorialManager2 StartTutorial(params TutorialSegment[] segments)
+	/// <summary>
+	/// The tutorial scenario, played; its energy segments come first, Next going on from each.
+	/// </summary>
+	static TutorialManager2 PlayTutorial(int nexts = 0)
 	{
-		return Game.instance.tutorialManager2 = new TutorialManager2(segments.ToList());
+		TestScene.Build();
+		CoreManager.instance.PlayScenario(ResourceSingleton<ScenarioManager>.Instance.GetCoreScenario(ScenarioID.TUTORIAL_1), ScenarioDifficulty.NORMAL, false, null, 0);
+		for (int i = 0; i < nexts; i++)
+		{
+			GameUI.instance.tutorialBlackoutDialogueGlobalEnergyOverlayUI.ClickNext();
+		}
+		return Game.instance.tutorialManager2;
 	}
 
 	[Fact]
@@ -47,23 +56,21 @@ public class J48_J50_J51_TutorialAndLiveVictoryTests
 	[Fact]
 	public void J50_Tutorial1_HintsAppendPerControlSegment_ShowFull_AddPlayer()
 	{
-		Player me = TestScene.PlayGame();
+		PlayTutorial(4);
+		Player me = Player.me;
 		var panel = GameUI.instance.tutorial1PanelUI;
-		TutorialManager2 tutorial = StartTutorial(
-			new TutorialSegment { dialogueId = TutorialDialogueID.T1_KeyboardControls },
-			new TutorialSegment { dialogueId = TutorialDialogueID.T1_MouseControls },
-			new TutorialSegment { dialogueId = TutorialDialogueID.T1_SpeedControls });
-
-		tutorial.Advance();
+		var dialogue = GameUI.instance.tutorialDialogueOverlayPanelUI;
+		Assert.True(panel.gameObject.activeSelf);
 		Assert.True(string.IsNullOrEmpty(panel.bodyLbl.text));
-		tutorial.Advance();
+		dialogue.ClickHide();
 		Assert.Contains("<b>[H]</b> to return to Colony Ship.", panel.bodyLbl.text);
 		Assert.DoesNotContain("zoom", panel.bodyLbl.text);
-		tutorial.Advance();
+		dialogue.ClickHide();
 		Assert.Contains("<b>Mouse wheel</b> to zoom camera.", panel.bodyLbl.text);
 		Assert.DoesNotContain("pause", panel.bodyLbl.text);
-		tutorial.Advance();
+		dialogue.ClickHide();
 		Assert.EndsWith("<b>[Space]</b> to pause/unpause.", panel.bodyLbl.text);
+		Assert.Null(Game.instance.tutorialManager2.currentSegment);
 		string advanced = panel.bodyLbl.text;
 
 		panel.UnInitGame();
@@ -81,27 +88,22 @@ public class J48_J50_J51_TutorialAndLiveVictoryTests
 	[Fact]
 	public void J51_BlackoutDialogueNextAdvances_ConstructionOkSeen_ObjectiveRowTicks()
 	{
-		TestScene.PlayGame();
-		var objective = new GameObjective { dialogueId = TutorialDialogueID.T1_SpeedControls };
-		TutorialManager2 tutorial = StartTutorial(
-			new TutorialSegment { dialogueId = TutorialDialogueID.T1_ExplainGlobalEnergy2, focusItemTypeId = ItemID.GOLD },
-			new TutorialSegment { dialogueId = TutorialDialogueID.T1_MouseControls, focusNaturalResourceTypeId = NaturalResourceID.COAL, objectives = { objective } },
-			new TutorialSegment { dialogueId = TutorialDialogueID.T1_SpeedControls });
-		tutorial.Advance();
-
-		var overlay = new GameObject("Overlay").AddComponent<TutorialBlackoutDialogueOverlayUI>();
-		overlay.Init(tutorial.currentSegment);
+		TutorialManager2 tutorial = PlayTutorial();
+		var overlay = GameUI.instance.tutorialBlackoutDialogueGlobalEnergyOverlayUI;
+		Assert.True(overlay.gameObject.activeSelf);
 		Assert.Equal("Your buildings need energy. This is the energy of your whole colony.", overlay.bodyLbl.text);
-		Assert.Same(IconManager.instance.GetSpriteIcon(ItemID.GOLD), overlay.bodyImg.sprite);
+		Assert.False(overlay.bodyImg.gameObject.activeSelf || overlay.iconGrp.activeSelf);
 		Assert.True(overlay.nextBtn.gameObject.activeSelf);
 		overlay.ClickNext();
-		Assert.Equal(TutorialDialogueID.T1_MouseControls, tutorial.currentSegment.dialogueId);
-		overlay.Init(tutorial.currentSegment);
+		Assert.Equal(TutorialDialogueID.T1_ExplainGlobalEnergy2aa, tutorial.currentSegment.dialogueId);
 		Assert.Same(IconManager.instance.GetSpriteIcon(NaturalResourceID.COAL), overlay.bodyImg.sprite);
-		Assert.False(overlay.nextBtn.gameObject.activeSelf);
-		tutorial.Advance();
-		overlay.Init(tutorial.currentSegment);
-		Assert.False(overlay.bodyImg.gameObject.activeSelf);
+		Assert.Equal(("Energy is made by your power buildings.", false), (overlay.iconLbl.text, overlay.bodyLbl.gameObject.activeSelf));
+		overlay.ClickNext();
+		Assert.True(overlay.icon2aGrp.activeSelf && !overlay.icon2bGrp.activeSelf);
+		overlay.ClickNext();
+		Assert.True(overlay.icon2bGrp.activeSelf && !overlay.icon2aGrp.activeSelf);
+		overlay.ClickNext();
+		Assert.False(overlay.gameObject.activeSelf);
 
 		ProjectRomeUser.me.hasSeenOverlayWatchtowerUpgrade = false;
 		var construction = new GameObject("Construction").AddComponent<TutorialBlackoutDialogueConstructionOverlayUI>();
@@ -113,10 +115,11 @@ public class J48_J50_J51_TutorialAndLiveVictoryTests
 		ProjectRomeUser.Load();
 		Assert.True(ProjectRomeUser.me.hasSeenOverlayWatchtowerUpgrade);
 
-		var row = ResourceSingleton<AssetPoolManager>.Instance.Get<TutorialDialoguePanelGameObjectiveRowUI>();
+		GameUI.instance.tutorialDialogueOverlayPanelUI.ClickHide();
+		GameUI.instance.tutorialDialogueOverlayPanelUI.ClickHide();
+		GameObjective objective = tutorial.currentSegment.objectives.Single();
+		var row = GameUI.instance.tutorialDialogueOverlayPanelUI.GetComponentsInChildren<TutorialDialoguePanelGameObjectiveRowUI>().Single();
 		row.tickCompleteSFX = "TickComplete";
-		row.Init(objective);
-		row.Activate(overlay.transform);
 		Assert.Equal("Slow the game down, speed it up or pause it.", row.titleLbl.text);
 		Assert.False(row.tickGrp.activeSelf);
 		objective.SetComplete(true);
@@ -124,7 +127,7 @@ public class J48_J50_J51_TutorialAndLiveVictoryTests
 		Assert.Equal("play TickComplete", MasterAudio.log.Last());
 		objective.SetComplete(false);
 		Assert.False(row.tickGrp.activeSelf);
-		row.Deactivate();
+		GameUI.instance.tutorialDialogueOverlayPanelUI.ClickHide();
 		objective.SetComplete(true);
 		Assert.False(row.tickGrp.activeSelf);
 	}

@@ -60,6 +60,31 @@ public static class TestScene
 		return Player.me;
 	}
 
+	/// <summary>
+	/// Stands the entity on the floor tile at (x, y) and puts it in the game, as a game places its
+	/// headquarters.
+	/// </summary>
+	public static T Place<T>(T entity, int x, int y) where T : Entity
+	{
+		entity.occupierData.mainBaseLayer = Game.instance.floorData.GetFloorTile(new FloorIntVector2(x, y)).layers[0];
+		Game.instance.AddEntity(entity);
+		return entity;
+	}
+
+	/// <summary>The pointer moves over world (x, y); a frame runs.</summary>
+	public static void PointAt(float x, float y)
+	{
+		StandIn.mousePosition = CameraManager.instance.cam.WorldToScreenPoint(new Vector3(x, y, 0f));
+		StandIn.Frame();
+	}
+
+	public static void Click(float x, float y)
+	{
+		PointAt(x, y);
+		StandIn.ClickMouseButton(0);
+		StandIn.Frame();
+	}
+
 	public static Player NewPlayer(byte gameId, string name)
 	{
 		var player = new Player();
