@@ -187,9 +187,10 @@ public class CoreManager : BaseMonoBehaviour
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
 	/// A game of the scenario at the difficulty, on its own map, with its players (those of its teams
-	/// when it has teams; each with a headquarters at its start, holding its island) and its victory
-	/// conditions for that difficulty. A test game of a user scenario is played by its sandbox rules,
-	/// in force before the game's panels open.
+	/// when it has teams; each with a headquarters at its start, holding its island), its victory
+	/// conditions for that difficulty and its medal times; a challenge scenario plays as the
+	/// challenge, and a tutorial one starts its first segment. A test game of a user scenario is
+	/// played by its sandbox rules, in force before the game's panels open.
 	/// </summary>
 	public void PlayScenario(ScenarioGame scenarioGame, ScenarioDifficulty difficulty, bool isMultiplayer, string rootDirectory, ulong publishedFileId, SandboxGameSettings testSettings = null)
 	{
@@ -204,6 +205,8 @@ public class CoreManager : BaseMonoBehaviour
 		game.scenarioData.difficulty = difficulty;
 		game.publishedFileId = publishedFileId;
 		game.victoryData.victoryConditions.AddRange(scenarioGame.scenarioData.GetVictoryConditions(difficulty));
+		game.victoryData.victoryMedalTimeBoundariesDict = scenarioGame.scenarioData.victoryMedalTimeBoundariesDict;
+		game.isChallengeEnabled = scenarioGame.type == ScenarioGame.Type.Challenge;
 		scenarioGame.terrainData.CreateFloor(game);
 		List<ScenarioPlayer> scenarioPlayers = game.scenarioData.teams.Count > 0 ? game.scenarioData.teams.SelectMany(team => team.players).ToList() : game.scenarioData.players;
 		CreatePlayers(game, System.Math.Max(1, scenarioPlayers.Count));
@@ -221,6 +224,11 @@ public class CoreManager : BaseMonoBehaviour
 			testSettings.Apply(game);
 		}
 		BeginGame(Mode.GAME);
+		if (scenarioGame.scenarioData.tutorialSegments.Count > 0)
+		{
+			game.tutorialManager2 = new TutorialManager2(scenarioGame.scenarioData.tutorialSegments);
+			game.tutorialManager2.Advance();
+		}
 	}
 
 	//---------------------------------------------------------------------------------------------------
