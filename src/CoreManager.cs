@@ -82,6 +82,10 @@ public class CoreManager : BaseMonoBehaviour
 	/// The user scenario being test-played, to go back to in the editor.
 	/// </summary>
 	string testScenarioFilename;
+	/// <summary>
+	/// The settings of the room whose match is starting (see PlayMultiplayerGame).
+	/// </summary>
+	MultiplayerGameSettings roomSettings;
 
 	List<ServerFrontier> frontiers = new List<ServerFrontier>();
 	List<ServerFrontier> archivedFrontiers = new List<ServerFrontier>();
@@ -170,17 +174,20 @@ public class CoreManager : BaseMonoBehaviour
 		game.networkMode = isMultiplayer ? Game.NetworkMode.Host : Game.NetworkMode.Offline;
 		if (isMultiplayer)
 		{
-			game.multiplayerGameSettings = new MultiplayerGameSettings { gameId = System.Guid.NewGuid().ToString("N") };
+			game.multiplayerGameSettings = roomSettings ?? new MultiplayerGameSettings { gameId = System.Guid.NewGuid().ToString("N") };
+			game.victoryData.victoryConditionGroups = game.multiplayerGameSettings.victoryConditionGroups;
 		}
 		game.activeModIds = new List<string>(modIds ?? new List<string>());
 		game.activeModInstances = game.activeModIds.Select(id => new ModInstance { id = id }).ToList();
 		if (settings.tickLimit > 0)
 		{
 			game.gameTickLimit = settings.tickLimit;
+			game.frontierScoreMode = (int)Game.FrontierScoreMode.Score;
 		}
 		game.victoryData.victoryConditions.AddRange(settings.victoryConditions.Select(condition => condition.Clone() ?? condition));
+		game.victoryData.victoryMeasurements.AddRange(settings.victoryMeasurements);
 		settings.GenerateTerrain().CreateFloor(game);
-		CreatePlayers(game, settings.playerSpecs.Count + 1);
+		CreatePlayers(game, roomSettings != null ? roomSettings.playerSpecs.Count + roomSettings.teamSpecs.Sum(team => team.playerSpecs.Count) : settings.playerSpecs.Count + 1);
 		BeginGame(Mode.GAME);
 	}
 
@@ -195,7 +202,8 @@ public class CoreManager : BaseMonoBehaviour
 		game.networkMode = isMultiplayer ? Game.NetworkMode.Host : Game.NetworkMode.Offline;
 		if (isMultiplayer)
 		{
-			game.multiplayerGameSettings = new MultiplayerGameSettings { gameId = System.Guid.NewGuid().ToString("N"), scenarioName = scenarioGame.title };
+			game.multiplayerGameSettings = roomSettings ?? new MultiplayerGameSettings { gameId = System.Guid.NewGuid().ToString("N"), scenarioName = scenarioGame.title };
+			game.victoryData.victoryConditionGroups = game.multiplayerGameSettings.victoryConditionGroups;
 		}
 		game.currentGameplayScenarioGame = scenarioGame;
 		game.scenarioData = scenarioGame.scenarioData;
@@ -212,6 +220,28 @@ public class CoreManager : BaseMonoBehaviour
 			game.playerManager.players[i].headquarters = headquarters;
 		}
 		BeginGame(Mode.GAME);
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// The hosted room's match: its map (random, core or the host's own), a player per slot and the
+	/// host's victory-condition groups.
+	/// </summary>
+	public void PlayMultiplayerGame(MultiplayerGameSettings settings)
+	{
+		roomSettings = settings;
+		ScenarioManager scenarios = ResourceSingleton<ScenarioManager>.Instance;
+		if (settings.scenarioGameType == ScenarioGame.Type.Random)
+		{
+			PlayRandomGame(settings.mapGenerationSettings, null, true, settings.modIds);
+		}
+		else
+		{
+			PlayScenario(settings.scenarioGameType == ScenarioGame.Type.User ? scenarios.GetUserScenario(settings.scenarioFilename)
+				: settings.scenarioGameType == ScenarioGame.Type.Workshop ? scenarios.LoadScenarioGame(ScenarioGame.Type.Workshop, settings.scenarioFilename, ResourceSingleton<WorkshopManager>.Instance.GetWorkshopFolder(new Steamworks.PublishedFileId_t(settings.scenarioPublishedFileId)))
+				: scenarios.GetCoreScenario(settings.scenarioId), ScenarioDifficulty.NORMAL, true, null, settings.scenarioPublishedFileId);
+		}
+		roomSettings = null;
 	}
 
 	//---------------------------------------------------------------------------------------------------

@@ -9,8 +9,8 @@ public class CreateVictoryConditionWindowParams : WindowParams
 }
 
 /// <summary>
-/// Adds a condition to ProjectRomeUser.currentEditingVictoryConditionGroup; its own content is not
-/// part of this source.
+/// Adds a condition to ProjectRomeUser.currentEditingVictoryConditionGroup; its own content, the
+/// kinds offered, is not part of this source.
 /// </summary>
 public class CreateVictoryConditionWindow : ProjectRomeWindow
 {
@@ -21,5 +21,16 @@ public class CreateVictoryConditionWindow : ProjectRomeWindow
 	{
 		param = (CreateVictoryConditionWindowParams)parameters;
 		return base.ProcessOpen(parameters);
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// A new condition of the chosen kind joins the group, is saved, and the list opens again.
+	/// </summary>
+	public void ClickConfirm(ScenarioVictoryID victoryId)
+	{
+		ProjectRomeUser.me.currentEditingVictoryConditionGroup.victoryConditionInfos.Add(SerialiseFactory.Create<ScenarioVictoryConditionInfo>((byte)victoryId));
+		ProjectRomeUser.me.Save();
+		WindowManager.instance.OpenWindow<ManageVictoryConditionsWindow>();
 	}
 }

@@ -96,6 +96,7 @@ public class FrontiersWindow : ProjectRomeWindow
     protected override IEnumerator ProcessOpen( WindowParams parameters )
     {
         DrawFrontiers();
+        FetchBoards( CoreManager.instance.GetFrontiers() );
         // Subscribe after the first draw, because the handler itself calls DrawFrontiers.
         CoreManager.instance.onArchiveFrontiersLoaded += InstanceOnonArchiveFrontiersLoaded;
         return base.ProcessOpen( parameters );
@@ -104,6 +105,18 @@ public class FrontiersWindow : ProjectRomeWindow
     private void InstanceOnonArchiveFrontiersLoaded()
     {
         DrawFrontiers();
+        FetchBoards( CoreManager.instance.GetArchivedFrontiers() );
+    }
+
+    /// <summary>
+    /// Asks the server for each frontier's board; each answer draws the cards again with it.
+    /// </summary>
+    private void FetchBoards( List<CoreManager.ServerFrontier> serverFrontiers )
+    {
+        foreach ( CoreManager.ServerFrontier serverFrontier in serverFrontiers )
+        {
+            ResourceSingleton<HighScoreManager>.Instance.FetchScores( serverFrontier.id.ToFrontierRankingsId(), response => DrawFrontiers() ).Send();
+        }
     }
     
     protected override void OnRightClick()

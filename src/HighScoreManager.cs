@@ -71,7 +71,7 @@ public class HighScoreManager : BaseMonoBehaviour
 	public string CreateSubmitFile()
 	{
 		string board = Game.instance.activeFrontierId != "" ? Game.instance.activeFrontierId.ToFrontierRankingsId() : Game.instance.publishedFileId.ToString();
-		string score = JsonConvert.SerializeObject(new { board, Name = ProjectRomeUser.me.name, Score = Player.me.gameCompleteData.gameCompleteTick.ToString() });
+		string score = JsonConvert.SerializeObject(new { board, Name = ProjectRomeUser.me.name, Score = Game.instance.GetRankedResult(Player.me).ToString() });
 		File.Delete(SubmitFilePath);
 		using (ZipArchive zip = ZipFile.Open(SubmitFilePath, ZipArchiveMode.Create))
 		using (var writer = new StreamWriter(zip.CreateEntry("score.json").Open()))

@@ -27,6 +27,15 @@ public partial class MultiplayerManager : BaseMonoBehaviour
 
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
+	/// The presets ship as Resources/MultiplayerPresets.json beside the program.
+	/// </summary>
+	void Awake()
+	{
+		competitiveMultiplayerPresets = JsonConvert.DeserializeObject<List<MultiplayerGameSettings>>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "MultiplayerPresets.json")), ScenarioGame.jsonSettings);
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
 	/// A request, not yet sent, that uploads the settings (null: those of the running game); null
 	/// when there are none.
 	/// </summary>

@@ -379,6 +379,7 @@ public partial class Player
 	{
 		gameplayState = GameplayState.Defeated;
 		gameCompleteData.gameCompleteTick = Game.instance.gameTick;
+		Game.instance.RegisterFrontierComplete(this);
 	}
 
 	//---------------------------------------------------------------------------------------------------

@@ -118,6 +118,20 @@ public class ProjectRomeUser
 
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
+	/// Keeps the result when none is kept for the rankings or it is lower than the one kept.
+	/// </summary>
+	public void RegisterBestFrontierTime(string rankingsId, int time)
+	{
+		int best = GetBestFrontierTime(rankingsId);
+		if (best == -1 || time < best)
+		{
+			bestFrontierTimes[rankingsId] = time;
+			Save();
+		}
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
 	/// Forgets last selected mods that are no longer there.
 	/// </summary>
 	public void VerifyLastSelectedMods()

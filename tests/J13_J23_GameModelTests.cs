@@ -106,7 +106,7 @@ public class J13_J23_GameModelTests
 		Assert.True(monuments.HasMet(me));
 		Assert.True(monuments.HasMet(meTeam));
 		Assert.Same(second, monuments.GetFinalEntity(me));
-		Assert.Equal("Build 2Monument_Smalls", monuments.GetDescription());
+		Assert.Equal("Build 2 Small Monuments", monuments.GetDescription());
 		var monumentsClone = (ScenarioVictoryConstructBuildingsInfo)monuments.Clone();
 		Assert.Equal((monuments.buildingTypeId, monuments.amount), (monumentsClone.buildingTypeId, monumentsClone.amount));
 

@@ -186,7 +186,7 @@ public class J28_J39_J47_ColonyPanelsTests
 		panel.ToggleMedievalAge(true);
 		Assert.Equal("LEVEL_2", panel.ageTitleLbl.text);
 		var rows = ActiveRows<AgeOverviewBuildingsRowUI>(panel.rowHolder);
-		Assert.Equal(new[] { "Harbour", "Blast_Furnace", "Monument_Small" }, rows.Select(r => r.titleLbl.text));
+		Assert.Equal(new[] { "Harbour", "Blast Furnace", "Small Monument" }, rows.Select(r => r.titleLbl.text));
 		Assert.Equal("LEVEL_1", GameUI.instance.ageUI.currentAgeLbl.text);
 		me.ageBuildingCountDict[Age.LEVEL_2][BuildingID.Harbour] = 1;
 		GameUI.instance.ageUI.Refresh();

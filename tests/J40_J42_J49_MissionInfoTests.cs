@@ -45,11 +45,13 @@ public class J40_J42_J49_MissionInfoTests
 		Game.instance.isChallengeEnabled = true;
 	}
 
-	static void PlayFrontier(string frontierId, Game.FrontierScoreMode scoreMode)
+	/// <summary>A frontier with a tick limit is scored on its cash measurement.</summary>
+	static void PlayFrontier(string frontierId, int tickLimit = 0)
 	{
 		TestScene.Build();
-		CoreManager.instance.PlayRandomGame(new MapGenerationSettings { seed = 3 }, frontierId, false, null);
-		Game.instance.frontierScoreMode = (int)scoreMode;
+		var settings = new MapGenerationSettings { seed = 3, tickLimit = tickLimit };
+		if (tickLimit > 0) settings.victoryMeasurements.Add(new ScenarioVictoryMeasurementCashMoneyInfo());
+		CoreManager.instance.PlayRandomGame(settings, frontierId, false, null);
 	}
 
 	static T Window<T>() where T : ProjectRomeWindow
@@ -109,7 +111,7 @@ public class J40_J42_J49_MissionInfoTests
 		Assert.False(panel.goalsGrp.activeSelf || panel.medalsGrp.activeSelf);
 
 		// A frontier of this month, with a best time kept on this machine.
-		PlayFrontier(CurrentFrontier, Game.FrontierScoreMode.Time);
+		PlayFrontier(CurrentFrontier);
 		ProjectRomeUser.me.bestFrontierTimes[CurrentFrontier.ToFrontierRankingsId()] = 3000;
 		panel = Info();
 		Assert.Equal(new[] { "frontier" }, Shown(panel));
@@ -144,15 +146,15 @@ public class J40_J42_J49_MissionInfoTests
 	[Fact]
 	public void J40_FrontierFallbacks_ScoreModeDashOnTheShownLabel_EndedFrontierHidesRank_UnknownChallenge()
 	{
-		PlayFrontier(CurrentFrontier, Game.FrontierScoreMode.Score);
+		PlayFrontier(CurrentFrontier, 36000);
 		ProjectRomeUser.me.bestFrontierTimes.Clear();
 		InfoPanelUI panel = Info();
-		Assert.True(panel.frontierBestScoreGrp.activeSelf && !panel.frontierBestTimeGrp.activeSelf);
-		Assert.Equal("-", panel.frontierBestScoreValueLbl.text);
+		Assert.True(panel.frontierBestScoreGrp.activeSelf && !panel.frontierBestTimeGrp.activeSelf && panel.measurementsGrp.activeSelf);
+		Assert.Equal(("-", "Cash balance"), (panel.frontierBestScoreValueLbl.text, panel.measurementCashMoneyPanel.descriptionLbl.text));
 		ProjectRomeUser.me.bestFrontierTimes[CurrentFrontier.ToFrontierRankingsId()] = int.MaxValue - 250;
 		Assert.Equal("$250", Info().frontierBestScoreValueLbl.text);
 
-		PlayFrontier("frontier_202001", Game.FrontierScoreMode.Time);
+		PlayFrontier("frontier_202001");
 		panel = Info();
 		Assert.True(panel.frontierEndedGrp.activeSelf);
 		Assert.False(panel.frontierRankGrp.activeSelf || panel.frontierLeaderboardBtn.gameObject.activeSelf);
@@ -199,7 +201,7 @@ public class J40_J42_J49_MissionInfoTests
 		Assert.NotSame(codex, Game.instance.codex);
 		Assert.Equal(Game.instance.codex.buildings.Count, GameUI.instance.constructionPanelUI.buildingIds.Count);
 
-		PlayFrontier(CurrentFrontier, Game.FrontierScoreMode.Score);
+		PlayFrontier(CurrentFrontier, 36000);
 		Info().ClickOpenFrontierLeaderboard();
 		rankings = Window<RankingsWindow>().rankingsParams;
 		Assert.Equal((CurrentFrontier, RankingsWindow.FrontierScoreMode.SCORE), (rankings.frontierId, rankings.frontierScoreMode));

@@ -12,36 +12,35 @@ public class J48_J50_J51_TutorialAndLiveVictoryTests
 	}
 
 	[Fact]
-	public void J48_LiveVictoryConditions_RowPerConditionOpenStateKeptHiddenOffline()
+	public void J48_LiveVictoryConditions_HostedMatchShowsTheHostsGroupsOpenStateKeptHiddenOffline()
 	{
 		TestScene.PlayGame();
 		var panel = GameUI.instance.liveVictoryConditionsPanelUI;
 		Assert.False(panel.gameObject.activeSelf);
 
-		CoreManager.instance.PlayScenario(ResourceSingleton<ScenarioManager>.Instance.GetCoreScenario(ScenarioID.SCENARIO_B), ScenarioDifficulty.NORMAL, true, null, 0);
-		Assert.True(panel.gameObject.activeSelf);
-		var first = new ScenarioVictoryConditionGroup();
-		first.victoryConditionInfos.Add(new ScenarioVictoryDominationInfo());
-		first.victoryConditionInfos.Add(new ScenarioVictoryCashMoneyBalanceInfo { targetAmount = 500 });
-		var second = new ScenarioVictoryConditionGroup();
-		second.victoryConditionInfos.Add(new ScenarioVictoryMostCashMoneyInfo());
-		second.victoryConditionInfos.Add(new ScenarioVictoryMostVictoryPointsInfo());
-		Game.instance.victoryData.victoryConditionGroups = new List<ScenarioVictoryConditionGroup> { first, second };
+		// The room's match from the shipped duel preset: its map, a player per slot, the host's groups.
+		var settings = ResourceSingleton<MultiplayerManager>.Instance.competitiveMultiplayerPresets[0];
 		panel.ClickClose();
+		CoreManager.instance.PlayMultiplayerGame(settings);
 		panel.InitGame();
-		panel.InitGame();
-
+		Assert.Equal((Game.NetworkMode.Host, 2, "Twin Shores"), (Game.instance.networkMode, Game.instance.playerManager.players.Count, Game.instance.currentGameplayScenarioGame.title));
+		Assert.Same(settings, Game.instance.multiplayerGameSettings);
 		Assert.True(panel.gameObject.activeSelf);
 		Assert.False(panel.timeLimitGrp.activeSelf);
 		Assert.True(panel.closedGrp.activeSelf);
 		Assert.False(panel.openGrp.activeSelf);
 		string[] rows = panel.victoryConditionGroupRowHolderTfm.GetComponentsInChildren<TMPro.TextMeshProUGUI>().Select(label => label.text).ToArray();
-		Assert.Equal(new[] { "Defeat every other colony", "Have $500 in cash", "Have the most cash when time is up", "Have the most victory points when time is up" }, rows);
+		Assert.Equal(new[] { "Build 1 Small Monument", "Defeat every other colony" }, rows);
 
 		panel.ClickOpen();
 		panel.InitGame();
 		Assert.True(panel.openGrp.activeSelf);
 		Assert.False(panel.closedGrp.activeSelf);
+
+		// A random room: its map settings and a player per slot.
+		CoreManager.instance.PlayMultiplayerGame(ResourceSingleton<MultiplayerManager>.Instance.competitiveMultiplayerPresets[1]);
+		Assert.Equal((4, 32), (Game.instance.playerManager.players.Count, Game.instance.mapGenerationSettings.GetSize()));
+		Assert.Single(panel.victoryConditionGroupRowHolderTfm.GetComponentsInChildren<GameScenarioVictoryCashMoneyBalanceRowUI>());
 	}
 
 	[Fact]

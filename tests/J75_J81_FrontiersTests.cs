@@ -26,7 +26,8 @@ public class J75_J81_FrontiersTests
 
 	/// <summary>
 	/// Puts the frontiers and scores on the server stand-in, builds the scene (which fetches the
-	/// current frontiers and loads the profile) and opens the frontiers window.
+	/// current frontiers and loads the profile) and opens the frontiers window (which fetches their
+	/// boards).
 	/// </summary>
 	static FrontiersWindow Open(Servers.GameServer server, CoreManager.ServerFrontier[] frontiers, CoreManager.ServerFrontier[] archive = null, params (string rankingsId, string score)[] scores)
 	{
@@ -41,7 +42,6 @@ public class J75_J81_FrontiersTests
 			{
 				http.PostAsync(server.baseUrl + "scores/" + rankingsId, new StringContent("{\"Name\":\"Bo\",\"Score\":\"" + (int.MaxValue - 9000) + "\"}")).Result.EnsureSuccessStatusCode();
 				http.PostAsync(server.baseUrl + "scores/" + rankingsId, new StringContent("{\"Name\":\"Player\",\"Score\":\"" + score + "\"}")).Result.EnsureSuccessStatusCode();
-				ResourceSingleton<HighScoreManager>.Instance.FetchScores(rankingsId, null).Send();
 			}
 		}
 		TestScene.Build();
@@ -134,6 +134,39 @@ public class J75_J81_FrontiersTests
 	}
 
 	[Fact]
+	public void J76_CompletedFrontierKeepsItsBestResultForTheCard()
+	{
+		WithServer(server =>
+		{
+			var race = Frontier(0);
+			race.settings.victoryConditions.Add(new ScenarioVictoryCashMoneyBalanceInfo { targetAmount = 100 });
+			var scored = Frontier(-1, 36000);
+			scored.settings.victoryMeasurements.Add(new ScenarioVictoryMeasurementCashMoneyInfo());
+			ProjectRomeUser.me.bestFrontierTimes.Clear();
+			ProjectRomeUser.me.Save();
+			var cards = Cards(Open(server, new[] { race, scored }));
+
+			// The race is won when the periodic victory check finds the condition met.
+			cards[0].ClickPlay();
+			StandIn.Frames(5);
+			Player.me.cashMoneyData.AddAmount(100);
+			Player.me.ProcessAction((int)Player.Action.Recheck_Victory_Conditions);
+			int tick = Game.instance.gameTick;
+			Assert.Equal(tick, ProjectRomeUser.me.GetBestFrontierTime(race.id.ToFrontierRankingsId()));
+
+			// The scored frontier ends when its time is up, with the measured cash.
+			Cards(WindowManager.instance.OpenWindow<FrontiersWindow>())[1].ClickPlay();
+			Player.me.cashMoneyData.AddAmount(700 - Player.me.cashMoneyData.GetAmount());
+			Player.me.ProcessAction((int)Player.Action.Game_Time_Up);
+			Assert.Equal(int.MaxValue - 700, ProjectRomeUser.me.GetBestFrontierTime(scored.id.ToFrontierRankingsId()));
+
+			cards = Cards(WindowManager.instance.OpenWindow<FrontiersWindow>());
+			Assert.Equal((tick.FormatGameTimeWordy(), "$700"), (cards[0].bestTimeValueLbl.text, cards[1].bestTimeValueLbl.text));
+			Assert.Contains((int.MaxValue - 700).ToString(), File.ReadAllText(Path.Combine(TestScene.DataPath, "user.json")));
+		});
+	}
+
+	[Fact]
 	public void J77_LoadArchive_LoadingThenArchivedFrontiers()
 	{
 		WithServer(server =>
@@ -202,19 +235,27 @@ public class J75_J81_FrontiersTests
 	}
 
 	/// <summary>
-	/// The profile's host settings with two groups (construct and cash; most cash), and the first
-	/// group's row.
+	/// The profile's host settings for the official map (its construct goal as the first group), a
+	/// second group (most cash) as the host window adds it, and the first group's row with a cash
+	/// goal added through the create window, drawn again as the list window does.
 	/// </summary>
 	static HostMultiplayerVictoryConditionGroupRowUI GroupRow()
 	{
 		WorkshopFixture.Reset();
 		TestScene.Build();
-		var groups = ProjectRomeUser.me.multiplayerGameSettings.victoryConditionGroups;
-		groups.Add(new ScenarioVictoryConditionGroup { victoryConditionInfos = { new ScenarioVictoryConstructBuildingsInfo { amount = 2 }, new ScenarioVictoryCashMoneyBalanceInfo { targetAmount = 1000 } } });
+		var settings = ProjectRomeUser.me.multiplayerGameSettings;
+		var choose = WindowManager.instance.OpenWindow<HostMultiplayerChooseScenarioWindow>(new HostMultiplayerChooseScenarioWindowParams { multiplayerGameSettings = settings });
+		StandIn.Frames(3);
+		choose.OnToggleFilterOfficial(true);
+		choose.resolutionRowHolder.GetComponentsInChildren<PlaySandboxChooseScenarioRowUI>().Single().Click();
+		var groups = settings.victoryConditionGroups;
 		groups.Add(new ScenarioVictoryConditionGroup { victoryConditionInfos = { new ScenarioVictoryMostCashMoneyInfo() } });
 		var row = ResourceSingleton<AssetPoolManager>.Instance.Get<HostMultiplayerVictoryConditionGroupRowUI>();
 		row.Init(groups.Count, groups, groups[0], false, true);
 		row.Activate(WindowManager.instance.transform);
+		row.ClickAdd();
+		((CreateVictoryConditionWindow)WindowManager.instance.currentWindow).ClickConfirm(ScenarioVictoryID.Cash_Money_Balance);
+		row.Init(groups.Count, groups, groups[0], false, true);
 		return row;
 	}
 
@@ -239,7 +280,9 @@ public class J75_J81_FrontiersTests
 		var row = GroupRow();
 		var group = row.victoryConditionGroup;
 
-		Assert.Equal(group.victoryConditionInfos.Select(info => info.GetDescription()), Entries(row).Select(entry => entry.titleTxt.text));
+		Assert.IsType<ManageVictoryConditionsWindow>(WindowManager.instance.currentWindow);
+		Assert.IsType<ScenarioVictoryCashMoneyBalanceInfo>(SavedGroup()[1]);
+		Assert.Equal(new[] { "Build 1 Small Monument", "Have $1,000 in cash" }, Entries(row).Select(entry => entry.titleTxt.text));
 		Assert.Single(row.rowHolderTfm.GetComponentsInChildren<HostMultiplayerVictoryConditionGroupRowEntryAndRowUI>());
 		Assert.True(row.addVictoryConditionBtn.gameObject.activeSelf && row.removeBtn.activeSelf && !row.emptyMessageGrp.activeSelf);
 		row.ClickAdd();
@@ -290,7 +333,7 @@ public class J75_J81_FrontiersTests
 		Entries(row)[0].ClickEdit();
 		var window = (EditVictoryConditionWindow)WindowManager.instance.currentWindow;
 		var buildingRow = window.rowHolderTfm.GetComponentInChildren<EditVictoryConstructBuildingConditionRowUI>();
-		Assert.Equal("2", buildingRow.amountInputField.text);
+		Assert.Equal("1", buildingRow.amountInputField.text);
 		buildingRow.amountInputField.text = "0";
 		buildingRow.ClickConfirm();
 		Assert.Same(window, WindowManager.instance.currentWindow);
@@ -298,7 +341,7 @@ public class J75_J81_FrontiersTests
 		buildingRow.ClickNextBuilding();
 		buildingRow.ClickConfirm();
 		Assert.IsType<ManageVictoryConditionsWindow>(WindowManager.instance.currentWindow);
-		Assert.Equal((4, BuildingID.Monument_Medium), (construct.amount, construct.buildingTypeId));
+		Assert.Equal((4, BuildingID.Fishing_Station), (construct.amount, construct.buildingTypeId));
 
 		Entries(row)[1].ClickEdit();
 		window = (EditVictoryConditionWindow)WindowManager.instance.currentWindow;
@@ -307,7 +350,7 @@ public class J75_J81_FrontiersTests
 		cashRow.ClickConfirm();
 		Assert.IsType<ManageVictoryConditionsWindow>(WindowManager.instance.currentWindow);
 		var saved = SavedGroup();
-		Assert.Equal((4, BuildingID.Monument_Medium, 2500f), (((ScenarioVictoryConstructBuildingsInfo)saved[0]).amount, ((ScenarioVictoryConstructBuildingsInfo)saved[0]).buildingTypeId, ((ScenarioVictoryCashMoneyBalanceInfo)saved[1]).targetAmount));
+		Assert.Equal((4, BuildingID.Fishing_Station, 2500f), (((ScenarioVictoryConstructBuildingsInfo)saved[0]).amount, ((ScenarioVictoryConstructBuildingsInfo)saved[0]).buildingTypeId, ((ScenarioVictoryCashMoneyBalanceInfo)saved[1]).targetAmount));
 
 		Entries(row)[1].ClickEdit();
 		window = (EditVictoryConditionWindow)WindowManager.instance.currentWindow;

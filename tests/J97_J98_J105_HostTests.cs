@@ -66,21 +66,31 @@ public class J97_J98_J105_HostTests
 	}
 
 	[Fact]
-	public void J98_HostMenuListsARowPerPresetUnderItsTitleAndOpensACustomGame()
+	public void J98_HostMenuListsTheShippedPresets_ARowHostsItsGame_CustomGameOpensTheHostWindow()
 	{
 		TestScene.Build();
-		var presets = ResourceSingleton<MultiplayerManager>.Instance.competitiveMultiplayerPresets;
-		presets.Clear();
-		presets.Add(new MultiplayerGameSettings { scenarioName = "Duel" });
-		presets.Add(new MultiplayerGameSettings { scenarioName = "Skirmish" });
+		Servers.Lobby.instance.rooms.Clear();
 		HostMultiplayerMenuWindow window = null;
-		foreach (bool isPrivate in new[] { true, false })
+		foreach (bool isPrivate in new[] { false, true })
 		{
 			window = WindowManager.instance.OpenWindow<HostMultiplayerMenuWindow>(new HostMultiplayerMenuWindow.Params { isPrivate = isPrivate });
 			StandIn.Frames(3);
-			Assert.Equal(new[] { "Duel", "Skirmish" }, window.rowHolderTfm.GetComponentsInChildren<PlayMultiplayerCompetitiveWindowRowUI>().Select(row => row.titleLbl.text));
+			Assert.Equal(new[] { "Twin Shores Duel", "Random Cash Race" }, window.rowHolderTfm.GetComponentsInChildren<PlayMultiplayerCompetitiveWindowRowUI>().Select(row => row.titleLbl.text));
 		}
-		Assert.Equal("Host a public game", window.titleLbl.text);
+		Assert.Equal("Host a private game", window.titleLbl.text);
+
+		// A random map is hosted without an upload: a private room of the preset with four slots.
+		window.rowHolderTfm.GetComponentsInChildren<PlayMultiplayerCompetitiveWindowRowUI>()[1].Click();
+		StandIn.Frames(10);
+		var room = Servers.Lobby.instance.rooms.Single();
+		var roomSettings = new MultiplayerGameSettings();
+		roomSettings.Deserialise(System.Convert.FromBase64String(room.properties["Settings"]), 0);
+		Assert.Equal(("Random Cash Race", false, 4, true), (room.properties["ScenarioName"], room.isVisible, roomSettings.playerSpecs.Count, roomSettings.isPrivateGame));
+		Assert.IsType<ScenarioVictoryCashMoneyBalanceInfo>(roomSettings.victoryConditionGroups.Single().victoryConditionInfos.Single());
+		Assert.IsType<PlayMultiplayerRoomWindow>(WindowManager.instance.currentWindow);
+		Assert.Null(ResourceSingleton<MultiplayerManager>.Instance.competitiveMultiplayerPresets[1].gameId);
+
+		window = WindowManager.instance.OpenWindow<HostMultiplayerMenuWindow>(new HostMultiplayerMenuWindow.Params { isPrivate = false });
 		window.ClickHostCustomGame();
 		Assert.IsType<HostMultiplayerWindow>(WindowManager.instance.currentWindow);
 	}
