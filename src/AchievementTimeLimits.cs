@@ -7,8 +7,8 @@ public static class AchievementTimeLimits
 {
 	public static readonly Dictionary<AchievementID, int> timeLimitDict = new Dictionary<AchievementID, int>
 	{
-		{ AchievementID.CHALLENGE_0_LEGENDARY, 18000 },
-		{ AchievementID.CHALLENGE_0_CHAMPION, 36000 },
-		{ AchievementID.CHALLENGE_0_EXPERT, 72000 },
+		{ AchievementID.CHALLENGE_0_LEGENDARY, 108000 },
+		{ AchievementID.CHALLENGE_0_CHAMPION, 216000 },
+		{ AchievementID.CHALLENGE_0_EXPERT, 432000 },
 	};
 }

@@ -208,10 +208,34 @@ public class CoreManager : BaseMonoBehaviour
 		{
 			var headquarters = new Headquarters();
 			headquarters.occupierData.mainBaseLayer = game.floorData.GetFloorTile(scenarioGame.scenarioData.players[i].startCoord).layers[0];
+			headquarters.occupierData.mainBaseLayer.occupier = headquarters;
 			game.AddEntity(headquarters);
 			game.playerManager.players[i].headquarters = headquarters;
+			game.playerManager.players[i].buildings.Add(headquarters);
 		}
 		BeginGame(Mode.GAME);
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// Loads the saved game and begins it as a new game begins; a save whose mods are not the
+	/// active ones stops before, with its mods queued.
+	/// </summary>
+	public void LoadGame(string filename)
+	{
+		SaveGame saveGame = ResourceSingleton<SaveGameManager>.Instance.LoadSaveGame(filename);
+		EndGame();
+		mode = Mode.MAIN_MENU;
+		StartCoroutine(LoadGameCo(new Game(), saveGame));
+	}
+
+	IEnumerator LoadGameCo(Game game, SaveGame saveGame)
+	{
+		yield return game.LoadSaveGameCo(saveGame, false);
+		if (game.floorData != null)
+		{
+			BeginGame(Mode.GAME);
+		}
 	}
 
 	//---------------------------------------------------------------------------------------------------

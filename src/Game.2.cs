@@ -154,8 +154,8 @@ public partial class Game
 
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
-	/// The floor: its size, then each tile's owner and layers, with each layer's type, fertility
-	/// and heights.
+	/// The floor: its size, then each tile's owner and layers, with each layer's type, fertility,
+	/// heights and what the map put on it.
 	/// </summary>
 	int SerialiseFloor(byte[] buffer, int offset)
 	{
@@ -170,6 +170,7 @@ public partial class Game
 				offset = DataEncoder.Encode((byte)layer.type, buffer, offset);
 				offset = DataEncoder.Encode(layer.isFertile, buffer, offset);
 				offset = DataEncoder.EncodeFloorTileLayerHeights(layer.heights, buffer, offset);
+				offset = SerialiseOccupiers(layer, buffer, offset);
 			}
 		}
 		return offset;
@@ -177,7 +178,103 @@ public partial class Game
 
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
-	/// The owners are read as game ids, for when the players have been read.
+	/// What the map put on a layer: its flora or deposit and the fish in its water, each as its
+	/// kind, uid and state. Buildings are written with their players.
+	/// </summary>
+	static int SerialiseOccupiers(FloorTileLayer layer, byte[] buffer, int offset)
+	{
+		var entities = new List<Entity>(layer.environmentOccupiers);
+		if (layer.occupier is Flora || layer.occupier is NaturalResource)
+		{
+			entities.Add(layer.occupier);
+		}
+		offset = DataEncoder.Encode(entities.Count, buffer, offset);
+		foreach (Entity entity in entities)
+		{
+			offset = DataEncoder.Encode(entity.type, buffer, offset);
+			offset = DataEncoder.Encode(entity.uid, buffer, offset);
+			switch (entity)
+			{
+				case Flora flora:
+					offset = DataEncoder.Encode(flora.typeId, buffer, offset);
+					offset = DataEncoder.Encode((byte)flora.state, buffer, offset);
+					offset = DataEncoder.Encode(flora is Tree tree ? tree.growthProgress : 0f, buffer, offset);
+					break;
+				case NaturalResource naturalResource:
+					offset = DataEncoder.Encode(naturalResource.typeId, buffer, offset);
+					offset = DataEncoder.Encode(naturalResource.amount, buffer, offset);
+					break;
+				case WaterContent waterContent:
+					offset = DataEncoder.Encode(waterContent.typeId, buffer, offset);
+					offset = DataEncoder.Encode((byte)waterContent.state, buffer, offset);
+					break;
+			}
+		}
+		return offset;
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// Puts each flora, deposit and fish back on the layer and in the game under its uid.
+	/// </summary>
+	int DeserialiseOccupiers(FloorTileLayer layer, byte[] buffer, int offset)
+	{
+		int count;
+		offset = DataEncoder.Decode(out count, buffer, offset);
+		for (int i = 0; i < count; i++)
+		{
+			EntityInfo.Type type;
+			int uid;
+			byte state;
+			offset = DataEncoder.Decode(out type, buffer, offset);
+			offset = DataEncoder.Decode(out uid, buffer, offset);
+			Entity entity;
+			if (type == EntityInfo.Type.FLORA)
+			{
+				FloraID floraId;
+				float growthProgress;
+				offset = DataEncoder.Decode(out floraId, buffer, offset);
+				offset = DataEncoder.Decode(out state, buffer, offset);
+				offset = DataEncoder.Decode(out growthProgress, buffer, offset);
+				Flora flora = floraId == FloraID.Tree ? new Tree { growthProgress = growthProgress } : new Flora { typeId = floraId };
+				flora.state = (Environment.State)state;
+				entity = flora;
+			}
+			else if (type == EntityInfo.Type.NATURAL_RESOURCE)
+			{
+				var naturalResource = new NaturalResource();
+				offset = DataEncoder.Decode(out naturalResource.typeId, buffer, offset);
+				offset = DataEncoder.Decode(out naturalResource.amount, buffer, offset);
+				entity = naturalResource;
+			}
+			else
+			{
+				var waterContent = new WaterContent();
+				offset = DataEncoder.Decode(out waterContent.typeId, buffer, offset);
+				offset = DataEncoder.Decode(out state, buffer, offset);
+				waterContent.state = (Environment.State)state;
+				entity = waterContent;
+			}
+			entity.uid = uid;
+			entity.occupierData.mainBaseLayer = layer;
+			entity.occupierData.additionalBaseLayers.Add(layer);
+			if (entity is WaterContent)
+			{
+				layer.environmentOccupiers.Add(entity);
+			}
+			else
+			{
+				layer.occupier = entity;
+			}
+			AddEntity(entity);
+		}
+		return offset;
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// The owners are read as game ids, for when the players have been read. The fish and deposits
+	/// are grouped again as a new floor's are.
 	/// </summary>
 	int DeserialiseFloor(byte[] buffer, int offset, out byte[] ownerIds)
 	{
@@ -200,16 +297,20 @@ public partial class Game
 				layer.type = (FloorTileLayer.Type)type;
 				offset = DataEncoder.Decode(out layer.isFertile, buffer, offset);
 				offset = DataEncoder.DecodeFloorTileLayerHeightsUsingRef(ref layer.heights, buffer, offset);
+				offset = DeserialiseOccupiers(layer, buffer, offset);
 				tile.layers.Add(layer);
 			}
 			floorData.tiles[i] = tile;
 		}
+		OnProcessWaterContentGroups();
+		ForceProcessNaturalGroups();
 		return offset;
 	}
 
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
-	/// The market: each item's availability and price, then the contracts, active and finished.
+	/// The market: each item's availability and price, then the contracts, active and finished, each
+	/// with what it shows: its title, rewards, completer and running costs.
 	/// </summary>
 	int SerialiseMarket(byte[] buffer, int offset)
 	{
@@ -228,6 +329,17 @@ public partial class Game
 				offset = DataEncoder.Encode(contract.uid, buffer, offset);
 				offset = DataEncoder.Encode(contract.status, buffer, offset);
 				offset = DataEncoder.Encode(contract.expirationTick, buffer, offset);
+				offset = DataEncoder.Encode(contract.title, buffer, offset);
+				offset = DataEncoder.Encode(contract.cashMoneyReward, buffer, offset);
+				offset = DataEncoder.Encode(contract.reputationReward, buffer, offset);
+				offset = DataEncoder.Encode(contract.completedPlayerId, buffer, offset);
+				offset = DataEncoder.Encode(contract.runningCosts.Count, buffer, offset);
+				foreach (RunningCost runningCost in contract.runningCosts)
+				{
+					offset = runningCost.cost.Serialise(buffer, offset);
+					offset = DataEncoder.Encode(runningCost.amountNeeded, buffer, offset);
+					offset = DataEncoder.Encode(runningCost.currentAmount, buffer, offset);
+				}
 			}
 		}
 		return offset;
@@ -256,6 +368,20 @@ public partial class Game
 				offset = DataEncoder.Decode(out contract.uid, buffer, offset);
 				offset = DataEncoder.Decode(out contract.status, buffer, offset);
 				offset = DataEncoder.Decode(out contract.expirationTick, buffer, offset);
+				offset = DataEncoder.Decode(out contract.title, buffer, offset);
+				offset = DataEncoder.Decode(out contract.cashMoneyReward, buffer, offset);
+				offset = DataEncoder.Decode(out contract.reputationReward, buffer, offset);
+				offset = DataEncoder.Decode(out contract.completedPlayerId, buffer, offset);
+				int costCount;
+				offset = DataEncoder.Decode(out costCount, buffer, offset);
+				for (int c = 0; c < costCount; c++)
+				{
+					var runningCost = new RunningCost { cost = new ItemStack() };
+					offset = runningCost.cost.Deserialise(buffer, offset);
+					offset = DataEncoder.Decode(out runningCost.amountNeeded, buffer, offset);
+					offset = DataEncoder.Decode(out runningCost.currentAmount, buffer, offset);
+					contract.runningCosts.Add(runningCost);
+				}
 				contracts.Add(contract);
 			}
 		}
@@ -317,7 +443,8 @@ public partial class Game
 
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
-	/// After reading a save, turns the ids it held back into the objects they name.
+	/// After reading a save, turns the ids it held back into the objects they name; each player
+	/// gains its tiles again, as it counts what its land holds.
 	/// </summary>
 	public void OnPostDeserialise()
 	{
@@ -325,6 +452,10 @@ public partial class Game
 		foreach (Player player in playerManager.players)
 		{
 			player.OnPostDeserialise();
+		}
+		foreach (FloorTile tile in floorData.tiles)
+		{
+			tile.owner?.ProcessGainedTile(tile);
 		}
 	}
 

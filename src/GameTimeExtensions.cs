@@ -3,7 +3,7 @@
 /// </summary>
 public static class GameTimeExtensions
 {
-	public const int TICKS_PER_SECOND = 10;
+	public const int TICKS_PER_SECOND = 60;
 	/// <summary>
 	/// A game day lasts a minute of game time.
 	/// </summary>
@@ -15,11 +15,11 @@ public static class GameTimeExtensions
 	}
 
 	/// <summary>
-	/// A rate per game second as a rate per game day.
+	/// A time per item in game seconds as the items a game day.
 	/// </summary>
-	public static float ToGameDayRateFromSeconds(this float ratePerSecond)
+	public static float ToGameDayRateFromSeconds(this float secondsPerItem)
 	{
-		return ratePerSecond * SECONDS_PER_DAY;
+		return SECONDS_PER_DAY / secondsPerItem;
 	}
 
 	/// <summary>

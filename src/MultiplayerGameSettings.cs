@@ -39,8 +39,13 @@ public class MultiplayerGameSettings : ISerialisable
 	public List<MultiplayerTeamSpec> teamSpecs = new List<MultiplayerTeamSpec>();
 
 	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// The build's version comes first: the victory conditions are read by the version that wrote
+	/// them, as a save's are.
+	/// </summary>
 	public int Serialise(byte[] buffer, int offset)
 	{
+		offset = DataEncoder.Encode(ResourceSingleton<ProjectRomeSettings>.Instance.bundleVersion, buffer, offset);
 		offset = DataEncoder.Encode(gameId, buffer, offset);
 		offset = DataEncoder.Encode(scenarioName, buffer, offset);
 		offset = DataEncoder.Encode(timeLimitInMonths, buffer, offset);
@@ -65,6 +70,7 @@ public class MultiplayerGameSettings : ISerialisable
 	//---------------------------------------------------------------------------------------------------
 	public int Deserialise(byte[] buffer, int offset)
 	{
+		offset = DataEncoder.Decode(out SaveGameManager.currentDeserialiseBundleVersion, buffer, offset);
 		offset = DataEncoder.Decode(out gameId, buffer, offset);
 		offset = DataEncoder.Decode(out scenarioName, buffer, offset);
 		offset = DataEncoder.Decode(out timeLimitInMonths, buffer, offset);

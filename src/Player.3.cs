@@ -502,7 +502,8 @@ public partial class Player
 
 	/// <summary>
 	/// After a load: the vanquisher read back as an id becomes the player again, and each building
-	/// stands on its floor layer again, in the game and in the player's lists.
+	/// stands on its floor layer again, in the game and in the player's lists (the headquarters in
+	/// the list of all its buildings only).
 	/// </summary>
 	public void OnPostDeserialise()
 	{
@@ -510,8 +511,21 @@ public partial class Player
 		foreach (Building building in buildings)
 		{
 			building.OnPostDeserialise();
-			buildingsDict[building.typeId].Add(building);
+			if (building != headquarters)
+			{
+				buildingsDict[building.typeId].Add(building);
+			}
 		}
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// The sets of ids the player has found (islands, deposit groups, fish and shoals), each kept
+	/// in its dictionary, whose keys every player holds in the same order.
+	/// </summary>
+	IEnumerable<HashSet<int>> GetDiscoveredIdSets()
+	{
+		return new[] { discoveredLandMasses }.Concat(visibleNaturalResourceGroupIdDict.Values).Concat(visibleWaterContentUIdDict.Values).Concat(visibleWaterContentGroupIdDict.Values);
 	}
 
 	#region ISerialisable
@@ -533,7 +547,34 @@ public partial class Player
 		{
 			offset = DataEncoder.Encode(techId, buffer, offset);
 		}
-		return DataEncoder.EncodeList(buildings, buffer, offset);
+		offset = DataEncoder.Encode(IsAI(), buffer, offset);
+		offset = DataEncoder.Encode(buildings.Count, buffer, offset);
+		foreach (Building building in buildings)
+		{
+			offset = DataEncoder.Encode(building == headquarters, buffer, offset);
+			offset = building.Serialise(buffer, offset);
+		}
+		foreach (IEnumerable<AdviceType> adviceTypes in new[] { completedAdviceHash, currentAdviceItems.Select(advice => advice.type) })
+		{
+			offset = DataEncoder.Encode(adviceTypes.Count(), buffer, offset);
+			foreach (AdviceType adviceType in adviceTypes)
+			{
+				offset = DataEncoder.Encode((int)adviceType, buffer, offset);
+			}
+		}
+		foreach (HashSet<int> ids in GetDiscoveredIdSets())
+		{
+			offset = DataEncoder.Encode(ids.Count, buffer, offset);
+			foreach (int id in ids)
+			{
+				offset = DataEncoder.Encode(id, buffer, offset);
+			}
+		}
+		foreach (int count in visibleNaturalResourceCount.Values)
+		{
+			offset = DataEncoder.Encode(count, buffer, offset);
+		}
+		return offset;
 	}
 
 	public int Deserialise(byte[] buffer, int offset)
@@ -560,7 +601,55 @@ public partial class Player
 			offset = DataEncoder.Decode(out techId, buffer, offset);
 			researchedTechHash.Add(techId);
 		}
-		return DataEncoder.DecodeList(out buildings, buffer, offset);
+		bool isAI;
+		offset = DataEncoder.Decode(out isAI, buffer, offset);
+		if (isAI)
+		{
+			CreateAI(null);
+		}
+		int count;
+		offset = DataEncoder.Decode(out count, buffer, offset);
+		for (int i = 0; i < count; i++)
+		{
+			bool isHeadquarters;
+			offset = DataEncoder.Decode(out isHeadquarters, buffer, offset);
+			Building building = isHeadquarters ? headquarters = new Headquarters() : new Building();
+			offset = building.Deserialise(buffer, offset);
+			buildings.Add(building);
+		}
+		for (int list = 0; list < 2; list++)
+		{
+			offset = DataEncoder.Decode(out count, buffer, offset);
+			for (int i = 0; i < count; i++)
+			{
+				int adviceType;
+				offset = DataEncoder.Decode(out adviceType, buffer, offset);
+				if (list == 0)
+				{
+					completedAdviceHash.Add((AdviceType)adviceType);
+				}
+				else
+				{
+					UpdateAdvice((AdviceType)adviceType);
+				}
+			}
+		}
+		foreach (HashSet<int> ids in GetDiscoveredIdSets())
+		{
+			offset = DataEncoder.Decode(out count, buffer, offset);
+			for (int i = 0; i < count; i++)
+			{
+				int id;
+				offset = DataEncoder.Decode(out id, buffer, offset);
+				ids.Add(id);
+			}
+		}
+		foreach (NaturalResourceID naturalResourceId in new List<NaturalResourceID>(visibleNaturalResourceCount.Keys))
+		{
+			offset = DataEncoder.Decode(out count, buffer, offset);
+			visibleNaturalResourceCount[naturalResourceId] = count;
+		}
+		return offset;
 	}
 	#endregion
 }

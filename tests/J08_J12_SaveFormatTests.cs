@@ -27,13 +27,12 @@ public class J08_J12_SaveFormatTests
 	[Fact]
 	public void J08_DataEncoder_ContainersAndEnumsRoundTrip()
 	{
-		SaveGameManager.currentDeserialiseBundleVersion = ResourceSingleton<ProjectRomeSettings>.Instance.bundleVersion;
 		var stacks = new List<ItemStack> { new ItemStack((ItemID)2, 5), new ItemStack((ItemID)4, 9) };
 		var coords = new HashSet<FloorIntVector2> { new FloorIntVector2(1, 2), new FloorIntVector2(-3, 4) };
-		var conditions = new List<ScenarioVictoryConditionInfo> { new ScenarioVictoryVictoryPointsInfo { targetAmount = 50f }, new ScenarioVictoryDominationInfo() };
+		var commands = new List<UserCommand> { new ChangeColonyNameUserCommand("Isle") { timestamp = 4 }, new RemoveFinishedMarketContractUserCommand(9) };
 		var itemInts = new Dictionary<ItemID, int> { { (ItemID)1, 10 }, { (ItemID)5, -2 } };
 		var categories = new Dictionary<Item.Category, bool> { { (Item.Category)2, true } };
-		var byteDict = new Dictionary<byte, ScenarioVictoryConditionInfo> { { 9, SerialiseFactory.Create<ScenarioVictoryConditionInfo>((byte)ScenarioVictoryID.Trader_Reputation) } };
+		var byteDict = new Dictionary<byte, ScenarioVictoryMeasurementInfo> { { 9, SerialiseFactory.Create<ScenarioVictoryMeasurementInfo>((byte)ScenarioVictoryMeasurementId.Cash_Money_Balance) } };
 		var queue = new Queue<ItemStack>(stacks);
 		var building = new Building { uid = 42 };
 		var layer = new FloorTileLayer { coord = new FloorIntVector2(6, 7), layerIndex = 1 };
@@ -45,7 +44,7 @@ public class J08_J12_SaveFormatTests
 		offset = DataEncoder.EncodeList(stacks, buffer, offset);
 		offset = DataEncoder.EncodeNullableList<ItemStack>(null, buffer, offset);
 		offset = DataEncoder.Encode(coords, buffer, offset);
-		offset = DataEncoder.EncodeExtList(conditions, buffer, offset);
+		offset = DataEncoder.EncodeExtList(commands, buffer, offset);
 		offset = DataEncoder.Encode(itemInts, buffer, offset);
 		offset = DataEncoder.Encode(categories, buffer, offset);
 		offset = DataEncoder.EncodeByteExtDict(byteDict, buffer, offset);
@@ -66,10 +65,10 @@ public class J08_J12_SaveFormatTests
 		offset = DataEncoder.DecodeList(out List<ItemStack> stacks2, buffer, offset);
 		offset = DataEncoder.DecodeNullableList(out List<ItemStack> nullList, buffer, offset);
 		offset = DataEncoder.Decode(out HashSet<FloorIntVector2> coords2, buffer, offset);
-		offset = DataEncoder.DecodeExtList(out List<ScenarioVictoryConditionInfo> conditions2, buffer, offset);
+		offset = DataEncoder.DecodeExtList(out List<UserCommand> commands2, buffer, offset);
 		offset = DataEncoder.Decode(out Dictionary<ItemID, int> itemInts2, buffer, offset);
 		offset = DataEncoder.Decode(out Dictionary<Item.Category, bool> categories2, buffer, offset);
-		offset = DataEncoder.DecodeByteExtDict(out Dictionary<byte, ScenarioVictoryConditionInfo> byteDict2, buffer, offset);
+		offset = DataEncoder.DecodeByteExtDict(out Dictionary<byte, ScenarioVictoryMeasurementInfo> byteDict2, buffer, offset);
 		offset = DataEncoder.Decode(out Queue<ItemStack> queue2, buffer, offset);
 		offset = DataEncoder.DecodeEntity(out int uid, buffer, offset);
 		offset = DataEncoder.DecodeNullableEntities(out int[] uids, buffer, offset);
@@ -87,11 +86,11 @@ public class J08_J12_SaveFormatTests
 		Assert.Equal(Json(stacks), Json(stacks2));
 		Assert.Null(nullList);
 		Assert.Equal(coords, coords2);
-		Assert.Equal(Json(conditions), Json(conditions2));
-		Assert.Equal(new[] { typeof(ScenarioVictoryVictoryPointsInfo), typeof(ScenarioVictoryDominationInfo) }, conditions2.Select(c => c.GetType()));
+		Assert.Equal(Json(commands), Json(commands2));
+		Assert.Equal(new[] { typeof(ChangeColonyNameUserCommand), typeof(RemoveFinishedMarketContractUserCommand) }, commands2.Select(c => c.GetType()));
 		Assert.Equal(itemInts, itemInts2);
 		Assert.Equal(categories, categories2);
-		Assert.IsType<ScenarioVictoryTraderReputationInfo>(byteDict2[9]);
+		Assert.IsType<ScenarioVictoryMeasurementCashMoneyInfo>(byteDict2[9]);
 		Assert.Equal(Json(queue), Json(queue2));
 		Assert.Equal(42, uid);
 		Assert.Equal(new[] { 42, -1 }, uids.OrderByDescending(i => i));
@@ -127,17 +126,21 @@ public class J08_J12_SaveFormatTests
 	[Fact]
 	public void J09_VictoryConditionsAndMeasurement_RoundTripThroughFactory()
 	{
-		SaveGameManager.currentDeserialiseBundleVersion = ResourceSingleton<ProjectRomeSettings>.Instance.bundleVersion;
+		var settings = new MultiplayerGameSettings { victoryConditionGroups = { new ScenarioVictoryConditionGroup() } };
+		List<ScenarioVictoryConditionInfo> infos = settings.victoryConditionGroups[0].victoryConditionInfos;
 		foreach (ScenarioVictoryID id in Enum.GetValues(typeof(ScenarioVictoryID)))
 		{
 			var info = SerialiseFactory.Create<ScenarioVictoryConditionInfo>((byte)id);
 			Assert.Equal(id, info.typeId);
 			Fill(info);
-			int end = DataEncoder.Encode(info, buffer, 0);
-			Assert.Equal(end, DataEncoder.Decode(out ScenarioVictoryConditionInfo copy, buffer, 0));
-			Assert.Equal(info.GetType(), copy.GetType());
-			Assert.Equal(Json(info), Json(copy));
+			infos.Add(info);
 		}
+		int end = settings.Serialise(buffer, 0);
+		var copy = new MultiplayerGameSettings();
+		Assert.Equal(end, copy.Deserialise(buffer, 0));
+		List<ScenarioVictoryConditionInfo> copies = copy.victoryConditionGroups.Single().victoryConditionInfos;
+		Assert.Equal(infos.Select(info => info.GetType()), copies.Select(info => info.GetType()));
+		Assert.Equal(Json(infos), Json(copies));
 
 		var measurement = SerialiseFactory.Create<ScenarioVictoryMeasurementInfo>((byte)ScenarioVictoryMeasurementId.Cash_Money_Balance);
 		DataEncoder.Encode(measurement, buffer, 0);
@@ -150,14 +153,18 @@ public class J08_J12_SaveFormatTests
 	public void J09_VersionGatedFields_SkippedForOlderBundles()
 	{
 		var info = new ScenarioVictoryConstructBuildingsInfo { buildingTypeId = (BuildingID)2, buildingAge = Age.LEVEL_3, amount = 4 };
-		SaveGameManager.currentDeserialiseBundleVersion = 1369;
-		// A build before 1370 wrote no age: what it wrote reads back with Age._NONE.
-		int offset = DataEncoder.Encode(info.buildingTypeId, buffer, 0);
+		// Settings as build 1369 wrote them: its version first, and a condition with no age.
+		int offset = new MultiplayerGameSettings { victoryConditionGroups = { new ScenarioVictoryConditionGroup() } }.Serialise(buffer, 0) - 4;
+		DataEncoder.Encode(1369, buffer, 0);
+		offset = DataEncoder.Encode(1, buffer, offset);
+		offset = DataEncoder.Encode(info.byteTypeId, buffer, offset);
+		offset = DataEncoder.Encode(info.buildingTypeId, buffer, offset);
 		offset = DataEncoder.Encode(info.amount, buffer, offset);
 		offset = DataEncoder.Encode(info.timeLimitTicks, buffer, offset);
 		offset = DataEncoder.Encode(info.energyGenerationMultipler, buffer, offset);
-		var copy = new ScenarioVictoryConstructBuildingsInfo();
-		Assert.Equal(offset, copy.Deserialise(buffer, 0));
+		var settings = new MultiplayerGameSettings();
+		Assert.Equal(offset, settings.Deserialise(buffer, 0));
+		var copy = (ScenarioVictoryConstructBuildingsInfo)settings.victoryConditionGroups.Single().victoryConditionInfos.Single();
 		Assert.Equal((Age._NONE, 4), (copy.buildingAge, copy.amount));
 	}
 

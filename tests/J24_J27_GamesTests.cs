@@ -58,8 +58,14 @@ public class J24_J27_GamesTests
 		Assert.Equal("First Landing", Game.instance.editorCurrentScenarioGame.title);
 	}
 
+	/// <summary>What the map holds: its rows of trees, stone and fish, the stone's amounts and the groups.</summary>
+	static string MapContents(Game game)
+	{
+		return string.Join("/", ScenarioTerrainData.FromFloor(game.floorData).rows) + " " + string.Join(",", game.naturalResourceGroups.SelectMany(g => g.naturalResources).Select(n => n.amount)) + " " + game.waterContentGroups.Count;
+	}
+
 	[Fact]
-	public void J25_SaveAndLoad_StateComesBack()
+	public void J25_SaveAndLoad_StateComesBackRunning()
 	{
 		TestScene.Build();
 		PlayCoreScenario();
@@ -67,43 +73,63 @@ public class J24_J27_GamesTests
 		Player me = Player.me;
 		Player rival = game.playerManager.players[1];
 		Assert.True(game.RecordUserCommand(new ChangeColonyNameUserCommand("New Haven"), me));
-		rival.colonyName = "Rivalton";
+		Assert.True(game.RecordUserCommand(new ChangeColonyNameUserCommand("Rivalton"), rival));
 		me.cashMoneyData.AddAmount(321f);
 		rival.traderData.traderReputation = (TraderReputation)2;
-		me.researchedTechHash.Add(TechID.MINING_1);
-		FloorTile tile = game.floorData.GetFloorTile(new FloorIntVector2(3, 3));
-		tile.owner = me;
+		me.CompleteResearch(TechID.MINING_1, 0);
+		for (int i = 0; i < 40; i++)
+		{
+			me.ProcessAction((int)Player.Action.Check_Advice);
+		}
+		FloorTile tile = game.floorData.GetFloorTile(new FloorIntVector2(2, 3));
 		tile.layers[0].heights[5] = 4;
 		var workshop = new Building { typeId = BuildingID.Workshop, constructionData = new BuildingConstructionData() };
 		workshop.occupierData.mainBaseLayer = tile.layers[0];
 		game.AddEntity(workshop);
 		me.buildings.Add(workshop);
 		game.isMarketEnabled = true;
-		game.gameTick = 77;
+		StandIn.Frames(77);
+		string map = MapContents(game);
+		Assert.Equal("~~~~~~~~~~../~~..TT..~~~~/~...TTT...~~/~..S....T.F~/~.......S.~~/~~..T.....~~/~~~~..~~~F~~/~~~~~~~~~~~~ 100,100 2", map);
+		var owners = game.floorData.tiles.Select(t => t.owner?.gameId).ToList();
+		var ownedCoords = me.ccOwnedTileCoords.ToList();
+		var advice = me.currentAdviceItems.Select(a => a.type).ToList();
+		Assert.NotEmpty(advice);
 		ResourceSingleton<SaveGameManager>.Instance.SaveGame("j25");
-
 		CoreManager.instance.LeaveGame();
-		SaveGame saveGame = ResourceSingleton<SaveGameManager>.Instance.LoadSaveGame("j25");
-		var loaded = new Game();
-		CoreManager.instance.StartCoroutine(loaded.LoadSaveGameCo(saveGame, false));
 
-		Assert.Same(loaded, Game.instance);
+		CoreManager.instance.LoadGame("j25");
+		Game loaded = Game.instance;
+		Assert.True(CoreManager.instance.IsInGame());
+		Assert.True(GameUI.instance.gameObject.activeSelf);
+		Assert.Null(WindowManager.instance.currentWindow);
 		Assert.Equal(77, loaded.gameTick);
+		StandIn.Frame();
+		Assert.Equal(78, loaded.gameTick);
+		Assert.Equal(map, MapContents(loaded));
+		Assert.Equal(owners, loaded.floorData.tiles.Select(t => t.owner?.gameId));
+		Assert.Equal(ownedCoords, Player.me.ccOwnedTileCoords);
+		Assert.Equal(advice, Player.me.currentAdviceItems.Select(a => a.type));
 		Assert.True(loaded.isMarketEnabled);
 		Assert.Equal(ScenarioID.SCENARIO_B, loaded.scenarioData.scenarioId);
 		Assert.IsType<ScenarioVictoryConstructBuildingsInfo>(loaded.victoryData.victoryConditions.Single());
 		Assert.Equal(new[] { "New Haven", "Rivalton" }, loaded.playerManager.players.Select(p => p.colonyName));
 		Assert.Equal(321f, Player.me.cashMoneyData.GetAmount());
 		Assert.Equal((TraderReputation)2, loaded.playerManager.players[1].traderData.traderReputation);
+		Assert.True(loaded.playerManager.players[1].IsAI());
 		Assert.True(Player.me.HasResearchedTech(TechID.MINING_1));
-		FloorTile loadedTile = loaded.floorData.GetFloorTile(new FloorIntVector2(3, 3));
-		Assert.Same(Player.me, loadedTile.owner);
+		FloorTile loadedTile = loaded.floorData.GetFloorTile(new FloorIntVector2(2, 3));
 		Assert.Equal(4, loadedTile.layers[0].heights[5]);
 		Building building = loaded.GetEntityByUId<Building>(workshop.uid);
 		Assert.Equal(BuildingID.Workshop, building.typeId);
 		Assert.True(building.IsUnderConstruction());
 		Assert.Same(loadedTile.layers[0], building.occupierData.mainBaseLayer);
 		Assert.Equal(new[] { building }, Player.me.buildingsDict[BuildingID.Workshop]);
+		Headquarters headquarters = Player.me.headquarters;
+		Assert.Equal((me.headquarters.uid, new FloorIntVector2(5, 5)), (headquarters.uid, headquarters.occupierData.mainBaseLayer.coord));
+		Assert.Same(headquarters, headquarters.occupierData.mainBaseLayer.occupier);
+		Assert.Equal(new Building[] { headquarters, building }, Player.me.buildings);
+		Assert.Empty(Player.me.buildingsDict[BuildingID.Space_Port]);
 		Assert.Equal(2, loaded.floorData.landMasses.Count);
 	}
 
@@ -114,14 +140,12 @@ public class J24_J27_GamesTests
 		PlayCoreScenario();
 		Game.instance.activeModInstances.Add(new ModInstance { id = "mod_a" });
 		ResourceSingleton<SaveGameManager>.Instance.SaveGame("j25_mods");
-		CoreManager.instance.LeaveGame();
 
-		SaveGame saveGame = ResourceSingleton<SaveGameManager>.Instance.LoadSaveGame("j25_mods");
-		var loaded = new Game();
-		CoreManager.instance.StartCoroutine(loaded.LoadSaveGameCo(saveGame, false));
+		CoreManager.instance.LoadGame("j25_mods");
 		Assert.Equal("mod_a", CoreManager.instance.queuedChangedModInstances.Single().id);
-		Assert.Empty(loaded.playerManager.players);
-		Assert.Null(loaded.floorData);
+		Assert.Empty(Game.instance.playerManager.players);
+		Assert.Null(Game.instance.floorData);
+		Assert.False(CoreManager.instance.IsInGame());
 	}
 
 	[Fact]

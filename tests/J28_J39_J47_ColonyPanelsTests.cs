@@ -146,12 +146,12 @@ public class J28_J39_J47_ColonyPanelsTests
 		var research = panel.researchHistoryUI;
 		Assert.True(research.emptyGrp.activeSelf);
 
-		Game.instance.gameTick = 36600;
+		Game.instance.gameTick = 216600;
 		me.CompleteResearch(TechID.MINING_1, 600);
 		var row = ActiveRows<ColonyStatsPanelResearchHistoryRowUI>(research.rowHolderTfm).Single();
 		Assert.Equal("MINING_1", row.titleLbl.text);
 		Assert.Equal("Took 1:00:00", row.tookLbl.text);
-		Assert.Equal(36000, row.tookTicksTrigger.ticks);
+		Assert.Equal(216000, row.tookTicksTrigger.ticks);
 		Assert.False(research.emptyGrp.activeSelf);
 	}
 
@@ -250,25 +250,38 @@ public class J28_J39_J47_ColonyPanelsTests
 	}
 
 	[Fact]
-	public void J37_Contracts_ActiveAndLastTenFinished_RemoveOne()
+	public void J37_Contracts_ActiveAndLastTenFinished_RatePerDay_KeptBySave_RemoveOne()
 	{
-		Player me = TestScene.PlayGame();
+		TestScene.PlayGame();
 		MarketData market = Game.instance.marketData;
-		market.activeContracts.Add(new MarketContract { uid = 100, title = "Open", expirationTick = 6000 });
+		int day = GameTimeExtensions.SECONDS_PER_DAY * GameTimeExtensions.TICKS_PER_SECOND;
+		market.activeContracts.Add(new MarketContract { uid = 100, title = "Open", expirationTick = 12 * day, cashMoneyReward = 500f, reputationReward = 2f, runningCosts = { new RunningCost { cost = new ItemStack(ItemID.STONE, 40), amountNeeded = 40 } } });
+		market.activeContracts.Add(new MarketContract { uid = 101, title = "Short", expirationTick = 4 * day, runningCosts = { new RunningCost { cost = new ItemStack(ItemID.COAL, 10), amountNeeded = 10 } } });
 		for (int i = 1; i <= 12; i++)
 		{
 			market.finishedContracts.Add(new MarketContract { uid = i, status = MarketContract.Status.EXPIRED, title = "Done " + i });
 		}
+		market.finishedContracts[10] = new MarketContract { uid = 11, status = MarketContract.Status.COMPLETE, title = "Done 11", completedPlayerId = 0, cashMoneyReward = 75f, runningCosts = { new RunningCost { cost = new ItemStack(ItemID.IRON, 5), currentAmount = 5 } } };
 		var panel = GameUI.instance.marketPanel;
 		panel.Activate();
 		var contracts = panel.contractsPanelUI;
-		Assert.Equal("Open", ActiveRows<MarketPanelContractsRowUI>(contracts.activeRowHolder).Single().nameLbl.text);
-		var finished = ActiveRows<MarketPanelContractsRowUI>(contracts.finishedRowHolder);
-		Assert.Equal(Enumerable.Range(3, 10).Reverse().Select(i => "Done " + i), finished.Select(r => r.nameLbl.text));
+		string[] Shown() => ActiveRows<MarketPanelContractsRowUI>(contracts.activeRowHolder).Concat(ActiveRows<MarketPanelContractsRowUI>(contracts.finishedRowHolder))
+			.Select(r => string.Join("|", r.nameLbl.text, r.rewardCashMoneyLbl.text, r.rewardReputationLbl.text, r.completedDescriptionGrp.activeSelf ? r.completedPlayerNameLbl.text : "",
+				string.Join(",", ActiveRows<MarketPanelContractsRowRunningCostRowUI>(r.rowHolder).Select(c => c.currentAmountLbl.text + "/" + c.targetAmountLbl.text + (c.rateGrp.activeSelf ? " " + c.avgItemRateLbl.text + "/d" : ""))))).ToArray();
+		string[] shown = Shown();
+		Assert.Equal(new[] { "Open|500|2||0/40 3.3/d", "Short|0|0||0/10 2.5/d", "Done 12|0|0||", "Done 11|75|0|Player|5/5" }, shown.Take(4));
+		Assert.Equal(Enumerable.Range(3, 10).Reverse().Select(i => "Done " + i), shown.Skip(2).Select(row => row.Split('|')[0]));
+		Assert.Equal("12", ActiveRows<MarketPanelContractsRowUI>(contracts.activeRowHolder)[0].timeLeftLbl.text);
 
+		ResourceSingleton<SaveGameManager>.Instance.SaveGame("j37");
+		CoreManager.instance.LoadGame("j37");
+		panel.Activate();
+		Assert.Equal(shown, Shown());
+
+		var finished = ActiveRows<MarketPanelContractsRowUI>(contracts.finishedRowHolder);
 		finished[0].ClickRemove();
-		Assert.IsType<RemoveFinishedMarketContractUserCommand>(me.userCommands.Single());
-		Assert.DoesNotContain(market.finishedContracts, c => c.uid == 12);
+		Assert.IsType<RemoveFinishedMarketContractUserCommand>(Player.me.userCommands.Single());
+		Assert.DoesNotContain(Game.instance.marketData.finishedContracts, c => c.uid == 12);
 		Assert.Equal("Done 11", ActiveRows<MarketPanelContractsRowUI>(contracts.finishedRowHolder).First().nameLbl.text);
 	}
 

@@ -64,7 +64,7 @@ public class J40_J42_J49_MissionInfoTests
 		WorkshopFixture.Reset();
 		WorkshopFixture.LocalMod("alpha", "Alpha");
 		TestScene.Build();
-		var settings = new MapGenerationSettings { seed = 7, tickLimit = 6000 };
+		var settings = new MapGenerationSettings { seed = 7, tickLimit = 36000 };
 		settings.victoryConditions.Add(new ScenarioVictoryMostCashMoneyInfo());
 		CoreManager.instance.PlayRandomGame(settings, null, false, new List<string> { "Local_alpha", "Local_gone" });
 		new SandboxGameSettings().Apply(Game.instance);
@@ -80,8 +80,8 @@ public class J40_J42_J49_MissionInfoTests
 
 		// A core scenario: the campaign header, its goal, its medal times and measurement, no mods.
 		TestScene.PlayGame();
-		Game.instance.victoryData.victoryMedalTimeBoundariesDict[VictoryMedalType.GOLD] = 36000;
-		Game.instance.victoryData.victoryMedalTimeBoundariesDict[VictoryMedalType.BRONZE] = 72000;
+		Game.instance.victoryData.victoryMedalTimeBoundariesDict[VictoryMedalType.GOLD] = 216000;
+		Game.instance.victoryData.victoryMedalTimeBoundariesDict[VictoryMedalType.BRONZE] = 432000;
 		Game.instance.victoryData.victoryMeasurements.Add(new ScenarioVictoryMeasurementCashMoneyInfo());
 		panel = Info();
 		Assert.Equal(new[] { "campaign" }, Shown(panel));
@@ -110,7 +110,7 @@ public class J40_J42_J49_MissionInfoTests
 
 		// A frontier of this month, with a best time kept on this machine.
 		PlayFrontier(CurrentFrontier, Game.FrontierScoreMode.Time);
-		ProjectRomeUser.me.bestFrontierTimes[CurrentFrontier.ToFrontierRankingsId()] = 3000;
+		ProjectRomeUser.me.bestFrontierTimes[CurrentFrontier.ToFrontierRankingsId()] = 18000;
 		panel = Info();
 		Assert.Equal(new[] { "frontier" }, Shown(panel));
 		Assert.Equal("Frontiers - " + DateTime.UtcNow.ToString("MMMM yyyy", System.Globalization.CultureInfo.InvariantCulture), panel.frontierTitleLbl.text);

@@ -79,7 +79,7 @@ public class J43_J46_EntityPanelsTests
 		row.Init(sidePanel, terminal, contract, runningCost);
 
 		Assert.Equal("ItemID_IRON", row.iconImg.sprite.name);
-		Assert.Equal(("30", "50", "120.0"), (row.currentAmountLbl.text, row.targetAmountLbl.text, row.avgItemRateLbl.text));
+		Assert.Equal(("30", "50", "30.0"), (row.currentAmountLbl.text, row.targetAmountLbl.text, row.avgItemRateLbl.text));
 		Assert.True(row.selectBtn.gameObject.activeSelf);
 		row.ClickSelect();
 		Assert.Same(row, sidePanel.selectedRowUI);
@@ -135,7 +135,7 @@ public class J43_J46_EntityPanelsTests
 		var boat = new TransportBoat { targetPort = harbour, progress = 0.4f };
 		var stops = Enumerable.Range(1, 3).Select(uid => new VehicleStop { uid = uid, building = harbour }).ToList();
 		VehicleStop stop = stops[0];
-		var connection = new TransportConnection { type = TransportConnection.Type.SEA, uid = 7, start = harbour, end = harbour, cost = 750 };
+		var connection = new TransportConnection { type = TransportConnection.Type.SEA, uid = 7, start = harbour, end = harbour, cost = 4500 };
 		stop.outgoingTransportConnections.Add(connection);
 		boat.modifyingVehicleStops.AddRange(stops);
 		boat.currentVehicleStop = stop;

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using MiroRix.Network;
 using MiroRix.UI;
 using Servers;
@@ -33,15 +34,21 @@ public class J99_J100_UploadTests
 		GameServer server = Start();
 		try
 		{
-			var window = WindowManager.instance.OpenWindow<HostMultiplayerUploadingWindow>(new HostMultiplayerUploadingWindowParams { multiplayerGameSettings = Settings("g99", new MultiplayerPlayerSpec(), new MultiplayerPlayerSpec()) });
+			MultiplayerGameSettings settings = Settings("g99", new MultiplayerPlayerSpec(), new MultiplayerPlayerSpec());
+			settings.victoryConditionGroups.Add(new ScenarioVictoryConditionGroup { victoryConditionInfos = { new ScenarioVictoryConstructBuildingsInfo { buildingTypeId = BuildingID.Monument_Small, buildingAge = Age.LEVEL_2, amount = 2 } } });
+			var window = WindowManager.instance.OpenWindow<HostMultiplayerUploadingWindow>(new HostMultiplayerUploadingWindowParams { multiplayerGameSettings = settings });
 			StandIn.Frames(10);
 
 			Assert.Equal(1f, window.progressImg.fillAmount);
 			Assert.Contains("\"gameId\":\"g99\"", server.Posted("multiplayer/g99")[0]);
 			Room room = Lobby.instance.rooms.Find(r => r.name == "g99");
 			Assert.Equal(("g99", "Twin Rivers", "Player", "1700", "1.7.0", "us", true), (room.properties["GameID"], room.properties["ScenarioName"], room.properties["Host"], room.properties["BV"], room.properties["V"], room.region, room.isVisible));
+			// Read as a joining player's fresh process reads it: no save has been loaded there.
+			SaveGameManager.currentDeserialiseBundleVersion = 0;
 			var roomSettings = new MultiplayerGameSettings();
 			roomSettings.Deserialise(Convert.FromBase64String(room.properties["Settings"]), 0);
+			var condition = (ScenarioVictoryConstructBuildingsInfo)roomSettings.victoryConditionGroups.Single().victoryConditionInfos.Single();
+			Assert.Equal((BuildingID.Monument_Small, Age.LEVEL_2, 2), (condition.buildingTypeId, condition.buildingAge, condition.amount));
 			Assert.Equal(("g99", "us", 1, true, -1), (roomSettings.gameId, roomSettings.serverRegion, roomSettings.playerSpecs[0].actorNumber, roomSettings.playerSpecs[0].isHost, roomSettings.playerSpecs[1].actorNumber));
 			Assert.Equal(ScenarioID.SCENARIO_B, roomSettings.scenarioId);
 			Assert.NotNull(Top<PlayMultiplayerRoomWindow>());
