@@ -229,6 +229,7 @@ public class CoreManager : BaseMonoBehaviour
 		StartCoroutine(LoadGameCo(new Game(), saveGame));
 	}
 
+	//---------------------------------------------------------------------------------------------------
 	IEnumerator LoadGameCo(Game game, SaveGame saveGame)
 	{
 		yield return game.LoadSaveGameCo(saveGame, false);
