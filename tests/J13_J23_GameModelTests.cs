@@ -103,7 +103,7 @@ public class J13_J23_GameModelTests
 		Assert.Equal(new[] { meTeam, rivalTeam }, Game.instance.playerManager.teams);
 		Assert.Equal(new[] { me }, meTeam.players);
 		Assert.Equal(new[] { rival }, rivalTeam.players);
-		Assert.Equal(new FloorIntVector2(8, 4), rival.headquarters.occupierData.mainBaseLayer.coord);
+		Assert.Equal(new FloorIntVector2(8, 5), rival.headquarters.occupierData.mainBaseLayer.coord);
 
 		var monuments = new ScenarioVictoryConstructBuildingsInfo { buildingTypeId = BuildingID.Monument_Small, buildingAge = Age._NONE, amount = 2 };
 		var first = new Building { typeId = BuildingID.Monument_Small };
@@ -282,21 +282,23 @@ public class J13_J23_GameModelTests
 		{
 			for (int i = 0; i < count; i++) Game.instance.ProcessTick();
 		}
-		Ticks(599);
-		Assert.Empty(me.itemQuantityDayHistoryDict[ItemID.STONE]);
-		Assert.Single(me.globalProductivityHistory);
+		Ticks(1799);
+		Assert.Empty(me.cashMoneyData.amountRecords);
+		Assert.Equal(5, me.globalProductivityHistory.Count);
 		Assert.NotEmpty(me.currentAdviceItems);
 		Ticks(1);
-		Assert.Single(me.itemQuantityDayHistoryDict[ItemID.STONE]);
-		Assert.Equal(2, me.globalProductivityHistory.Count);
-		Ticks(1200);
 		Assert.Single(me.cashMoneyData.amountRecords);
+		Assert.Equal(6, me.globalProductivityHistory.Count);
+		Ticks(1799);
+		Assert.Empty(me.itemQuantityDayHistoryDict[ItemID.STONE]);
+		Ticks(1);
+		Assert.Single(me.itemQuantityDayHistoryDict[ItemID.STONE]);
 		Assert.False(me.gameCompleteData.hasWon);
 
 		// The colony has its monument: the next check completes the game at its tick.
 		me.buildingsDict[BuildingID.Monument_Small].Add(new Building { typeId = BuildingID.Monument_Small });
-		Ticks(10);
-		Assert.Equal((true, 1810), (me.gameCompleteData.hasWon, me.gameCompleteData.gameCompleteTick));
+		Ticks(60);
+		Assert.Equal((true, 3660), (me.gameCompleteData.hasWon, me.gameCompleteData.gameCompleteTick));
 
 		CoreManager.instance.PlayRandomGame(new MapGenerationSettings { seed = 5, tickLimit = 50 }, null, false, null);
 		Ticks(60);

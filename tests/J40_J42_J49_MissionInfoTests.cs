@@ -65,7 +65,7 @@ public class J40_J42_J49_MissionInfoTests
 		WorkshopFixture.Reset();
 		WorkshopFixture.LocalMod("alpha", "Alpha");
 		TestScene.Build();
-		var settings = new MapGenerationSettings { seed = 7, tickLimit = 6000 };
+		var settings = new MapGenerationSettings { seed = 7, tickLimit = 36000 };
 		settings.victoryConditions.Add(new ScenarioVictoryMostCashMoneyInfo());
 		CoreManager.instance.PlayRandomGame(settings, null, false, new List<string> { "Local_alpha", "Local_gone" });
 		new SandboxGameSettings().Apply(Game.instance);
@@ -109,7 +109,7 @@ public class J40_J42_J49_MissionInfoTests
 
 		// A frontier of this month, with a best time kept on this machine.
 		PlayFrontier(CurrentFrontier);
-		ProjectRomeUser.me.bestFrontierTimes[CurrentFrontier.ToFrontierRankingsId()] = 3000;
+		ProjectRomeUser.me.bestFrontierTimes[CurrentFrontier.ToFrontierRankingsId()] = 18000;
 		panel = Info();
 		Assert.Equal(new[] { "frontier" }, Shown(panel));
 		Assert.Equal("Frontiers - " + DateTime.UtcNow.ToString("MMMM yyyy", System.Globalization.CultureInfo.InvariantCulture), panel.frontierTitleLbl.text);
