@@ -235,11 +235,21 @@ public class CoreManager : BaseMonoBehaviour
 	/// </summary>
 	public void ReturnFromTestScenario()
 	{
-		ScenarioGame scenarioGame = ResourceSingleton<ScenarioManager>.Instance.GetUserScenario(testScenarioFilename);
+		EditUserScenario(testScenarioFilename);
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// Opens the user's map of that file name in the map editor, with its players' start markers.
+	/// </summary>
+	public void EditUserScenario(string filename)
+	{
+		ScenarioGame scenarioGame = ResourceSingleton<ScenarioManager>.Instance.GetUserScenario(filename);
 		Game game = NewGame(Game.Mode.EDITOR);
 		game.editorCurrentScenarioGame = scenarioGame;
 		game.scenarioData = scenarioGame.scenarioData;
 		scenarioGame.terrainData.CreateFloor(game);
+		scenarioGame.scenarioData.CreateStartMarkers(game.floorData);
 		CreatePlayers(game, 1);
 		BeginGame(Mode.SCENARIO_EDITOR);
 	}

@@ -11,6 +11,7 @@ public class DevTools : BaseMonoBehaviour
 	{
 		this.isOn = isOn;
 		onToggled?.Invoke(isOn);
+		GameEventAggregator.Emit("devToolsToggled", isOn);
 	}
 
 	/// <summary>

@@ -147,7 +147,7 @@ public class FloorTileLayer
 		ConfirmUpperHeights(true);
 	}
 
-	static readonly int[][] SIDE_CORNERS = { new[] { 2, 3 }, new[] { 0, 2 }, new[] { 1, 3 }, new[] { 0, 1 } };
+	public static readonly int[][] SIDE_CORNERS = { new[] { 2, 3 }, new[] { 0, 2 }, new[] { 1, 3 }, new[] { 0, 1 } };
 
 	/// <summary>
 	/// Hides or shows what shares the layer, such as fish, while the layer is sculpted.

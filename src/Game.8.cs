@@ -22,7 +22,15 @@ public partial class Game
 	public void DestroyWaterContent(WaterContent waterContent)
 	{
 		waterContents.Remove(waterContent);
+		waterContent.occupierData.mainBaseLayer.environmentOccupiers.Remove(waterContent);
 		DestroyEntity(waterContent);
+	}
+
+	public void DestroyFlora(Flora flora)
+	{
+		floras.Remove(flora);
+		floraDict[flora.typeId].Remove(flora);
+		DestroyEntity(flora);
 	}
 
 	//---------------------------------------------------------------------------------------------------

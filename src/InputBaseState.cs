@@ -68,6 +68,28 @@ public class InputBaseState
 		return InputManager.TerrainHitMode.TERRAIN;
 	}
 
+	/// <summary>
+	/// The land layers of the tiles within the radius, in tiles, of the one under the pointer; none
+	/// while the pointer is off the land.
+	/// </summary>
+	protected System.Collections.Generic.List<FloorTileLayer> GetBrushLayers(float radius)
+	{
+		var layers = new System.Collections.Generic.List<FloorTileLayer>();
+		int reach = currentFloorTileLayer == null ? -1 : Mathf.FloorToInt(radius);
+		for (int x = -reach; x <= reach; x++)
+		{
+			for (int y = -reach; y <= reach; y++)
+			{
+				FloorTileLayer layer = x * x + y * y <= radius * radius ? Game.instance.floorData.GetLandLayer(currentFloorTileLayer.coord + new FloorIntVector2(x, y)) : null;
+				if (layer != null)
+				{
+					layers.Add(layer);
+				}
+			}
+		}
+		return layers;
+	}
+
 	protected bool IsShiftPressed()
 	{
 		return Input.GetKey(KeyCode.LeftShift) || Input.GetKey(KeyCode.RightShift);

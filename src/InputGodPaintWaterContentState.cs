@@ -18,4 +18,28 @@ public class InputGodPaintWaterContentState : InputBaseState
 		currentWaterContentTypeId = waterContentTypeId;
 		onTypeChanged?.Invoke(waterContentTypeId);
 	}
+
+	//---------------------------------------------------------------------------------------------------
+	public override InputManager.TerrainHitMode GetTerrainHitMode()
+	{
+		return InputManager.TerrainHitMode.BOTH;
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// Places one of the kind in the water under the pointer, where there is none yet.
+	/// </summary>
+	public override void OnLeftMouseDown()
+	{
+		if (currentHitType != InputManager.TerrainHitType.WATER || currentFloorTileLayer.HasEnvironmentOccupier(EntityInfo.Type.WATER_CONTENT))
+		{
+			return;
+		}
+		var waterContent = new WaterContent { typeId = currentWaterContentTypeId };
+		waterContent.occupierData.mainBaseLayer = currentFloorTileLayer;
+		waterContent.occupierData.additionalBaseLayers.Add(currentFloorTileLayer);
+		currentFloorTileLayer.environmentOccupiers.Add(waterContent);
+		Game.instance.AddEntity(waterContent);
+		onFishCountChanged?.Invoke();
+	}
 }

@@ -55,7 +55,7 @@ public class InputScenarioPlayerStartPositionState : InputBaseState
     /// </summary>
     private void CustomUpdate(bool isForce = false)
     {
-        if (currentFloorTileLayer == null)
+        if (currentFloorTileLayer == null || scenarioPlayer == null)
         {
             return;
         }
@@ -108,7 +108,7 @@ public class InputScenarioPlayerStartPositionState : InputBaseState
     {
         // Shift held suppresses placement, as do an invalid rotated position and an occupied
         // layer.
-        if (currentFloorTileLayer == null ||
+        if (currentFloorTileLayer == null || scenarioPlayer == null ||
             !Game.instance.IsValidUtilityPosition(UtilityID.Scenario_Player_Start_Marker, currentFloorTileLayer, currentRotation) ||
             !currentFloorTileLayer.IsUnoccupied() ||
             IsShiftPressed())
@@ -132,6 +132,7 @@ public class InputScenarioPlayerStartPositionState : InputBaseState
             // Raises the event so the moved marker's position update is picked up.
             marker.AddEvent(EntityEvent.Type.PositionUpdated);
         }
+        scenarioPlayer.startCoord = currentFloorTileLayer.coord;
 
         InputManager.instance.RevertToSelectMode();
     }

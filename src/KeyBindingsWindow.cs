@@ -5,8 +5,9 @@ using MiroRix.UI;
 using UnityEngine;
 
 /// <summary>
-/// Lists a row per hotkey over the map of bindings being edited, which starts from the defaults. A
-/// key bound to two hotkeys marks both rows and shows a warning.
+/// Lists a row per hotkey over the map of bindings being edited, which starts from the user's and
+/// is kept in the user's profile on close. A key bound to two hotkeys marks both rows and shows a
+/// warning.
 /// </summary>
 public class KeyBindingsWindow : ProjectRomeWindow
 {
@@ -22,7 +23,7 @@ public class KeyBindingsWindow : ProjectRomeWindow
 		tempHotKeyDict.Clear();
 		foreach (var hotKeyId in EnumUtil.GetValues<HotKeyID>())
 		{
-			tempHotKeyDict[hotKeyId] = HotKeys.defaultHotkeys[hotKeyId];
+			tempHotKeyDict[hotKeyId] = ProjectRomeUser.me.hotKeys[hotKeyId];
 			var row = ResourceSingleton<AssetPoolManager>.Instance.Get<KeyBindingsWindowBindingRowUI>();
 			row.Init(this, hotKeyId);
 			row.Activate(rowHolderTfm);
@@ -36,6 +37,8 @@ public class KeyBindingsWindow : ProjectRomeWindow
 	//---------------------------------------------------------------------------------------------------
 	protected override IEnumerator ProcessClose()
 	{
+		ProjectRomeUser.me.hotKeys = new Dictionary<HotKeyID, KeyCode>(tempHotKeyDict);
+		ProjectRomeUser.me.Save();
 		ResourceSingleton<AssetPoolManager>.Instance.ResetItems<KeyBindingsWindowBindingRowUI>();
 		rows.Clear();
 		alreadyAssignedUI.Hide();

@@ -304,6 +304,12 @@ public class MapEditorUI : BaseMonoBehaviour {
 			return;
 		}
 
+		foreach (KeyValuePair<HotKeyID, KeyCode> hotKey in ProjectRomeUser.me.hotKeys) {
+			if (Input.GetKeyDown(hotKey.Value)) {
+				ReceiveHotkey(hotKey.Key);
+			}
+		}
+
 		debugBarBRLbl.text = (InputManager.instance.currentHighlightFloorTileLayer != null ? InputManager.instance.currentHighlightFloorTileLayer.ToString() : "-");
 
 		Tooltip2UI.instance.CustomUpdate();

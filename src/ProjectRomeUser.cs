@@ -25,6 +25,10 @@ public class ProjectRomeUser
 	/// </summary>
 	public bool isMapEditorHeadquartersOverlayOn = true;
 	public SandboxGameSettings testScenarioSandboxGameSettings = new SandboxGameSettings();
+	/// <summary>
+	/// The key bound to each hotkey, as the key bindings window leaves them.
+	/// </summary>
+	public Dictionary<HotKeyID, KeyCode> hotKeys = new Dictionary<HotKeyID, KeyCode>(HotKeys.defaultHotkeys);
 	public HashSet<string> lastSelectedModIds = new HashSet<string>();
 	public HashSet<string> lastSelectedCreateMapModIds = new HashSet<string>();
 	public HashSet<string> lastSelectedMultiplayerModIds = new HashSet<string>();

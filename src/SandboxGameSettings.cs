@@ -20,11 +20,12 @@ public class SandboxGameSettings
 	public ScenarioGame loadedScenario;
 
 	/// <summary>
-	/// Sets the game's flags from these rules.
+	/// Sets the game's flags from these rules. A test of a map from the editor plays by them but
+	/// is a test, not a sandbox game.
 	/// </summary>
 	public void Apply(Game game)
 	{
-		game.isSandbox = true;
+		game.isSandbox = !game.isScenarioTest;
 		game.sandboxGameSettings = this;
 		game.isFogOfWar = fogOfWarSetting == GameSettingFogOfWar.ON;
 		game.isTerritoryEnabled = territorySetting == GameSettingTerritory.DEFAULT;

@@ -51,6 +51,22 @@ public class ScenarioData
 
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
+	/// The map editor shows each player's start that is on free land with its marker.
+	/// </summary>
+	public void CreateStartMarkers(FloorData floorData)
+	{
+		foreach (ScenarioPlayer player in players)
+		{
+			FloorTileLayer layer = floorData.GetLandLayer(player.startCoord);
+			if (layer != null && layer.IsUnoccupied())
+			{
+				player.CreateStartMarker(layer, FloorIntVector2.DEFAULT_ROTATION);
+			}
+		}
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
 	/// The map editor marks each coordinate the local player has an overlay entry for.
 	/// </summary>
 	public void LoadCoordOverlays()

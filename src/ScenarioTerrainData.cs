@@ -1,8 +1,10 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 
 /// <summary>
-/// A map as rows of tiles, one character a tile: land, water, a tree, a stone deposit, fish.
+/// A map as rows of tiles, one character a tile: land, water, a tree or other flora, a stone
+/// deposit, fish.
 /// </summary>
 public class ScenarioTerrainData
 {
@@ -11,6 +13,10 @@ public class ScenarioTerrainData
 	public const char TREE = 'T';
 	public const char STONE = 'S';
 	public const char FISH = 'F';
+	/// <summary>
+	/// The character of each kind of flora; a tree is TREE.
+	/// </summary>
+	public static readonly Dictionary<char, FloraID> FLORAS = new Dictionary<char, FloraID> { { TREE, FloraID.Tree }, { 'B', FloraID.Boulder }, { '*', FloraID.Flower }, { 'C', FloraID.Crashed_Colony_Ship } };
 	/// <summary>
 	/// How much stone a deposit holds.
 	/// </summary>
@@ -41,6 +47,7 @@ public class ScenarioTerrainData
 				tile.layers.Add(layer);
 				game.floorData.tiles[y * width + x] = tile;
 				Entity entity = c == TREE ? new Tree { state = Environment.State.GROWN }
+					: FLORAS.ContainsKey(c) ? new Flora { typeId = FLORAS[c] }
 					: c == STONE ? new NaturalResource { typeId = NaturalResourceID.STONE, amount = STONE_AMOUNT }
 					: c == FISH ? (Entity)new WaterContent()
 					: null;
@@ -80,7 +87,7 @@ public class ScenarioTerrainData
 				FloorTileLayer layer = floorData.tiles[y * floorData.width + x].layers[0];
 				row.Append(layer.type == FloorTileLayer.Type.WATER
 					? (layer.environmentOccupiers.Count > 0 ? FISH : WATER)
-					: layer.occupier is Tree ? TREE : layer.occupier is NaturalResource ? STONE : LAND);
+					: layer.occupier is Flora flora ? FLORAS.First(pair => pair.Value == flora.typeId).Key : layer.occupier is NaturalResource ? STONE : LAND);
 			}
 			terrain.rows.Add(row.ToString());
 		}

@@ -117,6 +117,7 @@ public class TestScenarioSandboxWindow : ProjectRomeWindow
 
 		// Every change on this window is written into the object returned here.
 		sandboxGameSettings = ProjectRomeUser.me.testScenarioSandboxGameSettings;
+		sandboxGameSettings.loadedScenario = param.mode == Mode.MapEditor ? Game.instance.editorCurrentScenarioGame : ResourceSingleton<ScenarioManager>.Instance.GetUserScenario(param.scenarioFilename);
 
 		// initialise setting that are not currently exposed on this window though will be later
 		sandboxGameSettings.unrestrictedElevatedRail = GameSettingUnrestrictedElevatedRail.OFF;

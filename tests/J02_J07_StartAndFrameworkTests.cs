@@ -140,6 +140,22 @@ public class J02_J07_StartAndFrameworkTests
 		Assert.Equal("Alpha1", sculpt.hotkeyLbl.text);
 		Assert.False(sculpt.resetBtn.gameObject.activeSelf);
 		Assert.False(rows[1].duplicateBackgroundGrp.activeSelf);
+
+		// A binding is kept in the profile: shown on reopening, and the key that works in the editor.
+		sculpt.ClickEdit();
+		J52_J62_J74_MapEditorTests.Press(KeyCode.R);
+		WindowManager.instance.CloseWindow(window);
+		MapEditorUI editor = J52_J62_J74_MapEditorTests.Editor();
+		window = WindowManager.instance.OpenWindow<KeyBindingsWindow>();
+		sculpt = ActiveChildren<KeyBindingsWindowBindingRowUI>(window.rowHolderTfm)[0];
+		Assert.Equal("R", sculpt.hotkeyLbl.text);
+		J52_J62_J74_MapEditorTests.Press(KeyCode.Alpha1);
+		Assert.IsType<InputGodSelectState>(InputManager.instance.currentInputState);
+		J52_J62_J74_MapEditorTests.Press(KeyCode.R);
+		Assert.IsType<InputGodSculptState>(InputManager.instance.currentInputState);
+		sculpt.ClickReset();
+		WindowManager.instance.CloseWindow(window);
+		Assert.Equal(KeyCode.Alpha1, ProjectRomeUser.me.hotKeys[HotKeyID.MapEditorSelectGodSculpt]);
 	}
 
 	[Fact]

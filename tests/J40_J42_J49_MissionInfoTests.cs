@@ -125,11 +125,9 @@ public class J40_J42_J49_MissionInfoTests
 		Assert.Equal(new[] { "workshop" }, Shown(panel));
 		Assert.Equal(("Isle", "Ann"), (panel.workshopNameLbl.text, panel.workshopCreatorLbl.text));
 
-		// An editor test: the sandbox header wins, as over every kind; without it the map's title.
+		// An editor test, played by sandbox rules: the map's title.
 		ResourceSingleton<ScenarioManager>.Instance.SaveUserScenario(CoreScenario(), "_info_test");
 		CoreManager.instance.PlayTestSandbox("_info_test", ScenarioGame.Type.User, ScenarioDifficulty.NORMAL, new SandboxGameSettings());
-		Assert.Equal(new[] { "sandbox" }, Shown(Info()));
-		Game.instance.isSandbox = false;
 		panel = Info();
 		Assert.Equal(new[] { "editorTest" }, Shown(panel));
 		Assert.Equal("First Landing", panel.mapEditorTestNameLbl.text);
@@ -172,6 +170,10 @@ public class J40_J42_J49_MissionInfoTests
 		TestScene.PlayGame();
 		Game.instance.victoryData.victoryConditions.Clear();
 		InfoPanelUI panel = Info();
+		ResourceSingleton<DevTools>.Instance.Toggle(true);
+		Assert.True(panel.modShowDetailTextureGrp.activeSelf);
+		ResourceSingleton<DevTools>.Instance.Toggle(false);
+		Assert.False(panel.modShowDetailTextureGrp.activeSelf);
 		Assert.False(panel.goalsGrp.activeSelf);
 		panel.ClickResetVictoryConditions();
 		Assert.IsType<ScenarioVictoryConstructBuildingsInfo>(Game.instance.victoryData.victoryConditions.Single());

@@ -5,15 +5,31 @@ using Xunit;
 
 public class J52_J62_J74_MapEditorTests
 {
-	/// <summary>The scene with the core map open in the editor, after a test play of it.</summary>
-	static MapEditorUI Editor()
+	/// <summary>The scene with a user map of the core map opened in the editor.</summary>
+	internal static MapEditorUI Editor()
 	{
 		TestScene.Build();
-		ResourceSingleton<ScenarioManager>.Instance.SaveUserScenario(ResourceSingleton<ScenarioManager>.Instance.GetCoreScenario(ScenarioID.SCENARIO_B), "_last_tested");
-		CoreManager.instance.PlayTestSandbox("_last_tested", ScenarioGame.Type.User, ScenarioDifficulty.NORMAL, new SandboxGameSettings());
-		CoreManager.instance.ReturnFromTestScenario();
+		ResourceSingleton<ScenarioManager>.Instance.SaveUserScenario(ResourceSingleton<ScenarioManager>.Instance.GetCoreScenario(ScenarioID.SCENARIO_B), "isles");
+		CoreManager.instance.EditUserScenario("isles");
 		StandIn.Frame();
 		return MapEditorUI.instance;
+	}
+
+	/// <summary>Test-plays the map in the editor through the sandbox window; returns the map as saved for it.</summary>
+	internal static ScenarioGame TestPlay()
+	{
+		MapEditorUI.instance.TestScenario();
+		StandIn.Frames(2);
+		Assert.IsType<TestScenarioSandboxWindow>(WindowManager.instance.currentWindow).ClickPlay();
+		StandIn.Frames(3);
+		return ResourceSingleton<ScenarioManager>.Instance.GetUserScenario("_last_tested");
+	}
+
+	internal static void Press(KeyCode key)
+	{
+		StandIn.PressKey(key);
+		StandIn.Frame();
+		StandIn.ReleaseKey(key);
 	}
 
 	static MapEditorInputModeIcon Icon(MapEditorUI ui, InputManager.InputMode mode)
@@ -50,12 +66,12 @@ public class J52_J62_J74_MapEditorTests
 		Assert.False(ui.godSelectPanelUI.gameObject.activeSelf);
 		Assert.False(Icon(ui, InputManager.InputMode.GOD_SELECT).mainTgl.isOn);
 
-		ui.ReceiveHotkey(HotKeyID.MapEditorSelectFish);
+		Press(KeyCode.Alpha4);
 		State<InputGodPaintWaterContentState>();
 		Assert.Equal(("Fish", "Place fishing spots."), (ui.headerLbl.text, ui.infoLbl.text));
 		Assert.True(ui.waterContentPanelUI.gameObject.activeSelf);
 		Assert.True(Icon(ui, InputManager.InputMode.GOD_PAINT_FISH).mainTgl.isOn);
-		ui.ReceiveHotkey(HotKeyID.MapEditorSelectRemoveBrush);
+		Press(KeyCode.Alpha7);
 		Assert.True(ui.removeBrushUI.gameObject.activeSelf);
 		Assert.Equal("Remove", ui.headerLbl.text);
 
@@ -106,6 +122,18 @@ public class J52_J62_J74_MapEditorTests
 		Assert.Equal((5.5f, 3f), (state.currentBrushSize, state.currentFlowAmount));
 		Assert.Equal(("55", "30"), (panel.brushSizeIpt.text, panel.flowAmountIpt.text));
 
+		// A click raises the land within 5.5 tiles by 3; a brush of 1 takes five tiles; water, nothing.
+		FloorData floor = Game.instance.floorData;
+		var land = floor.tiles.Select(tile => floor.GetLandLayer(tile.coord)).Where(layer => layer != null).ToList();
+		ClickTile(4, 4);
+		Assert.All(land, layer => Assert.Equal((layer.coord.x - 4) * (layer.coord.x - 4) + (layer.coord.y - 4) * (layer.coord.y - 4) <= 30.25f ? 3 : 0, layer.heights[0]));
+		Assert.Contains(land, layer => layer.heights[0] == 0);
+		panel.OnBrushSizeChanged(10f);
+		ClickTile(4, 4);
+		ClickTile(0, 0);
+		Assert.Equal(5, land.Count(layer => layer.heights[3] == 6));
+		Assert.Equal(land.Count - 5, land.Count(layer => layer.heights[3] <= 3));
+
 		panel.OnToggleAutoTerrainOff(true);
 		Assert.False(ui.isAutoTerrain);
 		ui = Editor();
@@ -154,7 +182,9 @@ public class J52_J62_J74_MapEditorTests
 		Assert.Equal(FloraID.Boulder, Assert.IsType<Flora>(Game.instance.floorData.GetFloorTile(new FloorIntVector2(3, 1)).layers[0].occupier).typeId);
 		Assert.Equal("8", panel.limitCurrentValueLbl.text);
 		Assert.False(panel.limitBlockedGrp.activeSelf);
-		for (int i = 8; i < 9999; i++)
+		Shown<MapEditorFloraPaletteItemUI>(panel.decorativeItemHolder)[1].OnToggle(true);
+		ClickTile(7, 1);
+		for (int i = 9; i < 9999; i++)
 		{
 			Game.instance.AddEntity(new Flora());
 		}
@@ -163,6 +193,11 @@ public class J52_J62_J74_MapEditorTests
 		Assert.True(panel.limitBlockedGrp.activeSelf);
 		ClickTile(6, 1);
 		Assert.Null(Game.instance.floorData.GetFloorTile(new FloorIntVector2(6, 1)).layers[0].occupier);
+
+		// The painted boulder and flowers are in the saved map and in the test game.
+		Assert.Equal("~~*BTT.*~~~~", TestPlay().terrainData.rows[1]);
+		Assert.Equal(FloraID.Flower, Assert.IsType<Flora>(Game.instance.floorData.GetFloorTile(new FloorIntVector2(7, 1)).layers[0].occupier).typeId);
+		Assert.Equal(FloraID.Boulder, Assert.IsType<Flora>(Game.instance.floorData.GetFloorTile(new FloorIntVector2(3, 1)).layers[0].occupier).typeId);
 	}
 
 	[Fact]
@@ -176,9 +211,21 @@ public class J52_J62_J74_MapEditorTests
 		row.OnToggle(true);
 		Assert.Equal(WaterContentID.ROCK_FISH, State<InputGodPaintWaterContentState>().currentWaterContentTypeId);
 
-		Assert.True(Game.instance.GetFishCount() > 0);
-		panel.ClickClearAllFish();
+		// Fish painted on two water tiles, not on land, are in the saved map and the test game.
+		int count = Game.instance.GetFishCount();
+		ClickTile(0, 0);
+		ClickTile(1, 0);
+		ClickTile(2, 1);
+		Assert.Equal(count + 2, Game.instance.GetFishCount());
+		Assert.StartsWith("FF~", TestPlay().terrainData.rows[0]);
+		Assert.IsType<WaterContent>(Game.instance.floorData.GetFloorTile(new FloorIntVector2(1, 0)).layers[0].environmentOccupiers.Single());
+
+		CoreManager.instance.ReturnFromTestScenario();
+		StandIn.Frame();
+		MapEditorUI.instance.ReceiveHotkey(HotKeyID.MapEditorSelectFish);
+		MapEditorUI.instance.waterContentPanelUI.ClickClearAllFish();
 		Assert.Equal(0, Game.instance.GetFishCount());
+		Assert.DoesNotContain(ScenarioTerrainData.FISH, string.Concat(TestPlay().terrainData.rows));
 	}
 
 	[Fact]
@@ -263,8 +310,16 @@ public class J52_J62_J74_MapEditorTests
 		StandIn.Frames(3);
 		Assert.Equal("", ResourceSingleton<ScenarioManager>.Instance.GetUserScenario("_last_tested").title);
 		Assert.True(CoreManager.instance.IsInGame());
-		Assert.True(Game.instance.isSandbox && Game.instance.isMarketEnabled);
+		Assert.True(Game.instance.isScenarioTest && Game.instance.isMarketEnabled);
 		Assert.False(ui.gameObject.activeSelf);
+
+		InfoPanelUI info = GameUI.instance.infoPanelUI;
+		info.Activate();
+		Assert.True(info.mapEditorTestGrp.activeSelf);
+		Assert.False(info.sandboxGrp.activeSelf);
+		info.ClickReturnToMapEditor();
+		Assert.True(CoreManager.instance.IsInScenarioEditor() && ui.gameObject.activeSelf);
+		Assert.Equal("", Game.instance.editorCurrentScenarioGame.title);
 	}
 
 	[Fact]
@@ -394,7 +449,17 @@ public class J52_J62_J74_MapEditorTests
 		Game game = Game.instance;
 		Assert.True(CoreManager.instance.IsInGame());
 		Assert.Equal((ScenarioDifficulty.HARD, 2), (game.scenarioData.difficulty, game.playerManager.players.Count));
-		Assert.True(game.isSandbox && game.isMarketEnabled && game.isSpacePortsUnlimited);
+		Assert.True(game.isScenarioTest && game.isMarketEnabled && game.isSpacePortsUnlimited);
 		Assert.False(game.isFogOfWar || game.isTerritoryEnabled);
+
+		// Opened again, it knows its map: two players, so with AI on the territory stays on.
+		window = OpenSandbox("isles");
+		window.ClickAINormal(true);
+		Assert.True(window.territoryOnTgl.isOn);
+		Assert.False(window.territoryOffTgl.interactable);
+		window.ClickPlay();
+		StandIn.Frames(3);
+		Assert.Equal(ScenarioDifficulty.NORMAL, Game.instance.scenarioData.difficulty);
+		Assert.True(Game.instance.isTerritoryEnabled);
 	}
 }

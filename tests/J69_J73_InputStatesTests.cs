@@ -183,15 +183,19 @@ public class J69_J73_InputStatesTests
 	[Fact]
 	public void J72_PlaceAStartMarker()
 	{
-		TestScene.Build();
-		ResourceSingleton<ScenarioManager>.Instance.SaveUserScenario(ResourceSingleton<ScenarioManager>.Instance.GetCoreScenario(ScenarioID.SCENARIO_B), "_last_tested");
-		CoreManager.instance.PlayTestSandbox("_last_tested", ScenarioGame.Type.User, ScenarioDifficulty.NORMAL, new SandboxGameSettings());
-		CoreManager.instance.ReturnFromTestScenario();
-		var scenarioPlayer = new ScenarioPlayer();
+		J52_J62_J74_MapEditorTests.Editor();
+		ScenarioPlayer scenarioPlayer = Game.instance.editorCurrentScenarioGame.scenarioData.players[0];
+		FloorTileLayer start = Game.instance.floorData.GetLandLayer(scenarioPlayer.startCoord);
+		Utility marker = scenarioPlayer.GetStartMarker();
+		Assert.Same(marker, start.occupier);
 		FloorTileLayer layer = FreeLand();
 		FloorTileLayer east = Game.instance.floorData.GetLandLayer(layer.coord + new FloorIntVector2(1, 0));
 		FloorTileLayer north = Game.instance.floorData.GetLandLayer(layer.coord + new FloorIntVector2(0, 1));
 
+		// With no player set yet the mode shows and places nothing.
+		InputManager.instance.SwitchInputMode(InputManager.InputMode.SCENARIO_PLAYER_START_POSITION);
+		Click(layer.coord.x, layer.coord.y);
+		Assert.Empty(Overlays().overlays);
 		void StartPlacing()
 		{
 			InputManager.instance.SwitchInputMode(InputManager.InputMode.SCENARIO_PLAYER_START_POSITION);
@@ -204,8 +208,9 @@ public class J69_J73_InputStatesTests
 		Press(KeyCode.R);
 		Assert.Equal(new[] { layer, east }, Overlays().overlays.Keys);
 		Click(layer.coord.x, layer.coord.y);
-		Utility marker = scenarioPlayer.GetStartMarker();
+		Assert.Same(marker, scenarioPlayer.GetStartMarker());
 		Assert.Same(marker, layer.occupier);
+		Assert.Null(start.occupier);
 		Assert.Equal(new FloorIntVector2(1, 0), marker.occupierData.rotation);
 		Assert.Equal(InputManager.InputMode.SELECT, Mode());
 
@@ -221,14 +226,18 @@ public class J69_J73_InputStatesTests
 		Assert.Same(marker, scenarioPlayer.GetStartMarker());
 		Assert.Same(marker, north.occupier);
 		Assert.Null(layer.occupier);
-		Assert.Equal(EntityEvent.Type.PositionUpdated, marker.events.Single());
+		Assert.All(marker.events, e => Assert.Equal(EntityEvent.Type.PositionUpdated, e));
+
+		// The test game puts the headquarters where the marker was moved to.
+		Assert.Equal(north.coord, J52_J62_J74_MapEditorTests.TestPlay().scenarioData.players[0].startCoord);
+		Assert.Equal(north.coord, Game.instance.playerManager.players[0].headquarters.occupierData.mainBaseLayer.coord);
 	}
 
 	[Fact]
 	public void J73_MapEditorToolPanels()
 	{
-		TestScene.PlayGame();
-		InputManager.instance.SwitchInputMode(InputManager.InputMode.GOD_SCULPT);
+		MapEditorUI ui = J52_J62_J74_MapEditorTests.Editor();
+		ui.ReceiveHotkey(HotKeyID.MapEditorSelectGodSculpt);
 		var sculptPanel = new GameObject("BlockSculpt").AddComponent<ScenarioBlockSculptPanel>();
 		sculptPanel.Activate();
 		Assert.StartsWith("Click and drag to adjust\nHold [Ctrl] to Flatten", sculptPanel.mainLbl.text);
@@ -237,7 +246,32 @@ public class J69_J73_InputStatesTests
 		Assert.True(sculptPanel.modeVertexTgl.isOn);
 		Assert.Equal("Click and drag to adjust", sculptPanel.mainLbl.text);
 
-		InputManager.instance.SwitchInputMode(InputManager.InputMode.GOD_CLEAR_ENTITIES);
+		// The block-sculpt tool has no mode on the tool bar: its state is put in as its panel expects.
+		// A drag of 0.2 up moves the vertex, the corner (TR here) on all four tiles that share it, by 3.
+		FloorTileLayer layer = FreeLand();
+		FloorData floor = Game.instance.floorData;
+		InputManager.instance.currentInputState = new InputGodBlockSculptState(InputManager.InputMode.GOD_SCULPT, false);
+		void Drag(float x, float y)
+		{
+			StandIn.PressMouseButton(0);
+			PointAt(x, y);
+			PointAt(x, y + 0.2f);
+			StandIn.ReleaseMouseButton(0);
+			StandIn.Frame();
+		}
+		sculptPanel.ClickModeVertex(true);
+		Drag(layer.coord.x + 0.25f, layer.coord.y + 0.25f);
+		Assert.IsType<DoSculptUserCommand>(LastCommand());
+		Assert.Equal(new[] { 0, 3, 0, 0 }, layer.heights.Take(4));
+		Assert.Equal(3, floor.GetLandLayer(layer.coord + new FloorIntVector2(1, 0)).heights[0]);
+		Assert.Equal(3, floor.GetLandLayer(layer.coord + new FloorIntVector2(0, 1)).heights[3]);
+		Assert.Equal(3, floor.GetLandLayer(layer.coord + new FloorIntVector2(1, 1)).heights[2]);
+		sculptPanel.ClickModeSide(true);
+		Drag(layer.coord.x, layer.coord.y - 0.3f);
+		Assert.Equal(new[] { 0, 3, 3, 3 }, layer.heights.Take(4));
+		Assert.Equal(0, floor.GetLandLayer(layer.coord + new FloorIntVector2(0, -1)).heights[0]);
+
+		ui.ReceiveHotkey(HotKeyID.MapEditorSelectRemoveBrush);
 		var clearPanel = new GameObject("ClearEntities").AddComponent<ScenarioClearEntitiesPanel>();
 		clearPanel.brushSizeSld.maxValue = 50f;
 		clearPanel.Activate();
@@ -246,6 +280,17 @@ public class J69_J73_InputStatesTests
 		clearPanel.OnEndEditBrushSize("big");
 		Assert.Equal(2.5f, ((InputGodClearEntitiesState)InputManager.instance.currentInputState).currentBrushSize);
 		Assert.Equal("25", clearPanel.brushSizeIpt.text);
+
+		// A stroke from (4, 2) to (5, 2) clears the trees and stone within 2.5 tiles of either;
+		// water is left as it is. The saved map keeps the two trees and the stone beyond.
+		StandIn.PressMouseButton(0);
+		PointAt(4f, 2f);
+		PointAt(5f, 2f);
+		StandIn.ReleaseMouseButton(0);
+		Click(0f, 0f);
+		Assert.Equal(2, Game.instance.GetFloraCount());
+		string saved = string.Concat(J52_J62_J74_MapEditorTests.TestPlay().terrainData.rows);
+		Assert.Equal((2, 1), (saved.Count(c => c == ScenarioTerrainData.TREE), saved.Count(c => c == ScenarioTerrainData.STONE)));
 
 		var cliffsPanel = new GameObject("Cliffs").AddComponent<ScenarioCliffsPanel>();
 		cliffsPanel.gameObject.SetActive(false);
