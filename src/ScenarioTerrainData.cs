@@ -30,7 +30,7 @@ public class ScenarioTerrainData
 	public List<string> rows = new List<string>();
 
 	/// <summary>
-	/// Builds the game's floor from the map, putting each tree, deposit and fish in the game; then
+	/// Builds the game's floor from the map, putting each flora, deposit and fish in the game; then
 	/// finds its land masses and its groups of fish and of deposits.
 	/// </summary>
 	public void CreateFloor(Game game)
