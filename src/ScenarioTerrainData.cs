@@ -1,9 +1,10 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 
 /// <summary>
-/// A map as rows of tiles, one character a tile: land, water, a tree, a stone deposit, fish (the
-/// digit of its kind's number in WaterContentID).
+/// A map as rows of tiles, one character a tile: land, water, a tree or other flora, a stone
+/// deposit, fish (the digit of its kind's number in WaterContentID).
 /// </summary>
 public class ScenarioTerrainData
 {
@@ -15,6 +16,10 @@ public class ScenarioTerrainData
 	/// A fish of the first kind; the digits after it are the other kinds.
 	/// </summary>
 	public const char FISH = '0';
+	/// <summary>
+	/// The character of each kind of flora; a tree is TREE.
+	/// </summary>
+	public static readonly Dictionary<char, FloraID> FLORAS = new Dictionary<char, FloraID> { { TREE, FloraID.Tree }, { 'B', FloraID.Boulder }, { '*', FloraID.Flower }, { 'C', FloraID.Crashed_Colony_Ship } };
 	/// <summary>
 	/// How much stone a deposit holds.
 	/// </summary>
@@ -28,7 +33,7 @@ public class ScenarioTerrainData
 	public List<string> rows = new List<string>();
 
 	/// <summary>
-	/// Builds the game's floor from the map, putting each tree, deposit and fish in the game; then
+	/// Builds the game's floor from the map, putting each flora, deposit and fish in the game; then
 	/// finds its land masses and its groups of fish and of deposits.
 	/// </summary>
 	public void CreateFloor(Game game)
@@ -46,6 +51,7 @@ public class ScenarioTerrainData
 				tile.layers.Add(layer);
 				game.floorData.tiles[y * width + x] = tile;
 				Entity entity = c == TREE ? new Tree { state = Environment.State.GROWN }
+					: FLORAS.ContainsKey(c) ? new Flora { typeId = FLORAS[c] }
 					: c == STONE ? new NaturalResource { typeId = NaturalResourceID.STONE, amount = STONE_AMOUNT }
 					: isFish ? (Entity)new WaterContent { typeId = (WaterContentID)(c - FISH) }
 					: null;
@@ -85,7 +91,7 @@ public class ScenarioTerrainData
 				FloorTileLayer layer = floorData.tiles[y * floorData.width + x].layers[0];
 				row.Append(layer.type == FloorTileLayer.Type.WATER
 					? (layer.environmentOccupiers.Count > 0 ? (char)(FISH + (int)((WaterContent)layer.environmentOccupiers[0]).typeId) : WATER)
-					: layer.occupier is Tree ? TREE : layer.occupier is NaturalResource ? STONE : LAND);
+					: layer.occupier is Flora flora ? FLORAS.First(pair => pair.Value == flora.typeId).Key : layer.occupier is NaturalResource ? STONE : LAND);
 			}
 			terrain.rows.Add(row.ToString());
 		}
