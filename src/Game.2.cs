@@ -192,7 +192,17 @@ public partial class Game
 		offset = SerialiseFloor(buffer, offset);
 		offset = DataEncoder.EncodeExtList(victoryData.victoryConditions, buffer, offset);
 		offset = SerialiseMarket(buffer, offset);
-		return DataEncoder.EncodeList(playerManager.players, buffer, offset);
+		offset = DataEncoder.EncodeList(playerManager.players, buffer, offset);
+		offset = DataEncoder.Encode(playerManager.teams.Count, buffer, offset);
+		foreach (Team team in playerManager.teams)
+		{
+			offset = DataEncoder.Encode(team.players.Count, buffer, offset);
+			foreach (Player player in team.players)
+			{
+				offset = DataEncoder.Encode(player.gameId, buffer, offset);
+			}
+		}
+		return offset;
 	}
 
 	//---------------------------------------------------------------------------------------------------
@@ -469,6 +479,22 @@ public partial class Game
 		for (int i = 0; i < ownerIds.Length; i++)
 		{
 			floorData.tiles[i].owner = playerManager.GetPlayerByGameId(ownerIds[i]);
+		}
+		int teamCount;
+		offset = DataEncoder.Decode(out teamCount, buffer, offset);
+		for (int i = 0; i < teamCount; i++)
+		{
+			var team = new Team();
+			int count;
+			offset = DataEncoder.Decode(out count, buffer, offset);
+			for (int j = 0; j < count; j++)
+			{
+				byte gameId;
+				offset = DataEncoder.Decode(out gameId, buffer, offset);
+				team.players.Add(playerManager.GetPlayerByGameId(gameId));
+				team.players[j].team = team;
+			}
+			playerManager.teams.Add(team);
 		}
 		return offset;
 	}

@@ -137,6 +137,22 @@ public class J24_J27_GamesTests
 	}
 
 	[Fact]
+	public void J25_TeamsComeBackFromTheSave()
+	{
+		TestScene.Build();
+		ScenarioGame scenario = CoreScenario();
+		scenario.scenarioData.teams.Add(new ScenarioTeam { players = { scenario.scenarioData.players[0], scenario.scenarioData.players[1] } });
+		scenario.scenarioData.players.Clear();
+		CoreManager.instance.PlayScenario(scenario, ScenarioDifficulty.NORMAL, false, null, 0);
+		ResourceSingleton<SaveGameManager>.Instance.SaveGame("j25_teams");
+
+		CoreManager.instance.LoadGame("j25_teams");
+		Team team = Game.instance.playerManager.teams.Single();
+		Assert.Equal(Game.instance.playerManager.players, team.players);
+		Assert.Same(team, Player.me.team);
+	}
+
+	[Fact]
 	public void J25_SaveWithOtherMods_StopsBeforeLoading()
 	{
 		TestScene.Build();
