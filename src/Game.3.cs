@@ -26,14 +26,20 @@ public partial class Game
 
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
-	/// A frontier completed by the local player keeps its result in the profile when it is the best.
+	/// The local player's game is complete: a frontier keeps its result in the profile when it is the
+	/// best, and the score is submitted (the submitting window then opens the results).
 	/// </summary>
-	public void RegisterFrontierComplete(Player player)
+	public void RegisterGameComplete(Player player)
 	{
-		if (player == Player.me && !string.IsNullOrEmpty(activeFrontierId))
+		if (player != Player.me)
+		{
+			return;
+		}
+		if (!string.IsNullOrEmpty(activeFrontierId))
 		{
 			ProjectRomeUser.me.RegisterBestFrontierTime(activeFrontierId.ToFrontierRankingsId(), GetRankedResult(player));
 		}
+		MiroRix.UI.WindowManager.instance.OpenWindow<SubmittingHighScoreWindow>();
 	}
 
 	//---------------------------------------------------------------------------------------------------

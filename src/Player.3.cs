@@ -472,7 +472,7 @@ public partial class Player
 	{
 		gameplayState = GameplayState.Defeated;
 		gameCompleteData.gameCompleteTick = Game.instance.gameTick;
-		Game.instance.RegisterFrontierComplete(this);
+		Game.instance.RegisterGameComplete(this);
 	}
 
 	//---------------------------------------------------------------------------------------------------

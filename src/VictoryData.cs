@@ -48,6 +48,6 @@ public class VictoryData
 		}
 		player.gameCompleteData.hasWon = true;
 		player.gameCompleteData.gameCompleteTick = Game.instance.gameTick;
-		Game.instance.RegisterFrontierComplete(player);
+		Game.instance.RegisterGameComplete(player);
 	}
 }

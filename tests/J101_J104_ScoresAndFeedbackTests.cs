@@ -40,13 +40,16 @@ public class J101_J104_ScoresAndFeedbackTests
 	[Fact]
 	public void J101_ScoreZipIsSubmittedThenTheGameCompleteWindowOpens()
 	{
-		Player me = TestScene.PlayGame();
-		me.buildingsDict[BuildingID.Monument_Small].Add(new Building { typeId = BuildingID.Monument_Small });
-		for (int tick = 0; tick < 60; tick++) Game.instance.ProcessTick();
-		Game.instance.activeFrontierId = "frontier_202401";
+		TestScene.Build();
+		var settings = new MapGenerationSettings { seed = 5, playerSpecs = { new MapGenerationSettings.PlayerSpec() } };
+		settings.victoryConditions.Add(new ScenarioVictoryCashMoneyBalanceInfo { targetAmount = 900f });
 		byte[] zip = WithServer(server =>
 		{
-			var window = WindowManager.instance.OpenWindow<SubmittingHighScoreWindow>();
+			// The frontier is won at the first victory check: the game submits its score.
+			CoreManager.instance.PlayRandomGame(settings, "frontier_202401", false, null);
+			Player.me.cashMoneyData.AddAmount(1000f);
+			for (int tick = 0; tick < 60; tick++) Game.instance.ProcessTick();
+			var window = Assert.IsType<SubmittingHighScoreWindow>(WindowManager.instance.currentWindow);
 			Assert.Equal("Submitting score...", window.messageLbl.text);
 			Until(() => WindowManager.instance.currentWindow is GameCompleteWindow);
 			Assert.Equal("Score submitted", window.messageLbl.text);
