@@ -72,7 +72,7 @@ public class MapGenerationSettings
 
 	/// <summary>
 	/// The plainest map for these settings, the same for the same seed: an island in the middle,
-	/// larger the less water is asked for, with trees and stone deposits on the land and fish in the
+	/// larger the less water is asked for, with trees and stone deposits on the land and rock fish in the
 	/// sea, more of each the higher its amount type.
 	/// </summary>
 	public ScenarioTerrainData GenerateTerrain()
@@ -94,7 +94,7 @@ public class MapGenerationSettings
 				double roll = random.NextDouble();
 				row.Append(isLand
 					? (roll < treeChance ? ScenarioTerrainData.TREE : roll < treeChance + stoneChance ? ScenarioTerrainData.STONE : ScenarioTerrainData.LAND)
-					: (roll < fishChance ? ScenarioTerrainData.FISH : ScenarioTerrainData.WATER));
+					: (roll < fishChance ? (char)(ScenarioTerrainData.FISH + (int)WaterContentID.ROCK_FISH) : ScenarioTerrainData.WATER));
 			}
 			terrain.rows.Add(row.ToString());
 		}
