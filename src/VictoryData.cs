@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// How a game is won: its victory conditions, alone or in groups, and its measurements.
@@ -30,21 +31,15 @@ public class VictoryData
 	}
 
 	/// <summary>
-	/// A player who meets every condition, alone or with its team, has won; the tick is recorded
-	/// once.
+	/// A player who meets every condition, alone or with its team, has won; when the conditions are
+	/// grouped, every condition of one group is enough. The tick is recorded once.
 	/// </summary>
 	public void RecheckVictoryConditions(Player player)
 	{
-		if (player.gameCompleteData.hasWon || victoryConditions.Count == 0)
+		IEnumerable<List<ScenarioVictoryConditionInfo>> ways = victoryConditionGroups != null ? victoryConditionGroups.Select(group => group.victoryConditionInfos) : new[] { victoryConditions };
+		if (player.gameCompleteData.hasWon || !ways.Any(conditions => conditions.Count > 0 && conditions.All(condition => condition.HasMet(player) || (player.team != null && condition.HasMet(player.team)))))
 		{
 			return;
-		}
-		foreach (ScenarioVictoryConditionInfo condition in victoryConditions)
-		{
-			if (!condition.HasMet(player) && (player.team == null || !condition.HasMet(player.team)))
-			{
-				return;
-			}
 		}
 		player.gameCompleteData.hasWon = true;
 		player.gameCompleteData.gameCompleteTick = Game.instance.gameTick;

@@ -50,6 +50,11 @@ public class J48_J50_J51_TutorialAndLiveVictoryTests
 		CoreManager.instance.PlayMultiplayerGame(ResourceSingleton<MultiplayerManager>.Instance.competitiveMultiplayerPresets[1]);
 		Assert.Equal((4, 32), (Game.instance.playerManager.players.Count, Game.instance.mapGenerationSettings.GetSize()));
 		Assert.Single(panel.victoryConditionGroupRowHolderTfm.GetComponentsInChildren<GameScenarioVictoryCashMoneyBalanceRowUI>());
+
+		// Every condition of one group wins the match.
+		Player.me.cashMoneyData.AddAmount(5000f);
+		for (int tick = 0; tick < 60; tick++) Game.instance.ProcessTick();
+		Assert.True(Player.me.gameCompleteData.hasWon);
 	}
 
 	[Fact]
