@@ -17,6 +17,26 @@ public partial class Game
 
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
+	/// Puts a map's entity on its layer (a fish among the layer's environment occupiers, anything
+	/// else as its occupier) and in the game.
+	/// </summary>
+	public void AddEntityOnLayer(Entity entity, FloorTileLayer layer)
+	{
+		entity.occupierData.mainBaseLayer = layer;
+		entity.occupierData.additionalBaseLayers.Add(layer);
+		if (entity is WaterContent)
+		{
+			layer.environmentOccupiers.Add(entity);
+		}
+		else
+		{
+			layer.occupier = entity;
+		}
+		AddEntity(entity);
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
 	/// Puts an entity in the game, where it can be found by uid and by kind. A new entity gets the
 	/// next uid; one read back from a save keeps its own.
 	/// </summary>
@@ -309,17 +329,7 @@ public partial class Game
 				entity = waterContent;
 			}
 			entity.uid = uid;
-			entity.occupierData.mainBaseLayer = layer;
-			entity.occupierData.additionalBaseLayers.Add(layer);
-			if (entity is WaterContent)
-			{
-				layer.environmentOccupiers.Add(entity);
-			}
-			else
-			{
-				layer.occupier = entity;
-			}
-			AddEntity(entity);
+			AddEntityOnLayer(entity, layer);
 		}
 		return offset;
 	}

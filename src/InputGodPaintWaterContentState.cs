@@ -35,11 +35,7 @@ public class InputGodPaintWaterContentState : InputBaseState
 		{
 			return;
 		}
-		var waterContent = new WaterContent { typeId = currentWaterContentTypeId };
-		waterContent.occupierData.mainBaseLayer = currentFloorTileLayer;
-		waterContent.occupierData.additionalBaseLayers.Add(currentFloorTileLayer);
-		currentFloorTileLayer.environmentOccupiers.Add(waterContent);
-		Game.instance.AddEntity(waterContent);
+		Game.instance.AddEntityOnLayer(new WaterContent { typeId = currentWaterContentTypeId }, currentFloorTileLayer);
 		onFishCountChanged?.Invoke();
 	}
 }

@@ -55,21 +55,10 @@ public class ScenarioTerrainData
 					: c == STONE ? new NaturalResource { typeId = NaturalResourceID.STONE, amount = STONE_AMOUNT }
 					: isFish ? (Entity)new WaterContent { typeId = (WaterContentID)(c - FISH) }
 					: null;
-				if (entity == null)
+				if (entity != null)
 				{
-					continue;
+					game.AddEntityOnLayer(entity, layer);
 				}
-				entity.occupierData.mainBaseLayer = layer;
-				entity.occupierData.additionalBaseLayers.Add(layer);
-				if (entity is WaterContent)
-				{
-					layer.environmentOccupiers.Add(entity);
-				}
-				else
-				{
-					layer.occupier = entity;
-				}
-				game.AddEntity(entity);
 			}
 		}
 		game.PostCreateTerrain();
