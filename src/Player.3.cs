@@ -198,9 +198,8 @@ public partial class Player
 
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
-	/// At the start the player holds the island its headquarters stands on, and knows it. An island
-	/// shared with other headquarters is split: each tile goes to the nearest, the first player on a
-	/// tie.
+	/// At the start the player holds the island its headquarters stands on, and knows it; a tile
+	/// already held by a player before it stays that player's.
 	/// </summary>
 	public void ClaimHomeLand()
 	{
@@ -210,8 +209,7 @@ public partial class Player
 		foreach (FloorIntVector2 coord in landMass != null ? landMass.coords : new List<FloorIntVector2> { headquartersTile.coord })
 		{
 			FloorTile floorTile = Game.instance.floorData.GetFloorTile(coord);
-			float distance = FloorIntVector2.VeryCheapDistance(coord, headquartersTile.coord);
-			if (floorTile.owner == null && Game.instance.playerManager.players.TrueForAll(player => player.headquarters == null || FloorIntVector2.VeryCheapDistance(coord, player.headquarters.occupierData.mainBaseLayer.coord) >= distance))
+			if (floorTile.owner == null)
 			{
 				floorTile.owner = this;
 				ProcessGainedTile(floorTile);

@@ -36,16 +36,23 @@ public class J69_J73_InputStatesTests
 	}
 
 	/// <summary>
-	/// In a played game: a land layer the local player holds from the start, with land to its north
-	/// and south and another player's land to its east, nothing on them.
+	/// In a played game: a land layer the local player holds from the start, with land to its north,
+	/// east and south, nothing on them.
 	/// </summary>
-	static FloorTileLayer BorderLand()
+	static FloorTileLayer OwnLand()
 	{
 		FloorData floor = Game.instance.floorData;
 		return floor.tiles.Select(tile => floor.GetLandLayer(tile.coord))
-			.Where(l => l != null && l.parentTile.owner == Player.me && floor.GetLandLayer(l.coord + new FloorIntVector2(1, 0))?.parentTile.owner is Player other && other != Player.me
+			.Where(l => l != null && l.parentTile.owner == Player.me
 				&& new[] { new FloorIntVector2(0, 1), new FloorIntVector2(1, 0), new FloorIntVector2(0, -1) }.All(d => floor.GetLandLayer(l.coord + d) is FloorTileLayer n && n.IsUnoccupied()) && l.IsUnoccupied())
 			.First();
+	}
+
+	/// <summary>In a played game: a land layer on an island the local player does not hold.</summary>
+	static FloorTileLayer Elsewhere()
+	{
+		FloorData floor = Game.instance.floorData;
+		return floor.tiles.Select(tile => floor.GetLandLayer(tile.coord)).First(l => l != null && l.parentTile.owner != Player.me && l.IsUnoccupied());
 	}
 
 	static HighlightOverlayGroup Overlays()
@@ -67,7 +74,7 @@ public class J69_J73_InputStatesTests
 	public void J69_ScoutAFoggedTile()
 	{
 		Player me = TestScene.PlayGame();
-		FloorTileLayer layer = Game.instance.floorData.GetLandLayer(BorderLand().coord + new FloorIntVector2(1, 0));
+		FloorTileLayer layer = Elsewhere();
 		Assert.Equal(FogOfWarState.HIDDEN, layer.parentTile.GetFogOfWar(me));
 		InputManager.instance.SwitchInputMode(InputManager.InputMode.SCOUT);
 		PointAt(layer.coord.x, layer.coord.y);
@@ -93,7 +100,7 @@ public class J69_J73_InputStatesTests
 	public void J70_DragACorner()
 	{
 		TestScene.PlayGame();
-		FloorTileLayer layer = BorderLand();
+		FloorTileLayer layer = OwnLand();
 		FloorTileLayer east = Game.instance.floorData.GetLandLayer(layer.coord + new FloorIntVector2(1, 0));
 		float x = layer.coord.x + 0.25f, y = layer.coord.y + 0.25f;
 		InputManager.instance.SwitchInputMode(InputManager.InputMode.SCULPT_CORNER);
@@ -132,21 +139,21 @@ public class J69_J73_InputStatesTests
 		StandIn.ReleaseKey(KeyCode.LeftControl);
 		Assert.Equal(5, layer.heights[1]);
 
-		Click(east.coord.x + 0.25f, east.coord.y + 0.25f);
-		Assert.Equal(TerrainOverlayTypeId.SculptCornerTR_Invalid, Overlays().overlays[east]);
+		FloorTileLayer elsewhere = Elsewhere();
+		Click(elsewhere.coord.x + 0.25f, elsewhere.coord.y + 0.25f);
+		Assert.Equal(TerrainOverlayTypeId.SculptCornerTR_Invalid, Overlays().overlays[elsewhere]);
 		Assert.Equal("CAN'T SCULPT CORNER", GameUI.instance.tooltip2UI.mainLabel.text);
 		Assert.True(GameUI.instance.infoToast.gameObject.activeSelf);
 		Assert.Equal(("CAN'T SCULPT", "Only your own land can be sculpted"), (GameUI.instance.infoToast.titleLbl.text, GameUI.instance.infoToast.messageLbl.text));
-		Assert.Equal(new[] { 5, 0, 0, 0 }, east.heights.Take(4));
+		Assert.Equal(new[] { 0, 0, 0, 0 }, elsewhere.heights.Take(4));
 	}
 
 	[Fact]
 	public void J71_ResetATileOrOneSide()
 	{
 		TestScene.PlayGame();
-		FloorTileLayer layer = BorderLand();
-		FloorTileLayer other = Game.instance.floorData.GetLandLayer(layer.coord + new FloorIntVector2(1, 0));
-		Assert.Same(Game.instance.playerManager.players[1], other.parentTile.owner);
+		FloorTileLayer layer = OwnLand();
+		FloorTileLayer other = Elsewhere();
 		layer.SetUpperHeights(new[] { 4, 4, 4, 4 });
 		other.SetUpperHeights(new[] { 4, 4, 4, 4 });
 
@@ -177,7 +184,7 @@ public class J69_J73_InputStatesTests
 	public void J70_J71_SculptCommandsReplayFromTheirBytes()
 	{
 		Player me = TestScene.PlayGame();
-		FloorTileLayer layer = Game.instance.floorData.GetLandLayer(BorderLand().coord + new FloorIntVector2(1, 0));
+		FloorTileLayer layer = Elsewhere();
 		var buffer = new byte[256];
 		var heightRef = new FloorTileLayerHeightRef { layerRef = layer.GetRef(), cornerHeights = new[] { 1, 2, 3, 4 } };
 		foreach (UserCommand command in new UserCommand[] { new DoSculptUserCommand(new List<FloorTileLayerHeightRef> { heightRef }), new DoSculptSideResetUserCommand(layer, 3), new ScoutUserCommand(layer) })
