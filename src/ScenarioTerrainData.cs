@@ -4,7 +4,7 @@ using System.Text;
 
 /// <summary>
 /// A map as rows of tiles, one character a tile: land, water, a tree or other flora, a stone
-/// deposit, fish (the digit of its kind's number in WaterContentID).
+/// deposit, fish (the digit of its kind's number in WaterContentID); and its sculpted heights.
 /// </summary>
 public class ScenarioTerrainData
 {
@@ -31,10 +31,15 @@ public class ScenarioTerrainData
 	/// Row y is the string at y; tile x of it is its character at x.
 	/// </summary>
 	public List<string> rows = new List<string>();
+	/// <summary>
+	/// Each tile's corner heights (TL, TR, BL, BR), row by row; a map without them is flat.
+	/// </summary>
+	public List<int[]> cornerHeights = new List<int[]>();
 
 	/// <summary>
-	/// Builds the game's floor from the map, putting each flora, deposit and fish in the game; then
-	/// finds its land masses and its groups of fish and of deposits.
+	/// Builds the game's floor from the map, at its heights (the heights a sculpt reset returns to),
+	/// putting each flora, deposit and fish in the game; then finds its land masses and its groups
+	/// of fish and of deposits.
 	/// </summary>
 	public void CreateFloor(Game game)
 	{
@@ -48,6 +53,11 @@ public class ScenarioTerrainData
 				bool isFish = char.IsDigit(c);
 				bool isWater = c == WATER || isFish;
 				var layer = new FloorTileLayer { parentTile = tile, coord = tile.coord, type = isWater ? FloorTileLayer.Type.WATER : FloorTileLayer.Type.LAND, isFertile = !isWater };
+				if (cornerHeights.Count > 0)
+				{
+					cornerHeights[y * width + x].CopyTo(layer.heights, 0);
+					cornerHeights[y * width + x].CopyTo(layer.heights, 4);
+				}
 				tile.layers.Add(layer);
 				game.floorData.tiles[y * width + x] = tile;
 				Entity entity = c == TREE ? new Tree { state = Environment.State.GROWN }
@@ -78,6 +88,7 @@ public class ScenarioTerrainData
 			for (int x = 0; x < floorData.width; x++)
 			{
 				FloorTileLayer layer = floorData.tiles[y * floorData.width + x].layers[0];
+				terrain.cornerHeights.Add(layer.heights.Take(4).ToArray());
 				row.Append(layer.type == FloorTileLayer.Type.WATER
 					? (layer.environmentOccupiers.Count > 0 ? (char)(FISH + (int)((WaterContent)layer.environmentOccupiers[0]).typeId) : WATER)
 					: layer.occupier is Flora flora ? FLORAS.First(pair => pair.Value == flora.typeId).Key : layer.occupier is NaturalResource ? STONE : LAND);

@@ -133,6 +133,9 @@ public class J52_J62_J74_MapEditorTests
 		ClickTile(0, 0);
 		Assert.Equal(5, land.Count(layer => layer.heights[3] == 6));
 		Assert.Equal(land.Count - 5, land.Count(layer => layer.heights[3] <= 3));
+		// The sculpted land is the map's own: the test game starts from it.
+		TestPlay();
+		Assert.All(Game.instance.floorData.GetLandLayer(new FloorIntVector2(4, 4)).heights.Take(8), height => Assert.Equal(6, height));
 
 		panel.OnToggleAutoTerrainOff(true);
 		Assert.False(ui.isAutoTerrain);
