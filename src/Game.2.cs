@@ -211,6 +211,13 @@ public partial class Game
 		offset = DataEncoder.Encode(currentEntityUId, buffer, offset);
 		offset = SerialiseFloor(buffer, offset);
 		offset = DataEncoder.EncodeExtList(victoryData.victoryConditions, buffer, offset);
+		offset = DataEncoder.EncodeExtList(victoryData.victoryMeasurements, buffer, offset);
+		offset = DataEncoder.Encode(victoryData.victoryMedalTimeBoundariesDict.Count, buffer, offset);
+		foreach (KeyValuePair<VictoryMedalType, int> medalTime in victoryData.victoryMedalTimeBoundariesDict)
+		{
+			offset = DataEncoder.Encode(medalTime.Key, buffer, offset);
+			offset = DataEncoder.Encode(medalTime.Value, buffer, offset);
+		}
 		offset = SerialiseMarket(buffer, offset);
 		offset = DataEncoder.EncodeList(playerManager.players, buffer, offset);
 		offset = DataEncoder.Encode(playerManager.teams.Count, buffer, offset);
@@ -482,6 +489,17 @@ public partial class Game
 		offset = DeserialiseFloor(buffer, offset, out ownerIds);
 		victoryData = new VictoryData();
 		offset = DataEncoder.DecodeExtList(out victoryData.victoryConditions, buffer, offset);
+		offset = DataEncoder.DecodeExtList(out victoryData.victoryMeasurements, buffer, offset);
+		int medalCount;
+		offset = DataEncoder.Decode(out medalCount, buffer, offset);
+		for (int i = 0; i < medalCount; i++)
+		{
+			VictoryMedalType medal;
+			int medalTick;
+			offset = DataEncoder.Decode(out medal, buffer, offset);
+			offset = DataEncoder.Decode(out medalTick, buffer, offset);
+			victoryData.victoryMedalTimeBoundariesDict[medal] = medalTick;
+		}
 		offset = DeserialiseMarket(buffer, offset);
 		List<Player> players;
 		offset = DataEncoder.DecodeList(out players, buffer, offset);
@@ -528,7 +546,8 @@ public partial class Game
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
 	/// After reading a save, turns the ids it held back into the objects they name; each player
-	/// gains its tiles again, as it counts what its land holds.
+	/// gains its tiles again, as it counts what its land holds, with no alert again for the deposits
+	/// it found before.
 	/// </summary>
 	public void OnPostDeserialise()
 	{
@@ -541,6 +560,7 @@ public partial class Game
 		{
 			tile.owner?.ProcessGainedTile(tile);
 		}
+		playerManager.players.ForEach(player => player.notifications2.ToList().ForEach(player.RemoveNotification));
 	}
 
 	//---------------------------------------------------------------------------------------------------

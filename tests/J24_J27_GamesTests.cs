@@ -91,7 +91,8 @@ public class J24_J27_GamesTests
 		game.AddEntity(workshop);
 		me.buildings.Add(workshop);
 		game.isMarketEnabled = true;
-		StandIn.Frames(77);
+		// Past the start's deposit alert, which a load does not raise again.
+		StandIn.Frames(677);
 		string map = MapContents(game);
 		Assert.Equal("~~~~~~~~~~../~~..TT..~~~~/~...TTT...~~/~..S....T.3~/~.......S.~~/~~..T.....~~/~~~~..~~~3~~/~~~~~~~~~~~~ 100,100 2", map);
 		var owners = game.floorData.tiles.Select(t => t.owner?.gameId).ToList();
@@ -106,16 +107,18 @@ public class J24_J27_GamesTests
 		Assert.True(CoreManager.instance.IsInGame());
 		Assert.True(GameUI.instance.gameObject.activeSelf);
 		Assert.Null(WindowManager.instance.currentWindow);
-		Assert.Equal(77, loaded.gameTick);
+		Assert.Equal(677, loaded.gameTick);
 		StandIn.Frame();
-		Assert.Equal(78, loaded.gameTick);
+		Assert.Equal(678, loaded.gameTick);
 		Assert.Equal(map, MapContents(loaded));
 		Assert.Equal(owners, loaded.floorData.tiles.Select(t => t.owner?.gameId));
 		Assert.Equivalent(ownedCoords, Player.me.ccOwnedTileCoords, true);
+		Assert.Empty(Player.me.notifications2);
 		Assert.Equal(advice, Player.me.currentAdviceItems.Select(a => a.type));
 		Assert.True(loaded.isMarketEnabled);
 		Assert.Equal(ScenarioID.SCENARIO_B, loaded.scenarioData.scenarioId);
 		Assert.IsType<ScenarioVictoryConstructBuildingsInfo>(loaded.victoryData.victoryConditions.Single());
+		Assert.Equal(216000, loaded.victoryData.victoryMedalTimeBoundariesDict[VictoryMedalType.GOLD]);
 		Assert.Equal(new[] { "New Haven", "Rivalton" }, loaded.playerManager.players.Select(p => p.colonyName));
 		Assert.Equal(321f, Player.me.cashMoneyData.GetAmount());
 		Assert.Equal((TraderReputation)2, loaded.playerManager.players[1].traderData.traderReputation);
