@@ -633,6 +633,8 @@ public partial class Player
 		offset = DataEncoder.Encode(gameplayState, buffer, offset);
 		offset = DataEncoder.Encode(vanquisherPlayer != null ? vanquisherPlayer.gameId : NOT_USED, buffer, offset);
 		offset = DataEncoder.Encode(didConcede, buffer, offset);
+		offset = DataEncoder.Encode(gameCompleteData.hasWon, buffer, offset);
+		offset = DataEncoder.Encode(gameCompleteData.gameCompleteTick, buffer, offset);
 		offset = DataEncoder.Encode(colonyName, buffer, offset);
 		offset = DataEncoder.Encode(cashMoneyData.GetAmount(), buffer, offset);
 		offset = DataEncoder.Encode(traderData.traderReputation, buffer, offset);
@@ -682,6 +684,8 @@ public partial class Player
 		offset = DataEncoder.Decode(out gameplayState, buffer, offset);
 		offset = DataEncoder.Decode(out ppVanquisherPlayerId, buffer, offset);
 		offset = DataEncoder.Decode(out didConcede, buffer, offset);
+		offset = DataEncoder.Decode(out gameCompleteData.hasWon, buffer, offset);
+		offset = DataEncoder.Decode(out gameCompleteData.gameCompleteTick, buffer, offset);
 		offset = DataEncoder.Decode(out colonyName, buffer, offset);
 		float cash;
 		offset = DataEncoder.Decode(out cash, buffer, offset);

@@ -79,6 +79,7 @@ public class J24_J27_GamesTests
 		Assert.True(game.RecordUserCommand(new ChangeColonyNameUserCommand("Rivalton"), rival));
 		me.cashMoneyData.AddAmount(321f);
 		rival.traderData.traderReputation = (TraderReputation)2;
+		rival.buildingsDict[BuildingID.Monument_Small].Add(new Building { typeId = BuildingID.Monument_Small });
 		me.CompleteResearch(TechID.MINING_1, 0);
 		for (int i = 0; i < 40; i++)
 		{
@@ -122,6 +123,7 @@ public class J24_J27_GamesTests
 		Assert.Equal(new[] { "New Haven", "Rivalton" }, loaded.playerManager.players.Select(p => p.colonyName));
 		Assert.Equal(321f, Player.me.cashMoneyData.GetAmount());
 		Assert.Equal((TraderReputation)2, loaded.playerManager.players[1].traderData.traderReputation);
+		Assert.Equal((true, 60), (loaded.playerManager.players[1].gameCompleteData.hasWon, loaded.playerManager.players[1].gameCompleteData.gameCompleteTick));
 		Assert.True(loaded.playerManager.players[1].IsAI());
 		Assert.True(Player.me.HasResearchedTech(TechID.MINING_1));
 		FloorTile loadedTile = loaded.floorData.GetFloorTile(new FloorIntVector2(2, 3));
