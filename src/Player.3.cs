@@ -643,6 +643,13 @@ public partial class Player
 		{
 			offset = DataEncoder.Encode(techId, buffer, offset);
 		}
+		offset = DataEncoder.Encode(researchStatEntries.Count, buffer, offset);
+		foreach (PlayerResearchStatsEntry entry in researchStatEntries)
+		{
+			offset = DataEncoder.Encode(entry.techId, buffer, offset);
+			offset = DataEncoder.Encode(entry.startResearchTick, buffer, offset);
+			offset = DataEncoder.Encode(entry.completeResearchTick, buffer, offset);
+		}
 		offset = DataEncoder.Encode(IsAI(), buffer, offset);
 		offset = DataEncoder.Encode(buildings.Count, buffer, offset);
 		foreach (Building building in buildings)
@@ -698,6 +705,15 @@ public partial class Player
 			TechID techId;
 			offset = DataEncoder.Decode(out techId, buffer, offset);
 			researchedTechHash.Add(techId);
+		}
+		offset = DataEncoder.Decode(out techCount, buffer, offset);
+		for (int i = 0; i < techCount; i++)
+		{
+			var entry = new PlayerResearchStatsEntry();
+			offset = DataEncoder.Decode(out entry.techId, buffer, offset);
+			offset = DataEncoder.Decode(out entry.startResearchTick, buffer, offset);
+			offset = DataEncoder.Decode(out entry.completeResearchTick, buffer, offset);
+			researchStatEntries.Add(entry);
 		}
 		bool isAI;
 		offset = DataEncoder.Decode(out isAI, buffer, offset);

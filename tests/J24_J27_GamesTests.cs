@@ -126,6 +126,7 @@ public class J24_J27_GamesTests
 		Assert.Equal((true, 60), (loaded.playerManager.players[1].gameCompleteData.hasWon, loaded.playerManager.players[1].gameCompleteData.gameCompleteTick));
 		Assert.True(loaded.playerManager.players[1].IsAI());
 		Assert.True(Player.me.HasResearchedTech(TechID.MINING_1));
+		Assert.Equal((TechID.MINING_1, 0), (Player.me.researchStatEntries.Single().techId, Player.me.researchStatEntries.Single().completeResearchTick));
 		FloorTile loadedTile = loaded.floorData.GetFloorTile(new FloorIntVector2(2, 3));
 		Assert.Equal(4, loadedTile.layers[0].heights[5]);
 		Building building = loaded.GetEntityByUId<Building>(workshop.uid);
