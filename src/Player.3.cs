@@ -631,6 +631,8 @@ public partial class Player
 		offset = DataEncoder.Encode(gameplayState, buffer, offset);
 		offset = DataEncoder.Encode(vanquisherPlayer != null ? vanquisherPlayer.gameId : NOT_USED, buffer, offset);
 		offset = DataEncoder.Encode(didConcede, buffer, offset);
+		offset = DataEncoder.Encode(gameCompleteData.hasWon, buffer, offset);
+		offset = DataEncoder.Encode(gameCompleteData.gameCompleteTick, buffer, offset);
 		offset = DataEncoder.Encode(colonyName, buffer, offset);
 		offset = DataEncoder.Encode(cashMoneyData.GetAmount(), buffer, offset);
 		offset = DataEncoder.Encode(traderData.traderReputation, buffer, offset);
@@ -638,6 +640,13 @@ public partial class Player
 		foreach (TechID techId in researchedTechHash)
 		{
 			offset = DataEncoder.Encode(techId, buffer, offset);
+		}
+		offset = DataEncoder.Encode(researchStatEntries.Count, buffer, offset);
+		foreach (PlayerResearchStatsEntry entry in researchStatEntries)
+		{
+			offset = DataEncoder.Encode(entry.techId, buffer, offset);
+			offset = DataEncoder.Encode(entry.startResearchTick, buffer, offset);
+			offset = DataEncoder.Encode(entry.completeResearchTick, buffer, offset);
 		}
 		offset = DataEncoder.Encode(IsAI(), buffer, offset);
 		offset = DataEncoder.Encode(buildings.Count, buffer, offset);
@@ -680,6 +689,8 @@ public partial class Player
 		offset = DataEncoder.Decode(out gameplayState, buffer, offset);
 		offset = DataEncoder.Decode(out ppVanquisherPlayerId, buffer, offset);
 		offset = DataEncoder.Decode(out didConcede, buffer, offset);
+		offset = DataEncoder.Decode(out gameCompleteData.hasWon, buffer, offset);
+		offset = DataEncoder.Decode(out gameCompleteData.gameCompleteTick, buffer, offset);
 		offset = DataEncoder.Decode(out colonyName, buffer, offset);
 		float cash;
 		offset = DataEncoder.Decode(out cash, buffer, offset);
@@ -692,6 +703,15 @@ public partial class Player
 			TechID techId;
 			offset = DataEncoder.Decode(out techId, buffer, offset);
 			researchedTechHash.Add(techId);
+		}
+		offset = DataEncoder.Decode(out techCount, buffer, offset);
+		for (int i = 0; i < techCount; i++)
+		{
+			var entry = new PlayerResearchStatsEntry();
+			offset = DataEncoder.Decode(out entry.techId, buffer, offset);
+			offset = DataEncoder.Decode(out entry.startResearchTick, buffer, offset);
+			offset = DataEncoder.Decode(out entry.completeResearchTick, buffer, offset);
+			researchStatEntries.Add(entry);
 		}
 		bool isAI;
 		offset = DataEncoder.Decode(out isAI, buffer, offset);

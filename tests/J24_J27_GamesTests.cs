@@ -79,6 +79,7 @@ public class J24_J27_GamesTests
 		Assert.True(game.RecordUserCommand(new ChangeColonyNameUserCommand("Rivalton"), rival));
 		me.cashMoneyData.AddAmount(321f);
 		rival.traderData.traderReputation = (TraderReputation)2;
+		rival.buildingsDict[BuildingID.Monument_Small].Add(new Building { typeId = BuildingID.Monument_Small });
 		me.CompleteResearch(TechID.MINING_1, 0);
 		for (int i = 0; i < 40; i++)
 		{
@@ -91,7 +92,8 @@ public class J24_J27_GamesTests
 		game.AddEntity(workshop);
 		me.buildings.Add(workshop);
 		game.isMarketEnabled = true;
-		StandIn.Frames(77);
+		// Past the start's deposit alert, which a load does not raise again.
+		StandIn.Frames(677);
 		string map = MapContents(game);
 		Assert.Equal("~~~~~~~~~~../~~..TT..~~~~/~...TTT...~~/~..S....T.3~/~.......S.~~/~~..T.....~~/~~~~..~~~3~~/~~~~~~~~~~~~ 100,100 2", map);
 		var owners = game.floorData.tiles.Select(t => t.owner?.gameId).ToList();
@@ -106,21 +108,25 @@ public class J24_J27_GamesTests
 		Assert.True(CoreManager.instance.IsInGame());
 		Assert.True(GameUI.instance.gameObject.activeSelf);
 		Assert.Null(WindowManager.instance.currentWindow);
-		Assert.Equal(77, loaded.gameTick);
+		Assert.Equal(677, loaded.gameTick);
 		StandIn.Frame();
-		Assert.Equal(78, loaded.gameTick);
+		Assert.Equal(678, loaded.gameTick);
 		Assert.Equal(map, MapContents(loaded));
 		Assert.Equal(owners, loaded.floorData.tiles.Select(t => t.owner?.gameId));
 		Assert.Equivalent(ownedCoords, Player.me.ccOwnedTileCoords, true);
+		Assert.Empty(Player.me.notifications2);
 		Assert.Equal(advice, Player.me.currentAdviceItems.Select(a => a.type));
 		Assert.True(loaded.isMarketEnabled);
 		Assert.Equal(ScenarioID.SCENARIO_B, loaded.scenarioData.scenarioId);
 		Assert.IsType<ScenarioVictoryConstructBuildingsInfo>(loaded.victoryData.victoryConditions.Single());
+		Assert.Equal(216000, loaded.victoryData.victoryMedalTimeBoundariesDict[VictoryMedalType.GOLD]);
 		Assert.Equal(new[] { "New Haven", "Rivalton" }, loaded.playerManager.players.Select(p => p.colonyName));
 		Assert.Equal(321f, Player.me.cashMoneyData.GetAmount());
 		Assert.Equal((TraderReputation)2, loaded.playerManager.players[1].traderData.traderReputation);
+		Assert.Equal((true, 60), (loaded.playerManager.players[1].gameCompleteData.hasWon, loaded.playerManager.players[1].gameCompleteData.gameCompleteTick));
 		Assert.True(loaded.playerManager.players[1].IsAI());
 		Assert.True(Player.me.HasResearchedTech(TechID.MINING_1));
+		Assert.Equal((TechID.MINING_1, 0), (Player.me.researchStatEntries.Single().techId, Player.me.researchStatEntries.Single().completeResearchTick));
 		FloorTile loadedTile = loaded.floorData.GetFloorTile(new FloorIntVector2(2, 3));
 		Assert.Equal(4, loadedTile.layers[0].heights[5]);
 		Building building = loaded.GetEntityByUId<Building>(workshop.uid);
