@@ -646,15 +646,6 @@ public partial class Game
 		return entityDict.TryGetValue(uid, out entity) ? entity as T : null;
 	}
 
-	/// <summary>
-	/// What stands on the layer: its occupier, else the entity whose main layer it is (a boat on
-	/// water, a building placed on it); null for none.
-	/// </summary>
-	public Entity GetEntityOnLayer(FloorTileLayer layer)
-	{
-		return layer.occupier ?? entityDict.Values.FirstOrDefault(entity => (entity is Building || entity is Unit) && entity.occupierData.mainBaseLayer == layer);
-	}
-
 	public bool TryGetFlorasById(FloraID floraId, out List<Flora> floras)
 	{
 		return floraDict.TryGetValue(floraId, out floras);

@@ -43,6 +43,6 @@ public class InputSelectState : InputBaseState
 	//---------------------------------------------------------------------------------------------------
 	Entity GetHoveredEntity()
 	{
-		return currentFloorTileLayer != null ? Game.instance.GetEntityOnLayer(currentFloorTileLayer) : null;
+		return currentFloorTileLayer != null ? currentFloorTileLayer.occupier : null;
 	}
 }

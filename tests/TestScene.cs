@@ -61,13 +61,12 @@ public static class TestScene
 	}
 
 	/// <summary>
-	/// Stands the entity on the floor tile at (x, y) and puts it in the game, as a game places its
-	/// headquarters.
+	/// Stands the entity on the floor tile at (x, y) and puts it in the game, as the game puts a
+	/// map's entity on its layer.
 	/// </summary>
 	public static T Place<T>(T entity, int x, int y) where T : Entity
 	{
-		entity.occupierData.mainBaseLayer = Game.instance.floorData.GetFloorTile(new FloorIntVector2(x, y)).layers[0];
-		Game.instance.AddEntity(entity);
+		Game.instance.AddEntityOnLayer(entity, Game.instance.floorData.GetFloorTile(new FloorIntVector2(x, y)).layers[0]);
 		return entity;
 	}
 
