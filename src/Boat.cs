@@ -5,4 +5,9 @@ public class Boat : Unit
 	}
 
 	public BoatID typeId;
+
+	public override string GetName()
+	{
+		return typeId.GetName();
+	}
 }

@@ -7,7 +7,11 @@ public abstract class Environment : Entity
 	{
 		GROWING,
 		MATURE,
-		GROWN,
+		/// <summary>
+		/// Fully grown is mature: the tooltip shows a mature tree's yield and lumberjacks count
+		/// grown trees, so the two name one state.
+		/// </summary>
+		GROWN = MATURE,
 	}
 
 	public State state;

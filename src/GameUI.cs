@@ -99,6 +99,7 @@ public class GameUI : BaseMonoBehaviour
 		OnTutorialSegmentAdvanced(null, null);
 		tutorial1PanelUI.Close();
 		tutorialDialogueOverlayPanelUI.Close();
+		entityInfoPanel2UI.Close();
 		gameObject.SetActive(false);
 	}
 

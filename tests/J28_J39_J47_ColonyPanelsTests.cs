@@ -361,6 +361,10 @@ public class J28_J39_J47_ColonyPanelsTests
 		Assert.False(tooltip.subLabel.gameObject.activeSelf || tooltip.extraBuildingMilitaryUI.gameObject.activeSelf);
 		TestScene.PointAt(2, 6);
 		Assert.False(tooltip.content.activeSelf);
+		TestScene.PointAt(5, 5);
+		Assert.Equal("Headquarters", tooltip.mainLabel.text);
+		TestScene.PointAt(4, 1);
+		Assert.Equal(("Tree", ""), (tooltip.mainLabel.text, tooltip.subLabel.text));
 
 		var worker = TestScene.Place(new Unit { isSleeping = true }, 3, 4);
 		TestScene.PointAt(3, 4);

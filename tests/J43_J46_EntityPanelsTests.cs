@@ -106,6 +106,7 @@ public class J43_J46_EntityPanelsTests
 		PlaceAndClick(boat, 2, 6);
 		var cargo = Panel.boatStorageUI;
 		Assert.False(Panel.productionStatsUI.gameObject.activeSelf);
+		Assert.Equal("Clipper", Panel.titleLbl.text);
 
 		Assert.Equal("3/10", cargo.capacityLbl.text);
 		Assert.Equal(90.6f, cargo.capacityBar.rectTransform.sizeDelta.x, 3);
@@ -130,6 +131,10 @@ public class J43_J46_EntityPanelsTests
 		cargo.Close();
 		boat.SetDockedPort(null);
 		Assert.True(cargo.unloadingStorageGrp.activeSelf);
+
+		// The next game starts with the panel closed.
+		CoreManager.instance.PlayScenario(ResourceSingleton<ScenarioManager>.Instance.GetCoreScenario(ScenarioID.SCENARIO_B), ScenarioDifficulty.NORMAL, false, null, 0);
+		Assert.False(Panel.gameObject.activeSelf);
 	}
 
 	[Fact]
