@@ -124,17 +124,13 @@ public class WorkshopManager : BaseMonoBehaviour
 
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
-	/// Fetches the item's details; an item that is not on the Workshop keeps none.
+	/// Fetches the item's details; those of an item that is not on the Workshop say File Not Found.
 	/// </summary>
 	public void QueryItem(PublishedFileId_t fileId)
 	{
-		SteamUGC.Item item = SteamUGC.GetItem(fileId.m_PublishedFileId);
-		if (item != null)
-		{
-			SteamUGCDetails_t details = SteamUGC.GetDetails(item);
-			detailsDict[fileId.m_PublishedFileId] = details;
-			onDetailsUpdated?.Invoke(details);
-		}
+		SteamUGCDetails_t details = SteamUGC.GetDetails(fileId);
+		detailsDict[fileId.m_PublishedFileId] = details;
+		onDetailsUpdated?.Invoke(details);
 		onQueryItemCompleted?.Invoke(fileId.m_PublishedFileId);
 	}
 

@@ -40,12 +40,16 @@ public class J91_J96_MapBrowserTests
 		ulong[] featured = ResourceSingleton<ProjectRomeSettings>.Instance.featuredWorkshopMapIds;
 		WorkshopFixture.Item(featured[0], "High Ridge", "Map");
 		WorkshopFixture.Item(featured[1], "Twin Bays", "Map");
+		// Details fetched by an earlier test's browser, before these items were on the Workshop, are fetched again.
+		featured.ToList().ForEach(ResourceSingleton<WorkshopManager>.Instance.QueryItem);
 		var window = Open();
 
 		Assert.True(window.featuredGrp.activeSelf);
 		Assert.False(window.headerGrp.activeSelf || window.scrollListGrp.activeSelf || window.footerPageInfoGrp.activeSelf);
-		Assert.Equal(new[] { "High Ridge", "Twin Bays", "..." }, window.featuredItemUIs.Select(item => item.nameText.text));
+		Assert.Equal(new[] { "High Ridge", "Twin Bays", "" }, window.featuredItemUIs.Select(item => item.nameText.text));
 		Assert.Equal("Ann", window.featuredItemUIs[0].authorText.text);
+		window.featuredItemUIs[2].Click();
+		Assert.Equal("", window.scenarioBrowserPanel.nameText.text);
 		window.featuredItemUIs[1].Click();
 		Assert.True(window.scenarioBrowserPanel.gameObject.activeSelf);
 		Assert.Equal("Twin Bays", window.scenarioBrowserPanel.nameText.text);

@@ -195,6 +195,13 @@ namespace Steamworks
 			};
 		}
 
+		/// <summary>The details a query answers: an item not on the Workshop answers its id, empty texts and File Not Found.</summary>
+		public static SteamUGCDetails_t GetDetails(PublishedFileId_t id)
+		{
+			Item item = GetItem(id.m_PublishedFileId);
+			return item != null ? GetDetails(item) : new SteamUGCDetails_t { m_nPublishedFileId = id, m_eResult = EResult.k_EResultFileNotFound, m_rgchTitle = "", m_rgchDescription = "", m_rgchTags = "" };
+		}
+
 		// ---- queries ----------------------------------------------------------------------
 
 		/// <summary>
