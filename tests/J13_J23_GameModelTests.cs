@@ -151,13 +151,13 @@ public class J13_J23_GameModelTests
 		store.storedItemAmountDict[ItemID.STONE] = 50;
 		Assert.True(storage.HasMet(me));
 		Assert.Same(store.building, storage.GetFinalEntity(me));
-		Assert.Equal("Store 50 STONE", storage.GetDescription());
+		Assert.Equal("Store 50 Stone", storage.GetDescription());
 
 		var tech = new ScenarioVictoryResearchedTechInfo { typeId = ScenarioVictoryID.Researched_Tech, techId = TechID.MINING_1 };
 		Assert.False(tech.HasMet(me));
 		me.researchedTechHash.Add(TechID.MINING_1);
 		Assert.True(tech.HasMet(me));
-		Assert.Equal("Research MINING_1", tech.GetDescription());
+		Assert.Equal("Research Mining", tech.GetDescription());
 
 		var reputation = new ScenarioVictoryTraderReputationInfo { traderReputation = (TraderReputation)2 };
 		me.traderData.traderReputation = (TraderReputation)1;

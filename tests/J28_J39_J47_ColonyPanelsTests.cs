@@ -157,7 +157,7 @@ public class J28_J39_J47_ColonyPanelsTests
 		Game.instance.gameTick = 216600;
 		me.CompleteResearch(TechID.MINING_1, 600);
 		var row = ActiveRows<ColonyStatsPanelResearchHistoryRowUI>(research.rowHolderTfm).Single();
-		Assert.Equal("MINING_1", row.titleLbl.text);
+		Assert.Equal("Mining", row.titleLbl.text);
 		Assert.Equal("Took 1:00:00", row.tookLbl.text);
 		Assert.Equal(216000, row.tookTicksTrigger.ticks);
 		Assert.False(research.emptyGrp.activeSelf);

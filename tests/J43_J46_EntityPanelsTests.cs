@@ -180,7 +180,7 @@ public class J43_J46_EntityPanelsTests
 		var ruleRow = row.itemRulesRowHolder.GetComponentsInChildren<EntityTransportConnectionRuleRowUI>().Single();
 		Assert.Equal((false, true), (ruleRow.blacklistFullImg.activeSelf, ruleRow.blacklistStorageImg.activeSelf));
 		ruleRow.OnPointerEnter(null);
-		Assert.Equal("COAL is not loaded or unloaded at this stop, except for storage.", tooltip.bodyLbl.text);
+		Assert.Equal("Coal is not loaded or unloaded at this stop, except for storage.", tooltip.bodyLbl.text);
 		ruleRow.OnPointerExit(null);
 		Assert.False(tooltip.gameObject.activeSelf);
 
@@ -188,10 +188,10 @@ public class J43_J46_EntityPanelsTests
 		row.ClickAddItemRule();
 		Assert.Equal((boat, stop, true), (Panel.sidePanelBoat, Panel.sidePanelVehicleStop, Panel.isSidePanelModifying));
 		var itemRuleRows = Panel.selectVehicleStopTransportRulesSidePanelGrp.GetComponentsInChildren<EntityTransportConnectionItemRuleRowUI>();
-		Assert.Equal(new[] { "COAL", "IRON" }, itemRuleRows.Select(itemRow => itemRow.mainLbl.text));
+		Assert.Equal(new[] { "Coal", "Iron" }, itemRuleRows.Select(itemRow => itemRow.mainLbl.text));
 		var itemRuleRow = itemRuleRows[1];
 		itemRuleRow.OnPointerEnter(null);
-		Assert.Equal(("IRON", "Only allowed items such as IRON are loaded or unloaded at this stop."), (tooltip.titleLbl.text, tooltip.bodyLbl.text));
+		Assert.Equal(("Iron", "Only allowed items such as Iron are loaded or unloaded at this stop."), (tooltip.titleLbl.text, tooltip.bodyLbl.text));
 		itemRuleRow.ClickRemove();
 		Assert.Null(stop.allowedFullItemTypeIds);
 		Assert.Single(row.itemRulesRowHolder.GetComponentsInChildren<EntityTransportConnectionRuleRowUI>());
