@@ -178,7 +178,7 @@ public class CoreManager : BaseMonoBehaviour
 			game.victoryData.victoryConditionGroups = game.multiplayerGameSettings.victoryConditionGroups;
 		}
 		game.activeModIds = new List<string>(modIds ?? new List<string>());
-		game.activeModInstances = game.activeModIds.Select(id => new ModInstance { id = id }).ToList();
+		game.GenerateLatestCodex(false);
 		if (settings.tickLimit > 0)
 		{
 			game.gameTickLimit = settings.tickLimit;

@@ -210,6 +210,8 @@ public class J40_J42_J49_MissionInfoTests
 		panel.ClickReloadCodex();
 		Assert.Equal(5, monumentLimit());
 		Assert.Equal(Game.instance.codex.buildings.Count, GameUI.instance.constructionPanelUI.buildingIds.Count);
+		CoreManager.instance.PlayRandomGame(new MapGenerationSettings { seed = 3 }, null, false, new List<string> { "Local_alpha" });
+		Assert.Equal(5, monumentLimit());
 
 		PlayFrontier(CurrentFrontier, 36000);
 		Info().ClickOpenFrontierLeaderboard();
