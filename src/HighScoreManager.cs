@@ -8,7 +8,8 @@ using Newtonsoft.Json;
 using UnityEngine;
 
 /// <summary>
-/// The leaderboards on the game's server, one per map or frontier: scores are times, lowest first.
+/// The leaderboards on the game's server, one per map or frontier: scores are times (in score mode
+/// int.MaxValue less the score, see Game.GetRankedResult), lowest first.
 /// </summary>
 public class HighScoreManager : BaseMonoBehaviour
 {
