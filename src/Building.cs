@@ -149,11 +149,11 @@ public class Building : Structure, ISerialisable
 	{
 		if (ppMainBaseLayerRef != null)
 		{
-			FloorTileLayer layer = Game.instance.floorData.GetFloorTile(ppMainBaseLayerRef.coord).layers[ppMainBaseLayerRef.layerIndex];
-			occupierData.mainBaseLayer = layer;
-			occupierData.additionalBaseLayers.Add(layer);
-			layer.occupier = this;
+			Game.instance.AddEntityOnLayer(this, Game.instance.floorData.GetFloorTile(ppMainBaseLayerRef.coord).layers[ppMainBaseLayerRef.layerIndex]);
 		}
-		Game.instance.AddEntity(this);
+		else
+		{
+			Game.instance.AddEntity(this);
+		}
 	}
 }

@@ -221,9 +221,7 @@ public class CoreManager : BaseMonoBehaviour
 		for (int i = 0; i < scenarioPlayers.Count; i++)
 		{
 			var headquarters = new Headquarters();
-			headquarters.occupierData.mainBaseLayer = game.floorData.GetFloorTile(scenarioPlayers[i].startCoord).layers[0];
-			headquarters.occupierData.mainBaseLayer.occupier = headquarters;
-			game.AddEntity(headquarters);
+			game.AddEntityOnLayer(headquarters, game.floorData.GetFloorTile(scenarioPlayers[i].startCoord).layers[0]);
 			game.playerManager.players[i].headquarters = headquarters;
 			game.playerManager.players[i].buildings.Add(headquarters);
 		}

@@ -17,8 +17,8 @@ public partial class Game
 
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
-	/// Puts a map's entity on its layer (a fish among the layer's environment occupiers, anything
-	/// else as its occupier) and in the game.
+	/// Puts an entity on its layer (a fish among the layer's environment occupiers, anything else as
+	/// its occupier) and in the game.
 	/// </summary>
 	public void AddEntityOnLayer(Entity entity, FloorTileLayer layer)
 	{
