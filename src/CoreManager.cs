@@ -196,7 +196,8 @@ public class CoreManager : BaseMonoBehaviour
 	/// A game of the scenario at the difficulty, on its own map, with its players (those of its teams
 	/// when it has teams; each with a headquarters at its start, holding its island), its victory
 	/// conditions for that difficulty and its medal times; a challenge scenario plays as the
-	/// challenge, and a tutorial one starts its first segment. A test game of a user scenario is
+	/// challenge, and a tutorial one starts its first segment. A Workshop map plays with its installed
+	/// children as the game's mods, by their codex. A test game of a user scenario is
 	/// played by its sandbox rules, in force before the game's panels open.
 	/// </summary>
 	public void PlayScenario(ScenarioGame scenarioGame, ScenarioDifficulty difficulty, bool isMultiplayer, string rootDirectory, ulong publishedFileId, SandboxGameSettings testSettings = null)
@@ -212,6 +213,11 @@ public class CoreManager : BaseMonoBehaviour
 		game.scenarioData = scenarioGame.scenarioData;
 		game.scenarioData.difficulty = difficulty;
 		game.publishedFileId = publishedFileId;
+		if (ResourceSingleton<WorkshopManager>.Instance.TryGetChildren(publishedFileId, out List<ulong> childrenFileIds))
+		{
+			game.activeModIds = childrenFileIds.Select(id => ModEntry.GetScenarioDataUniqueId(id.ToString(), ModEntry.Type.Workshop)).Where(id => ResourceSingleton<ModManager>.Instance.GetMod(id) != null).ToList();
+			game.GenerateLatestCodex(false);
+		}
 		game.victoryData.victoryConditions.AddRange(scenarioGame.scenarioData.GetVictoryConditions(difficulty));
 		game.victoryData.victoryMedalTimeBoundariesDict = scenarioGame.scenarioData.victoryMedalTimeBoundariesDict;
 		game.isChallengeEnabled = scenarioGame.type == ScenarioGame.Type.Challenge;

@@ -103,6 +103,29 @@ public class EntityInfoPanel2UI : CorePanelUI
 	}
 
 	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// Starts editing the boat's route from its stops, the stop rows offering move and remove; ending
+	/// it gives the boat the edited stops and shows them.
+	/// </summary>
+	public void ClickModifyRoute(bool isOn)
+	{
+		TransportBoat boat = (TransportBoat)entity;
+		if (isOn)
+		{
+			boat.modifyingVehicleStops = new List<VehicleStop>(boat.vehicleStops);
+		}
+		foreach (EntityTransportVehicleStopsRowUI row in vehicleStopsRowHolder.GetComponentsInChildren<EntityTransportVehicleStopsRowUI>())
+		{
+			row.SetModifying(isOn);
+		}
+		if (!isOn)
+		{
+			boat.vehicleStops = new List<VehicleStop>(boat.modifyingVehicleStops);
+			Open(boat);
+		}
+	}
+
+	//---------------------------------------------------------------------------------------------------
 	public void SetCloseable(bool isCloseable)
 	{
 		closeBtn.gameObject.SetActive(isCloseable);

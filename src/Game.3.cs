@@ -27,7 +27,8 @@ public partial class Game
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
 	/// The local player's game is complete: a frontier keeps its result in the profile when it is the
-	/// best, and the score is submitted (the submitting window then opens the results).
+	/// best, a won challenge registers each tier it was won within the time of, and the score is
+	/// submitted (the submitting window then opens the results).
 	/// </summary>
 	public void RegisterGameComplete(Player player)
 	{
@@ -38,6 +39,13 @@ public partial class Game
 		if (!string.IsNullOrEmpty(activeFrontierId))
 		{
 			ProjectRomeUser.me.RegisterBestFrontierTime(activeFrontierId.ToFrontierRankingsId(), GetRankedResult(player));
+		}
+		if (isChallengeEnabled && player.gameCompleteData.hasWon)
+		{
+			foreach (AchievementID achievementId in ChallengeData.challengeAchievementDict[ChallengeData.scenarioChallengeDict[scenarioData.scenarioId]])
+			{
+				if (player.gameCompleteData.gameCompleteTick <= AchievementTimeLimits.timeLimitDict[achievementId]) ProjectRomeUser.me.RegisterAchievement(achievementId, -1);
+			}
 		}
 		MiroRix.UI.WindowManager.instance.OpenWindow<SubmittingHighScoreWindow>();
 	}

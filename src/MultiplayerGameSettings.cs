@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Newtonsoft.Json;
 
 /// <summary>
 /// A multiplayer game as the host sets it up: the map, the players (in teams or in one list), the
@@ -41,7 +42,7 @@ public class MultiplayerGameSettings : ISerialisable
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
 	/// The build's version comes first: the victory conditions are read by the version that wrote
-	/// them, as a save's are.
+	/// them, as a save's are. A random map's settings go as their JSON.
 	/// </summary>
 	public int Serialise(byte[] buffer, int offset)
 	{
@@ -59,6 +60,7 @@ public class MultiplayerGameSettings : ISerialisable
 		offset = DataEncoder.Encode(modIds, buffer, offset);
 		offset = DataEncoder.EncodeList(playerSpecs, buffer, offset);
 		offset = DataEncoder.EncodeList(teamSpecs, buffer, offset);
+		offset = DataEncoder.Encode(JsonConvert.SerializeObject(mapGenerationSettings, ScenarioGame.jsonSettings), buffer, offset);
 		offset = DataEncoder.Encode(victoryConditionGroups.Count, buffer, offset);
 		foreach (ScenarioVictoryConditionGroup group in victoryConditionGroups)
 		{
@@ -85,6 +87,8 @@ public class MultiplayerGameSettings : ISerialisable
 		int count;
 		offset = DataEncoder.DecodeList(out playerSpecs, buffer, offset);
 		offset = DataEncoder.DecodeList(out teamSpecs, buffer, offset);
+		offset = DataEncoder.Decode(out string mapGenerationJson, buffer, offset);
+		mapGenerationSettings = JsonConvert.DeserializeObject<MapGenerationSettings>(mapGenerationJson, ScenarioGame.jsonSettings);
 		offset = DataEncoder.Decode(out count, buffer, offset);
 		victoryConditionGroups = new List<ScenarioVictoryConditionGroup>();
 		for (int i = 0; i < count; i++)

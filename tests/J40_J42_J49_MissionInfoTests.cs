@@ -180,6 +180,7 @@ public class J40_J42_J49_MissionInfoTests
 		TestScene.PlayGame();
 		Game.instance.victoryData.victoryConditions.Clear();
 		InfoPanelUI panel = Info();
+		Assert.False(panel.modReloadCodexGrp.activeSelf);
 		ResourceSingleton<DevTools>.Instance.Toggle(true);
 		Assert.True(panel.modShowDetailTextureGrp.activeSelf);
 		ResourceSingleton<DevTools>.Instance.Toggle(false);
@@ -282,15 +283,19 @@ public class J40_J42_J49_MissionInfoTests
 	public void J49_ChallengePanel_NameTaskAndTiers()
 	{
 		PlayChallenge();
-		ProjectRomeUser.me.achievements.Add(AchievementID.CHALLENGE_0_EXPERT);
+		// The clipper built past the legendary time, within the champion's.
+		Game.instance.gameTick = 200000;
+		Player.me.boats.Add(new TransportBoat { typeId = BoatID.Clipper });
+		Game.instance.victoryData.RecheckVictoryConditions(Player.me);
 		ChallengePanelUI panel = GameUI.instance.challengePanelUI;
 		Assert.True(panel.gameObject.activeSelf);
 		panel.Activate();
 		Assert.Equal(("The Clipper Race", "Build a clipper as fast as you can."), (panel.headerLbl.text, panel.descriptionLbl.text));
 		Assert.Equal(new[] { "Expert", "Champion", "Legendary" }, panel.rowUIs.Select(row => row.levelLbl.text));
 		Assert.Equal(new[] { "2h 00m 00s", "1h 00m 00s", "0h 30m 00s" }, panel.rowUIs.Select(row => row.timeLbl.text));
-		Assert.Equal(new[] { true, false, false }, panel.rowUIs.Select(row => row.achievedGrp.activeSelf));
-		ProjectRomeUser.me.achievements.Remove(AchievementID.CHALLENGE_0_EXPERT);
+		Assert.Equal(new[] { true, true, false }, panel.rowUIs.Select(row => row.achievedGrp.activeSelf));
+		ProjectRomeUser.me.achievements.Clear();
+		ProjectRomeUser.me.Save();
 
 		TestScene.PlayGame();
 		Assert.False(GameUI.instance.challengePanelUI.gameObject.activeSelf || Game.instance.isChallengeEnabled);

@@ -87,8 +87,8 @@ public class J43_J46_EntityPanelsTests
 		Assert.True(row.selectBtn.gameObject.activeSelf);
 		row.ClickSelect();
 		Assert.Same(row, sidePanel.selectedRowUI);
+		Assert.Same(contract, terminal.tradeTerminalData.engagedMarketContractDict[ItemID.IRON]);
 
-		terminal.tradeTerminalData.engagedMarketContractDict[ItemID.IRON] = contract;
 		TestScene.Click(2, 4);
 		Assert.False(Row().selectBtn.gameObject.activeSelf);
 	}
@@ -148,7 +148,6 @@ public class J43_J46_EntityPanelsTests
 		var connection = new TransportConnection { type = TransportConnection.Type.SEA, uid = 7, start = harbour, end = harbour, cost = 4500 };
 		stop.outgoingTransportConnections.Add(connection);
 		boat.vehicleStops.AddRange(stops);
-		boat.modifyingVehicleStops.AddRange(stops);
 		boat.currentVehicleStop = stop;
 		harbour.portData.queuedBoats.AddRange(new[] { new TransportBoat(), boat });
 		PlaceAndClick(boat, 2, 6);
@@ -167,14 +166,13 @@ public class J43_J46_EntityPanelsTests
 		row.Refresh();
 		Assert.Equal(("1 minute 15 seconds", "Docked: unloading 1, loading 0"), (row.journeyTimeLbl.text, row.stopStatusLbl.text));
 
-		row.SetModifying(true);
+		Panel.ClickModifyRoute(true);
 		Assert.Equal((false, true, true, false), (row.moveUpBtn.gameObject.activeSelf, row.moveDownBtn.gameObject.activeSelf, row.removeBtn.gameObject.activeSelf, row.journeyTimeGrp.activeSelf));
 		row.ClickMoveUp();
 		Assert.Equal(stops, boat.modifyingVehicleStops);
 		row.ClickMoveDown();
 		Assert.Equal(new[] { 2, 1, 3 }, boat.modifyingVehicleStops.Select(s => s.uid));
-		row.ClickRemove();
-		Assert.Equal(new[] { 2, 3 }, boat.modifyingVehicleStops.Select(s => s.uid));
+		stopRows[2].ClickRemove();
 
 		var tooltip = GameUI.instance.uiTooltip2UI;
 		Assert.True(row.defaultAllItemsGrp.activeSelf);
@@ -203,5 +201,11 @@ public class J43_J46_EntityPanelsTests
 
 		var connectionRow = Panel.connectionsRowHolder.GetComponentsInChildren<EntityTransportConnectionsRowUI>().Single();
 		Assert.Equal("SEA 7: 0 -> 0", connectionRow.nameLabel.text);
+
+		// Ending the edit gives the boat its new route, shown without the edit buttons.
+		Panel.ClickModifyRoute(false);
+		Assert.Equal(new[] { 2, 1 }, boat.vehicleStops.Select(s => s.uid));
+		stopRows = Panel.vehicleStopsRowHolder.GetComponentsInChildren<EntityTransportVehicleStopsRowUI>();
+		Assert.Equal((2, false), (stopRows.Length, stopRows.Any(r => r.moveGrp.activeSelf || r.removeBtn.gameObject.activeSelf)));
 	}
 }

@@ -213,7 +213,10 @@ public class J91_J96_MapBrowserTests
 		map.Tags.Add("Peaceful");
 		map.Children.Add(941);
 		SteamUGC.SaveItem(map);
-		WorkshopFixture.Item(941, "Island Pack", "Mod");
+		SteamUGC.Item pack = WorkshopFixture.Item(941, "Island Pack", "Mod");
+		string packFolder = Path.Combine(TestScene.DataPath, "upload", "941");
+		File.WriteAllText(Path.Combine(packFolder, ModEntry.CODEX_FILE), "{\"playerInfo\":{\"buildingProductionRecordsPerDay\":7}}");
+		SteamUGC.SaveItem(pack, packFolder);
 		SteamUGC.Item future = WorkshopFixture.Item(942, "Far Future", "Map", content: Scenario("Far Future", 999999));
 		future.Tags.Add("Peaceful");
 		SteamUGC.SaveItem(future);
@@ -240,6 +243,7 @@ public class J91_J96_MapBrowserTests
 		Assert.True(CoreManager.instance.IsInGame());
 		Assert.Equal((940ul, ScenarioDifficulty.CASUAL), (Game.instance.publishedFileId, Game.instance.scenarioData.difficulty));
 		Assert.Contains(AchievementID.PLAY_A_WORKSHOP_MAP, ProjectRomeUser.me.achievements);
+		Assert.Equal(("Workshop_941", 7), (Game.instance.activeModIds.Single(), Game.instance.codex.playerInfo.buildingProductionRecordsPerDay));
 	}
 
 	[Fact]

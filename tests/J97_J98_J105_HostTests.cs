@@ -93,6 +93,10 @@ public class J97_J98_J105_HostTests
 		window = WindowManager.instance.OpenWindow<HostMultiplayerMenuWindow>(new HostMultiplayerMenuWindow.Params { isPrivate = false });
 		window.ClickHostCustomGame();
 		Assert.IsType<HostMultiplayerWindow>(WindowManager.instance.currentWindow);
+
+		// The room's match: the room's map and a player per slot.
+		CoreManager.instance.PlayMultiplayerGame(roomSettings);
+		Assert.Equal((4, 32, 32), (Game.instance.playerManager.players.Count, Game.instance.mapGenerationSettings.GetSize(), Game.instance.floorData.width));
 	}
 
 	[Fact]
