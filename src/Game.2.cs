@@ -316,7 +316,7 @@ public partial class Game
 				offset = DataEncoder.Decode(out floraId, buffer, offset);
 				offset = DataEncoder.Decode(out state, buffer, offset);
 				offset = DataEncoder.Decode(out growthProgress, buffer, offset);
-				Flora flora = floraId == FloraID.Tree ? new Tree { growthProgress = growthProgress } : new Flora { typeId = floraId };
+				Flora flora = floraId == FloraID.Tree ? new Tree { growthProgress = growthProgress } : floraId == FloraID.Crashed_Colony_Ship ? new CrashedColonyShip { typeId = floraId } : new Flora { typeId = floraId };
 				flora.state = (Environment.State)state;
 				entity = flora;
 			}
@@ -605,14 +605,14 @@ public partial class Game
 
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
-	/// Groups the water contents into shoals: fish of one kind next to each other, side or corner,
-	/// share a group.
+	/// Groups the rock fish and lobsters into shoals: fish of one kind next to each other, side or
+	/// corner, share a group. Other kinds stay single spots.
 	/// </summary>
 	public void OnProcessWaterContentGroups()
 	{
 		waterContentGroups.Clear();
 		waterContentGroupDict.Clear();
-		foreach (List<WaterContent> members in GroupTouching(waterContents, (a, b) => a.typeId == b.typeId))
+		foreach (List<WaterContent> members in GroupTouching(waterContents.FindAll(fish => fish.typeId == WaterContentID.ROCK_FISH || fish.typeId == WaterContentID.LOBSTER), (a, b) => a.typeId == b.typeId))
 		{
 			var group = new WaterContentGroup { id = waterContentGroups.Count, waterContentTypeId = members[0].typeId, waterContents = members };
 			members.ForEach(waterContent => waterContent.groupId = group.id);

@@ -487,8 +487,8 @@ public partial class Player
 
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
-	/// The colony's productivity is the average of its producing buildings'; it is added to the
-	/// history and to the whole game's average.
+	/// The colony's productivity is the average of its producing buildings'; the first of each game
+	/// day is added to the history, and each to the whole game's average.
 	/// </summary>
 	void CalculateGlobalProductivity()
 	{
@@ -503,7 +503,10 @@ public partial class Player
 			}
 		}
 		globalProductivity = count > 0 ? total / count : 0f;
-		globalProductivityHistory.Add(globalProductivity);
+		if ((int)Game.instance.gameTick.ToGameDays() > (int)lastGlobalProductivityCheckTick.ToGameDays())
+		{
+			globalProductivityHistory.Add(globalProductivity);
+		}
 		wholeGameGlobalProductivityValue += globalProductivity;
 		wholeGameGlobalProductivityCount++;
 		lastGlobalProductivityCheckTick = Game.instance.gameTick;

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// A player's cash, and its income: each record adds the income since the last to the day history,
-/// and each week of records to the year history.
+/// A player's cash, and its income: the first record of each game day adds the income since the
+/// last day to the day history, and each week of days to the year history.
 /// </summary>
 public class PlayerCashMoneyData
 {
@@ -15,6 +15,7 @@ public class PlayerCashMoneyData
 	float incomeSinceLastRecord;
 	float incomeThisWeek;
 	int daysThisWeek;
+	int lastRecordDay;
 	/// <summary>
 	/// The amount at each periodic record, oldest first.
 	/// </summary>
@@ -40,6 +41,12 @@ public class PlayerCashMoneyData
 	public void RecordAmount()
 	{
 		amountRecords.Add(amount);
+		int day = (int)Game.instance.gameTick.ToGameDays();
+		if (day == lastRecordDay)
+		{
+			return;
+		}
+		lastRecordDay = day;
 		Record(incomeRateDayHistories, incomeSinceLastRecord, DAY_HISTORY_LENGTH);
 		incomeThisWeek += incomeSinceLastRecord;
 		incomeSinceLastRecord = 0f;

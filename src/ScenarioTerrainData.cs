@@ -4,7 +4,8 @@ using System.Text;
 
 /// <summary>
 /// A map as rows of tiles, one character a tile: land, water, a tree or other flora, a stone
-/// deposit, fish (the digit of its kind's number in WaterContentID); and its sculpted heights.
+/// deposit, fish (the digit of its kind's number in WaterContentID); its sculpted heights, and its
+/// floras' scales and colours.
 /// </summary>
 public class ScenarioTerrainData
 {
@@ -35,6 +36,12 @@ public class ScenarioTerrainData
 	/// Each tile's corner heights (TL, TR, BL, BR), row by row; a map without them is flat.
 	/// </summary>
 	public List<int[]> cornerHeights = new List<int[]>();
+	/// <summary>
+	/// Each flora's scale and colour, in the order the rows hold the floras; a map without them
+	/// keeps its floras at scale 1.
+	/// </summary>
+	public List<float> floraScales = new List<float>();
+	public List<UnityEngine.Color> floraColours = new List<UnityEngine.Color>();
 
 	/// <summary>
 	/// Builds the game's floor from the map, at its heights (the heights a sculpt reset returns to),
@@ -44,6 +51,7 @@ public class ScenarioTerrainData
 	public void CreateFloor(Game game)
 	{
 		game.floorData = new FloorData { width = width, height = height, tiles = new FloorTile[width * height] };
+		int floraIndex = 0;
 		for (int y = 0; y < height; y++)
 		{
 			for (int x = 0; x < width; x++)
@@ -61,10 +69,16 @@ public class ScenarioTerrainData
 				tile.layers.Add(layer);
 				game.floorData.tiles[y * width + x] = tile;
 				Entity entity = c == TREE ? new Tree { state = Environment.State.GROWN }
+					: c == 'C' ? new CrashedColonyShip { typeId = FloraID.Crashed_Colony_Ship }
 					: FLORAS.ContainsKey(c) ? new Flora { typeId = FLORAS[c] }
 					: c == STONE ? new NaturalResource { typeId = NaturalResourceID.STONE, amount = STONE_AMOUNT }
 					: isFish ? (Entity)new WaterContent { typeId = (WaterContentID)(c - FISH) }
 					: null;
+				if (entity is Flora flora && floraIndex < floraScales.Count)
+				{
+					flora.scale = floraScales[floraIndex];
+					flora.colour = floraColours[floraIndex++];
+				}
 				if (entity != null)
 				{
 					game.AddEntityOnLayer(entity, layer);
@@ -89,6 +103,11 @@ public class ScenarioTerrainData
 			{
 				FloorTileLayer layer = floorData.tiles[y * floorData.width + x].layers[0];
 				terrain.cornerHeights.Add(layer.heights.Take(4).ToArray());
+				if (layer.occupier is Flora mapFlora)
+				{
+					terrain.floraScales.Add(mapFlora.scale);
+					terrain.floraColours.Add(mapFlora.colour);
+				}
 				row.Append(layer.type == FloorTileLayer.Type.WATER
 					? (layer.environmentOccupiers.Count > 0 ? (char)(FISH + (int)((WaterContent)layer.environmentOccupiers[0]).typeId) : WATER)
 					: layer.occupier is Flora flora ? FLORAS.First(pair => pair.Value == flora.typeId).Key : layer.occupier is NaturalResource ? STONE : LAND);

@@ -95,6 +95,7 @@ public class J13_J23_GameModelTests
 		ScenarioGame scenario = ResourceSingleton<ScenarioManager>.Instance.GetCoreScenario(ScenarioID.SCENARIO_B);
 		scenario.scenarioData.teams.AddRange(scenario.scenarioData.players.Select(player => new ScenarioTeam { players = { player } }));
 		scenario.scenarioData.players.Clear();
+		scenario.terrainData.rows[4] = "~.....C.S.~~";
 		CoreManager.instance.PlayScenario(scenario, ScenarioDifficulty.NORMAL, false, null, 0);
 		Player me = Player.me;
 		Player rival = Game.instance.playerManager.players[1];
@@ -165,20 +166,16 @@ public class J13_J23_GameModelTests
 		me.traderData.traderReputation = (TraderReputation)3;
 		Assert.True(reputation.HasMet(me));
 
-		var ship = new CrashedColonyShip { typeId = FloraID.Crashed_Colony_Ship };
-		Game.instance.AddEntity(ship);
+		// The map's crashed ship stands on the land the colony holds from its start.
 		var recover = new ScenarioVictoryRecoverCrashedColonyShipInfo();
-		Assert.False(recover.HasMet(me));
-		ship.OnRecovered(me);
+		Assert.False(recover.HasMet(rival));
 		Assert.True(recover.HasMet(me));
-		Assert.Same(ship, recover.GetFinalEntity(me));
+		Assert.Equal(new FloorIntVector2(6, 4), recover.GetFinalEntity(me).occupierData.mainBaseLayer.coord);
 
 		var hold = new ScenarioVictoryHoldEntityInTerritoryInfo { entityType = EntityInfo.Type.FLORA, entityTypeId = (int)FloraID.Crashed_Colony_Ship, amount = 1 };
-		Layer(new FloorTile(), FloorTileLayer.Type.LAND, ship);
-		Assert.False(hold.HasMet(me));
-		ship.occupierData.mainBaseLayer.parentTile.owner = me;
+		Assert.False(hold.HasMet(rival));
 		Assert.True(hold.HasMet(me));
-		Assert.Same(ship, hold.GetFinalEntity(me));
+		Assert.Same(recover.GetFinalEntity(me), hold.GetFinalEntity(me));
 
 		var contracts = new ScenarioVictoryFulfilMarketContractsInfo { itemStacks = { new ItemStack(ItemID.IRON, 10) } };
 		Assert.False(contracts.HasMet(me));
@@ -257,7 +254,7 @@ public class J13_J23_GameModelTests
 		Run(Player.Action.Recheck_Item_Exports);
 		Assert.False(worker.isSleeping);
 		Run(Player.Action.Calculate_Global_Productivity);
-		Assert.Equal(new[] { 0.5f }, me.globalProductivityHistory);
+		Assert.Equal(0.5f, me.globalProductivity);
 		Run(Player.Action.Process_Cash_Money_Records);
 		Assert.Equal(new[] { 75f }, me.cashMoneyData.amountRecords);
 		workshop.flagCount = 0;
@@ -284,11 +281,10 @@ public class J13_J23_GameModelTests
 		}
 		Ticks(1799);
 		Assert.Empty(me.cashMoneyData.amountRecords);
-		Assert.Equal(5, me.globalProductivityHistory.Count);
+		Assert.Empty(me.globalProductivityHistory);
 		Assert.NotEmpty(me.currentAdviceItems);
 		Ticks(1);
 		Assert.Single(me.cashMoneyData.amountRecords);
-		Assert.Equal(6, me.globalProductivityHistory.Count);
 		Ticks(1799);
 		Assert.Empty(me.itemQuantityDayHistoryDict[ItemID.STONE]);
 		Ticks(1);

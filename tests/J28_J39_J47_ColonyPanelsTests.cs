@@ -68,19 +68,18 @@ public class J28_J39_J47_ColonyPanelsTests
 	public void J29_Productivity_LabelFillAndGraph()
 	{
 		Player me = TestScene.PlayGame();
-		me.globalProductivity = 0.62f;
-		me.globalProductivityHistory.AddRange(Enumerable.Range(1, 10).Select(i => i / 10f));
+		me.buildings.Add(new Building { productionData = new BuildingProductionData { productivity = 0.62f } });
+		for (int tick = 0; tick < 3 * 3600; tick++) Game.instance.ProcessTick();
 		var panel = GameUI.instance.colonyStatsPanelUI;
 		panel.Activate();
 		var productivity = panel.productivityUI;
 		Assert.Equal("62", productivity.currentProductivityLbl.text);
 		Assert.Equal(0.62f, productivity.productivityCircleFillImg1.fillAmount, 3);
-		Assert.Equal(new[] { 0.4f, 0.5f, 0.6f, 0.7f, 0.8f, 0.9f, 1f }, Points(productivity.graph));
+		Assert.Equal(new[] { 0f, 0f, 0f, 0f, 0.62f, 0.62f, 0.62f }, Points(productivity.graph));
 		productivity.lastMonthTgl.isOn = true;
 		float[] month = Points(productivity.graph);
 		Assert.Equal(30, month.Length);
-		Assert.Equal(new float[20], month.Take(20));
-		Assert.Equal(1f, month.Last());
+		Assert.Equal(new float[27], month.Take(27));
 	}
 
 	[Fact]
@@ -128,7 +127,7 @@ public class J28_J39_J47_ColonyPanelsTests
 		for (int day = 0; day < 14; day++)
 		{
 			me.cashMoneyData.AddAmount(day % 2 == 0 ? 30f : -12f);
-			for (int tick = 0; tick < 1800; tick++) Game.instance.ProcessTick();
+			for (int tick = 0; tick < 3600; tick++) Game.instance.ProcessTick();
 		}
 		var panel = GameUI.instance.colonyStatsPanelUI;
 		panel.Activate();
@@ -192,13 +191,13 @@ public class J28_J39_J47_ColonyPanelsTests
 		var panel = GameUI.instance.ageOverviewPanelUI;
 		panel.Activate();
 		panel.ToggleMedievalAge(true);
-		Assert.Equal("LEVEL_2", panel.ageTitleLbl.text);
+		Assert.Equal("Medieval Age", panel.ageTitleLbl.text);
 		var rows = ActiveRows<AgeOverviewBuildingsRowUI>(panel.rowHolder);
 		Assert.Equal(new[] { "Harbour", "Blast Furnace", "Small Monument" }, rows.Select(r => r.titleLbl.text));
-		Assert.Equal("LEVEL_1", GameUI.instance.ageUI.currentAgeLbl.text);
+		Assert.Equal("Stone Age", GameUI.instance.ageUI.currentAgeLbl.text);
 		me.ageBuildingCountDict[Age.LEVEL_2][BuildingID.Harbour] = 1;
 		GameUI.instance.ageUI.Refresh();
-		Assert.Equal("LEVEL_2", GameUI.instance.ageUI.currentAgeLbl.text);
+		Assert.Equal("Medieval Age", GameUI.instance.ageUI.currentAgeLbl.text);
 	}
 
 	[Fact]

@@ -131,11 +131,12 @@ public class J40_J42_J49_MissionInfoTests
 		Assert.Equal(new[] { "editorTest" }, Shown(panel));
 		Assert.Equal("First Landing", panel.mapEditorTestNameLbl.text);
 
-		// A multiplayer game of a core scenario.
-		CoreManager.instance.PlayScenario(CoreScenario(), ScenarioDifficulty.NORMAL, true, null, 0);
+		// A multiplayer game of a core scenario, with its medal times.
+		CoreManager.instance.PlayScenario(ResourceSingleton<ScenarioManager>.Instance.GetCoreScenario(ScenarioID.SCENARIO_L), ScenarioDifficulty.NORMAL, true, null, 0);
 		panel = Info();
 		Assert.Equal(new[] { "multiplayer" }, Shown(panel));
-		Assert.Equal("First Landing", panel.multiplayerScenarioNameLbl.text);
+		Assert.Equal("Twin Shores", panel.multiplayerScenarioNameLbl.text);
+		Assert.Equal((true, "1h 00m 00s"), (panel.goldMedalTimeRowUI.gameObject.activeSelf, panel.goldMedalTimeRowUI.timeLbl.text));
 	}
 
 	[Fact]

@@ -104,6 +104,13 @@ public class J52_J62_J74_MapEditorTests
 		ClickTile(0, 0);
 		Assert.Equal("Nothing selected", panel.selectedLbl.text);
 		Assert.False(panel.scaleGrp.activeSelf);
+
+		// The map keeps the scale: in the test game and in the editor opened again from it.
+		float Scale() => ((Flora)Game.instance.floorData.GetFloorTile(new FloorIntVector2(4, 1)).layers[0].occupier).scale;
+		TestPlay();
+		Assert.Equal(1.1f, Scale());
+		GameUI.instance.infoPanelUI.ClickReturnToMapEditor();
+		Assert.Equal(1.1f, Scale());
 	}
 
 	[Fact]
@@ -182,7 +189,8 @@ public class J52_J62_J74_MapEditorTests
 
 		Assert.Equal(("7", "10000"), (panel.limitCurrentValueLbl.text, panel.limitTotalValueLbl.text));
 		ClickTile(3, 1);
-		Assert.Equal(FloraID.Boulder, Assert.IsType<Flora>(Game.instance.floorData.GetFloorTile(new FloorIntVector2(3, 1)).layers[0].occupier).typeId);
+		var boulder = Assert.IsType<Flora>(Game.instance.floorData.GetFloorTile(new FloorIntVector2(3, 1)).layers[0].occupier);
+		Assert.Equal((FloraID.Boulder, new Color(0.3f, 0.3f, 0.3f)), (boulder.typeId, boulder.colour));
 		Assert.Equal("8", panel.limitCurrentValueLbl.text);
 		Assert.False(panel.limitBlockedGrp.activeSelf);
 		Shown<MapEditorFloraPaletteItemUI>(panel.decorativeItemHolder)[1].OnToggle(true);
@@ -200,7 +208,8 @@ public class J52_J62_J74_MapEditorTests
 		// The painted boulder and flowers are in the saved map and in the test game.
 		Assert.Equal("~~*BTT.*~~~~", TestPlay().terrainData.rows[1]);
 		Assert.Equal(FloraID.Flower, Assert.IsType<Flora>(Game.instance.floorData.GetFloorTile(new FloorIntVector2(7, 1)).layers[0].occupier).typeId);
-		Assert.Equal(FloraID.Boulder, Assert.IsType<Flora>(Game.instance.floorData.GetFloorTile(new FloorIntVector2(3, 1)).layers[0].occupier).typeId);
+		var tested = Assert.IsType<Flora>(Game.instance.floorData.GetFloorTile(new FloorIntVector2(3, 1)).layers[0].occupier);
+		Assert.Equal((FloraID.Boulder, boulder.scale, boulder.colour), (tested.typeId, tested.scale, tested.colour));
 	}
 
 	[Fact]

@@ -118,6 +118,7 @@ public class J63_J68_MapOverviewTests
 		Assert.Equal(new[] { "Rock Fish", "Deep-Sea Lobster", "Deep-Sea Rock Fish" }, rows.Select(row => row.titleLbl.text));
 		Assert.Equal(new[] { "1", "0", "0" }, rows.Select(row => row.infiniteAmountLbl.text));
 		Assert.True(tab.unrevealedWaterContentSpotsRowUI.gameObject.activeSelf);
+		Assert.Equal("2", tab.unrevealedWaterContentSpotsRowUI.infiniteAmountLbl.text);
 		MapOverviewWaterContentIndicatorUI[] Known() => Shown<MapOverviewWaterContentIndicatorUI>(tab.indicatorHolderTfm);
 		// Unseen: the other rock fish spot and the deep-sea spot, one marker a group.
 		Assert.Equal(2, Shown<MapOverviewUnknownWaterContentIndicatorUI>(tab.indicatorHolderTfm).Length);
