@@ -562,7 +562,10 @@ public partial class Player : ISerialisable
             currentAdviceItemsDict[adviceType] = advice;
             currentAdviceItems.Add(advice);
 
-            GameEventAggregator.Emit("meAdviceChanged");
+            if (IsMe())
+            {
+                GameEventAggregator.Emit("meAdviceChanged");
+            }
         }
     }
 
@@ -587,7 +590,10 @@ public partial class Player : ISerialisable
                 completedAdviceHash.Add(adviceType);
             }
 
-            GameEventAggregator.Emit("meAdviceChanged");
+            if (IsMe())
+            {
+                GameEventAggregator.Emit("meAdviceChanged");
+            }
         }
     }
 

@@ -204,6 +204,15 @@ public class J13_J23_GameModelTests
 			for (int i = 0; i < count; i++) me.ProcessAction(check);
 		}) >= 1);
 		Assert.DoesNotContain(me.currentAdviceItems, item => item.type == AdviceType.TREE_COUNT);
+
+		// A computer player's hints are its own: no "me" event.
+		Player computer = TestScene.NewPlayer(1, "Computer");
+		Assert.Equal(0, CountEmits("meAdviceChanged", () =>
+		{
+			computer.ProcessAction(check);
+			computer.ProcessAction(check);
+		}));
+		Assert.Single(computer.currentAdviceItems);
 	}
 
 	[Fact]
