@@ -1,7 +1,7 @@
 /// <summary>
 /// Holds the in-game panels, one field each as the scene wires them; they start hidden. The game
 /// UI shows while a game runs: InitGame and UnInitGame pass on to every panel as a game starts and
-/// ends.
+/// ends; a panel still open closes as its game ends.
 /// </summary>
 public class GameUI : BaseMonoBehaviour
 {
@@ -91,6 +91,10 @@ public class GameUI : BaseMonoBehaviour
 	{
 		foreach (var panel in Panels)
 		{
+			if (panel.gameObject.activeSelf)
+			{
+				panel.Close();
+			}
 			panel.UnInitGame();
 		}
 		tooltip2UI.UnInitGame();

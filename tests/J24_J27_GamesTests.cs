@@ -210,6 +210,8 @@ public class J24_J27_GamesTests
 		int heard = 0;
 		var listener = new GameObject("listener").AddComponent<Listener>();
 		listener.Listen("meTreeCountChanged", () => heard++);
+		GameUI.instance.colonyStatsPanelUI.Activate();
+		GameUI.instance.mapOverviewPanelUI.Activate();
 
 		CoreManager.instance.LeaveGame();
 		GameEventAggregator.Emit("meTreeCountChanged");
@@ -219,5 +221,11 @@ public class J24_J27_GamesTests
 		Assert.False(GameUI.instance.gameObject.activeSelf);
 		Assert.False(CoreManager.instance.IsInGame());
 		Assert.IsType<MainMenuWindow>(WindowManager.instance.currentWindow);
+
+		// The panels open when the player left are closed in the next game.
+		PlayCoreScenario();
+		Assert.False(GameUI.instance.colonyStatsPanelUI.gameObject.activeSelf);
+		Assert.False(GameUI.instance.mapOverviewPanelUI.gameObject.activeSelf);
+		Assert.True(CameraManager.instance.cam.enabled);
 	}
 }
