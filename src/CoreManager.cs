@@ -196,8 +196,9 @@ public class CoreManager : BaseMonoBehaviour
 	/// A game of the scenario at the difficulty, on its own map, with its players (those of its teams
 	/// when it has teams; each with a headquarters at its start, holding its island), its victory
 	/// conditions for that difficulty and its medal times; a challenge scenario plays as the
-	/// challenge, and a tutorial one starts its first segment. A test game of a user scenario is
-	/// played by its sandbox rules, in force before the game's panels open.
+	/// challenge, and a tutorial one starts its first segment. A user scenario given sandbox rules
+	/// plays by them, in force before the game's panels open: a test when started from the editor,
+	/// else a sandbox game.
 	/// </summary>
 	public void PlayScenario(ScenarioGame scenarioGame, ScenarioDifficulty difficulty, bool isMultiplayer, string rootDirectory, ulong publishedFileId, SandboxGameSettings testSettings = null)
 	{
@@ -228,7 +229,7 @@ public class CoreManager : BaseMonoBehaviour
 		game.playerManager.players.FindAll(player => player.headquarters != null).ForEach(player => player.ClaimHomeLand());
 		if (testSettings != null)
 		{
-			game.isScenarioTest = true;
+			game.isScenarioTest = IsInScenarioEditor();
 			testSettings.Apply(game);
 		}
 		BeginGame(Mode.GAME);
@@ -286,8 +287,8 @@ public class CoreManager : BaseMonoBehaviour
 
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
-	/// Test-plays a user scenario by the sandbox rules; ReturnFromTestScenario goes back to editing
-	/// it.
+	/// Plays a user scenario by the sandbox rules: from the editor a test, which
+	/// ReturnFromTestScenario leaves for editing it again; from the main menu a sandbox game.
 	/// </summary>
 	public void PlayTestSandbox(string filename, ScenarioGame.Type type, ScenarioDifficulty difficulty, SandboxGameSettings settings)
 	{
@@ -408,6 +409,7 @@ public class CoreManager : BaseMonoBehaviour
 		if (IsInGame())
 		{
 			Game.instance.OnStart();
+			InputManager.instance.SwitchInputMode(InputManager.InputMode.SELECT);
 		}
 		GameUI.instance.InitGame();
 		if (IsInScenarioEditor())

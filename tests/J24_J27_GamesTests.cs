@@ -53,7 +53,7 @@ public class J24_J27_GamesTests
 
 		ResourceSingleton<ScenarioManager>.Instance.SaveUserScenario(CoreScenario(), "_last_tested");
 		CoreManager.instance.PlayTestSandbox("_last_tested", ScenarioGame.Type.User, ScenarioDifficulty.NORMAL, new SandboxGameSettings { marketSetting = GameSettingMarket.ON });
-		Assert.True(Game.instance.isScenarioTest && Game.instance.isMarketEnabled);
+		Assert.True(Game.instance.isSandbox && Game.instance.isMarketEnabled);
 		Assert.True(GameUI.instance.colonyStatsPanelUI.cashMoneyTgl.gameObject.activeSelf);
 		CoreManager.instance.ReturnFromTestScenario();
 		Assert.Equal(Game.Mode.EDITOR, Game.instance.mode);

@@ -124,9 +124,9 @@ public class J40_J42_J49_MissionInfoTests
 		Assert.Equal(new[] { "workshop" }, Shown(panel));
 		Assert.Equal(("Isle", "Ann"), (panel.workshopNameLbl.text, panel.workshopCreatorLbl.text));
 
-		// An editor test, played by sandbox rules: the map's title.
-		ResourceSingleton<ScenarioManager>.Instance.SaveUserScenario(CoreScenario(), "_info_test");
-		CoreManager.instance.PlayTestSandbox("_info_test", ScenarioGame.Type.User, ScenarioDifficulty.NORMAL, new SandboxGameSettings());
+		// A test from the map editor, played by sandbox rules: the map's title.
+		J52_J62_J74_MapEditorTests.Editor();
+		J52_J62_J74_MapEditorTests.TestPlay();
 		panel = Info();
 		Assert.Equal(new[] { "editorTest" }, Shown(panel));
 		Assert.Equal("First Landing", panel.mapEditorTestNameLbl.text);
@@ -228,8 +228,8 @@ public class J40_J42_J49_MissionInfoTests
 		panel.ClickOpenInWorkshop();
 		Assert.Equal("https://steamcommunity.com/sharedfiles/filedetails/?id=932", SteamFriends.lastWebPage);
 
-		ResourceSingleton<ScenarioManager>.Instance.SaveUserScenario(CoreScenario(), "_info_test");
-		CoreManager.instance.PlayTestSandbox("_info_test", ScenarioGame.Type.User, ScenarioDifficulty.NORMAL, new SandboxGameSettings());
+		J52_J62_J74_MapEditorTests.Editor();
+		J52_J62_J74_MapEditorTests.TestPlay();
 		Info().ClickReturnToMapEditor();
 		Assert.True(CoreManager.instance.IsInScenarioEditor());
 	}

@@ -36,7 +36,9 @@ public class J43_J46_EntityPanelsTests
 	[Fact]
 	public void J43_ProductionStats_DayWeekMonthGraphAndBar()
 	{
-		TestScene.PlayGame();
+		// A game tested from the map editor takes clicks at once.
+		J52_J62_J74_MapEditorTests.Editor();
+		J52_J62_J74_MapEditorTests.TestPlay();
 		var building = new Building { productionData = new BuildingProductionData() };
 		building.productionData.optimalItemProductionRateDayHistories[ItemID.IRON] = new Queue<float>(new[] { 0.5f, 1.5f });
 		building.productionData.optimalItemProductionRateWeekHistories[ItemID.IRON] = new Queue<float>(new[] { 0.5f, 0.75f, 1f });

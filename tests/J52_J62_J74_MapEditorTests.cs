@@ -452,8 +452,12 @@ public class J52_J62_J74_MapEditorTests
 		Game game = Game.instance;
 		Assert.True(CoreManager.instance.IsInGame());
 		Assert.Equal((ScenarioDifficulty.HARD, 2), (game.scenarioData.difficulty, game.playerManager.players.Count));
-		Assert.True(game.isScenarioTest && game.isMarketEnabled && game.isSpacePortsUnlimited);
-		Assert.False(game.isFogOfWar || game.isTerritoryEnabled);
+		Assert.True(game.isSandbox && game.isMarketEnabled && game.isSpacePortsUnlimited);
+		Assert.False(game.isScenarioTest || game.isFogOfWar || game.isTerritoryEnabled);
+		// A sandbox game, not an editor test: the sandbox header with its Edit Sandbox button.
+		GameUI.instance.infoPanelUI.Activate();
+		Assert.True(GameUI.instance.infoPanelUI.sandboxGrp.activeSelf);
+		Assert.False(GameUI.instance.infoPanelUI.mapEditorTestGrp.activeSelf);
 
 		// Opened again, it knows its map: two players, so with AI on the territory stays on.
 		window = OpenSandbox("isles");
