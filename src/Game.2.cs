@@ -106,7 +106,8 @@ public partial class Game
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
 	/// One step of the game: the tick advances, the commands recorded for it, such as those of a
-	/// replay, run, and then the players' periodic steps booked for it.
+	/// replay, run, and then the players' periodic steps booked for it. Each is timed in the frame
+	/// record, which a tick slower than a frame at the tick rate writes to the log.
 	/// </summary>
 	public void ProcessTick()
 	{
@@ -115,16 +116,22 @@ public partial class Game
 			return;
 		}
 		gameTick++;
+		frameRecord.gameTime = gameTick;
+		frameRecord.startTime = UnityEngine.Time.realtimeSinceStartup;
+		frameRecord.datas.Clear();
 		List<UserCommand> userCommands;
 		if (allUserCommandsTimestampDict.TryGetValue(gameTick, out userCommands))
 		{
 			allUserCommandsTimestampDict.Remove(gameTick);
 			foreach (UserCommand userCommand in userCommands)
 			{
+				var data = new FrameRecordData { type = FrameRecordData.Type.USER_COMMAND, userCommand = userCommand, startTime = UnityEngine.Time.realtimeSinceStartup };
 				if (userCommand.Process())
 				{
 					processedUserCommands.Add(userCommand);
 				}
+				data.Complete();
+				frameRecord.datas.Add(data);
 			}
 		}
 		List<PlayerActionTimestamp> playerActions;
@@ -133,12 +140,21 @@ public partial class Game
 			playerActionTimestampDict.Remove(gameTick);
 			foreach (PlayerActionTimestamp playerAction in playerActions)
 			{
+				var data = new FrameRecordData { type = FrameRecordData.Type.PLAYER_ACTION, playerAction = playerAction.action, startTime = UnityEngine.Time.realtimeSinceStartup };
 				playerAction.player.ProcessAction((int)playerAction.action);
+				data.Complete();
+				frameRecord.datas.Add(data);
 				if (playerAction.interval > 0)
 				{
 					AddPlayerActionTimestamp(gameTick + playerAction.interval, playerAction);
 				}
 			}
+		}
+		frameRecord.totalTime = UnityEngine.Time.realtimeSinceStartup - frameRecord.startTime;
+		if (frameRecord.totalTime > 1f / GameTimeExtensions.TICKS_PER_SECOND)
+		{
+			frameRecord.dirtyEntityCountDict = dirtyEntities.GroupBy(entity => entity.type).ToDictionary(group => group.Key, group => group.Count());
+			frameRecord.Output();
 		}
 	}
 

@@ -237,5 +237,14 @@ public class J08_J12_SaveFormatTests
 		Assert.Contains("[1]T:0.1250" + System.Environment.NewLine, text);
 		Assert.Contains("BUILDING:3", text);
 		Assert.DoesNotContain("FLORA", text);
+
+		// A played game: a tick slower than a frame at the tick rate writes the steps it ran.
+		TestScene.PlayGame();
+		new GameObject("slow").Listen("meAdviceChanged", () => System.Threading.Thread.Sleep(40));
+		text = TestScene.Console(() =>
+		{
+			for (int i = 0; i < 60; i++) Game.instance.ProcessTick();
+		});
+		Assert.Matches(@"#FRAME#FRAME WARNING\[60\] took 0\.\d{4}:\r?\n\[0\]T:0\.\d{4} - player action:Check_Advice\r?\n\[1\]", text);
 	}
 }
