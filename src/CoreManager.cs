@@ -197,8 +197,9 @@ public class CoreManager : BaseMonoBehaviour
 	/// when it has teams; each with a headquarters at its start, holding its island), its victory
 	/// conditions for that difficulty and its medal times; a challenge scenario plays as the
 	/// challenge, and a tutorial one starts its first segment. A Workshop map plays with its installed
-	/// children as the game's mods, by their codex. A test game of a user scenario is
-	/// played by its sandbox rules, in force before the game's panels open.
+	/// children as the game's mods, by their codex. A user scenario given sandbox rules plays by them,
+	/// in force before the game's panels open: a test when started from the editor, else a sandbox
+	/// game.
 	/// </summary>
 	public void PlayScenario(ScenarioGame scenarioGame, ScenarioDifficulty difficulty, bool isMultiplayer, string rootDirectory, ulong publishedFileId, SandboxGameSettings testSettings = null)
 	{
@@ -234,7 +235,7 @@ public class CoreManager : BaseMonoBehaviour
 		game.playerManager.players.FindAll(player => player.headquarters != null).ForEach(player => player.ClaimHomeLand());
 		if (testSettings != null)
 		{
-			game.isScenarioTest = true;
+			game.isScenarioTest = IsInScenarioEditor();
 			testSettings.Apply(game);
 		}
 		BeginGame(Mode.GAME);
@@ -292,8 +293,8 @@ public class CoreManager : BaseMonoBehaviour
 
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
-	/// Test-plays a user scenario by the sandbox rules; ReturnFromTestScenario goes back to editing
-	/// it.
+	/// Plays a user scenario by the sandbox rules: from the editor a test, which
+	/// ReturnFromTestScenario leaves for editing it again; from the main menu a sandbox game.
 	/// </summary>
 	public void PlayTestSandbox(string filename, ScenarioGame.Type type, ScenarioDifficulty difficulty, SandboxGameSettings settings)
 	{
@@ -414,6 +415,7 @@ public class CoreManager : BaseMonoBehaviour
 		if (IsInGame())
 		{
 			Game.instance.OnStart();
+			InputManager.instance.SwitchInputMode(InputManager.InputMode.SELECT);
 		}
 		GameUI.instance.InitGame();
 		if (IsInScenarioEditor())
