@@ -162,7 +162,8 @@ public class CoreManager : BaseMonoBehaviour
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
 	/// A game on a new map made from the settings: the local player and a computer player for each
-	/// player spec, the settings' victory conditions and time limit.
+	/// player spec, each with a headquarters on the first free land of its own island while there are
+	/// islands enough, the settings' victory conditions and time limit.
 	/// </summary>
 	public void PlayRandomGame(MapGenerationSettings settings, string frontierId, bool isMultiplayer, List<string> modIds)
 	{
@@ -188,6 +189,11 @@ public class CoreManager : BaseMonoBehaviour
 		game.victoryData.victoryMeasurements.AddRange(settings.victoryMeasurements);
 		settings.GenerateTerrain().CreateFloor(game);
 		CreatePlayers(game, roomSettings != null ? roomSettings.playerSpecs.Count + roomSettings.teamSpecs.Sum(team => team.playerSpecs.Count) : settings.playerSpecs.Count + 1);
+		foreach (Player player in game.playerManager.players)
+		{
+			LandMass landMass = game.floorData.landMasses[player.gameId % game.floorData.landMasses.Count];
+			PlaceHeadquarters(game, player, landMass.coords.Select(coord => game.floorData.GetFloorTile(coord).layers[0]).First(layer => layer.occupier == null));
+		}
 		BeginGame(Mode.GAME);
 	}
 
@@ -220,12 +226,8 @@ public class CoreManager : BaseMonoBehaviour
 		CreatePlayers(game, System.Math.Max(1, scenarioPlayers.Count));
 		for (int i = 0; i < scenarioPlayers.Count; i++)
 		{
-			var headquarters = new Headquarters();
-			game.AddEntityOnLayer(headquarters, game.floorData.GetFloorTile(scenarioPlayers[i].startCoord).layers[0]);
-			game.playerManager.players[i].headquarters = headquarters;
-			game.playerManager.players[i].buildings.Add(headquarters);
+			PlaceHeadquarters(game, game.playerManager.players[i], game.floorData.GetFloorTile(scenarioPlayers[i].startCoord).layers[0]);
 		}
-		game.playerManager.players.FindAll(player => player.headquarters != null).ForEach(player => player.ClaimHomeLand());
 		if (testSettings != null)
 		{
 			game.isScenarioTest = true;
@@ -263,8 +265,8 @@ public class CoreManager : BaseMonoBehaviour
 
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
-	/// Loads the saved game and begins it as a new game begins; a save whose mods are not the
-	/// active ones stops before, with its mods queued.
+	/// Loads the saved game and begins it as a new game begins, its tutorial at the segment it was
+	/// saved at; a save with a mod not on this machine stops before, with its mods queued.
 	/// </summary>
 	public void LoadGame(string filename)
 	{
@@ -281,6 +283,11 @@ public class CoreManager : BaseMonoBehaviour
 		if (game.floorData != null)
 		{
 			BeginGame(Mode.GAME);
+			if (game.tutorialManager2 != null)
+			{
+				game.tutorialManager2.currentSegmentIndex--;
+				game.tutorialManager2.Advance();
+			}
 		}
 	}
 
@@ -395,6 +402,19 @@ public class CoreManager : BaseMonoBehaviour
 		}
 		Player.noone = new Player();
 		Player.noone.OnCreation(Player.NO_ONE, "");
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// The player's headquarters on the layer, holding the island it stands on.
+	/// </summary>
+	static void PlaceHeadquarters(Game game, Player player, FloorTileLayer layer)
+	{
+		var headquarters = new Headquarters();
+		game.AddEntityOnLayer(headquarters, layer);
+		player.headquarters = headquarters;
+		player.buildings.Add(headquarters);
+		player.ClaimHomeLand();
 	}
 
 	//---------------------------------------------------------------------------------------------------

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Newtonsoft.Json;
 
 public partial class Game
 {
@@ -174,23 +175,18 @@ public partial class Game
 
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
-	/// Null when the save's mods are the active ones; else the mods that differ, on either side.
+	/// Null when every mod of the save is on this machine; else the mods that are missing.
 	/// </summary>
 	public List<ModInstance> VerifyMods(List<ModInstance> saveModInstances)
 	{
-		var saveIds = new HashSet<string>(saveModInstances.Select(mod => mod.id));
-		var activeIds = new HashSet<string>(activeModInstances.Select(mod => mod.id));
-		if (saveIds.SetEquals(activeIds))
-		{
-			return null;
-		}
-		return saveModInstances.Where(mod => !activeIds.Contains(mod.id))
-			.Concat(activeModInstances.Where(mod => !saveIds.Contains(mod.id))).ToList();
+		List<ModInstance> missingMods = saveModInstances.FindAll(mod => ResourceSingleton<ModManager>.Instance.GetMod(mod.id) == null);
+		return missingMods.Count > 0 ? missingMods : null;
 	}
 
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
-	/// Writes the game's state: its settings and flags, its tick and the players.
+	/// Writes the game's state: its settings and flags, its tick, the players, the random map's
+	/// settings and the tutorial's segments with the one it is at.
 	/// </summary>
 	public int Serialise(byte[] buffer, int offset)
 	{
@@ -229,7 +225,10 @@ public partial class Game
 				offset = DataEncoder.Encode(player.gameId, buffer, offset);
 			}
 		}
-		return offset;
+		offset = DataEncoder.Encode(settings.seed, buffer, offset);
+		offset = DataEncoder.Encode(JsonConvert.SerializeObject(mapGenerationSettings, ScenarioGame.jsonSettings), buffer, offset);
+		offset = DataEncoder.EncodeList(tutorialManager2 != null ? tutorialManager2.segments : new List<TutorialSegment>(), buffer, offset);
+		return DataEncoder.Encode(tutorialManager2 != null ? tutorialManager2.currentSegmentIndex : -1, buffer, offset);
 	}
 
 	//---------------------------------------------------------------------------------------------------
@@ -524,6 +523,16 @@ public partial class Game
 			}
 			playerManager.teams.Add(team);
 		}
+		settings = new GameSettings();
+		offset = DataEncoder.Decode(out settings.seed, buffer, offset);
+		string mapGenerationJson;
+		offset = DataEncoder.Decode(out mapGenerationJson, buffer, offset);
+		mapGenerationSettings = JsonConvert.DeserializeObject<MapGenerationSettings>(mapGenerationJson, ScenarioGame.jsonSettings);
+		List<TutorialSegment> tutorialSegments;
+		int tutorialSegmentIndex;
+		offset = DataEncoder.DecodeList(out tutorialSegments, buffer, offset);
+		offset = DataEncoder.Decode(out tutorialSegmentIndex, buffer, offset);
+		tutorialManager2 = tutorialSegments.Count > 0 ? new TutorialManager2(tutorialSegments) { currentSegmentIndex = tutorialSegmentIndex } : null;
 		return offset;
 	}
 

@@ -169,10 +169,16 @@ public class J08_J12_SaveFormatTests
 	}
 
 	[Fact]
-	public void J10_TutorialSegment_RoundTrips()
+	public void J10_TutorialSavedOnItsFifthSegment_LoadsThere()
 	{
-		new Game().currentBundleVersion = ResourceSingleton<ProjectRomeSettings>.Instance.bundleVersion;
-		var segment = new TutorialSegment
+		TestScene.Build();
+		CoreManager.instance.PlayScenario(ResourceSingleton<ScenarioManager>.Instance.GetCoreScenario(ScenarioID.TUTORIAL_1), ScenarioDifficulty.NORMAL, false, null, 0);
+		for (int i = 0; i < 4; i++)
+		{
+			GameUI.instance.tutorialBlackoutDialogueGlobalEnergyOverlayUI.ClickNext();
+		}
+		// A last segment with every field set, written and read back as it is.
+		Game.instance.tutorialManager2.segments.Add(new TutorialSegment
 		{
 			dialogueId = (TutorialDialogueID)4,
 			focusNaturalResourceTypeId = NaturalResourceID.COAL,
@@ -187,11 +193,17 @@ public class J08_J12_SaveFormatTests
 			maxCoord = new FloorIntVector2(20, 30),
 			isAutoAdvance = true,
 			isSkippable = true,
-		};
-		int end = segment.Serialise(buffer, 0);
-		var copy = new TutorialSegment();
-		Assert.Equal(end, copy.Deserialise(buffer, 0));
-		Assert.Equal(Json(segment), Json(copy));
+		});
+		string segments = Json(Game.instance.tutorialManager2.segments);
+		ResourceSingleton<SaveGameManager>.Instance.SaveGame("j10");
+		CoreManager.instance.LeaveGame();
+
+		CoreManager.instance.LoadGame("j10");
+		TutorialManager2 tutorial = Game.instance.tutorialManager2;
+		Assert.Equal(segments, Json(tutorial.segments));
+		Assert.Equal((4, TutorialDialogueID.T1_KeyboardControls), (tutorial.currentSegmentIndex, tutorial.currentSegment.dialogueId));
+		Assert.True(GameUI.instance.tutorial1PanelUI.gameObject.activeSelf);
+		Assert.Equal("Use the keyboard to move and rotate the camera.", GameUI.instance.tutorialDialogueOverlayPanelUI.bodyLbl.text);
 	}
 
 	[Fact]

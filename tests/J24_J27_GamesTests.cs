@@ -36,6 +36,13 @@ public class J24_J27_GamesTests
 		Assert.Contains(game.floorData.tiles, tile => tile.layers[0].type == FloorTileLayer.Type.WATER);
 		Assert.Same(game.playerManager.players[0], Player.me);
 		Assert.True(game.playerManager.players[1].IsAI());
+		// Each player's headquarters on free land; the first on the map's one island holds it, as in a scenario.
+		Assert.Equal(new[] { FloorTileLayer.Type.LAND, FloorTileLayer.Type.LAND }, game.playerManager.players.Select(player => player.headquarters.occupierData.mainBaseLayer.type));
+		Assert.NotSame(Player.me.headquarters.occupierData.mainBaseLayer, game.playerManager.players[1].headquarters.occupierData.mainBaseLayer);
+		Assert.Equal(game.floorData.landMasses.Single().coords.Count, Player.me.ccOwnedTileCoords.Count);
+		Assert.Equal(settings.GenerateTerrain().rows.Sum(row => row.Count(c => c == ScenarioTerrainData.TREE)), Player.me.availableTreeCount);
+		GameUI.instance.mapOverviewPanelUI.Activate();
+		Assert.DoesNotContain("Exception", TestScene.Console(StandIn.Frame));
 		Assert.Equal(900f, ((ScenarioVictoryCashMoneyBalanceInfo)game.victoryData.victoryConditions.Single()).targetAmount);
 		Assert.Equal((3000, "frontier_x", "mod_a"), (game.gameTickLimit, game.activeFrontierId, game.activeModIds.Single()));
 		Assert.True(CoreManager.instance.IsInGame());
@@ -159,15 +166,24 @@ public class J24_J27_GamesTests
 	}
 
 	[Fact]
-	public void J25_SaveWithOtherMods_StopsBeforeLoading()
+	public void J25_RandomGameWithMods_LoadsWithItsMapSettingsWhenItsModsAreHere()
 	{
+		WorkshopFixture.Reset();
+		WorkshopFixture.LocalMod("alpha", "Alpha");
 		TestScene.Build();
-		PlayCoreScenario();
-		Game.instance.activeModInstances.Add(new ModInstance { id = "mod_a" });
+		CoreManager.instance.PlayRandomGame(new MapGenerationSettings { seed = 9, sizeType = (MapGenerationSettings.SizeType)1 }, null, false, new List<string> { "Local_alpha" });
 		ResourceSingleton<SaveGameManager>.Instance.SaveGame("j25_mods");
 
 		CoreManager.instance.LoadGame("j25_mods");
-		Assert.Equal("mod_a", CoreManager.instance.queuedChangedModInstances.Single().id);
+		Assert.True(CoreManager.instance.IsInGame());
+		Assert.Equal("Local_alpha", Game.instance.activeModInstances.Single().id);
+		GameUI.instance.infoPanelUI.Activate();
+		Assert.Equal(("9", "Medium (32 x 32)"), (GameUI.instance.infoPanelUI.randomSeedLbl.text, GameUI.instance.infoPanelUI.randomSizeLbl.text));
+
+		Game.instance.activeModInstances.Add(new ModInstance { id = "mod_a" });
+		ResourceSingleton<SaveGameManager>.Instance.SaveGame("j25_mods");
+		CoreManager.instance.LoadGame("j25_mods");
+		Assert.Equal(new[] { "Local_alpha", "mod_a" }, CoreManager.instance.queuedChangedModInstances.Select(mod => mod.id));
 		Assert.Empty(Game.instance.playerManager.players);
 		Assert.Null(Game.instance.floorData);
 		Assert.False(CoreManager.instance.IsInGame());
