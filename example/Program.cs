@@ -21,8 +21,8 @@ public static class Scene
 		// The tooltip's military section and its status row.
 		TooltipExtraBuildingMilitaryUI military = gameUIComponent.tooltip2UI.extraBuildingMilitaryUI;
 		military.activeRowItems.AddRange(Children<TooltipExtraBuildingStatusUI>(military, 1));
-		// The mission info's Reload codex group starts hidden, as the prefab holds it.
-		gameUIComponent.infoPanelUI.modReloadCodexGrp.SetActive(false);
+		// The mission info's Reload codex group sits in its mods group, hidden with it.
+		gameUIComponent.infoPanelUI.modReloadCodexGrp.transform.SetParent(gameUIComponent.infoPanelUI.modsGrp.transform);
 		var world = new GameObject("World");
 		world.AddComponent<CameraManager>();
 		world.AddComponent<GameRender>();

@@ -63,21 +63,37 @@ public class EntityInfoPanel2UI : CorePanelUI
 		if (boat != null)
 		{
 			boatStorageUI.Init(boat);
-			for (int i = 0; i < boat.vehicleStops.Count; i++)
-			{
-				EntityTransportVehicleStopsRowUI row = pool.Get<EntityTransportVehicleStopsRowUI>();
-				row.Init(boat, null, boat.vehicleStops[i], i, boat.vehicleStops.Count, i == boat.vehicleStops.Count - 1, false);
-				row.Activate(vehicleStopsRowHolder);
-				foreach (TransportConnection transportConnection in boat.vehicleStops[i].outgoingTransportConnections)
-				{
-					EntityTransportConnectionsRowUI connectionRow = pool.Get<EntityTransportConnectionsRowUI>();
-					connectionRow.Init(transportConnection);
-					connectionRow.Refresh();
-					connectionRow.Activate(connectionsRowHolder);
-				}
-			}
+			DrawVehicleStops(boat, false);
 		}
 		Activate();
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// The boat's stop rows, each with its outgoing connections; in a route edit the edited stops,
+	/// with their move and remove buttons, drawn again after each move or remove.
+	/// </summary>
+	public void DrawVehicleStops(TransportBoat boat, bool isModifying)
+	{
+		AssetPoolManager pool = ResourceSingleton<AssetPoolManager>.Instance;
+		pool.ResetItems<EntityTransportVehicleStopsRowUI>();
+		pool.ResetItems<EntityTransportConnectionsRowUI>();
+		List<VehicleStop> vehicleStops = isModifying ? boat.modifyingVehicleStops : boat.vehicleStops;
+		for (int i = 0; i < vehicleStops.Count; i++)
+		{
+			EntityTransportVehicleStopsRowUI row = pool.Get<EntityTransportVehicleStopsRowUI>();
+			row.Init(boat, null, vehicleStops[i], i, vehicleStops.Count, i == vehicleStops.Count - 1, false);
+			row.SetModifying(isModifying);
+			row.Refresh();
+			row.Activate(vehicleStopsRowHolder);
+			foreach (TransportConnection transportConnection in vehicleStops[i].outgoingTransportConnections)
+			{
+				EntityTransportConnectionsRowUI connectionRow = pool.Get<EntityTransportConnectionsRowUI>();
+				connectionRow.Init(transportConnection);
+				connectionRow.Refresh();
+				connectionRow.Activate(connectionsRowHolder);
+			}
+		}
 	}
 
 	//---------------------------------------------------------------------------------------------------
@@ -114,15 +130,11 @@ public class EntityInfoPanel2UI : CorePanelUI
 		{
 			boat.modifyingVehicleStops = new List<VehicleStop>(boat.vehicleStops);
 		}
-		foreach (EntityTransportVehicleStopsRowUI row in vehicleStopsRowHolder.GetComponentsInChildren<EntityTransportVehicleStopsRowUI>())
-		{
-			row.SetModifying(isOn);
-		}
-		if (!isOn)
+		else
 		{
 			boat.vehicleStops = new List<VehicleStop>(boat.modifyingVehicleStops);
-			Open(boat);
 		}
+		DrawVehicleStops(boat, isOn);
 	}
 
 	//---------------------------------------------------------------------------------------------------

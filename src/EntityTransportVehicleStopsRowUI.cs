@@ -432,18 +432,21 @@ public class EntityTransportVehicleStopsRowUI : AssetPoolItem {
 
     public void ClickMoveUp(){
         OnMoveUp();
+        GameUI.instance.entityInfoPanel2UI.DrawVehicleStops(boat, isModifying);
     }
 
     //========================================================
 
     public void ClickMoveDown(){
         OnMoveDown();
+        GameUI.instance.entityInfoPanel2UI.DrawVehicleStops(boat, isModifying);
     }
 
     //========================================================
 
     public void ClickRemove(){
         OnRemoveVehicleStop();
+        GameUI.instance.entityInfoPanel2UI.DrawVehicleStops(boat, isModifying);
     }
 
     //========================================================

@@ -181,7 +181,7 @@ public class J40_J42_J49_MissionInfoTests
 		TestScene.PlayGame();
 		Game.instance.victoryData.victoryConditions.Clear();
 		InfoPanelUI panel = Info();
-		Assert.False(panel.modReloadCodexGrp.activeSelf);
+		Assert.False(panel.modReloadCodexGrp.activeInHierarchy);
 		ResourceSingleton<DevTools>.Instance.Toggle(true);
 		Assert.True(panel.modShowDetailTextureGrp.activeSelf);
 		ResourceSingleton<DevTools>.Instance.Toggle(false);
@@ -284,10 +284,10 @@ public class J40_J42_J49_MissionInfoTests
 	public void J49_ChallengePanel_NameTaskAndTiers()
 	{
 		PlayChallenge();
-		// The clipper built past the legendary time, within the champion's.
-		Game.instance.gameTick = 200000;
+		// The clipper built past the legendary time, within the champion's: the periodic check sees it.
+		while (Game.instance.gameTick < 200000) Game.instance.ProcessTick();
 		Player.me.boats.Add(new TransportBoat { typeId = BoatID.Clipper });
-		Game.instance.victoryData.RecheckVictoryConditions(Player.me);
+		StandIn.Frames(60);
 		ChallengePanelUI panel = GameUI.instance.challengePanelUI;
 		Assert.True(panel.gameObject.activeSelf);
 		panel.Activate();

@@ -168,13 +168,22 @@ public class J43_J46_EntityPanelsTests
 		row.Refresh();
 		Assert.Equal(("1 minute 15 seconds", "Docked: unloading 1, loading 0"), (row.journeyTimeLbl.text, row.stopStatusLbl.text));
 
+		Func<EntityTransportVehicleStopsRowUI[]> Rows = () => Panel.vehicleStopsRowHolder.GetComponentsInChildren<EntityTransportVehicleStopsRowUI>();
 		Panel.ClickModifyRoute(true);
-		Assert.Equal((false, true, true, false), (row.moveUpBtn.gameObject.activeSelf, row.moveDownBtn.gameObject.activeSelf, row.removeBtn.gameObject.activeSelf, row.journeyTimeGrp.activeSelf));
+		row = Rows()[0];
+		Assert.Equal((false, true, true, false, false), (row.moveUpBtn.gameObject.activeSelf, row.moveDownBtn.gameObject.activeSelf, row.removeBtn.gameObject.activeSelf, row.journeyTimeGrp.activeSelf, row.stopStatusGrp.activeSelf));
 		row.ClickMoveUp();
 		Assert.Equal(stops, boat.modifyingVehicleStops);
-		row.ClickMoveDown();
+		Rows()[0].ClickMoveDown();
 		Assert.Equal(new[] { 2, 1, 3 }, boat.modifyingVehicleStops.Select(s => s.uid));
-		stopRows[2].ClickRemove();
+		// The rows are drawn again in the edited order: the second row's stop is the first stop.
+		Rows()[1].ClickMoveUp();
+		Assert.Equal(stops, boat.modifyingVehicleStops);
+		Rows()[0].ClickMoveDown();
+		Rows()[2].ClickRemove();
+		Assert.Equal(new[] { 2, 1 }, boat.modifyingVehicleStops.Select(s => s.uid));
+		row = Rows()[1];
+		Assert.Equal((2, "B"), (Rows().Length, row.letterLbl.text));
 
 		var tooltip = GameUI.instance.uiTooltip2UI;
 		Assert.True(row.defaultAllItemsGrp.activeSelf);

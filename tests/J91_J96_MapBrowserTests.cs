@@ -244,6 +244,13 @@ public class J91_J96_MapBrowserTests
 		Assert.Equal((940ul, ScenarioDifficulty.CASUAL), (Game.instance.publishedFileId, Game.instance.scenarioData.difficulty));
 		Assert.Contains(AchievementID.PLAY_A_WORKSHOP_MAP, ProjectRomeUser.me.achievements);
 		Assert.Equal(("Workshop_941", 7), (Game.instance.activeModIds.Single(), Game.instance.codex.playerInfo.buildingProductionRecordsPerDay));
+		InfoPanelUI info = GameUI.instance.infoPanelUI;
+		info.Activate();
+		Assert.True(info.modReloadCodexGrp.activeInHierarchy);
+		// The next game, with no mods, offers no Reload codex.
+		CoreManager.instance.PlayScenario(ResourceSingleton<ScenarioManager>.Instance.GetCoreScenario(ScenarioID.SCENARIO_B), ScenarioDifficulty.NORMAL, false, null, 0);
+		info.Activate();
+		Assert.False(info.modReloadCodexGrp.activeInHierarchy);
 	}
 
 	[Fact]
