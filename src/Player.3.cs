@@ -464,10 +464,14 @@ public partial class Player
 
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
-	/// The player is out of the game: its time is up.
+	/// The player is out of the game: its time is up. A player who has won keeps its win.
 	/// </summary>
 	void RegisterDefeat()
 	{
+		if (gameCompleteData.hasWon)
+		{
+			return;
+		}
 		gameplayState = GameplayState.Defeated;
 		gameCompleteData.gameCompleteTick = Game.instance.gameTick;
 		Game.instance.RegisterGameComplete(this);

@@ -277,7 +277,7 @@ public class J13_J23_GameModelTests
 		Run(Player.Action.Recheck_Victory_Conditions);
 		Assert.Equal((true, 1000), (me.gameCompleteData.hasWon, me.gameCompleteData.gameCompleteTick));
 		Run(Player.Action.Game_Time_Up);
-		Assert.Equal(Player.GameplayState.Defeated, me.gameplayState);
+		Assert.Equal((Player.GameplayState.Playing, 1000), (me.gameplayState, me.gameCompleteData.gameCompleteTick));
 	}
 
 	[Fact]
