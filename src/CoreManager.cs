@@ -380,10 +380,10 @@ public class CoreManager : BaseMonoBehaviour
 
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
-	/// The local player first, then computer players, in the teams of the scenario in turn;
-	/// Player.noone owns what nobody does.
+	/// The local player first, then computer players, in the teams of the scenario in turn (of the
+	/// hosted room, on a random map); Player.noone owns what nobody does.
 	/// </summary>
-	static void CreatePlayers(Game game, int count)
+	void CreatePlayers(Game game, int count)
 	{
 		for (int i = 0; i < count; i++)
 		{
@@ -400,12 +400,12 @@ public class CoreManager : BaseMonoBehaviour
 			}
 		}
 		int teamStart = 0;
-		foreach (ScenarioTeam scenarioTeam in game.scenarioData.teams)
+		foreach (int teamSize in game.mapGenerationSettings != null && roomSettings != null ? roomSettings.teamSpecs.Select(team => team.playerSpecs.Count) : game.scenarioData.teams.Select(team => team.players.Count))
 		{
-			var team = new Team { players = game.playerManager.players.Skip(teamStart).Take(scenarioTeam.players.Count).ToList() };
+			var team = new Team { players = game.playerManager.players.Skip(teamStart).Take(teamSize).ToList() };
 			team.players.ForEach(player => player.team = team);
 			game.playerManager.teams.Add(team);
-			teamStart += scenarioTeam.players.Count;
+			teamStart += teamSize;
 		}
 		Player.noone = new Player();
 		Player.noone.OnCreation(Player.NO_ONE, "");

@@ -63,6 +63,10 @@ public class J97_J98_J105_HostTests
 		Assert.Equal(ScenarioGame.Type.Random, settings.scenarioGameType);
 		Assert.Same(ProjectRomeUser.me.mapGenerationSettings, settings.mapGenerationSettings);
 		Assert.IsType<HostMultiplayerWindow>(WindowManager.instance.currentWindow);
+
+		// The room's match: its teams of players.
+		CoreManager.instance.PlayMultiplayerGame(settings);
+		Assert.Equal((12, 4, 3), (Game.instance.playerManager.players.Count, Game.instance.playerManager.teams.Count, Player.me.team.players.Count));
 	}
 
 	[Fact]
