@@ -44,6 +44,12 @@ public class HighScoreManager : BaseMonoBehaviour
 				}
 				scoresDict[scenarioKey] = entries;
 			}
+			else if (!scoresDict.ContainsKey(scenarioKey))
+			{
+				// An unanswered board is kept empty, so that a caller that fetches until it has the
+				// board stops.
+				scoresDict[scenarioKey] = new HighScoreEntry[0];
+			}
 			callback?.Invoke(serverResponse);
 		});
 	}

@@ -183,6 +183,7 @@ public class J91_J96_MapBrowserTests
 				}
 			}
 			WorkshopFixture.Item(930, "Race Bay", "Map");
+			WorkshopFixture.Item(931, "Calm Bay", "Map");
 			var window = Open();
 			window.SetSearchType_All(true);
 			ScenarioBrowserPanel panel = Select(window, "Race Bay");
@@ -196,6 +197,12 @@ public class J91_J96_MapBrowserTests
 			Assert.Equal(("Player", "2", 4000.FormatGameTime()), (panel.rankingsMyRankingNameLbl.text, panel.rankingsMyRankingRankLbl.text, panel.rankingsMyRankingScoreLbl.text));
 			panel.CloseLeaderboard();
 			Assert.False(panel.rankingsGrp.activeSelf);
+
+			// A board the server does not answer shows empty.
+			server.Stop();
+			Select(window, "Calm Bay").ClickLeaderboard();
+			Assert.Empty(panel.rankingsHolderTfm.GetComponentsInChildren<PlayScenario3WindowRankingEntryUI>());
+			Assert.False(panel.rankingsLoadingGrp.activeSelf);
 		}
 		finally
 		{
