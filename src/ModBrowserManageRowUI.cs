@@ -25,6 +25,8 @@ public class ModBrowserManageRowUI : AssetPoolItem
 		this.modId = modId ?? modEntry?.GetUniqueId();
 		mainTgl.SetIsOnWithoutNotify(isChecked);
 		selectTgl.SetIsOnWithoutNotify(isSelected);
+		// A mod not on this machine has nothing to inspect.
+		selectTgl.gameObject.SetActive(modEntry != null);
 		titleLbl.text = modEntry?.metaData != null ? modEntry.metaData.title : this.modId;
 	}
 

@@ -97,6 +97,8 @@ public class J82_J90_ModBrowserTests
 		var mapMods = new List<string> { "MapEmbedded_gone" };
 		window = Open(SourceType.MapEditor, PageMode.ChooseActive, mapMods);
 		Assert.Equal(new[] { "MapEmbedded_gone" }, Titles<ModBrowserManageRowUI>(window.manageActiveRowHolderTfm));
+		Assert.False(Row(window.manageActiveRowHolderTfm, "MapEmbedded_gone").selectTgl.gameObject.activeSelf);
+		Assert.True(Row(window.manageAvailableRowHolderTfm, "Alpha").selectTgl.gameObject.activeSelf);
 		Row(window.manageAvailableRowHolderTfm, "Alpha").ClickToggle(true);
 		Row(window.manageActiveRowHolderTfm, "MapEmbedded_gone").ClickToggle(false);
 		Assert.Equal(new[] { "MapEmbedded_alpha" }, mapMods);
