@@ -201,8 +201,8 @@ public partial class Game
 
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
-	/// Writes the game's state: its settings and flags, its tick, the players, the random map's
-	/// settings and the tutorial's segments with the one it is at.
+	/// Writes the game's state: its settings and flags, its tick, the players, the tiles each has
+	/// scouted, the random map's settings and the tutorial's segments with the one it is at.
 	/// </summary>
 	public int Serialise(byte[] buffer, int offset)
 	{
@@ -237,6 +237,14 @@ public partial class Game
 		{
 			offset = DataEncoder.Encode(team.players.Count, buffer, offset);
 			foreach (Player player in team.players)
+			{
+				offset = DataEncoder.Encode(player.gameId, buffer, offset);
+			}
+		}
+		foreach (FloorTile tile in floorData.tiles)
+		{
+			offset = DataEncoder.Encode(tile.scoutedPlayers.Count, buffer, offset);
+			foreach (Player player in tile.scoutedPlayers)
 			{
 				offset = DataEncoder.Encode(player.gameId, buffer, offset);
 			}
@@ -538,6 +546,17 @@ public partial class Game
 				team.players[j].team = team;
 			}
 			playerManager.teams.Add(team);
+		}
+		foreach (FloorTile tile in floorData.tiles)
+		{
+			int count;
+			offset = DataEncoder.Decode(out count, buffer, offset);
+			for (int i = 0; i < count; i++)
+			{
+				byte gameId;
+				offset = DataEncoder.Decode(out gameId, buffer, offset);
+				tile.scoutedPlayers.Add(playerManager.GetPlayerByGameId(gameId));
+			}
 		}
 		settings = new GameSettings();
 		offset = DataEncoder.Decode(out settings.seed, buffer, offset);

@@ -99,6 +99,9 @@ public class J24_J27_GamesTests
 		game.AddEntity(workshop);
 		me.buildings.Add(workshop);
 		game.isMarketEnabled = true;
+		GameUI.instance.energyOverviewPanelUI.ClickIncreaseMilitary();
+		FloorTile fogged = game.floorData.tiles.First(t => t.GetFogOfWar(me) == FogOfWarState.HIDDEN);
+		Assert.True(game.RecordUserCommand(new ScoutUserCommand(fogged.layers[0]), me));
 		// Past the start's deposit alert, which a load does not raise again.
 		StandIn.Frames(677);
 		string map = MapContents(game);
@@ -129,6 +132,8 @@ public class J24_J27_GamesTests
 		Assert.Equal(216000, loaded.victoryData.victoryMedalTimeBoundariesDict[VictoryMedalType.GOLD]);
 		Assert.Equal(new[] { "New Haven", "Rivalton" }, loaded.playerManager.players.Select(p => p.colonyName));
 		Assert.Equal(321f, Player.me.cashMoneyData.GetAmount());
+		Assert.Equal(1, Player.me.militarySize);
+		Assert.Equal(FogOfWarState.CLEAR, loaded.floorData.GetFloorTile(fogged.coord).GetFogOfWar(Player.me));
 		Assert.Equal((TraderReputation)2, loaded.playerManager.players[1].traderData.traderReputation);
 		Assert.Equal((true, 60), (loaded.playerManager.players[1].gameCompleteData.hasWon, loaded.playerManager.players[1].gameCompleteData.gameCompleteTick));
 		Assert.True(loaded.playerManager.players[1].IsAI());
