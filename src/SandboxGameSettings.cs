@@ -28,6 +28,7 @@ public class SandboxGameSettings
 		game.isSandbox = !game.isScenarioTest;
 		game.sandboxGameSettings = this;
 		game.isFogOfWar = fogOfWarSetting == GameSettingFogOfWar.ON;
+		game.environmentVariables.SetFogOfWar(game.isFogOfWar);
 		game.isTerritoryEnabled = territorySetting == GameSettingTerritory.DEFAULT;
 		game.isMarketEnabled = marketSetting == GameSettingMarket.ON;
 		game.isFreeConstruction = freeConstructionSetting == GameSettingFreeConstruction.ON;

@@ -59,9 +59,11 @@ public class J24_J27_GamesTests
 		Assert.Equal(new[] { WaterContentID.ROCK_FISH, WaterContentID.ROCK_FISH }, Game.instance.waterContentGroups.Select(group => group.waterContentTypeId));
 
 		ResourceSingleton<ScenarioManager>.Instance.SaveUserScenario(CoreScenario(), "_last_tested");
-		CoreManager.instance.PlayTestSandbox("_last_tested", ScenarioGame.Type.User, ScenarioDifficulty.NORMAL, new SandboxGameSettings { marketSetting = GameSettingMarket.ON });
+		CoreManager.instance.PlayTestSandbox("_last_tested", ScenarioGame.Type.User, ScenarioDifficulty.NORMAL, new SandboxGameSettings { marketSetting = GameSettingMarket.ON, fogOfWarSetting = GameSettingFogOfWar.OFF });
 		Assert.True(Game.instance.isSandbox && Game.instance.isMarketEnabled);
 		Assert.True(GameUI.instance.colonyStatsPanelUI.cashMoneyTgl.gameObject.activeSelf);
+		// The game's rules as Edit Sandbox shows them: no fog.
+		Assert.True(WindowManager.instance.OpenWindow<EditSandboxWindow>().fogOfWarOffTgl.isOn);
 		CoreManager.instance.ReturnFromTestScenario();
 		Assert.Equal(Game.Mode.EDITOR, Game.instance.mode);
 		Assert.True(CoreManager.instance.IsInScenarioEditor());
