@@ -202,7 +202,8 @@ public partial class Game
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
 	/// Writes the game's state: its settings and flags, its tick, the players, the tiles each has
-	/// scouted, the random map's settings and the tutorial's segments with the one it is at.
+	/// scouted, the random map's settings, a multiplayer game's settings and the tutorial's segments
+	/// with the one it is at.
 	/// </summary>
 	public int Serialise(byte[] buffer, int offset)
 	{
@@ -251,6 +252,11 @@ public partial class Game
 		}
 		offset = DataEncoder.Encode(settings.seed, buffer, offset);
 		offset = DataEncoder.Encode(JsonConvert.SerializeObject(mapGenerationSettings, ScenarioGame.jsonSettings), buffer, offset);
+		offset = DataEncoder.Encode(multiplayerGameSettings != null, buffer, offset);
+		if (multiplayerGameSettings != null)
+		{
+			offset = multiplayerGameSettings.Serialise(buffer, offset);
+		}
 		offset = DataEncoder.EncodeList(tutorialManager2 != null ? tutorialManager2.segments : new List<TutorialSegment>(), buffer, offset);
 		return DataEncoder.Encode(tutorialManager2 != null ? tutorialManager2.currentSegmentIndex : -1, buffer, offset);
 	}
@@ -563,6 +569,14 @@ public partial class Game
 		string mapGenerationJson;
 		offset = DataEncoder.Decode(out mapGenerationJson, buffer, offset);
 		mapGenerationSettings = JsonConvert.DeserializeObject<MapGenerationSettings>(mapGenerationJson, ScenarioGame.jsonSettings);
+		bool isHosted;
+		offset = DataEncoder.Decode(out isHosted, buffer, offset);
+		if (isHosted)
+		{
+			multiplayerGameSettings = new MultiplayerGameSettings();
+			offset = multiplayerGameSettings.Deserialise(buffer, offset);
+			victoryData.victoryConditionGroups = multiplayerGameSettings.victoryConditionGroups;
+		}
 		List<TutorialSegment> tutorialSegments;
 		int tutorialSegmentIndex;
 		offset = DataEncoder.DecodeList(out tutorialSegments, buffer, offset);

@@ -157,19 +157,23 @@ public class J24_J27_GamesTests
 	}
 
 	[Fact]
-	public void J25_TeamsComeBackFromTheSave()
+	public void J25_HostedGame_TeamsAndRoomSettingsComeBackFromTheSave()
 	{
 		TestScene.Build();
 		ScenarioGame scenario = CoreScenario();
 		scenario.scenarioData.teams.Add(new ScenarioTeam { players = { scenario.scenarioData.players[0], scenario.scenarioData.players[1] } });
 		scenario.scenarioData.players.Clear();
-		CoreManager.instance.PlayScenario(scenario, ScenarioDifficulty.NORMAL, false, null, 0);
+		CoreManager.instance.PlayScenario(scenario, ScenarioDifficulty.NORMAL, true, null, 0);
 		ResourceSingleton<SaveGameManager>.Instance.SaveGame("j25_teams");
 
 		CoreManager.instance.LoadGame("j25_teams");
 		Team team = Game.instance.playerManager.teams.Single();
 		Assert.Equal(Game.instance.playerManager.players, team.players);
 		Assert.Same(team, Player.me.team);
+		// A hosted game comes back with its room's settings: its name on the mission info, its groups.
+		GameUI.instance.infoPanelUI.Activate();
+		Assert.Equal("First Landing", GameUI.instance.infoPanelUI.multiplayerScenarioNameLbl.text);
+		Assert.Same(Game.instance.multiplayerGameSettings.victoryConditionGroups, Game.instance.victoryData.victoryConditionGroups);
 	}
 
 	[Fact]
