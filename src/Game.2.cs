@@ -201,8 +201,9 @@ public partial class Game
 
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
-	/// Writes the game's state: its settings and flags, its tick, the players, the random map's
-	/// settings and the tutorial's segments with the one it is at.
+	/// Writes the game's state: its settings and flags, its tick, the players, the tiles each has
+	/// scouted, the random map's settings, a multiplayer game's settings and the tutorial's segments
+	/// with the one it is at.
 	/// </summary>
 	public int Serialise(byte[] buffer, int offset)
 	{
@@ -241,8 +242,21 @@ public partial class Game
 				offset = DataEncoder.Encode(player.gameId, buffer, offset);
 			}
 		}
+		foreach (FloorTile tile in floorData.tiles)
+		{
+			offset = DataEncoder.Encode(tile.scoutedPlayers.Count, buffer, offset);
+			foreach (Player player in tile.scoutedPlayers)
+			{
+				offset = DataEncoder.Encode(player.gameId, buffer, offset);
+			}
+		}
 		offset = DataEncoder.Encode(settings.seed, buffer, offset);
 		offset = DataEncoder.Encode(JsonConvert.SerializeObject(mapGenerationSettings, ScenarioGame.jsonSettings), buffer, offset);
+		offset = DataEncoder.Encode(multiplayerGameSettings != null, buffer, offset);
+		if (multiplayerGameSettings != null)
+		{
+			offset = multiplayerGameSettings.Serialise(buffer, offset);
+		}
 		offset = DataEncoder.EncodeList(tutorialManager2 != null ? tutorialManager2.segments : new List<TutorialSegment>(), buffer, offset);
 		return DataEncoder.Encode(tutorialManager2 != null ? tutorialManager2.currentSegmentIndex : -1, buffer, offset);
 	}
@@ -539,11 +553,30 @@ public partial class Game
 			}
 			playerManager.teams.Add(team);
 		}
+		foreach (FloorTile tile in floorData.tiles)
+		{
+			int count;
+			offset = DataEncoder.Decode(out count, buffer, offset);
+			for (int i = 0; i < count; i++)
+			{
+				byte gameId;
+				offset = DataEncoder.Decode(out gameId, buffer, offset);
+				tile.scoutedPlayers.Add(playerManager.GetPlayerByGameId(gameId));
+			}
+		}
 		settings = new GameSettings();
 		offset = DataEncoder.Decode(out settings.seed, buffer, offset);
 		string mapGenerationJson;
 		offset = DataEncoder.Decode(out mapGenerationJson, buffer, offset);
 		mapGenerationSettings = JsonConvert.DeserializeObject<MapGenerationSettings>(mapGenerationJson, ScenarioGame.jsonSettings);
+		bool isHosted;
+		offset = DataEncoder.Decode(out isHosted, buffer, offset);
+		if (isHosted)
+		{
+			multiplayerGameSettings = new MultiplayerGameSettings();
+			offset = multiplayerGameSettings.Deserialise(buffer, offset);
+			victoryData.victoryConditionGroups = multiplayerGameSettings.victoryConditionGroups;
+		}
 		List<TutorialSegment> tutorialSegments;
 		int tutorialSegmentIndex;
 		offset = DataEncoder.DecodeList(out tutorialSegments, buffer, offset);

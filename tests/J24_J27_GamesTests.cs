@@ -59,9 +59,11 @@ public class J24_J27_GamesTests
 		Assert.Equal(new[] { WaterContentID.ROCK_FISH, WaterContentID.ROCK_FISH }, Game.instance.waterContentGroups.Select(group => group.waterContentTypeId));
 
 		ResourceSingleton<ScenarioManager>.Instance.SaveUserScenario(CoreScenario(), "_last_tested");
-		CoreManager.instance.PlayTestSandbox("_last_tested", ScenarioGame.Type.User, ScenarioDifficulty.NORMAL, new SandboxGameSettings { marketSetting = GameSettingMarket.ON });
+		CoreManager.instance.PlayTestSandbox("_last_tested", ScenarioGame.Type.User, ScenarioDifficulty.NORMAL, new SandboxGameSettings { marketSetting = GameSettingMarket.ON, fogOfWarSetting = GameSettingFogOfWar.OFF });
 		Assert.True(Game.instance.isSandbox && Game.instance.isMarketEnabled);
 		Assert.True(GameUI.instance.colonyStatsPanelUI.cashMoneyTgl.gameObject.activeSelf);
+		// The game's rules as Edit Sandbox shows them: no fog.
+		Assert.True(WindowManager.instance.OpenWindow<EditSandboxWindow>().fogOfWarOffTgl.isOn);
 		CoreManager.instance.ReturnFromTestScenario();
 		Assert.Equal(Game.Mode.EDITOR, Game.instance.mode);
 		Assert.True(CoreManager.instance.IsInScenarioEditor());
@@ -99,6 +101,9 @@ public class J24_J27_GamesTests
 		game.AddEntity(workshop);
 		me.buildings.Add(workshop);
 		game.isMarketEnabled = true;
+		GameUI.instance.energyOverviewPanelUI.ClickIncreaseMilitary();
+		FloorTile fogged = game.floorData.tiles.First(t => t.GetFogOfWar(me) == FogOfWarState.HIDDEN);
+		Assert.True(game.RecordUserCommand(new ScoutUserCommand(fogged.layers[0]), me));
 		// Past the start's deposit alert, which a load does not raise again.
 		StandIn.Frames(677);
 		string map = MapContents(game);
@@ -129,6 +134,8 @@ public class J24_J27_GamesTests
 		Assert.Equal(216000, loaded.victoryData.victoryMedalTimeBoundariesDict[VictoryMedalType.GOLD]);
 		Assert.Equal(new[] { "New Haven", "Rivalton" }, loaded.playerManager.players.Select(p => p.colonyName));
 		Assert.Equal(321f, Player.me.cashMoneyData.GetAmount());
+		Assert.Equal(1, Player.me.militarySize);
+		Assert.Equal(FogOfWarState.CLEAR, loaded.floorData.GetFloorTile(fogged.coord).GetFogOfWar(Player.me));
 		Assert.Equal((TraderReputation)2, loaded.playerManager.players[1].traderData.traderReputation);
 		Assert.Equal((true, 60), (loaded.playerManager.players[1].gameCompleteData.hasWon, loaded.playerManager.players[1].gameCompleteData.gameCompleteTick));
 		Assert.True(loaded.playerManager.players[1].IsAI());
@@ -150,19 +157,23 @@ public class J24_J27_GamesTests
 	}
 
 	[Fact]
-	public void J25_TeamsComeBackFromTheSave()
+	public void J25_HostedGame_TeamsAndRoomSettingsComeBackFromTheSave()
 	{
 		TestScene.Build();
 		ScenarioGame scenario = CoreScenario();
 		scenario.scenarioData.teams.Add(new ScenarioTeam { players = { scenario.scenarioData.players[0], scenario.scenarioData.players[1] } });
 		scenario.scenarioData.players.Clear();
-		CoreManager.instance.PlayScenario(scenario, ScenarioDifficulty.NORMAL, false, null, 0);
+		CoreManager.instance.PlayScenario(scenario, ScenarioDifficulty.NORMAL, true, null, 0);
 		ResourceSingleton<SaveGameManager>.Instance.SaveGame("j25_teams");
 
 		CoreManager.instance.LoadGame("j25_teams");
 		Team team = Game.instance.playerManager.teams.Single();
 		Assert.Equal(Game.instance.playerManager.players, team.players);
 		Assert.Same(team, Player.me.team);
+		// A hosted game comes back with its room's settings: its name on the mission info, its groups.
+		GameUI.instance.infoPanelUI.Activate();
+		Assert.Equal("First Landing", GameUI.instance.infoPanelUI.multiplayerScenarioNameLbl.text);
+		Assert.Same(Game.instance.multiplayerGameSettings.victoryConditionGroups, Game.instance.victoryData.victoryConditionGroups);
 	}
 
 	[Fact]
