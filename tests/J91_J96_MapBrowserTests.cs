@@ -183,7 +183,7 @@ public class J91_J96_MapBrowserTests
 				}
 			}
 			WorkshopFixture.Item(930, "Race Bay", "Map");
-			WorkshopFixture.Item(931, "Calm Bay", "Map");
+			WorkshopFixture.Item(933, "Calm Bay", "Map");
 			var window = Open();
 			window.SetSearchType_All(true);
 			ScenarioBrowserPanel panel = Select(window, "Race Bay");
