@@ -641,6 +641,7 @@ public partial class Player
 		offset = DataEncoder.Encode(gameCompleteData.hasWon, buffer, offset);
 		offset = DataEncoder.Encode(gameCompleteData.gameCompleteTick, buffer, offset);
 		offset = DataEncoder.Encode(colonyName, buffer, offset);
+		offset = DataEncoder.Encode(militarySize, buffer, offset);
 		offset = DataEncoder.Encode(cashMoneyData.GetAmount(), buffer, offset);
 		offset = DataEncoder.Encode(traderData.traderReputation, buffer, offset);
 		offset = DataEncoder.Encode(researchedTechHash.Count, buffer, offset);
@@ -699,6 +700,7 @@ public partial class Player
 		offset = DataEncoder.Decode(out gameCompleteData.hasWon, buffer, offset);
 		offset = DataEncoder.Decode(out gameCompleteData.gameCompleteTick, buffer, offset);
 		offset = DataEncoder.Decode(out colonyName, buffer, offset);
+		offset = DataEncoder.Decode(out militarySize, buffer, offset);
 		float cash;
 		offset = DataEncoder.Decode(out cash, buffer, offset);
 		cashMoneyData.AddAmount(cash);
