@@ -30,7 +30,7 @@ public class AgeOverviewPanelUI : CorePanelUI
 	public TextMeshProUGUI ageTitleLbl;
 	public Transform rowHolder;
 
-	Age currentAge;
+	Age currentAge = Age.LEVEL_1;
 	List<AgeOverviewBuildingsRowUI> rows = new List<AgeOverviewBuildingsRowUI> ();
 	List<BuildingInfo> matchedBuildingInfos = new List<BuildingInfo> ();
 	
