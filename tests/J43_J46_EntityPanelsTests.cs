@@ -188,7 +188,7 @@ public class J43_J46_EntityPanelsTests
 		var tooltip = GameUI.instance.uiTooltip2UI;
 		Assert.True(row.defaultAllItemsGrp.activeSelf);
 		row.defaultAllItemsRowUI.OnPointerEnter(null);
-		Assert.Equal(("_ALL_ITEMS", "All items are loaded and unloaded at this stop."), (tooltip.titleLbl.text, tooltip.bodyLbl.text));
+		Assert.Equal(("All Items", "All items are loaded and unloaded at this stop."), (tooltip.titleLbl.text, tooltip.bodyLbl.text));
 		stop.AddTransportRule(ItemID.COAL, TransportRuleType.BLACKLIST_EXCEPTSTORAGE);
 		Assert.False(row.defaultAllItemsGrp.activeSelf);
 		var ruleRow = row.itemRulesRowHolder.GetComponentsInChildren<EntityTransportConnectionRuleRowUI>().Single();
