@@ -190,6 +190,7 @@ public class J28_J39_J47_ColonyPanelsTests
 		Player me = TestScene.PlayGame();
 		var panel = GameUI.instance.ageOverviewPanelUI;
 		panel.Activate();
+		Assert.Equal("Stone Age", panel.ageTitleLbl.text);
 		panel.ToggleMedievalAge(true);
 		Assert.Equal("Medieval Age", panel.ageTitleLbl.text);
 		var rows = ActiveRows<AgeOverviewBuildingsRowUI>(panel.rowHolder);
@@ -224,6 +225,10 @@ public class J28_J39_J47_ColonyPanelsTests
 		panel.ClickScout();
 		Assert.False(panel.gameObject.activeSelf);
 		Assert.Equal(InputManager.InputMode.SCOUT, InputManager.instance.currentInputState.inputMode);
+
+		ResourceSingleton<SaveGameManager>.Instance.SaveGame("j35");
+		CoreManager.instance.LoadGame("j35");
+		Assert.Equal(1, Player.me.militarySize);
 	}
 
 	[Fact]
