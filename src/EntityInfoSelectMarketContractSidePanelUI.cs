@@ -5,6 +5,7 @@
 /// </summary>
 public class EntityInfoSelectMarketContractSidePanelUI : BaseMonoBehaviour
 {
+	[System.NonSerialized]
 	public EntityInfoSelectMarketContractRunningCostRowUI selectedRowUI;
 
 	//---------------------------------------------------------------------------------------------------

@@ -80,7 +80,7 @@ public class J43_J46_EntityPanelsTests
 		PlaceAndClick(terminal, 2, 4);
 		var sidePanel = Panel.selectMarketContractSidePanelUI;
 		Func<EntityInfoSelectMarketContractRunningCostRowUI> Row = () => sidePanel.GetComponentsInChildren<EntityInfoSelectMarketContractRunningCostRowUI>().Single(r => r.marketContract == contract);
-		var row = Row();
+		var row = Assert.Single(sidePanel.GetComponentsInChildren<EntityInfoSelectMarketContractRunningCostRowUI>());
 		Game.instance.gameTick = 600;
 		row.Refresh();
 
