@@ -202,7 +202,7 @@ public partial class Game
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
 	/// Writes the game's state: its settings and flags, its tick, the players, the random map's
-	/// settings and the tutorial's segments with the one it is at.
+	/// settings, the tutorial's segments with the one it is at, and a multiplayer game's settings.
 	/// </summary>
 	public int Serialise(byte[] buffer, int offset)
 	{
@@ -244,7 +244,9 @@ public partial class Game
 		offset = DataEncoder.Encode(settings.seed, buffer, offset);
 		offset = DataEncoder.Encode(JsonConvert.SerializeObject(mapGenerationSettings, ScenarioGame.jsonSettings), buffer, offset);
 		offset = DataEncoder.EncodeList(tutorialManager2 != null ? tutorialManager2.segments : new List<TutorialSegment>(), buffer, offset);
-		return DataEncoder.Encode(tutorialManager2 != null ? tutorialManager2.currentSegmentIndex : -1, buffer, offset);
+		offset = DataEncoder.Encode(tutorialManager2 != null ? tutorialManager2.currentSegmentIndex : -1, buffer, offset);
+		offset = DataEncoder.Encode(multiplayerGameSettings != null, buffer, offset);
+		return multiplayerGameSettings != null ? multiplayerGameSettings.Serialise(buffer, offset) : offset;
 	}
 
 	//---------------------------------------------------------------------------------------------------
@@ -549,6 +551,14 @@ public partial class Game
 		offset = DataEncoder.DecodeList(out tutorialSegments, buffer, offset);
 		offset = DataEncoder.Decode(out tutorialSegmentIndex, buffer, offset);
 		tutorialManager2 = tutorialSegments.Count > 0 ? new TutorialManager2(tutorialSegments) { currentSegmentIndex = tutorialSegmentIndex } : null;
+		bool isMultiplayer;
+		offset = DataEncoder.Decode(out isMultiplayer, buffer, offset);
+		if (isMultiplayer)
+		{
+			multiplayerGameSettings = new MultiplayerGameSettings();
+			offset = multiplayerGameSettings.Deserialise(buffer, offset);
+			victoryData.victoryConditionGroups = multiplayerGameSettings.victoryConditionGroups;
+		}
 		return offset;
 	}
 
