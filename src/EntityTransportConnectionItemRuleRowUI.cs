@@ -42,6 +42,7 @@ public class EntityTransportConnectionItemRuleRowUI : AssetPoolItem, IPointerEnt
 
     private void OnRemove(){
         rule.vehicleStop.RemoveTransportRule(rule.itemTypeId, rule.type);
+        ResourceSingleton<AssetPoolManager>.Instance.ResetItem(this);
     }
 
     //========================================================

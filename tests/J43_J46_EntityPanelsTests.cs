@@ -208,6 +208,7 @@ public class J43_J46_EntityPanelsTests
 		Assert.Equal(("Iron", "Only allowed items such as Iron are loaded or unloaded at this stop."), (tooltip.titleLbl.text, tooltip.bodyLbl.text));
 		itemRuleRow.ClickRemove();
 		Assert.Null(stop.allowedFullItemTypeIds);
+		Assert.Equal(new[] { "Coal" }, Panel.selectVehicleStopTransportRulesSidePanelGrp.GetComponentsInChildren<EntityTransportConnectionItemRuleRowUI>().Select(itemRow => itemRow.mainLbl.text));
 		Assert.Single(row.itemRulesRowHolder.GetComponentsInChildren<EntityTransportConnectionRuleRowUI>());
 
 		var connectionRow = Panel.connectionsRowHolder.GetComponentsInChildren<EntityTransportConnectionsRowUI>().Single();
