@@ -23,6 +23,14 @@ public static class Scene
 		military.activeRowItems.AddRange(Children<TooltipExtraBuildingStatusUI>(military, 1));
 		// The mission info's Reload codex group sits in its mods group, hidden with it.
 		gameUIComponent.infoPanelUI.modReloadCodexGrp.transform.SetParent(gameUIComponent.infoPanelUI.modsGrp.transform);
+		// The panels' tabs and graph spans, each set in its toggle group: turning one on turns the others off.
+		ColonyStatsPanelUI colonyStats = gameUIComponent.colonyStatsPanelUI;
+		Group(colonyStats.productivityTgl, colonyStats.journeyTimesTgl, colonyStats.cashMoneyTgl, colonyStats.researchHistoryTgl);
+		Group(colonyStats.productivityUI.lastWeekTgl, colonyStats.productivityUI.lastMonthTgl);
+		Group(colonyStats.cashMoneyIncomeUI.lastMonthTgl, colonyStats.cashMoneyIncomeUI.lastYearTgl);
+		Group(gameUIComponent.marketPanel.marketTgl.mainTgl, gameUIComponent.marketPanel.contractsTgl.mainTgl);
+		EntityBuildingProductionStatsUI productionStats = gameUIComponent.entityInfoPanel2UI.productionStatsUI;
+		Group(productionStats.lastDayTgl, productionStats.lastWeekTgl, productionStats.lastMonthTgl);
 		var world = new GameObject("World");
 		world.AddComponent<CameraManager>();
 		world.AddComponent<GameRender>();
@@ -72,6 +80,15 @@ public static class Scene
 		var go = new GameObject(typeof(T).Name);
 		go.transform.SetParent(prefabs.transform);
 		return go.AddComponent<T>();
+	}
+
+	static void Group(params Toggle[] toggles)
+	{
+		ToggleGroup group = toggles[0].transform.parent.gameObject.AddComponent<ToggleGroup>();
+		foreach (Toggle toggle in toggles)
+		{
+			toggle.group = group;
+		}
 	}
 
 	static T[] Children<T>(Component owner, int count) where T : Component

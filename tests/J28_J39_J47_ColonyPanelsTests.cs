@@ -56,6 +56,8 @@ public class J28_J39_J47_ColonyPanelsTests
 			Assert.Equal(tab.hasHelp, help.gameObject.activeSelf);
 			if (tab.hasHelp) Assert.Equal(tab.header, help.titleLbl.text);
 		}
+		panel.journeyTimesTgl.isOn = true;
+		Assert.True(panel.productionItemJourneyTimesUI.gameObject.activeSelf);
 		panel.Close();
 		Assert.False(help.gameObject.activeSelf);
 
@@ -257,6 +259,8 @@ public class J28_J39_J47_ColonyPanelsTests
 		Assert.Equal("Trusted", market.currentReputationTitleLbl.text);
 		me.cashMoneyData.AddAmount(50f);
 		Assert.Contains("300", market.currentMoneyLbl.text);
+		panel.contractsTgl.mainTgl.isOn = true;
+		Assert.True(panel.contractsPanelUI.gameObject.activeSelf && !market.gameObject.activeSelf);
 	}
 
 	[Fact]
