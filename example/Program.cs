@@ -29,6 +29,8 @@ public static class Scene
 		Group(colonyStats.productivityUI.lastWeekTgl, colonyStats.productivityUI.lastMonthTgl);
 		Group(colonyStats.cashMoneyIncomeUI.lastMonthTgl, colonyStats.cashMoneyIncomeUI.lastYearTgl);
 		Group(gameUIComponent.marketPanel.marketTgl.mainTgl, gameUIComponent.marketPanel.contractsTgl.mainTgl);
+		// The market's trade section is hidden until chosen; the panel opens on its contracts.
+		gameUIComponent.marketPanel.marketPanelUI.gameObject.SetActive(false);
 		EntityBuildingProductionStatsUI productionStats = gameUIComponent.entityInfoPanel2UI.productionStatsUI;
 		Group(productionStats.lastDayTgl, productionStats.lastWeekTgl, productionStats.lastMonthTgl);
 		var world = new GameObject("World");

@@ -242,6 +242,7 @@ public class J28_J39_J47_ColonyPanelsTests
 		ProjectRomeUser.me.hasCheckedMarketPanel = false;
 		var panel = GameUI.instance.marketPanel;
 		panel.Activate();
+		Assert.False(panel.marketPanelUI.gameObject.activeSelf);
 		Assert.True(GameUI.instance.topLeftHelpPanelUI.gameObject.activeSelf);
 		Assert.True(ProjectRomeUser.me.hasCheckedMarketPanel);
 
