@@ -56,6 +56,8 @@ public class J28_J39_J47_ColonyPanelsTests
 			Assert.Equal(tab.hasHelp, help.gameObject.activeSelf);
 			if (tab.hasHelp) Assert.Equal(tab.header, help.titleLbl.text);
 		}
+		panel.journeyTimesTgl.isOn = true;
+		Assert.True(panel.productionItemJourneyTimesUI.gameObject.activeSelf);
 		panel.Close();
 		Assert.False(help.gameObject.activeSelf);
 
@@ -190,6 +192,7 @@ public class J28_J39_J47_ColonyPanelsTests
 		Player me = TestScene.PlayGame();
 		var panel = GameUI.instance.ageOverviewPanelUI;
 		panel.Activate();
+		Assert.Equal("Stone Age", panel.ageTitleLbl.text);
 		panel.ToggleMedievalAge(true);
 		Assert.Equal("Medieval Age", panel.ageTitleLbl.text);
 		var rows = ActiveRows<AgeOverviewBuildingsRowUI>(panel.rowHolder);
@@ -224,6 +227,10 @@ public class J28_J39_J47_ColonyPanelsTests
 		panel.ClickScout();
 		Assert.False(panel.gameObject.activeSelf);
 		Assert.Equal(InputManager.InputMode.SCOUT, InputManager.instance.currentInputState.inputMode);
+
+		ResourceSingleton<SaveGameManager>.Instance.SaveGame("j35");
+		CoreManager.instance.LoadGame("j35");
+		Assert.Equal(1, Player.me.militarySize);
 	}
 
 	[Fact]
@@ -235,6 +242,7 @@ public class J28_J39_J47_ColonyPanelsTests
 		ProjectRomeUser.me.hasCheckedMarketPanel = false;
 		var panel = GameUI.instance.marketPanel;
 		panel.Activate();
+		Assert.False(panel.marketPanelUI.gameObject.activeSelf);
 		Assert.True(GameUI.instance.topLeftHelpPanelUI.gameObject.activeSelf);
 		Assert.True(ProjectRomeUser.me.hasCheckedMarketPanel);
 
@@ -252,6 +260,8 @@ public class J28_J39_J47_ColonyPanelsTests
 		Assert.Equal("Trusted", market.currentReputationTitleLbl.text);
 		me.cashMoneyData.AddAmount(50f);
 		Assert.Contains("300", market.currentMoneyLbl.text);
+		panel.contractsTgl.mainTgl.isOn = true;
+		Assert.True(panel.contractsPanelUI.gameObject.activeSelf && !market.gameObject.activeSelf);
 	}
 
 	[Fact]

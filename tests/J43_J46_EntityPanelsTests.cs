@@ -80,7 +80,7 @@ public class J43_J46_EntityPanelsTests
 		PlaceAndClick(terminal, 2, 4);
 		var sidePanel = Panel.selectMarketContractSidePanelUI;
 		Func<EntityInfoSelectMarketContractRunningCostRowUI> Row = () => sidePanel.GetComponentsInChildren<EntityInfoSelectMarketContractRunningCostRowUI>().Single(r => r.marketContract == contract);
-		var row = Row();
+		var row = Assert.Single(sidePanel.GetComponentsInChildren<EntityInfoSelectMarketContractRunningCostRowUI>());
 		Game.instance.gameTick = 600;
 		row.Refresh();
 
@@ -188,7 +188,7 @@ public class J43_J46_EntityPanelsTests
 		var tooltip = GameUI.instance.uiTooltip2UI;
 		Assert.True(row.defaultAllItemsGrp.activeSelf);
 		row.defaultAllItemsRowUI.OnPointerEnter(null);
-		Assert.Equal(("_ALL_ITEMS", "All items are loaded and unloaded at this stop."), (tooltip.titleLbl.text, tooltip.bodyLbl.text));
+		Assert.Equal(("All Items", "All items are loaded and unloaded at this stop."), (tooltip.titleLbl.text, tooltip.bodyLbl.text));
 		stop.AddTransportRule(ItemID.COAL, TransportRuleType.BLACKLIST_EXCEPTSTORAGE);
 		Assert.False(row.defaultAllItemsGrp.activeSelf);
 		var ruleRow = row.itemRulesRowHolder.GetComponentsInChildren<EntityTransportConnectionRuleRowUI>().Single();
@@ -208,6 +208,7 @@ public class J43_J46_EntityPanelsTests
 		Assert.Equal(("Iron", "Only allowed items such as Iron are loaded or unloaded at this stop."), (tooltip.titleLbl.text, tooltip.bodyLbl.text));
 		itemRuleRow.ClickRemove();
 		Assert.Null(stop.allowedFullItemTypeIds);
+		Assert.Equal(new[] { "Coal" }, Panel.selectVehicleStopTransportRulesSidePanelGrp.GetComponentsInChildren<EntityTransportConnectionItemRuleRowUI>().Select(itemRow => itemRow.mainLbl.text));
 		Assert.Single(row.itemRulesRowHolder.GetComponentsInChildren<EntityTransportConnectionRuleRowUI>());
 
 		var connectionRow = Panel.connectionsRowHolder.GetComponentsInChildren<EntityTransportConnectionsRowUI>().Single();
