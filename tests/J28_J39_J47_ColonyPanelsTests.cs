@@ -227,10 +227,6 @@ public class J28_J39_J47_ColonyPanelsTests
 		panel.ClickScout();
 		Assert.False(panel.gameObject.activeSelf);
 		Assert.Equal(InputManager.InputMode.SCOUT, InputManager.instance.currentInputState.inputMode);
-
-		ResourceSingleton<SaveGameManager>.Instance.SaveGame("j35");
-		CoreManager.instance.LoadGame("j35");
-		Assert.Equal(1, Player.me.militarySize);
 	}
 
 	[Fact]

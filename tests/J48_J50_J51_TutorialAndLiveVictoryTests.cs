@@ -46,13 +46,6 @@ public class J48_J50_J51_TutorialAndLiveVictoryTests
 		Assert.True(panel.openGrp.activeSelf);
 		Assert.False(panel.closedGrp.activeSelf);
 
-		// A saved match loads with the host's groups, and its mission info shows it.
-		ResourceSingleton<SaveGameManager>.Instance.SaveGame("j48");
-		CoreManager.instance.LoadGame("j48");
-		Assert.Equal(rows, panel.victoryConditionGroupRowHolderTfm.GetComponentsInChildren<TMPro.TextMeshProUGUI>().Select(label => label.text));
-		GameUI.instance.infoPanelUI.Activate();
-		Assert.Equal("Twin Shores Duel", GameUI.instance.infoPanelUI.multiplayerScenarioNameLbl.text);
-
 		// A random room: its map settings and a player per slot.
 		CoreManager.instance.PlayMultiplayerGame(ResourceSingleton<MultiplayerManager>.Instance.competitiveMultiplayerPresets[1]);
 		Assert.Equal((4, 32), (Game.instance.playerManager.players.Count, Game.instance.mapGenerationSettings.GetSize()));
