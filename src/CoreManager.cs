@@ -201,7 +201,7 @@ public class CoreManager : BaseMonoBehaviour
 	/// <summary>
 	/// A game of the scenario at the difficulty, on its own map, with its players (those of its teams
 	/// when it has teams; each with a headquarters at its start, holding its island), its victory
-	/// conditions for that difficulty and its medal times; a challenge scenario plays as the
+	/// conditions for that difficulty (else the normal ones) and its medal times; a challenge scenario plays as the
 	/// challenge, and a tutorial one starts its first segment. A Workshop map plays with its installed
 	/// children as the game's mods, by their codex. A user scenario given sandbox rules plays by them,
 	/// in force before the game's panels open: a test when started from the editor, else a sandbox
@@ -225,7 +225,7 @@ public class CoreManager : BaseMonoBehaviour
 			game.activeModIds = childrenFileIds.Select(id => ModEntry.GetScenarioDataUniqueId(id.ToString(), ModEntry.Type.Workshop)).Where(id => ResourceSingleton<ModManager>.Instance.GetMod(id) != null).ToList();
 			game.GenerateLatestCodex(false);
 		}
-		game.victoryData.victoryConditions.AddRange(scenarioGame.scenarioData.GetVictoryConditions(difficulty));
+		game.victoryData.victoryConditions.AddRange(scenarioGame.scenarioData.GetPlayedVictoryConditions(difficulty));
 		game.victoryData.victoryMedalTimeBoundariesDict = scenarioGame.scenarioData.victoryMedalTimeBoundariesDict;
 		game.isChallengeEnabled = scenarioGame.type == ScenarioGame.Type.Challenge;
 		scenarioGame.terrainData.CreateFloor(game);

@@ -46,6 +46,16 @@ public class ScenarioData
 		return conditions;
 	}
 
+	/// <summary>
+	/// The conditions a game at the difficulty is won by: its own, else the normal ones, the only
+	/// ones the map editor writes.
+	/// </summary>
+	public List<ScenarioVictoryConditionInfo> GetPlayedVictoryConditions(ScenarioDifficulty difficulty)
+	{
+		List<ScenarioVictoryConditionInfo> conditions = GetVictoryConditions(difficulty);
+		return conditions.Count > 0 ? conditions : GetVictoryConditions(ScenarioDifficulty.NORMAL);
+	}
+
 	//---------------------------------------------------------------------------------------------------
 	public void AddVictoryCondition(ScenarioDifficulty difficulty, ScenarioVictoryConditionInfo victoryCondition)
 	{

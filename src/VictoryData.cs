@@ -26,7 +26,7 @@ public class VictoryData
 		ScenarioGame scenarioGame = ResourceSingleton<ScenarioManager>.Instance.GetCoreScenario(Game.instance.scenarioData.scenarioId) ?? Game.instance.currentGameplayScenarioGame;
 		if (scenarioGame != null)
 		{
-			victoryConditions = new List<ScenarioVictoryConditionInfo>(scenarioGame.scenarioData.GetVictoryConditions(Game.instance.scenarioData.difficulty));
+			victoryConditions = new List<ScenarioVictoryConditionInfo>(scenarioGame.scenarioData.GetPlayedVictoryConditions(Game.instance.scenarioData.difficulty));
 		}
 	}
 

@@ -248,7 +248,8 @@ public class J91_J96_MapBrowserTests
 		StandIn.Frames(8);
 		Assert.True(ResourceSingleton<WorkshopManager>.Instance.CheckItemState(941, EItemState.k_EItemStateInstalled));
 		Assert.True(CoreManager.instance.IsInGame());
-		Assert.Equal((940ul, ScenarioDifficulty.CASUAL), (Game.instance.publishedFileId, Game.instance.scenarioData.difficulty));
+		// Played at casual, the map is won by its goals, which the editor writes for normal.
+		Assert.Equal((940ul, ScenarioDifficulty.CASUAL, 1), (Game.instance.publishedFileId, Game.instance.scenarioData.difficulty, Game.instance.victoryData.victoryConditions.Count));
 		Assert.Contains(AchievementID.PLAY_A_WORKSHOP_MAP, ProjectRomeUser.me.achievements);
 		Assert.Equal(("Workshop_941", 7), (Game.instance.activeModIds.Single(), Game.instance.codex.playerInfo.buildingProductionRecordsPerDay));
 		InfoPanelUI info = GameUI.instance.infoPanelUI;
