@@ -201,11 +201,11 @@ public class CoreManager : BaseMonoBehaviour
 	/// <summary>
 	/// A game of the scenario at the difficulty, on its own map, with its players (those of its teams
 	/// when it has teams; each with a headquarters at its start, holding its island), its victory
-	/// conditions for that difficulty (else the normal ones) and its medal times; a challenge scenario plays as the
-	/// challenge, and a tutorial one starts its first segment. A Workshop map plays with its installed
-	/// children as the game's mods, by their codex. A user scenario given sandbox rules plays by them,
-	/// in force before the game's panels open: a test when started from the editor, else a sandbox
-	/// game.
+	/// conditions for that difficulty (else the normal ones) and its medal times; a challenge
+	/// scenario plays as the challenge, and a tutorial one starts its first segment. A Workshop map
+	/// plays with its installed children as the game's mods, by their codex. A user scenario given
+	/// sandbox rules plays by them, in force before the game's panels open: a test when started from
+	/// the editor, else a sandbox game.
 	/// </summary>
 	public void PlayScenario(ScenarioGame scenarioGame, ScenarioDifficulty difficulty, bool isMultiplayer, string rootDirectory, ulong publishedFileId, SandboxGameSettings testSettings = null)
 	{
