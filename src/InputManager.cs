@@ -86,9 +86,12 @@ public class InputManager : BaseMonoBehaviour
 	}
 
 	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// The map editor's select mode is its own select tool.
+	/// </summary>
 	public void RevertToSelectMode()
 	{
-		SwitchInputMode(InputMode.SELECT);
+		SwitchInputMode(CoreManager.instance.IsInScenarioEditor() ? InputMode.GOD_SELECT : InputMode.SELECT);
 	}
 
 	//---------------------------------------------------------------------------------------------------

@@ -74,6 +74,11 @@ public class J52_J62_J74_MapEditorTests
 		Press(KeyCode.Alpha7);
 		Assert.True(ui.removeBrushUI.gameObject.activeSelf);
 		Assert.Equal("Remove", ui.headerLbl.text);
+		// Esc goes back to the editor's own select tool, and the tool bar follows.
+		Press(KeyCode.Escape);
+		State<InputGodSelectState>();
+		Assert.Equal("Select", ui.headerLbl.text);
+		Assert.True(Icon(ui, InputManager.InputMode.GOD_SELECT).mainTgl.isOn);
 
 		Assert.False(ui.debugGrp.activeSelf);
 		ResourceSingleton<DevTools>.Instance.Toggle(true);

@@ -229,7 +229,7 @@ public class J69_J73_InputStatesTests
 		Assert.Same(marker, layer.occupier);
 		Assert.Null(start.occupier);
 		Assert.Equal(new FloorIntVector2(1, 0), marker.occupierData.rotation);
-		Assert.Equal(InputManager.InputMode.SELECT, Mode());
+		Assert.Equal(InputManager.InputMode.GOD_SELECT, Mode());
 
 		// Below the marker the footprint reaches it: refused.
 		FloorTileLayer south = Game.instance.floorData.GetLandLayer(layer.coord + new FloorIntVector2(0, -1));
