@@ -8,7 +8,7 @@ public class InputGodPaintWaterContentState : InputBaseState
 	public static event Action<WaterContentID> onTypeChanged;
 	public static event Action onFishCountChanged;
 
-	public WaterContentID currentWaterContentTypeId;
+	public WaterContentID currentWaterContentTypeId = WaterContentID.ROCK_FISH;
 
 	public InputGodPaintWaterContentState(InputManager.InputMode inputMode, bool isDebug) : base(inputMode, isDebug) { }
 

@@ -224,7 +224,7 @@ public class J52_J62_J74_MapEditorTests
 		ui.ReceiveHotkey(HotKeyID.MapEditorSelectFish);
 		MapEditorWaterContentPanelUI panel = ui.waterContentPanelUI;
 		var row = Shown<MapEditorWaterContentPaletteItemUI>(panel.mainRowHolder).Single();
-		Assert.Equal((WaterContentID.ROCK_FISH, "Rock Fish"), (row.waterContentTypeId, row.nameLbl.text));
+		Assert.Equal((WaterContentID.ROCK_FISH, "Rock Fish", true), (row.waterContentTypeId, row.nameLbl.text, row.mainTgl.isOn));
 		row.OnToggle(true);
 		Assert.Equal(WaterContentID.ROCK_FISH, State<InputGodPaintWaterContentState>().currentWaterContentTypeId);
 
