@@ -70,6 +70,8 @@ public class MapEditorFloraPanelUI : BaseMonoBehaviour {
         DrawRockItems();
         DrawDecorativeItems();
         DrawEnvItems();
+        // The sliders take the current kind's scale range and the state's scales.
+        InputGodPaintFloraState_onFloraTypeChanged((InputManager.instance.currentInputState as InputGodPaintFloraState).currentFloraTypeId);
 
         // Labels and limits are refreshed before the panel is shown, so it never appears with
         // stale values.

@@ -171,6 +171,8 @@ public class J52_J62_J74_MapEditorTests
 		ui.ReceiveHotkey(HotKeyID.MapEditorSelectPaintFlora);
 		MapEditorFloraPanelUI panel = ui.floraPanelUI;
 		var state = State<InputGodPaintFloraState>();
+		Assert.Equal(("1.0", "1.0"), (panel.minScaleLbl.text, panel.maxScaleLbl.text));
+		Assert.Equal("Crashed Colony Ship", Shown<MapEditorFloraPaletteItemUI>(panel.decorativeItemHolder)[0].nameLbl.text);
 		Assert.Equal(new[] { FloraID.Tree }, Shown<MapEditorFloraPaletteItemUI>(panel.treeItemHolder).Select(item => item.floraTypeId));
 		var rock = Shown<MapEditorFloraPaletteItemUI>(panel.rockItemHolder).Single();
 		Assert.Equal(FloraID.Boulder, rock.floraTypeId);
