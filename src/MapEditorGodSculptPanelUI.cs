@@ -14,6 +14,11 @@ public class MapEditorGodSculptPanelUI : BaseMonoBehaviour {
 
     private bool isExternalSet;
 
+    private void Awake() {
+        brushSizeSld.onValueChanged.AddListener(OnBrushSizeChanged);
+        flowAmountSld.onValueChanged.AddListener(OnFlowAmountChanged);
+    }
+
     public void Activate() {
         isExternalSet = true;
 

@@ -130,7 +130,6 @@ public class J52_J62_J74_MapEditorTests
 
 		panel.OnBrushSizeChanged(55f);
 		panel.OnEndFlowAmountSize("30");
-		panel.OnFlowAmountChanged(panel.flowAmountSld.value);
 		Assert.Equal((5.5f, 3f), (state.currentBrushSize, state.currentFlowAmount));
 		Assert.Equal(("55", "30"), (panel.brushSizeIpt.text, panel.flowAmountIpt.text));
 
