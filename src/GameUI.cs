@@ -172,11 +172,15 @@ public class GameUI : BaseMonoBehaviour
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
 	/// The map overview closes: its own Close tells of it (false); a jump from its map asks for it
-	/// to be closed (true).
+	/// to be closed (true), the editor's own in the map editor.
 	/// </summary>
 	public void CloseMapOverviewPanel(bool isClosingPanel)
 	{
-		if (isClosingPanel)
+		if (isClosingPanel && CoreManager.instance.IsInScenarioEditor())
+		{
+			MapEditorUI.instance.mapPanelUI.Close();
+		}
+		else if (isClosingPanel)
 		{
 			mapOverviewPanelUI.Close();
 		}

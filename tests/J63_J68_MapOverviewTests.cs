@@ -203,6 +203,15 @@ public class J63_J68_MapOverviewTests
 		Assert.Equal("2", Shown<MapOverviewWaterContentRowUI>(fish.rowHolder)[0].infiniteAmountLbl.text);
 		Assert.Equal(2, Shown<MapOverviewWaterContentIndicatorUI>(fish.indicatorHolderTfm).Length);
 		Assert.Empty(Shown<MapOverviewUnknownWaterContentIndicatorUI>(fish.indicatorHolderTfm));
+
+		// A double-click on the editor's own map jumps there and closes it.
+		MapEditorMapOverviewPanelUI editorPanel = MapEditorUI.instance.mapPanelUI;
+		MapEditorUI.instance.ClickMap();
+		editorPanel.mapHolderUI.OnPointerClick(null);
+		StandIn.Frame();
+		editorPanel.mapHolderUI.OnPointerClick(null);
+		Assert.False(editorPanel.gameObject.activeSelf);
+		Assert.True(CameraManager.instance.cam.enabled);
 	}
 
 	[Fact]
