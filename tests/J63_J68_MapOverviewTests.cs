@@ -74,7 +74,7 @@ public class J63_J68_MapOverviewTests
 		var tab = panel.naturalResourceSubPanelUI;
 		MapOverviewNaturalResourceIndicatorUI[] Known() => Shown<MapOverviewNaturalResourceIndicatorUI>(tab.indicatorHolderTfm);
 		Assert.Equal(("0", "200"), (Shown<MapOverviewNaturalResourceRowUI>(tab.rowHolder)[0].infiniteAmountLbl.text, Shown<MapOverviewNaturalResourceRowUI>(tab.rowHolder)[0].depositAmountLbl.text));
-		Assert.Equal("1", tab.unrevealedNaturalResourceRowUI.infiniteAmountLbl.text);
+		Assert.Equal(("Unrevealed", "1"), (tab.unrevealedNaturalResourceRowUI.titleLbl.text, tab.unrevealedNaturalResourceRowUI.infiniteAmountLbl.text));
 		Assert.Single(Shown<MapOverviewUnknownNaturalResourceIndicatorUI>(tab.indicatorHolderTfm));
 		Assert.Equal(new[] { "100", "100" }, Known().Select(marker => marker.amountLbl.text));
 		Assert.Equal(("1", "2"), (panel.currentDiscoveredIslandsLbl.text, panel.totalIslandsLbl.text));
@@ -118,7 +118,7 @@ public class J63_J68_MapOverviewTests
 		Assert.Equal(new[] { "Rock Fish", "Deep-Sea Lobster", "Deep-Sea Rock Fish" }, rows.Select(row => row.titleLbl.text));
 		Assert.Equal(new[] { "1", "0", "0" }, rows.Select(row => row.infiniteAmountLbl.text));
 		Assert.True(tab.unrevealedWaterContentSpotsRowUI.gameObject.activeSelf);
-		Assert.Equal("2", tab.unrevealedWaterContentSpotsRowUI.infiniteAmountLbl.text);
+		Assert.Equal(("Unrevealed", "2"), (tab.unrevealedWaterContentSpotsRowUI.titleLbl.text, tab.unrevealedWaterContentSpotsRowUI.infiniteAmountLbl.text));
 		MapOverviewWaterContentIndicatorUI[] Known() => Shown<MapOverviewWaterContentIndicatorUI>(tab.indicatorHolderTfm);
 		// Unseen: the other rock fish spot and the deep-sea spot, one marker a group.
 		Assert.Equal(2, Shown<MapOverviewUnknownWaterContentIndicatorUI>(tab.indicatorHolderTfm).Length);
