@@ -249,8 +249,8 @@ public partial class Game
 
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
-	/// The floor: its size, then each tile's owner and layers, with each layer's type, fertility,
-	/// heights and what the map put on it.
+	/// The floor: its size, then each tile's owner, the players who scouted it and its layers, with
+	/// each layer's type, fertility, heights and what the map put on it.
 	/// </summary>
 	int SerialiseFloor(byte[] buffer, int offset)
 	{
@@ -259,6 +259,11 @@ public partial class Game
 		foreach (FloorTile tile in floorData.tiles)
 		{
 			offset = DataEncoder.Encode(tile.owner != null ? tile.owner.gameId : Player.NO_ONE, buffer, offset);
+			offset = DataEncoder.Encode(tile.scoutedPlayers.Count, buffer, offset);
+			foreach (Player player in tile.scoutedPlayers)
+			{
+				offset = DataEncoder.Encode(player.gameId, buffer, offset);
+			}
 			offset = DataEncoder.Encode(tile.layers.Count, buffer, offset);
 			foreach (FloorTileLayer layer in tile.layers)
 			{
@@ -361,17 +366,25 @@ public partial class Game
 	/// The owners are read as game ids, for when the players have been read. The fish and deposits
 	/// are grouped again as a new floor's are.
 	/// </summary>
-	int DeserialiseFloor(byte[] buffer, int offset, out byte[] ownerIds)
+	int DeserialiseFloor(byte[] buffer, int offset, out byte[] ownerIds, out byte[][] scoutedIds)
 	{
 		floorData = new FloorData();
 		offset = DataEncoder.Decode(out floorData.width, buffer, offset);
 		offset = DataEncoder.Decode(out floorData.height, buffer, offset);
 		floorData.tiles = new FloorTile[floorData.width * floorData.height];
 		ownerIds = new byte[floorData.tiles.Length];
+		scoutedIds = new byte[floorData.tiles.Length][];
 		for (int i = 0; i < floorData.tiles.Length; i++)
 		{
 			var tile = new FloorTile { coord = new FloorIntVector2(i % floorData.width, i / floorData.width) };
 			offset = DataEncoder.Decode(out ownerIds[i], buffer, offset);
+			int scoutedCount;
+			offset = DataEncoder.Decode(out scoutedCount, buffer, offset);
+			scoutedIds[i] = new byte[scoutedCount];
+			for (int s = 0; s < scoutedCount; s++)
+			{
+				offset = DataEncoder.Decode(out scoutedIds[i][s], buffer, offset);
+			}
 			int layerCount;
 			offset = DataEncoder.Decode(out layerCount, buffer, offset);
 			for (int l = 0; l < layerCount; l++)
@@ -501,7 +514,8 @@ public partial class Game
 		offset = DataEncoder.Decode(out publishedFileId, buffer, offset);
 		offset = DataEncoder.Decode(out currentEntityUId, buffer, offset);
 		byte[] ownerIds;
-		offset = DeserialiseFloor(buffer, offset, out ownerIds);
+		byte[][] scoutedIds;
+		offset = DeserialiseFloor(buffer, offset, out ownerIds, out scoutedIds);
 		victoryData = new VictoryData();
 		offset = DataEncoder.DecodeExtList(out victoryData.victoryConditions, buffer, offset);
 		offset = DataEncoder.DecodeExtList(out victoryData.victoryMeasurements, buffer, offset);
@@ -522,6 +536,7 @@ public partial class Game
 		for (int i = 0; i < ownerIds.Length; i++)
 		{
 			floorData.tiles[i].owner = playerManager.GetPlayerByGameId(ownerIds[i]);
+			floorData.tiles[i].scoutedPlayers = scoutedIds[i].Select(playerManager.GetPlayerByGameId).ToList();
 		}
 		int teamCount;
 		offset = DataEncoder.Decode(out teamCount, buffer, offset);
