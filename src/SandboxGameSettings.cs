@@ -20,7 +20,7 @@ public class SandboxGameSettings
 	public ScenarioGame loadedScenario;
 
 	/// <summary>
-	/// Sets the game's flags from these rules. A test of a map from the editor plays by them but
+	/// Sets the game's flags from these rules, and the local player's research. A test of a map from the editor plays by them but
 	/// is a test, not a sandbox game.
 	/// </summary>
 	public void Apply(Game game)
@@ -28,6 +28,7 @@ public class SandboxGameSettings
 		game.isSandbox = !game.isScenarioTest;
 		game.sandboxGameSettings = this;
 		game.isFogOfWar = fogOfWarSetting == GameSettingFogOfWar.ON;
+		game.environmentVariables.SetFogOfWar(game.isFogOfWar);
 		game.isTerritoryEnabled = territorySetting == GameSettingTerritory.DEFAULT;
 		game.isMarketEnabled = marketSetting == GameSettingMarket.ON;
 		game.isFreeConstruction = freeConstructionSetting == GameSettingFreeConstruction.ON;
@@ -36,5 +37,9 @@ public class SandboxGameSettings
 		game.isSpacePortsUnlimited = unlimitedSpacePortsSetting == GameSettingUnlimitedSpacePorts.ON;
 		game.isMonumentUnlimited = unlimitedMonumentsSetting == GameSettingUnlimitedMonuments.ON;
 		game.isElevatedRailUnrestricted = unrestrictedElevatedRail == GameSettingUnrestrictedElevatedRail.ON;
+		if (techResearchSetting == GameSettingTechResearch.ALL)
+		{
+			Player.me.ResearchAllTechs();
+		}
 	}
 }

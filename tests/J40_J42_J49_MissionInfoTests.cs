@@ -240,7 +240,7 @@ public class J40_J42_J49_MissionInfoTests
 	public void J42_EditSandbox_ShowsRulesLocksAndWarnings_SaveAppliesCloseDiscards()
 	{
 		TestScene.PlayGame();
-		new SandboxGameSettings { marketSetting = GameSettingMarket.OFF, unlimitedSpacePortsSetting = GameSettingUnlimitedSpacePorts.OFF, unlimitedMonumentsSetting = GameSettingUnlimitedMonuments.ON }.Apply(Game.instance);
+		new SandboxGameSettings { techResearchSetting = GameSettingTechResearch.NONE, marketSetting = GameSettingMarket.OFF, unlimitedSpacePortsSetting = GameSettingUnlimitedSpacePorts.OFF, unlimitedMonumentsSetting = GameSettingUnlimitedMonuments.ON }.Apply(Game.instance);
 		Func<EditSandboxWindow> open = () =>
 		{
 			GameUI.instance.infoPanelUI.ClickEditSandboxSettings();

@@ -461,6 +461,7 @@ public class J52_J62_J74_MapEditorTests
 		window.ClickMarketOn(true);
 		Assert.True(window.unlimitedSpacePortsOnTgl.interactable);
 		window.ClickUnlimitedSpacePortsOn(true);
+		Assert.True(window.techResearchAllTgl.isOn);
 
 		window.ClickPlay();
 		StandIn.Frames(3);
@@ -468,7 +469,8 @@ public class J52_J62_J74_MapEditorTests
 		Assert.True(CoreManager.instance.IsInGame());
 		Assert.Equal((ScenarioDifficulty.HARD, 2), (game.scenarioData.difficulty, game.playerManager.players.Count));
 		Assert.True(game.isSandbox && game.isMarketEnabled && game.isSpacePortsUnlimited);
-		Assert.False(game.isScenarioTest || game.isFogOfWar || game.isTerritoryEnabled);
+		Assert.False(game.isScenarioTest || game.isFogOfWar || game.isTerritoryEnabled || game.environmentVariables.IsFogWar());
+		Assert.True(Player.me.HasResearchedAllTech());
 		// A sandbox game, not an editor test: the sandbox header with its Edit Sandbox button.
 		GameUI.instance.infoPanelUI.Activate();
 		Assert.True(GameUI.instance.infoPanelUI.sandboxGrp.activeSelf);
