@@ -184,6 +184,14 @@ public class FloorTileLayer
 		return new FloorTileLayerRef(coord, layerIndex);
 	}
 
+	/// <summary>
+	/// Where the layer is and its kind, as the map editor's debug bar shows the hovered layer.
+	/// </summary>
+	public override string ToString()
+	{
+		return coord + " " + layerIndex + " " + type;
+	}
+
 	public enum DetailType
 	{
 	}

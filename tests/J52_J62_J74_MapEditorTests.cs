@@ -83,6 +83,9 @@ public class J52_J62_J74_MapEditorTests
 		Assert.False(ui.debugGrp.activeSelf);
 		ResourceSingleton<DevTools>.Instance.Toggle(true);
 		Assert.True(ui.debugGrp.activeSelf);
+		StandIn.mousePosition = CameraManager.instance.cam.WorldToScreenPoint(new Vector3(4f, 1f, 0f));
+		StandIn.Frame();
+		Assert.Equal("(4, 1) 0 LAND", ui.debugBarBRLbl.text);
 		ResourceSingleton<DevTools>.Instance.Toggle(false);
 	}
 
