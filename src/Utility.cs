@@ -16,6 +16,14 @@ public class Utility : Entity
 		get { return EntityInfo.Type.UTILITY; }
 	}
 
+	/// <summary>
+	/// A utility has no codex info: it is named by its kind.
+	/// </summary>
+	public override string GetName()
+	{
+		return typeId.ToName();
+	}
+
 	public void AddEvent(EntityEvent.Type eventType)
 	{
 		events.Add(eventType);

@@ -109,6 +109,8 @@ public class J52_J62_J74_MapEditorTests
 		panel.OnEndEditScale("big");
 		Assert.Equal(1.1f, tree.scale);
 
+		ClickTile(5, 5);
+		Assert.Equal("Player Start", panel.selectedLbl.text);
 		ClickTile(0, 0);
 		Assert.Equal("Nothing selected", panel.selectedLbl.text);
 		Assert.False(panel.scaleGrp.activeSelf);
