@@ -224,6 +224,7 @@ public class J69_J73_InputStatesTests
 			((InputScenarioPlayerStartPositionState)InputManager.instance.currentInputState).SetPlayer(scenarioPlayer);
 		}
 		StartPlacing();
+		Assert.Equal("Player Start", MapEditorUI.instance.headerLbl.text);
 		PointAt(layer.coord.x, layer.coord.y);
 		Assert.Equal(new[] { layer, north }, Overlays().overlays.Keys);
 		Assert.Equal(TerrainOverlayTypeId.SelectionValid, Overlays().overlays[north]);
