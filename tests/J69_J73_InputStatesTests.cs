@@ -177,6 +177,7 @@ public class J69_J73_InputStatesTests
 		InputManager.instance.SwitchInputMode(InputManager.InputMode.SCULPT_SIDE_RESET);
 		Click(layer.coord.x, layer.coord.y - 0.3f);
 		Assert.Equal(TerrainOverlayTypeId.SculptSideS, Overlays().overlays[layer]);
+		Assert.Equal("Sculpt SIDE", GameUI.instance.tooltip2UI.mainLabel.text);
 		Assert.IsType<DoSculptSideResetUserCommand>(LastCommand());
 		Assert.Equal(new[] { 4, 4, 0, 0 }, layer.heights.Take(4));
 		Click(other.coord.x, other.coord.y - 0.3f);
