@@ -20,8 +20,8 @@ public class SandboxGameSettings
 	public ScenarioGame loadedScenario;
 
 	/// <summary>
-	/// Sets the game's flags from these rules. A test of a map from the editor plays by them but
-	/// is a test, not a sandbox game.
+	/// Sets the game's flags from these rules, and the local player's research. A test of a map from
+	/// the editor plays by them but is a test, not a sandbox game.
 	/// </summary>
 	public void Apply(Game game)
 	{
@@ -37,5 +37,9 @@ public class SandboxGameSettings
 		game.isSpacePortsUnlimited = unlimitedSpacePortsSetting == GameSettingUnlimitedSpacePorts.ON;
 		game.isMonumentUnlimited = unlimitedMonumentsSetting == GameSettingUnlimitedMonuments.ON;
 		game.isElevatedRailUnrestricted = unrestrictedElevatedRail == GameSettingUnrestrictedElevatedRail.ON;
+		if (techResearchSetting == GameSettingTechResearch.ALL)
+		{
+			Player.me.ResearchAllTechs();
+		}
 	}
 }

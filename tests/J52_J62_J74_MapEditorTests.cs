@@ -74,10 +74,18 @@ public class J52_J62_J74_MapEditorTests
 		Press(KeyCode.Alpha7);
 		Assert.True(ui.removeBrushUI.gameObject.activeSelf);
 		Assert.Equal("Remove", ui.headerLbl.text);
+		// Esc goes back to the editor's own select tool, and the tool bar follows.
+		Press(KeyCode.Escape);
+		State<InputGodSelectState>();
+		Assert.Equal("Select", ui.headerLbl.text);
+		Assert.True(Icon(ui, InputManager.InputMode.GOD_SELECT).mainTgl.isOn);
 
 		Assert.False(ui.debugGrp.activeSelf);
 		ResourceSingleton<DevTools>.Instance.Toggle(true);
 		Assert.True(ui.debugGrp.activeSelf);
+		StandIn.mousePosition = CameraManager.instance.cam.WorldToScreenPoint(new Vector3(4f, 1f, 0f));
+		StandIn.Frame();
+		Assert.Equal("(4, 1) 0 LAND", ui.debugBarBRLbl.text);
 		ResourceSingleton<DevTools>.Instance.Toggle(false);
 	}
 
@@ -101,6 +109,8 @@ public class J52_J62_J74_MapEditorTests
 		panel.OnEndEditScale("big");
 		Assert.Equal(1.1f, tree.scale);
 
+		ClickTile(5, 5);
+		Assert.Equal("Player Start", panel.selectedLbl.text);
 		ClickTile(0, 0);
 		Assert.Equal("Nothing selected", panel.selectedLbl.text);
 		Assert.False(panel.scaleGrp.activeSelf);
@@ -125,7 +135,6 @@ public class J52_J62_J74_MapEditorTests
 
 		panel.OnBrushSizeChanged(55f);
 		panel.OnEndFlowAmountSize("30");
-		panel.OnFlowAmountChanged(panel.flowAmountSld.value);
 		Assert.Equal((5.5f, 3f), (state.currentBrushSize, state.currentFlowAmount));
 		Assert.Equal(("55", "30"), (panel.brushSizeIpt.text, panel.flowAmountIpt.text));
 
@@ -166,6 +175,8 @@ public class J52_J62_J74_MapEditorTests
 		ui.ReceiveHotkey(HotKeyID.MapEditorSelectPaintFlora);
 		MapEditorFloraPanelUI panel = ui.floraPanelUI;
 		var state = State<InputGodPaintFloraState>();
+		Assert.Equal(("1.0", "1.0"), (panel.minScaleLbl.text, panel.maxScaleLbl.text));
+		Assert.Equal("Crashed Colony Ship", Shown<MapEditorFloraPaletteItemUI>(panel.decorativeItemHolder)[0].nameLbl.text);
 		Assert.Equal(new[] { FloraID.Tree }, Shown<MapEditorFloraPaletteItemUI>(panel.treeItemHolder).Select(item => item.floraTypeId));
 		var rock = Shown<MapEditorFloraPaletteItemUI>(panel.rockItemHolder).Single();
 		Assert.Equal(FloraID.Boulder, rock.floraTypeId);
@@ -219,7 +230,7 @@ public class J52_J62_J74_MapEditorTests
 		ui.ReceiveHotkey(HotKeyID.MapEditorSelectFish);
 		MapEditorWaterContentPanelUI panel = ui.waterContentPanelUI;
 		var row = Shown<MapEditorWaterContentPaletteItemUI>(panel.mainRowHolder).Single();
-		Assert.Equal((WaterContentID.ROCK_FISH, "Rock Fish"), (row.waterContentTypeId, row.nameLbl.text));
+		Assert.Equal((WaterContentID.ROCK_FISH, "Rock Fish", true), (row.waterContentTypeId, row.nameLbl.text, row.mainTgl.isOn));
 		row.OnToggle(true);
 		Assert.Equal(WaterContentID.ROCK_FISH, State<InputGodPaintWaterContentState>().currentWaterContentTypeId);
 
@@ -455,6 +466,7 @@ public class J52_J62_J74_MapEditorTests
 		window.ClickMarketOn(true);
 		Assert.True(window.unlimitedSpacePortsOnTgl.interactable);
 		window.ClickUnlimitedSpacePortsOn(true);
+		Assert.True(window.techResearchAllTgl.isOn);
 
 		window.ClickPlay();
 		StandIn.Frames(3);
@@ -462,7 +474,8 @@ public class J52_J62_J74_MapEditorTests
 		Assert.True(CoreManager.instance.IsInGame());
 		Assert.Equal((ScenarioDifficulty.HARD, 2), (game.scenarioData.difficulty, game.playerManager.players.Count));
 		Assert.True(game.isSandbox && game.isMarketEnabled && game.isSpacePortsUnlimited);
-		Assert.False(game.isScenarioTest || game.isFogOfWar || game.isTerritoryEnabled);
+		Assert.False(game.isScenarioTest || game.isFogOfWar || game.isTerritoryEnabled || game.environmentVariables.IsFogWar());
+		Assert.True(Player.me.HasResearchedAllTech());
 		// A sandbox game, not an editor test: the sandbox header with its Edit Sandbox button.
 		GameUI.instance.infoPanelUI.Activate();
 		Assert.True(GameUI.instance.infoPanelUI.sandboxGrp.activeSelf);

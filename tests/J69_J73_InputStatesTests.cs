@@ -85,6 +85,11 @@ public class J69_J73_InputStatesTests
 		Assert.IsType<ScoutUserCommand>(LastCommand());
 		Assert.Equal(FogOfWarState.CLEAR, layer.parentTile.GetFogOfWar(me));
 		Assert.Equal(InputManager.InputMode.SELECT, Mode());
+		// The scouted tile stays clear in a save.
+		ResourceSingleton<SaveGameManager>.Instance.SaveGame("j69");
+		CoreManager.instance.LoadGame("j69");
+		layer = Game.instance.floorData.GetFloorTile(layer.coord).layers[0];
+		Assert.Equal(FogOfWarState.CLEAR, layer.parentTile.GetFogOfWar(Player.me));
 
 		int count = Game.instance.sinceLastLoadProcessedUserCommands.Count;
 		InputManager.instance.SwitchInputMode(InputManager.InputMode.SCOUT);
@@ -172,6 +177,7 @@ public class J69_J73_InputStatesTests
 		InputManager.instance.SwitchInputMode(InputManager.InputMode.SCULPT_SIDE_RESET);
 		Click(layer.coord.x, layer.coord.y - 0.3f);
 		Assert.Equal(TerrainOverlayTypeId.SculptSideS, Overlays().overlays[layer]);
+		Assert.Equal("Sculpt SIDE", GameUI.instance.tooltip2UI.mainLabel.text);
 		Assert.IsType<DoSculptSideResetUserCommand>(LastCommand());
 		Assert.Equal(new[] { 4, 4, 0, 0 }, layer.heights.Take(4));
 		Click(other.coord.x, other.coord.y - 0.3f);
@@ -219,6 +225,7 @@ public class J69_J73_InputStatesTests
 			((InputScenarioPlayerStartPositionState)InputManager.instance.currentInputState).SetPlayer(scenarioPlayer);
 		}
 		StartPlacing();
+		Assert.Equal("Player Start", MapEditorUI.instance.headerLbl.text);
 		PointAt(layer.coord.x, layer.coord.y);
 		Assert.Equal(new[] { layer, north }, Overlays().overlays.Keys);
 		Assert.Equal(TerrainOverlayTypeId.SelectionValid, Overlays().overlays[north]);
@@ -229,7 +236,7 @@ public class J69_J73_InputStatesTests
 		Assert.Same(marker, layer.occupier);
 		Assert.Null(start.occupier);
 		Assert.Equal(new FloorIntVector2(1, 0), marker.occupierData.rotation);
-		Assert.Equal(InputManager.InputMode.SELECT, Mode());
+		Assert.Equal(InputManager.InputMode.GOD_SELECT, Mode());
 
 		// Below the marker the footprint reaches it: refused.
 		FloorTileLayer south = Game.instance.floorData.GetLandLayer(layer.coord + new FloorIntVector2(0, -1));
