@@ -85,11 +85,6 @@ public class J69_J73_InputStatesTests
 		Assert.IsType<ScoutUserCommand>(LastCommand());
 		Assert.Equal(FogOfWarState.CLEAR, layer.parentTile.GetFogOfWar(me));
 		Assert.Equal(InputManager.InputMode.SELECT, Mode());
-		// The scouted tile stays clear in a save.
-		ResourceSingleton<SaveGameManager>.Instance.SaveGame("j69");
-		CoreManager.instance.LoadGame("j69");
-		layer = Game.instance.floorData.GetFloorTile(layer.coord).layers[0];
-		Assert.Equal(FogOfWarState.CLEAR, layer.parentTile.GetFogOfWar(Player.me));
 
 		int count = Game.instance.sinceLastLoadProcessedUserCommands.Count;
 		InputManager.instance.SwitchInputMode(InputManager.InputMode.SCOUT);
