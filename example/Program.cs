@@ -23,6 +23,10 @@ public static class Scene
 		military.activeRowItems.AddRange(Children<TooltipExtraBuildingStatusUI>(military, 1));
 		// The mission info's Reload codex group sits in its mods group, hidden with it.
 		gameUIComponent.infoPanelUI.modReloadCodexGrp.transform.SetParent(gameUIComponent.infoPanelUI.modsGrp.transform);
+		// Its time limit sits in the time-limit group; the dev-mode texture tools start hidden.
+		gameUIComponent.infoPanelUI.timeLimitPanel.transform.SetParent(gameUIComponent.infoPanelUI.timeLimitGrp.transform);
+		gameUIComponent.infoPanelUI.modShowDetailTextureGrp.SetActive(false);
+		gameUIComponent.debugMainDetailTextureImg.gameObject.SetActive(false);
 		// The panels' tabs and graph spans, each set in its toggle group: turning one on turns the others off.
 		ColonyStatsPanelUI colonyStats = gameUIComponent.colonyStatsPanelUI;
 		Group(colonyStats.productivityTgl, colonyStats.journeyTimesTgl, colonyStats.cashMoneyTgl, colonyStats.researchHistoryTgl);
