@@ -542,27 +542,13 @@ public partial class Game
 		for (int i = 0; i < teamCount; i++)
 		{
 			var team = new Team();
-			int count;
-			offset = DataEncoder.Decode(out count, buffer, offset);
-			for (int j = 0; j < count; j++)
-			{
-				byte gameId;
-				offset = DataEncoder.Decode(out gameId, buffer, offset);
-				team.players.Add(playerManager.GetPlayerByGameId(gameId));
-				team.players[j].team = team;
-			}
+			offset = DecodePlayers(team.players, buffer, offset);
+			team.players.ForEach(player => player.team = team);
 			playerManager.teams.Add(team);
 		}
 		foreach (FloorTile tile in floorData.tiles)
 		{
-			int count;
-			offset = DataEncoder.Decode(out count, buffer, offset);
-			for (int i = 0; i < count; i++)
-			{
-				byte gameId;
-				offset = DataEncoder.Decode(out gameId, buffer, offset);
-				tile.scoutedPlayers.Add(playerManager.GetPlayerByGameId(gameId));
-			}
+			offset = DecodePlayers(tile.scoutedPlayers, buffer, offset);
 		}
 		settings = new GameSettings();
 		offset = DataEncoder.Decode(out settings.seed, buffer, offset);
@@ -582,6 +568,23 @@ public partial class Game
 		offset = DataEncoder.DecodeList(out tutorialSegments, buffer, offset);
 		offset = DataEncoder.Decode(out tutorialSegmentIndex, buffer, offset);
 		tutorialManager2 = tutorialSegments.Count > 0 ? new TutorialManager2(tutorialSegments) { currentSegmentIndex = tutorialSegmentIndex } : null;
+		return offset;
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// Reads a count of players and their game ids into the list.
+	/// </summary>
+	int DecodePlayers(List<Player> players, byte[] buffer, int offset)
+	{
+		int count;
+		offset = DataEncoder.Decode(out count, buffer, offset);
+		for (int i = 0; i < count; i++)
+		{
+			byte gameId;
+			offset = DataEncoder.Decode(out gameId, buffer, offset);
+			players.Add(playerManager.GetPlayerByGameId(gameId));
+		}
 		return offset;
 	}
 
