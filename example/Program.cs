@@ -27,6 +27,23 @@ public static class Scene
 		gameUIComponent.infoPanelUI.timeLimitPanel.transform.SetParent(gameUIComponent.infoPanelUI.timeLimitGrp.transform);
 		gameUIComponent.infoPanelUI.modShowDetailTextureGrp.SetActive(false);
 		gameUIComponent.debugMainDetailTextureImg.gameObject.SetActive(false);
+		// Each game kind's header, the measurements, challenge goals and tiers and the medal times sit in their groups, hidden with them.
+		InfoPanelUI info = gameUIComponent.infoPanelUI;
+		Nest(info.campaignGrp, info.campaignTitleLbl, info.campaignNameLbl, info.aiDifficultyLevelLbl, info.campaignLeaderboardBtn);
+		Nest(info.challengeGrp, info.challengeTitleLbl, info.challengeDescriptionLbl);
+		Nest(info.frontierGrp, info.frontierTitleLbl, info.frontierEndedGrp.transform, info.frontierTimeScoreGrp.transform, info.frontierLeaderboardBtn);
+		Nest(info.frontierTimeScoreGrp, info.frontierBestTimeGrp.transform, info.frontierBestScoreGrp.transform, info.frontierRankGrp.transform);
+		Nest(info.frontierBestTimeGrp, info.frontierBestTimeValueLbl);
+		Nest(info.frontierBestScoreGrp, info.frontierBestScoreValueLbl);
+		Nest(info.frontierRankGrp, info.frontierRankValueLbl);
+		Nest(info.randomGrp, info.randomSeedLbl, info.randomSizeLbl, info.randomBiomeLbl, info.randomWaterLbl, info.randomTreesLbl, info.randomNaturalResourcesLbl, info.randomFishLbl);
+		Nest(info.workshopGrp, info.workshopNameLbl, info.workshopCreatorLbl);
+		Nest(info.mapEditorTestGrp, info.mapEditorTestNameLbl);
+		Nest(info.multiplayerGrp, info.multiplayerScenarioNameLbl);
+		Nest(info.measurementsGrp, info.measurementCashMoneyPanel);
+		Nest(info.challengeGoalsGrp, info.challenge0GoalsUI, info.challenge1GoalsUI, info.challenge2GoalsUI, info.challenge3GoalsUI);
+		Nest(info.medalsGrp, info.goldMedalTimeRowUI, info.silverMedalTimeRowUI, info.bronzeMedalTimeRowUI);
+		Nest(info.challengeLevelsGrp, info.legendaryTimeRowUI, info.championTimeRowUI, info.expertTimeRowUI);
 		// The panels' tabs and graph spans, each set in its toggle group: turning one on turns the others off.
 		ColonyStatsPanelUI colonyStats = gameUIComponent.colonyStatsPanelUI;
 		Group(colonyStats.productivityTgl, colonyStats.journeyTimesTgl, colonyStats.cashMoneyTgl, colonyStats.researchHistoryTgl);
@@ -86,6 +103,14 @@ public static class Scene
 		var go = new GameObject(typeof(T).Name);
 		go.transform.SetParent(prefabs.transform);
 		return go.AddComponent<T>();
+	}
+
+	static void Nest(GameObject group, params Component[] parts)
+	{
+		foreach (Component part in parts)
+		{
+			part.transform.SetParent(group.transform);
+		}
 	}
 
 	static void Group(params Toggle[] toggles)
