@@ -97,7 +97,9 @@ public static class TestScene
 	{
 		var log = new StringWriter();
 		var console = System.Console.Out;
+		var error = System.Console.Error;
 		System.Console.SetOut(log);
+		System.Console.SetError(log);
 		try
 		{
 			action();
@@ -105,6 +107,7 @@ public static class TestScene
 		finally
 		{
 			System.Console.SetOut(console);
+			System.Console.SetError(error);
 		}
 		return log.ToString();
 	}
