@@ -137,6 +137,10 @@ public class J40_J42_J49_MissionInfoTests
 		Assert.Equal(new[] { "multiplayer" }, Shown(panel));
 		Assert.Equal("Twin Shores", panel.multiplayerScenarioNameLbl.text);
 		Assert.Equal((true, "1h 00m 00s"), (panel.goldMedalTimeRowUI.gameObject.activeSelf, panel.goldMedalTimeRowUI.timeLbl.text));
+
+		// The tutorial: its name, not its id.
+		CoreManager.instance.PlayScenario(ResourceSingleton<ScenarioManager>.Instance.GetCoreScenario(ScenarioID.TUTORIAL_1), ScenarioDifficulty.NORMAL, false, null, 0);
+		Assert.Equal("Tutorial", Info().campaignNameLbl.text);
 	}
 
 	[Fact]
