@@ -273,7 +273,8 @@ public class CoreManager : BaseMonoBehaviour
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
 	/// Loads the saved game and begins it as a new game begins, its tutorial at the segment it was
-	/// saved at; a save with a mod not on this machine stops before, with its mods queued.
+	/// saved at; a save with a mod not on this machine stops before, with its mods queued, at the main
+	/// menu.
 	/// </summary>
 	public void LoadGame(string filename)
 	{
@@ -295,6 +296,10 @@ public class CoreManager : BaseMonoBehaviour
 				game.tutorialManager2.currentSegmentIndex--;
 				game.tutorialManager2.Advance();
 			}
+		}
+		else
+		{
+			WindowManager.instance.OpenWindow<MainMenuWindow>();
 		}
 	}
 

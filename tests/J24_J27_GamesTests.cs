@@ -198,6 +198,7 @@ public class J24_J27_GamesTests
 		Assert.Empty(Game.instance.playerManager.players);
 		Assert.Null(Game.instance.floorData);
 		Assert.False(CoreManager.instance.IsInGame());
+		Assert.IsType<MainMenuWindow>(WindowManager.instance.currentWindow);
 	}
 
 	[Fact]
