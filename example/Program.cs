@@ -62,7 +62,10 @@ public static class Scene
 		world.AddComponent<UIManager>();
 		var mapEditorUI = new GameObject("MapEditorUI");
 		mapEditorUI.SetActive(false);
-		ToggleGroup menuIcons = mapEditorUI.AddComponent<MapEditorUI>().menuIconsTglGrp;
+		MapEditorUI mapEditorUIComponent = mapEditorUI.AddComponent<MapEditorUI>();
+		ToggleGroup menuIcons = mapEditorUIComponent.menuIconsTglGrp;
+		// The verification panel's error count and rows sit in its errors group, hidden with it.
+		Nest(mapEditorUIComponent.verificationPanelUI.errorsGrp, mapEditorUIComponent.verificationPanelUI.errorsLbl, mapEditorUIComponent.verificationPanelUI.rowHolder);
 		foreach (var mode in new[] { InputManager.InputMode.GOD_SELECT, InputManager.InputMode.GOD_SCULPT, InputManager.InputMode.GOD_PAINT_TERRAIN, InputManager.InputMode.GOD_PAINT_FLORA, InputManager.InputMode.GOD_PAINT_MOUNTAIN_MINES, InputManager.InputMode.GOD_PAINT_NATURAL_RESOURCES, InputManager.InputMode.GOD_PAINT_FISH, InputManager.InputMode.GOD_CLEAR_ENTITIES })
 		{
 			var icon = Prefab<Toggle>(menuIcons.gameObject).gameObject.AddComponent<MapEditorInputModeIcon>();

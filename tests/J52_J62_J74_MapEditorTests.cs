@@ -307,6 +307,7 @@ public class J52_J62_J74_MapEditorTests
 		panel.ClickVerify();
 		Assert.True(panel.passedGrp.activeSelf);
 		Assert.False(panel.errorsGrp.activeSelf);
+		Assert.False(panel.errorsLbl.gameObject.activeInHierarchy);
 		Assert.Empty(Shown<MapEditorVerificationPanelRowUI>(panel.rowHolder));
 	}
 
