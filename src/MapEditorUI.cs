@@ -132,6 +132,9 @@ public class MapEditorUI : BaseMonoBehaviour {
 	// Called when we switch out of editor mode
 	public void UnInitGame() {
 		ClearCoordOverlays();
+		// The display options end with the editor: the next one opens at the defaults its toggles show.
+		ResourceSingleton<GlobalAssetManager>.Instance.ChangeContourMode(false);
+		CameraManager.instance.ToggleWaterVisibility(true);
 	}
 
 	private void DoOpenMenu() {

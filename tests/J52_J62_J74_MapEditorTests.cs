@@ -406,6 +406,10 @@ public class J52_J62_J74_MapEditorTests
 		Assert.True(other.gameObject.activeSelf);
 		panel.OnTreesToggledOn(true);
 		Assert.True(tree.gameObject.activeSelf);
+		// Left for a test game, the editor's contours and hidden water end with it.
+		TestPlay();
+		Assert.False(GlobalAssetManager.Instance.isContourMode);
+		Assert.True(CameraManager.instance.isWaterVisible);
 
 		panel = Editor().visualOptionsPanelUI;
 		Assert.True(panel.colonyShipOverlayOffTgl.isOn);
