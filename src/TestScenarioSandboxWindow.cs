@@ -124,6 +124,8 @@ public class TestScenarioSandboxWindow : ProjectRomeWindow
 		sandboxGameSettings.unlimitedMonumentsSetting = GameSettingUnlimitedMonuments.OFF;
 
 		RefreshAll();
+		// The window opens on its scenario: played against the AI chosen before, it keeps its territory.
+		RefreshTerritoryEnabled();
 		return base.ProcessOpen(parameters);
 	}
 

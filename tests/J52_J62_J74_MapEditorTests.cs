@@ -486,11 +486,12 @@ public class J52_J62_J74_MapEditorTests
 		Assert.True(GameUI.instance.infoPanelUI.sandboxGrp.activeSelf);
 		Assert.False(GameUI.instance.infoPanelUI.mapEditorTestGrp.activeSelf);
 
-		// Opened again, it knows its map: two players, so with AI on the territory stays on.
+		// Opened again, it knows its map: two players against the AI chosen before, so the territory
+		// is on and stays on.
 		window = OpenSandbox("isles");
-		window.ClickAINormal(true);
 		Assert.True(window.territoryOnTgl.isOn);
 		Assert.False(window.territoryOffTgl.interactable);
+		window.ClickAINormal(true);
 		window.ClickPlay();
 		StandIn.Frames(3);
 		Assert.Equal(ScenarioDifficulty.NORMAL, Game.instance.scenarioData.difficulty);
