@@ -561,6 +561,7 @@ public class InfoPanelUI : CorePanelUI {
         techResearchPanel.gameObject.SetActive(false);
         traderReputationPanel.gameObject.SetActive(false);
         resourceStoragePanel.gameObject.SetActive(false);
+        holdEntityInTerritoryPanel.gameObject.SetActive(false);
 
         // The goal list is hidden in challenges, since challenge goals have their own panels. It
         // is also hidden when there are no victory conditions.

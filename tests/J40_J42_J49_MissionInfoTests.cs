@@ -89,6 +89,7 @@ public class J40_J42_J49_MissionInfoTests
 		Assert.False(panel.aiDifficultyLevelLbl.gameObject.activeSelf);
 		Assert.Equal(new[] { Game.instance.victoryData.victoryConditions[0].GetDescription() }, Rows<GameScenarioVictoryConstructBuildingsRowUI>(panel.victoryConditionGroupRowHolderTfm, row => row.descriptionLbl));
 		Assert.True(panel.goalsGrp.activeSelf);
+		Assert.False(panel.holdEntityInTerritoryPanel.gameObject.activeSelf);
 		Assert.False(panel.timeLimitGrp.activeSelf || panel.timeLimitPanel.gameObject.activeInHierarchy || panel.modShowDetailTextureGrp.activeInHierarchy);
 		Assert.True(panel.measurementsGrp.activeSelf);
 		Assert.Equal("Cash balance", panel.measurementCashMoneyPanel.descriptionLbl.text);
