@@ -27,9 +27,10 @@ public static class Scene
 		gameUIComponent.infoPanelUI.timeLimitPanel.transform.SetParent(gameUIComponent.infoPanelUI.timeLimitGrp.transform);
 		gameUIComponent.infoPanelUI.modShowDetailTextureGrp.SetActive(false);
 		gameUIComponent.debugMainDetailTextureImg.gameObject.SetActive(false);
-		// Each game kind's header, the measurements, challenge goals and tiers and the medal times sit
-		// in their groups, hidden with them.
+		// Each game kind's header, the goal panels, the measurements, challenge goals and tiers and the
+		// medal times sit in their groups, hidden with them.
 		InfoPanelUI info = gameUIComponent.infoPanelUI;
+		Nest(info.goalsGrp, info.dominationPanel, info.cashMoneyBalancePanel, info.constructBoatsPanel, info.constructBuildingsPanel, info.techResearchPanel, info.traderReputationPanel, info.resourceStoragePanel, info.holdEntityInTerritoryPanel);
 		Nest(info.campaignGrp, info.campaignTitleLbl, info.campaignNameLbl, info.aiDifficultyLevelLbl, info.campaignLeaderboardBtn);
 		Nest(info.challengeGrp, info.challengeTitleLbl, info.challengeDescriptionLbl);
 		Nest(info.frontierGrp, info.frontierTitleLbl, info.frontierEndedGrp.transform, info.frontierTimeScoreGrp.transform, info.frontierLeaderboardBtn);

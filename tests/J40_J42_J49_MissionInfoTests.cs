@@ -106,7 +106,7 @@ public class J40_J42_J49_MissionInfoTests
 		Assert.Equal(("Legendary", "0h 30m 00s"), (panel.legendaryTimeRowUI.levelLbl.text, panel.legendaryTimeRowUI.timeLbl.text));
 		Assert.Equal(("Expert", "2h 00m 00s"), (panel.expertTimeRowUI.levelLbl.text, panel.expertTimeRowUI.timeLbl.text));
 		Assert.True(panel.challengeLevelsGrp.activeSelf);
-		Assert.False(panel.goalsGrp.activeSelf || panel.medalsGrp.activeSelf);
+		Assert.False(panel.goalsGrp.activeSelf || panel.medalsGrp.activeSelf || panel.constructBoatsPanel.gameObject.activeInHierarchy);
 
 		// A frontier of this month, with a best time kept on this machine.
 		PlayFrontier(CurrentFrontier);
