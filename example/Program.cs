@@ -46,6 +46,9 @@ public static class Scene
 		Nest(info.challengeGoalsGrp, info.challenge0GoalsUI, info.challenge1GoalsUI, info.challenge2GoalsUI, info.challenge3GoalsUI);
 		Nest(info.medalsGrp, info.goldMedalTimeRowUI, info.silverMedalTimeRowUI, info.bronzeMedalTimeRowUI);
 		Nest(info.challengeLevelsGrp, info.legendaryTimeRowUI, info.championTimeRowUI, info.expertTimeRowUI);
+		// The live victory conditions' rows sit in its open group: the closed panel hides them.
+		LiveVictoryConditionsPanelUI live = gameUIComponent.liveVictoryConditionsPanelUI;
+		Nest(live.openGrp, live.victoryConditionGroupRowHolderTfm);
 		// The panels' tabs and graph spans, each set in its toggle group: turning one on turns the others off.
 		ColonyStatsPanelUI colonyStats = gameUIComponent.colonyStatsPanelUI;
 		Group(colonyStats.productivityTgl, colonyStats.journeyTimesTgl, colonyStats.cashMoneyTgl, colonyStats.researchHistoryTgl);

@@ -37,14 +37,14 @@ public class J48_J50_J51_TutorialAndLiveVictoryTests
 		Assert.True(panel.gameObject.activeSelf);
 		Assert.False(panel.timeLimitGrp.activeSelf);
 		Assert.True(panel.closedGrp.activeSelf);
-		Assert.False(panel.openGrp.activeSelf);
-		string[] rows = panel.victoryConditionGroupRowHolderTfm.GetComponentsInChildren<TMPro.TextMeshProUGUI>().Select(label => label.text).ToArray();
-		Assert.Equal(new[] { "Build 1 Small Monument", "Defeat every other colony" }, rows);
+		Assert.False(panel.openGrp.activeSelf || panel.victoryConditionGroupRowHolderTfm.gameObject.activeInHierarchy);
 
 		panel.ClickOpen();
 		panel.InitGame();
 		Assert.True(panel.openGrp.activeSelf);
 		Assert.False(panel.closedGrp.activeSelf);
+		string[] rows = panel.victoryConditionGroupRowHolderTfm.GetComponentsInChildren<TMPro.TextMeshProUGUI>().Select(label => label.text).ToArray();
+		Assert.Equal(new[] { "Build 1 Small Monument", "Defeat every other colony" }, rows);
 
 		// A random room: its map settings and a player per slot.
 		CoreManager.instance.PlayMultiplayerGame(ResourceSingleton<MultiplayerManager>.Instance.competitiveMultiplayerPresets[1]);
