@@ -46,6 +46,10 @@ public static class Scene
 		Nest(info.challengeGoalsGrp, info.challenge0GoalsUI, info.challenge1GoalsUI, info.challenge2GoalsUI, info.challenge3GoalsUI);
 		Nest(info.medalsGrp, info.goldMedalTimeRowUI, info.silverMedalTimeRowUI, info.bronzeMedalTimeRowUI);
 		Nest(info.challengeLevelsGrp, info.legendaryTimeRowUI, info.championTimeRowUI, info.expertTimeRowUI);
+		// The side alerts' counts sit in their alerts, hidden with them.
+		NotificationsPanelUI alerts = gameUIComponent.notificationsPanelUI;
+		Nest(alerts.treeAlertGrp, alerts.treeAlertLbl);
+		Nest(alerts.stoneAlertGrp, alerts.stoneAlertLbl);
 		// The live victory conditions' rows sit in its open group: the closed panel hides them.
 		LiveVictoryConditionsPanelUI live = gameUIComponent.liveVictoryConditionsPanelUI;
 		Nest(live.openGrp, live.victoryConditionGroupRowHolderTfm);

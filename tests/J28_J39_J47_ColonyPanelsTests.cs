@@ -300,6 +300,8 @@ public class J28_J39_J47_ColonyPanelsTests
 	public void J38_Notifications_SoundLabelsTargetAndDismiss()
 	{
 		Player me = TestScene.PlayGame();
+		var alerts = GameUI.instance.notificationsPanelUI;
+		Assert.Equal((false, false), (alerts.stoneAlertGrp.activeSelf, alerts.stoneAlertLbl.gameObject.activeInHierarchy));
 		var mine = new MountainNaturalResourceMine { naturalResourceTypeId = NaturalResourceID.COAL };
 		var tile = Game.instance.floorData.GetFloorTile(new FloorIntVector2(4, 3));
 		mine.occupierData.mainBaseLayer = tile.layers[0];
