@@ -50,9 +50,11 @@ public static class Scene
 		NotificationsPanelUI alerts = gameUIComponent.notificationsPanelUI;
 		Nest(alerts.treeAlertGrp, alerts.treeAlertLbl);
 		Nest(alerts.stoneAlertGrp, alerts.stoneAlertLbl);
-		// The live victory conditions' rows sit in its open group: the closed panel hides them.
+		// The live victory conditions' rows sit in its open group: the closed panel hides them; the
+		// time left, its progress and completion sit in the time-limit group.
 		LiveVictoryConditionsPanelUI live = gameUIComponent.liveVictoryConditionsPanelUI;
 		Nest(live.openGrp, live.victoryConditionGroupRowHolderTfm);
+		Nest(live.timeLimitGrp, live.mainLbl, live.progressGrp.transform, live.widthBar, live.completeGrp.transform);
 		// The panels' tabs and graph spans, each set in its toggle group: turning one on turns the others off.
 		ColonyStatsPanelUI colonyStats = gameUIComponent.colonyStatsPanelUI;
 		Group(colonyStats.productivityTgl, colonyStats.journeyTimesTgl, colonyStats.cashMoneyTgl, colonyStats.researchHistoryTgl);

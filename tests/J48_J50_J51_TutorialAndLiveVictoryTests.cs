@@ -35,7 +35,7 @@ public class J48_J50_J51_TutorialAndLiveVictoryTests
 		Assert.Equal((Game.NetworkMode.Host, 2, "Twin Shores"), (Game.instance.networkMode, Game.instance.playerManager.players.Count, Game.instance.currentGameplayScenarioGame.title));
 		Assert.Same(settings, Game.instance.multiplayerGameSettings);
 		Assert.True(panel.gameObject.activeSelf);
-		Assert.False(panel.timeLimitGrp.activeSelf);
+		Assert.False(panel.timeLimitGrp.activeSelf || panel.progressGrp.activeInHierarchy || panel.completeGrp.activeInHierarchy);
 		Assert.True(panel.closedGrp.activeSelf);
 		Assert.False(panel.openGrp.activeSelf || panel.victoryConditionGroupRowHolderTfm.gameObject.activeInHierarchy);
 
