@@ -64,6 +64,11 @@ public class ColonyStatsPanelUI : CorePanelUI
         researchHistoryUI.InitGame();
         // The income tab toggle only shows when the market is enabled.
         cashMoneyTgl.gameObject.SetActive(Game.instance.isMarketEnabled);
+        // A game without the market does not open on the income tab left from the last game.
+        if (!Game.instance.isMarketEnabled && mode == Mode.CashMoneyIncome)
+        {
+            SetMode(Mode.Productivity);
+        }
         
         base.InitGame();
     }

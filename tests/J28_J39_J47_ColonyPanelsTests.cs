@@ -64,6 +64,12 @@ public class J28_J39_J47_ColonyPanelsTests
 		Game.instance.isMarketEnabled = true;
 		panel.InitGame();
 		Assert.True(panel.cashMoneyTgl.gameObject.activeSelf);
+		// Left on the income tab, the next game without the market opens on productivity.
+		panel.Activate();
+		panel.cashMoneyTgl.isOn = true;
+		CoreManager.instance.PlayScenario(ResourceSingleton<ScenarioManager>.Instance.GetCoreScenario(ScenarioID.SCENARIO_B), ScenarioDifficulty.NORMAL, false, null, 0);
+		panel.Activate();
+		Assert.Equal(("Productivity", true), (panel.subHeaderLbl.text, panel.productivityTgl.isOn));
 	}
 
 	[Fact]
