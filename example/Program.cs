@@ -23,8 +23,10 @@ public static class Scene
 		military.activeRowItems.AddRange(Children<TooltipExtraBuildingStatusUI>(military, 1));
 		// The mission info's Reload codex group sits in its mods group, hidden with it.
 		gameUIComponent.infoPanelUI.modReloadCodexGrp.transform.SetParent(gameUIComponent.infoPanelUI.modsGrp.transform);
-		// Its time limit sits in the time-limit group; the dev-mode texture tools start hidden.
+		// Its time limit sits in the time-limit group; the dev-mode texture tools, with their button's
+		// label, start hidden.
 		gameUIComponent.infoPanelUI.timeLimitPanel.transform.SetParent(gameUIComponent.infoPanelUI.timeLimitGrp.transform);
+		gameUIComponent.infoPanelUI.detailTextureButtonTxt.transform.SetParent(gameUIComponent.infoPanelUI.modShowDetailTextureGrp.transform);
 		gameUIComponent.infoPanelUI.modShowDetailTextureGrp.SetActive(false);
 		gameUIComponent.debugMainDetailTextureImg.gameObject.SetActive(false);
 		// Each game kind's header, the goal panels, the measurements, challenge goals and tiers and the

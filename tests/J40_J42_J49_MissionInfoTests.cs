@@ -191,7 +191,7 @@ public class J40_J42_J49_MissionInfoTests
 		ResourceSingleton<DevTools>.Instance.Toggle(true);
 		Assert.True(panel.modShowDetailTextureGrp.activeSelf);
 		ResourceSingleton<DevTools>.Instance.Toggle(false);
-		Assert.False(panel.modShowDetailTextureGrp.activeSelf);
+		Assert.False(panel.modShowDetailTextureGrp.activeSelf || panel.detailTextureButtonTxt.gameObject.activeInHierarchy);
 		Assert.False(panel.goalsGrp.activeSelf);
 		panel.ClickResetVictoryConditions();
 		Assert.IsType<ScenarioVictoryConstructBuildingsInfo>(Game.instance.victoryData.victoryConditions.Single());
