@@ -23,13 +23,16 @@ public static class Scene
 		military.activeRowItems.AddRange(Children<TooltipExtraBuildingStatusUI>(military, 1));
 		// The mission info's Reload codex group sits in its mods group, hidden with it.
 		gameUIComponent.infoPanelUI.modReloadCodexGrp.transform.SetParent(gameUIComponent.infoPanelUI.modsGrp.transform);
-		// Its time limit sits in the time-limit group; the dev-mode texture tools start hidden.
+		// Its time limit sits in the time-limit group; the dev-mode texture tools, with their button's
+		// label, start hidden.
 		gameUIComponent.infoPanelUI.timeLimitPanel.transform.SetParent(gameUIComponent.infoPanelUI.timeLimitGrp.transform);
+		gameUIComponent.infoPanelUI.detailTextureButtonTxt.transform.SetParent(gameUIComponent.infoPanelUI.modShowDetailTextureGrp.transform);
 		gameUIComponent.infoPanelUI.modShowDetailTextureGrp.SetActive(false);
 		gameUIComponent.debugMainDetailTextureImg.gameObject.SetActive(false);
-		// Each game kind's header, the measurements, challenge goals and tiers and the medal times sit
-		// in their groups, hidden with them.
+		// Each game kind's header, the goal panels, the measurements, challenge goals and tiers and the
+		// medal times sit in their groups, hidden with them.
 		InfoPanelUI info = gameUIComponent.infoPanelUI;
+		Nest(info.goalsGrp, info.dominationPanel, info.cashMoneyBalancePanel, info.constructBoatsPanel, info.constructBuildingsPanel, info.techResearchPanel, info.traderReputationPanel, info.resourceStoragePanel, info.holdEntityInTerritoryPanel);
 		Nest(info.campaignGrp, info.campaignTitleLbl, info.campaignNameLbl, info.aiDifficultyLevelLbl, info.campaignLeaderboardBtn);
 		Nest(info.challengeGrp, info.challengeTitleLbl, info.challengeDescriptionLbl);
 		Nest(info.frontierGrp, info.frontierTitleLbl, info.frontierEndedGrp.transform, info.frontierTimeScoreGrp.transform, info.frontierLeaderboardBtn);
@@ -45,6 +48,15 @@ public static class Scene
 		Nest(info.challengeGoalsGrp, info.challenge0GoalsUI, info.challenge1GoalsUI, info.challenge2GoalsUI, info.challenge3GoalsUI);
 		Nest(info.medalsGrp, info.goldMedalTimeRowUI, info.silverMedalTimeRowUI, info.bronzeMedalTimeRowUI);
 		Nest(info.challengeLevelsGrp, info.legendaryTimeRowUI, info.championTimeRowUI, info.expertTimeRowUI);
+		// The side alerts' counts sit in their alerts, hidden with them.
+		NotificationsPanelUI alerts = gameUIComponent.notificationsPanelUI;
+		Nest(alerts.treeAlertGrp, alerts.treeAlertLbl);
+		Nest(alerts.stoneAlertGrp, alerts.stoneAlertLbl);
+		// The live victory conditions' rows sit in its open group: the closed panel hides them; the
+		// time left, its progress and completion sit in the time-limit group.
+		LiveVictoryConditionsPanelUI live = gameUIComponent.liveVictoryConditionsPanelUI;
+		Nest(live.openGrp, live.victoryConditionGroupRowHolderTfm);
+		Nest(live.timeLimitGrp, live.mainLbl, live.progressGrp.transform, live.widthBar, live.completeGrp.transform);
 		// The panels' tabs and graph spans, each set in its toggle group: turning one on turns the others off.
 		ColonyStatsPanelUI colonyStats = gameUIComponent.colonyStatsPanelUI;
 		Group(colonyStats.productivityTgl, colonyStats.journeyTimesTgl, colonyStats.cashMoneyTgl, colonyStats.researchHistoryTgl);

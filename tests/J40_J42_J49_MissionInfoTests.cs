@@ -89,6 +89,7 @@ public class J40_J42_J49_MissionInfoTests
 		Assert.False(panel.aiDifficultyLevelLbl.gameObject.activeSelf);
 		Assert.Equal(new[] { Game.instance.victoryData.victoryConditions[0].GetDescription() }, Rows<GameScenarioVictoryConstructBuildingsRowUI>(panel.victoryConditionGroupRowHolderTfm, row => row.descriptionLbl));
 		Assert.True(panel.goalsGrp.activeSelf);
+		Assert.False(panel.holdEntityInTerritoryPanel.gameObject.activeSelf);
 		Assert.False(panel.timeLimitGrp.activeSelf || panel.timeLimitPanel.gameObject.activeInHierarchy || panel.modShowDetailTextureGrp.activeInHierarchy);
 		Assert.True(panel.measurementsGrp.activeSelf);
 		Assert.Equal("Cash balance", panel.measurementCashMoneyPanel.descriptionLbl.text);
@@ -105,7 +106,7 @@ public class J40_J42_J49_MissionInfoTests
 		Assert.Equal(("Legendary", "0h 30m 00s"), (panel.legendaryTimeRowUI.levelLbl.text, panel.legendaryTimeRowUI.timeLbl.text));
 		Assert.Equal(("Expert", "2h 00m 00s"), (panel.expertTimeRowUI.levelLbl.text, panel.expertTimeRowUI.timeLbl.text));
 		Assert.True(panel.challengeLevelsGrp.activeSelf);
-		Assert.False(panel.goalsGrp.activeSelf || panel.medalsGrp.activeSelf);
+		Assert.False(panel.goalsGrp.activeSelf || panel.medalsGrp.activeSelf || panel.constructBoatsPanel.gameObject.activeInHierarchy);
 
 		// A frontier of this month, with a best time kept on this machine.
 		PlayFrontier(CurrentFrontier);
@@ -190,7 +191,7 @@ public class J40_J42_J49_MissionInfoTests
 		ResourceSingleton<DevTools>.Instance.Toggle(true);
 		Assert.True(panel.modShowDetailTextureGrp.activeSelf);
 		ResourceSingleton<DevTools>.Instance.Toggle(false);
-		Assert.False(panel.modShowDetailTextureGrp.activeSelf);
+		Assert.False(panel.modShowDetailTextureGrp.activeSelf || panel.detailTextureButtonTxt.gameObject.activeInHierarchy);
 		Assert.False(panel.goalsGrp.activeSelf);
 		panel.ClickResetVictoryConditions();
 		Assert.IsType<ScenarioVictoryConstructBuildingsInfo>(Game.instance.victoryData.victoryConditions.Single());
