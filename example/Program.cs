@@ -76,6 +76,8 @@ public static class Scene
 		mapEditorUI.SetActive(false);
 		MapEditorUI mapEditorUIComponent = mapEditorUI.AddComponent<MapEditorUI>();
 		ToggleGroup menuIcons = mapEditorUIComponent.menuIconsTglGrp;
+		// The remove brush's size slider spans the sculpt brush's sizes.
+		mapEditorUIComponent.removeBrushUI.brushSizeSld.maxValue = 100f;
 		// The verification panel's error count and rows sit in its errors group, hidden with it.
 		Nest(mapEditorUIComponent.verificationPanelUI.errorsGrp, mapEditorUIComponent.verificationPanelUI.errorsLbl, mapEditorUIComponent.verificationPanelUI.rowHolder);
 		foreach (var mode in new[] { InputManager.InputMode.GOD_SELECT, InputManager.InputMode.GOD_SCULPT, InputManager.InputMode.GOD_PAINT_TERRAIN, InputManager.InputMode.GOD_PAINT_FLORA, InputManager.InputMode.GOD_PAINT_MOUNTAIN_MINES, InputManager.InputMode.GOD_PAINT_NATURAL_RESOURCES, InputManager.InputMode.GOD_PAINT_FISH, InputManager.InputMode.GOD_CLEAR_ENTITIES })

@@ -49,7 +49,7 @@ public class MapEditorUI : BaseMonoBehaviour {
 	public MapEditorNaturalResourcesPanelUI naturalResourcesPanelUI;
     public MapEditorMountainMinesPanelUI mountainMinesPanelUI;
 	[FormerlySerializedAs("fishPanelUI")] public MapEditorWaterContentPanelUI waterContentPanelUI;
-	public MapEditorRemoveBrushPanelUI removeBrushUI;
+	public ScenarioClearEntitiesPanel removeBrushUI;
 
 	[Header("Scenario Panel Toggles")] public GameObject marketSettingsTgl;
 

@@ -291,10 +291,8 @@ public class J69_J73_InputStatesTests
 		Assert.Equal(0, floor.GetLandLayer(layer.coord + new FloorIntVector2(0, -1)).heights[0]);
 
 		ui.ReceiveHotkey(HotKeyID.MapEditorSelectRemoveBrush);
-		var clearPanel = new GameObject("ClearEntities").AddComponent<ScenarioClearEntitiesPanel>();
-		clearPanel.brushSizeSld.maxValue = 50f;
-		clearPanel.Activate();
-		Assert.Equal("10", clearPanel.brushSizeIpt.text);
+		var clearPanel = ui.removeBrushUI;
+		Assert.Equal(("10", true), (clearPanel.brushSizeIpt.text, clearPanel.gameObject.activeSelf));
 		clearPanel.OnEndEditBrushSize("25");
 		clearPanel.OnEndEditBrushSize("big");
 		Assert.Equal(2.5f, ((InputGodClearEntitiesState)InputManager.instance.currentInputState).currentBrushSize);
