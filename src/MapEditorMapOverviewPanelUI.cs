@@ -186,7 +186,12 @@ public class MapEditorMapOverviewPanelUI : DraggablePanel {
 
     #region Natrual Resource/ Mountain / Fish Panels
     public void ClickVisHeader() {
-        naturalResourceSubPanelUI.OnToggleAllIndicators();
+        if (currentSubPanelUI == waterContentsSubPanelUI) {
+            waterContentsSubPanelUI.OnToggleAllIndicators();
+        }
+        else {
+            naturalResourceSubPanelUI.OnToggleAllIndicators();
+        }
     }
     #endregion
 

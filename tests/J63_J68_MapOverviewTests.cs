@@ -203,6 +203,10 @@ public class J63_J68_MapOverviewTests
 		Assert.Equal("2", Shown<MapOverviewWaterContentRowUI>(fish.rowHolder)[0].infiniteAmountLbl.text);
 		Assert.Equal(2, Shown<MapOverviewWaterContentIndicatorUI>(fish.indicatorHolderTfm).Length);
 		Assert.Empty(Shown<MapOverviewUnknownWaterContentIndicatorUI>(fish.indicatorHolderTfm));
+		// On the fish tab the header's visibility toggle turns the fish markers off, not the deposits'.
+		panel.ClickVisHeader();
+		Assert.Empty(Shown<MapOverviewWaterContentIndicatorUI>(fish.indicatorHolderTfm));
+		Assert.Empty(Shown<MapOverviewNaturalResourceIndicatorUI>(resources.indicatorHolderTfm));
 
 		// A double-click on the editor's own map jumps there and closes it.
 		MapEditorMapOverviewPanelUI editorPanel = MapEditorUI.instance.mapPanelUI;
