@@ -135,6 +135,8 @@ public class MapEditorUI : BaseMonoBehaviour {
 		// The display options end with the editor: the next one opens at the defaults its toggles show.
 		ResourceSingleton<GlobalAssetManager>.Instance.ChangeContourMode(false);
 		CameraManager.instance.ToggleWaterVisibility(true);
+		// A map overview still open closes: the world camera comes back on and map mode ends.
+		if (mapPanelUI.gameObject.activeSelf) mapPanelUI.Close();
 	}
 
 	private void DoOpenMenu() {

@@ -216,6 +216,12 @@ public class J63_J68_MapOverviewTests
 		editorPanel.mapHolderUI.OnPointerClick(null);
 		Assert.False(editorPanel.gameObject.activeSelf);
 		Assert.True(CameraManager.instance.cam.enabled);
+
+		// Left open, it closes with the editor: the test game has its world camera, not map mode.
+		MapEditorUI.instance.ClickMap();
+		J52_J62_J74_MapEditorTests.TestPlay();
+		Assert.True(CameraManager.instance.cam.enabled);
+		Assert.False(GlobalAssetManager.Instance.isMapMode);
 	}
 
 	[Fact]
