@@ -73,12 +73,13 @@ public class HighScoreManager : BaseMonoBehaviour
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
 	/// Writes the finished game's score, for its frontier or Workshop map board, into the zip that
-	/// waits to be sent; returns its path.
+	/// waits to be sent; returns its path. The board kept before is no longer the latest.
 	/// </summary>
 	public string CreateSubmitFile()
 	{
 		string board = Game.instance.activeFrontierId != "" ? Game.instance.activeFrontierId.ToFrontierRankingsId() : Game.instance.publishedFileId.ToString();
 		string score = JsonConvert.SerializeObject(new { board, Name = ProjectRomeUser.me.name, Score = Game.instance.GetRankedResult(Player.me).ToString() });
+		scoresDict.Remove(board);
 		File.Delete(SubmitFilePath);
 		using (ZipArchive zip = ZipFile.Open(SubmitFilePath, ZipArchiveMode.Create))
 		using (var writer = new StreamWriter(zip.CreateEntry("score.json").Open()))

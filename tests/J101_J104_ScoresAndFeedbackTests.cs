@@ -45,6 +45,9 @@ public class J101_J104_ScoresAndFeedbackTests
 		settings.victoryConditions.Add(new ScenarioVictoryCashMoneyBalanceInfo { targetAmount = 900f });
 		byte[] zip = WithServer(server =>
 		{
+			HighScoreManager scores = ResourceSingleton<HighScoreManager>.Instance;
+			scores.FetchScores("rankings_frontier_202401", null).Send();
+			Until(() => scores.HasLatestScoresByScenario("rankings_frontier_202401"));
 			// The frontier is won at the first victory check: the game submits its score.
 			CoreManager.instance.PlayRandomGame(settings, "frontier_202401", false, null);
 			Player.me.cashMoneyData.AddAmount(1000f);
@@ -53,6 +56,10 @@ public class J101_J104_ScoresAndFeedbackTests
 			Assert.Equal("Submitting score...", window.messageLbl.text);
 			Until(() => WindowManager.instance.currentWindow is GameCompleteWindow);
 			Assert.Equal("Score submitted", window.messageLbl.text);
+			// The board fetched before is fetched again, with the score on it.
+			Assert.False(scores.HasLatestScoresByScenario("rankings_frontier_202401"));
+			scores.FetchScores("rankings_frontier_202401", null).Send();
+			Until(() => scores.GetMyScore("rankings_frontier_202401")?.Score == "60");
 
 			Game.instance.networkMode = Game.NetworkMode.Host;
 			WindowManager.instance.OpenWindow<SubmittingHighScoreWindow>();

@@ -1,12 +1,15 @@
 // Stand-in for the game's servers (frontiers, high scores, multiplayer uploads, bug reports): one
 // small HTTP server on 127.0.0.1 that stores what is posted to a path and serves it back. A POST
-// appends its body to the path's list; a GET answers the list as a JSON array.
+// appends its body to the path's list; a GET answers the list as a JSON array. A score zip posted to
+// scores/submit also goes, as its Name and Score, on the board that its score.json names.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.Json;
 using System.Threading;
 
 namespace Servers
@@ -88,6 +91,7 @@ namespace Servers
 						list.Add(Encoding.UTF8.GetString(body.ToArray()));
 						if (!bodies.ContainsKey(path)) bodies[path] = new List<byte[]>();
 						bodies[path].Add(body.ToArray());
+						if (path == "scores/submit") AddToBoard(body);
 					}
 					answer = "[" + string.Join(",", list) + "]";
 				}
@@ -95,6 +99,17 @@ namespace Servers
 				context.Response.ContentType = "application/json";
 				context.Response.OutputStream.Write(bytes, 0, bytes.Length);
 				context.Response.Close();
+			}
+		}
+
+		void AddToBoard(MemoryStream zip)
+		{
+			using (var archive = new ZipArchive(zip))
+			using (JsonDocument score = JsonDocument.Parse(archive.GetEntry("score.json").Open()))
+			{
+				string board = "scores/" + score.RootElement.GetProperty("board").GetString();
+				if (!store.ContainsKey(board)) store[board] = new List<string>();
+				store[board].Add(JsonSerializer.Serialize(new { Name = score.RootElement.GetProperty("Name").GetString(), Score = score.RootElement.GetProperty("Score").GetString() }));
 			}
 		}
 	}
