@@ -215,6 +215,8 @@ public class CoreManager : BaseMonoBehaviour
 		{
 			game.multiplayerGameSettings = roomSettings ?? new MultiplayerGameSettings { gameId = System.Guid.NewGuid().ToString("N"), scenarioName = scenarioGame.title };
 			game.victoryData.victoryConditionGroups = game.multiplayerGameSettings.victoryConditionGroups;
+			game.activeModIds = new List<string>(game.multiplayerGameSettings.modIds);
+			game.GenerateLatestCodex(false);
 		}
 		game.currentGameplayScenarioGame = scenarioGame;
 		game.scenarioData = scenarioGame.scenarioData;

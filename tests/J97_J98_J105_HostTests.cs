@@ -67,6 +67,12 @@ public class J97_J98_J105_HostTests
 		// The room's match: its teams of players.
 		CoreManager.instance.PlayMultiplayerGame(settings);
 		Assert.Equal((12, 4, 3), (Game.instance.playerManager.players.Count, Game.instance.playerManager.teams.Count, Player.me.team.players.Count));
+		// A hosted map plays with the room's mods, as a random one does.
+		settings.scenarioGameType = ScenarioGame.Type.Core_Multiplayer;
+		settings.modIds.Add(WorkshopFixture.LocalMod("alpha", "Alpha").GetUniqueId());
+		CoreManager.instance.PlayMultiplayerGame(settings);
+		settings.modIds.Clear();
+		Assert.Equal(new[] { "Local_alpha" }, Game.instance.activeModIds);
 	}
 
 	[Fact]
