@@ -106,9 +106,10 @@ public partial class Game
 
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
-	/// One step of the game: the tick advances, the commands recorded for it, such as those of a
-	/// replay, run, and then the players' periodic steps booked for it. Each is timed in the frame
-	/// record, which a tick slower than a frame at the tick rate writes to the log.
+	/// One step of the game: the commands recorded at the current tick, such as those of a replay,
+	/// run, as they ran after its steps; then the tick advances and the players' periodic steps
+	/// booked for it run. Each is timed in the frame record, which a tick slower than a frame at the
+	/// tick rate writes to the log.
 	/// </summary>
 	public void ProcessTick()
 	{
@@ -116,8 +117,6 @@ public partial class Game
 		{
 			return;
 		}
-		gameTick++;
-		frameRecord.gameTime = gameTick;
 		frameRecord.startTime = UnityEngine.Time.realtimeSinceStartup;
 		frameRecord.datas.Clear();
 		List<UserCommand> userCommands;
@@ -135,6 +134,8 @@ public partial class Game
 				frameRecord.datas.Add(data);
 			}
 		}
+		gameTick++;
+		frameRecord.gameTime = gameTick;
 		List<PlayerActionTimestamp> playerActions;
 		if (playerActionTimestampDict.TryGetValue(gameTick, out playerActions))
 		{

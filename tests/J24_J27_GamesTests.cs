@@ -213,20 +213,21 @@ public class J24_J27_GamesTests
 		saves.SaveGame("j26");
 		CoreManager.instance.LeaveGame();
 
-		var replayed = new ChangeColonyNameUserCommand("Replayed") { timestamp = 7, playerId = 0 };
+		// A command given at the save's own tick, after the save, is replayed too.
+		var replayed = new ChangeColonyNameUserCommand("Replayed") { timestamp = 5, playerId = 0 };
 		var game = new Game();
 		CoreManager.instance.StartCoroutine(game.LoadSaveGameAndReplayCo2(saves.LoadSaveGame("j26"), new List<UserCommand> { replayed }));
 		Assert.Equal(Game.PlaybackMode.REPLAY, game.playbackMode);
 		Assert.True(replayed.isReplay);
 		Assert.Equal("Later", Player.me.colonyName);
 		CoreManager.instance.mode = CoreManager.Mode.GAME;
-		StandIn.Frames(2);
+		StandIn.Frame();
 		Assert.Equal("Replayed", Player.me.colonyName);
 
 		game = new Game();
 		CoreManager.instance.StartCoroutine(game.LoadSaveGameAndReplayCo(saves.LoadSaveGame("j26"), true));
 		Assert.Null(Player.me.colonyName);
-		StandIn.Frames(5);
+		StandIn.Frames(6);
 		Assert.Equal("Later", Player.me.colonyName);
 	}
 
