@@ -261,9 +261,12 @@ public partial class Game
 		this.GenerateLatestCodex(true);
 		Debug.Log("-----saveGame.previousGameData.lastSaveGameData:" + saveGame.previousGameData.lastSaveGameData.Length.ToString());
 		Debug.Log("-----saveGame.previousGameData.lastLoadGameData:" + saveGame.previousGameData.lastLoadGameData.Length.ToString());
+		// The snapshot is read at the save's version, as LoadSaveGameCo reads the game.
+		this.currentBundleVersion = saveGame.bundleVersion;
 		this.Deserialise((!isLastSave) ? saveGame.previousGameData.lastLoadGameData : saveGame.previousGameData.lastSaveGameData, 0);
 		this.environmentVariables.SetFogOfWar(this.isFogOfWar);
 		this.OnPostDeserialise();
+		this.PostCreateTerrain();
 		int num;
 		num = this.gameTick;
 		int num2;

@@ -205,7 +205,7 @@ public class J24_J27_GamesTests
 	public void J26_LoadAndReplayCommands()
 	{
 		TestScene.Build();
-		PlayCoreScenario();
+		CoreManager.instance.PlayScenario(ResourceSingleton<ScenarioManager>.Instance.GetCoreScenario(ScenarioID.TUTORIAL_1), ScenarioDifficulty.NORMAL, false, null, 0);
 		var saves = ResourceSingleton<SaveGameManager>.Instance;
 		saves.SaveGame("j26");
 		Game.instance.gameTick = 5;
@@ -227,6 +227,8 @@ public class J24_J27_GamesTests
 		game = new Game();
 		CoreManager.instance.StartCoroutine(game.LoadSaveGameAndReplayCo(saves.LoadSaveGame("j26"), true));
 		Assert.Null(Player.me.colonyName);
+		// The tutorial's segments and the island come back from the earlier save.
+		Assert.Equal((7, 1), (game.tutorialManager2.segments.Count, game.floorData.landMasses.Count));
 		StandIn.Frames(6);
 		Assert.Equal("Later", Player.me.colonyName);
 	}
