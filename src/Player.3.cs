@@ -177,18 +177,19 @@ public partial class Player
 
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
-	/// Books the first run of each periodic step in the game, of a computer player's jobs too, and
-	/// the time-up at the game's tick limit.
+	/// Books the first run of each periodic step in the game, of a computer player's jobs too, at
+	/// the next tick of its beat since the game's start, so a loaded game keeps the beat; and the
+	/// time-up at the game's tick limit.
 	/// </summary>
 	public void BookActions(Game game)
 	{
 		foreach (KeyValuePair<Action, int> pair in actionIntervals)
 		{
-			game.AddPlayerActionTimestamp(game.gameTick + pair.Value, new PlayerActionTimestamp { player = this, action = pair.Key, interval = pair.Value });
+			game.AddPlayerActionTimestamp(game.gameTick + pair.Value - game.gameTick % pair.Value, new PlayerActionTimestamp { player = this, action = pair.Key, interval = pair.Value });
 		}
 		if (ai2 != null)
 		{
-			game.AddPlayerActionTimestamp(game.gameTick + GameTimeExtensions.TICKS_PER_SECOND, new PlayerActionTimestamp { player = this, action = Action.AI2_Process_Job, interval = GameTimeExtensions.TICKS_PER_SECOND });
+			game.AddPlayerActionTimestamp(game.gameTick + GameTimeExtensions.TICKS_PER_SECOND - game.gameTick % GameTimeExtensions.TICKS_PER_SECOND, new PlayerActionTimestamp { player = this, action = Action.AI2_Process_Job, interval = GameTimeExtensions.TICKS_PER_SECOND });
 		}
 		if (game.gameTickLimit < int.MaxValue)
 		{

@@ -154,6 +154,10 @@ public class J24_J27_GamesTests
 		Assert.Equal(new Building[] { headquarters, building }, Player.me.buildings);
 		Assert.Empty(Player.me.buildingsDict[BuildingID.Space_Port]);
 		Assert.Equal(2, loaded.floorData.landMasses.Count);
+		// The periodic steps keep the game's beat after the load: the win is found at the 12th second.
+		Player.me.buildingsDict[BuildingID.Monument_Small].Add(new Building { typeId = BuildingID.Monument_Small });
+		StandIn.Frames(42);
+		Assert.Equal(720, Player.me.gameCompleteData.gameCompleteTick);
 	}
 
 	[Fact]
