@@ -281,13 +281,28 @@ public class CoreManager : BaseMonoBehaviour
 		SaveGame saveGame = ResourceSingleton<SaveGameManager>.Instance.LoadSaveGame(filename);
 		EndGame();
 		mode = Mode.MAIN_MENU;
-		StartCoroutine(LoadGameCo(new Game(), saveGame));
+		Game game = new Game();
+		StartCoroutine(LoadGameCo(game, game.LoadSaveGameCo(saveGame, false)));
 	}
 
 	//---------------------------------------------------------------------------------------------------
-	IEnumerator LoadGameCo(Game game, SaveGame saveGame)
+	/// <summary>
+	/// Replays the save: the game from its snapshot of the last save (else of the last load), with
+	/// the commands recorded since, begun as a loaded game begins.
+	/// </summary>
+	public void ReplayGame(string filename, bool isLastSave)
 	{
-		yield return game.LoadSaveGameCo(saveGame, false);
+		SaveGame saveGame = ResourceSingleton<SaveGameManager>.Instance.LoadSaveGame(filename);
+		EndGame();
+		mode = Mode.MAIN_MENU;
+		Game game = new Game();
+		StartCoroutine(LoadGameCo(game, game.LoadSaveGameAndReplayCo(saveGame, isLastSave)));
+	}
+
+	//---------------------------------------------------------------------------------------------------
+	IEnumerator LoadGameCo(Game game, IEnumerator load)
+	{
+		yield return load;
 		if (game.floorData != null)
 		{
 			BeginGame(Mode.GAME);

@@ -228,11 +228,12 @@ public class J24_J27_GamesTests
 		StandIn.Frame();
 		Assert.Equal("Replayed", Player.me.colonyName);
 
-		game = new Game();
-		CoreManager.instance.StartCoroutine(game.LoadSaveGameAndReplayCo(saves.LoadSaveGame("j26"), true));
+		CoreManager.instance.LeaveGame();
+		CoreManager.instance.ReplayGame("j26", true);
+		Assert.True(CoreManager.instance.IsInGame());
 		Assert.Null(Player.me.colonyName);
 		// The tutorial's segments and the island come back from the earlier save.
-		Assert.Equal((7, 1), (game.tutorialManager2.segments.Count, game.floorData.landMasses.Count));
+		Assert.Equal((7, 1), (Game.instance.tutorialManager2.segments.Count, Game.instance.floorData.landMasses.Count));
 		StandIn.Frames(6);
 		Assert.Equal("Later", Player.me.colonyName);
 	}
