@@ -154,6 +154,10 @@ public class J24_J27_GamesTests
 		Assert.Equal(new Building[] { headquarters, building }, Player.me.buildings);
 		Assert.Empty(Player.me.buildingsDict[BuildingID.Space_Port]);
 		Assert.Equal(2, loaded.floorData.landMasses.Count);
+		// The periodic steps keep the game's beat after the load: the win is found at the 12th second.
+		Player.me.buildingsDict[BuildingID.Monument_Small].Add(new Building { typeId = BuildingID.Monument_Small });
+		StandIn.Frames(42);
+		Assert.Equal(720, Player.me.gameCompleteData.gameCompleteTick);
 	}
 
 	[Fact]
@@ -205,7 +209,7 @@ public class J24_J27_GamesTests
 	public void J26_LoadAndReplayCommands()
 	{
 		TestScene.Build();
-		PlayCoreScenario();
+		CoreManager.instance.PlayScenario(ResourceSingleton<ScenarioManager>.Instance.GetCoreScenario(ScenarioID.TUTORIAL_1), ScenarioDifficulty.NORMAL, false, null, 0);
 		var saves = ResourceSingleton<SaveGameManager>.Instance;
 		saves.SaveGame("j26");
 		Game.instance.gameTick = 5;
@@ -213,20 +217,24 @@ public class J24_J27_GamesTests
 		saves.SaveGame("j26");
 		CoreManager.instance.LeaveGame();
 
-		var replayed = new ChangeColonyNameUserCommand("Replayed") { timestamp = 7, playerId = 0 };
+		// A command given at the save's own tick, after the save, is replayed too.
+		var replayed = new ChangeColonyNameUserCommand("Replayed") { timestamp = 5, playerId = 0 };
 		var game = new Game();
 		CoreManager.instance.StartCoroutine(game.LoadSaveGameAndReplayCo2(saves.LoadSaveGame("j26"), new List<UserCommand> { replayed }));
 		Assert.Equal(Game.PlaybackMode.REPLAY, game.playbackMode);
 		Assert.True(replayed.isReplay);
 		Assert.Equal("Later", Player.me.colonyName);
 		CoreManager.instance.mode = CoreManager.Mode.GAME;
-		StandIn.Frames(2);
+		StandIn.Frame();
 		Assert.Equal("Replayed", Player.me.colonyName);
 
-		game = new Game();
-		CoreManager.instance.StartCoroutine(game.LoadSaveGameAndReplayCo(saves.LoadSaveGame("j26"), true));
+		CoreManager.instance.LeaveGame();
+		CoreManager.instance.ReplayGame("j26", true);
+		Assert.True(CoreManager.instance.IsInGame());
 		Assert.Null(Player.me.colonyName);
-		StandIn.Frames(5);
+		// The tutorial's segments and the island come back from the earlier save.
+		Assert.Equal((7, 1), (Game.instance.tutorialManager2.segments.Count, Game.instance.floorData.landMasses.Count));
+		StandIn.Frames(6);
 		Assert.Equal("Later", Player.me.colonyName);
 	}
 
