@@ -57,7 +57,8 @@ public static class Scene
 		LiveVictoryConditionsPanelUI live = gameUIComponent.liveVictoryConditionsPanelUI;
 		Nest(live.openGrp, live.victoryConditionGroupRowHolderTfm);
 		Nest(live.timeLimitGrp, live.mainLbl, live.progressGrp.transform, live.widthBar, live.completeGrp.transform);
-		// The panels' tabs and graph spans, each set in its toggle group: turning one on turns the others off.
+		// The panels' tabs and graph spans, each set in its toggle group: turning one on turns the
+		// others off.
 		ColonyStatsPanelUI colonyStats = gameUIComponent.colonyStatsPanelUI;
 		Group(colonyStats.productivityTgl, colonyStats.journeyTimesTgl, colonyStats.cashMoneyTgl, colonyStats.researchHistoryTgl);
 		Group(colonyStats.productivityUI.lastWeekTgl, colonyStats.productivityUI.lastMonthTgl);

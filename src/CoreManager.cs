@@ -162,8 +162,9 @@ public class CoreManager : BaseMonoBehaviour
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
 	/// A game on a new map made from the settings: the local player and a computer player for each
-	/// player spec, each with a headquarters on the first free land of its own island while there are
-	/// islands enough, the settings' victory conditions and time limit.
+	/// player spec (the hosted room's players when hosting), each with a headquarters on the first free
+	/// land of its own island, which it holds (islands are shared in turn when there are fewer than
+	/// players); the settings' victory conditions and time limit.
 	/// </summary>
 	public void PlayRandomGame(MapGenerationSettings settings, string frontierId, bool isMultiplayer, List<string> modIds)
 	{

@@ -44,7 +44,10 @@ public partial class Game
 		{
 			foreach (AchievementID achievementId in ChallengeData.challengeAchievementDict[ChallengeData.scenarioChallengeDict[scenarioData.scenarioId]])
 			{
-				if (player.gameCompleteData.gameCompleteTick <= AchievementTimeLimits.timeLimitDict[achievementId]) ProjectRomeUser.me.RegisterAchievement(achievementId, -1);
+				if (player.gameCompleteData.gameCompleteTick <= AchievementTimeLimits.timeLimitDict[achievementId])
+				{
+					ProjectRomeUser.me.RegisterAchievement(achievementId, -1);
+				}
 			}
 		}
 		MiroRix.UI.WindowManager.instance.OpenWindow<SubmittingHighScoreWindow>();

@@ -19,7 +19,7 @@ public class VictoryData
 
 	/// <summary>
 	/// The conditions become those of the scenario as it is now (the core scenario, else the one the
-	/// game was started from), at the game's difficulty.
+	/// game was started from), at the game's difficulty, else its normal ones.
 	/// </summary>
 	public void ReassignVictoryConditionsFromLatestScenarioGame()
 	{

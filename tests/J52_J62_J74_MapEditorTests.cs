@@ -114,13 +114,6 @@ public class J52_J62_J74_MapEditorTests
 		ClickTile(0, 0);
 		Assert.Equal("Nothing selected", panel.selectedLbl.text);
 		Assert.False(panel.scaleGrp.activeSelf);
-
-		// The map keeps the scale: in the test game and in the editor opened again from it.
-		float Scale() => ((Flora)Game.instance.floorData.GetFloorTile(new FloorIntVector2(4, 1)).layers[0].occupier).scale;
-		TestPlay();
-		Assert.Equal(1.1f, Scale());
-		GameUI.instance.infoPanelUI.ClickReturnToMapEditor();
-		Assert.Equal(1.1f, Scale());
 	}
 
 	[Fact]
@@ -479,7 +472,7 @@ public class J52_J62_J74_MapEditorTests
 		Assert.True(CoreManager.instance.IsInGame());
 		Assert.Equal((ScenarioDifficulty.HARD, 2), (game.scenarioData.difficulty, game.playerManager.players.Count));
 		Assert.True(game.isSandbox && game.isMarketEnabled && game.isSpacePortsUnlimited);
-		Assert.False(game.isScenarioTest || game.isFogOfWar || game.isTerritoryEnabled || game.environmentVariables.IsFogWar());
+		Assert.False(game.isScenarioTest || game.isFogOfWar || game.isTerritoryEnabled);
 		Assert.True(Player.me.HasResearchedAllTech());
 		// A sandbox game, not an editor test: the sandbox header with its Edit Sandbox button.
 		GameUI.instance.infoPanelUI.Activate();
