@@ -22,16 +22,16 @@ public static class Scene
 		TooltipExtraBuildingMilitaryUI military = gameUIComponent.tooltip2UI.extraBuildingMilitaryUI;
 		military.activeRowItems.AddRange(Children<TooltipExtraBuildingStatusUI>(military, 1));
 		// The mission info's Reload codex group sits in its mods group, hidden with it.
-		gameUIComponent.infoPanelUI.modReloadCodexGrp.transform.SetParent(gameUIComponent.infoPanelUI.modsGrp.transform);
+		InfoPanelUI info = gameUIComponent.infoPanelUI;
+		Nest(info.modsGrp, info.modReloadCodexGrp.transform);
 		// Its time limit sits in the time-limit group; the dev-mode texture tools, with their button's
 		// label, start hidden.
-		gameUIComponent.infoPanelUI.timeLimitPanel.transform.SetParent(gameUIComponent.infoPanelUI.timeLimitGrp.transform);
-		gameUIComponent.infoPanelUI.detailTextureButtonTxt.transform.SetParent(gameUIComponent.infoPanelUI.modShowDetailTextureGrp.transform);
-		gameUIComponent.infoPanelUI.modShowDetailTextureGrp.SetActive(false);
+		Nest(info.timeLimitGrp, info.timeLimitPanel);
+		Nest(info.modShowDetailTextureGrp, info.detailTextureButtonTxt);
+		info.modShowDetailTextureGrp.SetActive(false);
 		gameUIComponent.debugMainDetailTextureImg.gameObject.SetActive(false);
 		// Each game kind's header, the goal panels, the measurements, challenge goals and tiers and the
 		// medal times sit in their groups, hidden with them.
-		InfoPanelUI info = gameUIComponent.infoPanelUI;
 		Nest(info.goalsGrp, info.dominationPanel, info.cashMoneyBalancePanel, info.constructBoatsPanel, info.constructBuildingsPanel, info.techResearchPanel, info.traderReputationPanel, info.resourceStoragePanel, info.holdEntityInTerritoryPanel);
 		Nest(info.campaignGrp, info.campaignTitleLbl, info.campaignNameLbl, info.aiDifficultyLevelLbl, info.campaignLeaderboardBtn);
 		Nest(info.challengeGrp, info.challengeTitleLbl, info.challengeDescriptionLbl);
