@@ -101,11 +101,12 @@ public class ScenarioManager : BaseMonoBehaviour
 
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
-	/// The mission's number in the campaign, counting from 1; 0 for a scenario that is not core.
+	/// The mission's number among the core scenarios of its kind (campaign, multiplayer, ...),
+	/// counting from 1; 0 for a scenario that is not core.
 	/// </summary>
 	public int GetScenarioIdNumber(ScenarioID scenarioId)
 	{
-		return GetCoreScenarios().FindIndex(scenario => scenario.scenarioData.scenarioId == scenarioId) + 1;
+		return GetCoreScenarios().Where(scenario => scenario.type == GetCoreScenario(scenarioId)?.type).ToList().FindIndex(scenario => scenario.scenarioData.scenarioId == scenarioId) + 1;
 	}
 
 	//---------------------------------------------------------------------------------------------------

@@ -142,7 +142,7 @@ public class J40_J42_J49_MissionInfoTests
 		// The tutorial next: its name, and nothing of the match before it.
 		CoreManager.instance.PlayScenario(ResourceSingleton<ScenarioManager>.Instance.GetCoreScenario(ScenarioID.TUTORIAL_1), ScenarioDifficulty.NORMAL, false, null, 0);
 		panel = Info();
-		Assert.Equal(("Tutorial", false), (panel.campaignNameLbl.text, panel.multiplayerScenarioNameLbl.gameObject.activeInHierarchy));
+		Assert.Equal(("Mission 2", "Tutorial", false), (panel.campaignTitleLbl.text, panel.campaignNameLbl.text, panel.multiplayerScenarioNameLbl.gameObject.activeInHierarchy));
 	}
 
 	[Fact]
