@@ -310,8 +310,10 @@ public class CoreManager : BaseMonoBehaviour
 			BeginGame(Mode.GAME);
 			if (game.tutorialManager2 != null)
 			{
-				game.tutorialManager2.currentSegmentIndex--;
-				game.tutorialManager2.Advance();
+				// Stepped again from the start, so the hints of every segment passed are listed.
+				int segmentIndex = game.tutorialManager2.currentSegmentIndex;
+				game.tutorialManager2.currentSegmentIndex = -1;
+				while (game.tutorialManager2.currentSegmentIndex < segmentIndex) game.tutorialManager2.Advance();
 			}
 		}
 		else

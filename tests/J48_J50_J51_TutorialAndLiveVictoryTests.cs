@@ -87,6 +87,10 @@ public class J48_J50_J51_TutorialAndLiveVictoryTests
 		Assert.Equal(players + 1, Game.instance.playerManager.players.Count);
 		Assert.Equal(players, Game.instance.playerManager.players.Last().gameId);
 		Assert.IsType<AddPlayerUserCommand>(me.userCommands.Last());
+		ResourceSingleton<SaveGameManager>.Instance.SaveGame("j50");
+		CoreManager.instance.LoadGame("j50");
+		StandIn.Frames(3);
+		Assert.Equal((true, advanced), (panel.gameObject.activeSelf, panel.bodyLbl.text));
 	}
 
 	[Fact]
