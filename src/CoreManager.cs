@@ -310,10 +310,15 @@ public class CoreManager : BaseMonoBehaviour
 			BeginGame(Mode.GAME);
 			if (game.tutorialManager2 != null)
 			{
-				// Stepped again from the start, so the hints of every segment passed are listed.
+				// Stepped again from the start, each segment's texts hidden as it ends, so the hints of
+				// every segment passed are listed.
 				int segmentIndex = game.tutorialManager2.currentSegmentIndex;
 				game.tutorialManager2.currentSegmentIndex = -1;
-				while (game.tutorialManager2.currentSegmentIndex < segmentIndex) game.tutorialManager2.Advance();
+				while (game.tutorialManager2.currentSegmentIndex < segmentIndex)
+				{
+					GameUI.instance.tutorialDialogueOverlayPanelUI.Close();
+					game.tutorialManager2.Advance();
+				}
 			}
 		}
 		else

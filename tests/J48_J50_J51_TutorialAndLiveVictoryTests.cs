@@ -90,7 +90,7 @@ public class J48_J50_J51_TutorialAndLiveVictoryTests
 		ResourceSingleton<SaveGameManager>.Instance.SaveGame("j50");
 		CoreManager.instance.LoadGame("j50");
 		StandIn.Frames(3);
-		Assert.Equal((true, advanced), (panel.gameObject.activeSelf, panel.bodyLbl.text));
+		Assert.Equal((true, advanced, false), (panel.gameObject.activeSelf, panel.bodyLbl.text, dialogue.gameObject.activeSelf));
 	}
 
 	[Fact]
