@@ -291,11 +291,16 @@ public class CoreManager : BaseMonoBehaviour
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
 	/// Replays the save: the game from its snapshot of the last save (else of the last load), with
-	/// the commands recorded since, begun as a loaded game begins.
+	/// the commands recorded since, begun as a loaded game begins. A save with no such snapshot (a
+	/// game's first save) has nothing to replay from, and the game goes on.
 	/// </summary>
 	public void ReplayGame(string filename, bool isLastSave)
 	{
 		SaveGame saveGame = ResourceSingleton<SaveGameManager>.Instance.LoadSaveGame(filename);
+		if ((isLastSave ? saveGame.previousGameData.lastSaveGameData : saveGame.previousGameData.lastLoadGameData).Length == 0)
+		{
+			return;
+		}
 		EndGame();
 		mode = Mode.MAIN_MENU;
 		Game game = new Game();

@@ -212,6 +212,8 @@ public class J24_J27_GamesTests
 		CoreManager.instance.PlayScenario(ResourceSingleton<ScenarioManager>.Instance.GetCoreScenario(ScenarioID.TUTORIAL_1), ScenarioDifficulty.NORMAL, false, null, 0);
 		var saves = ResourceSingleton<SaveGameManager>.Instance;
 		saves.SaveGame("j26");
+		CoreManager.instance.ReplayGame("j26", true);
+		Assert.True(CoreManager.instance.IsInGame());
 		Game.instance.gameTick = 5;
 		Assert.True(Game.instance.RecordUserCommand(new ChangeColonyNameUserCommand("Later"), Player.me));
 		saves.SaveGame("j26");
