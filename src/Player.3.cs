@@ -644,6 +644,7 @@ public partial class Player
 		offset = DataEncoder.Encode(colonyName, buffer, offset);
 		offset = DataEncoder.Encode(cashMoneyData.GetAmount(), buffer, offset);
 		offset = DataEncoder.Encode(traderData.traderReputation, buffer, offset);
+		offset = DataEncoder.Encode(traderData.currentAmount, buffer, offset);
 		offset = DataEncoder.Encode(militarySize, buffer, offset);
 		offset = DataEncoder.Encode(researchedTechHash.Count, buffer, offset);
 		foreach (TechID techId in researchedTechHash)
@@ -705,6 +706,7 @@ public partial class Player
 		offset = DataEncoder.Decode(out cash, buffer, offset);
 		cashMoneyData.AddAmount(cash);
 		offset = DataEncoder.Decode(out traderData.traderReputation, buffer, offset);
+		offset = DataEncoder.Decode(out traderData.currentAmount, buffer, offset);
 		offset = DataEncoder.Decode(out militarySize, buffer, offset);
 		int techCount;
 		offset = DataEncoder.Decode(out techCount, buffer, offset);

@@ -8,7 +8,7 @@ public class PlayerTraderData
 {
 	public Player player;
 	public TraderReputation traderReputation;
-	float currentAmount;
+	public float currentAmount;
 
 	List<TraderReputationLevelInfo> Levels => Game.instance.codex.traderReputationLevels;
 

@@ -257,6 +257,11 @@ public class J28_J39_J47_ColonyPanelsTests
 		Assert.Equal(("Known", "15"), (market.currentReputationTitleLbl.text, market.commissionRateLbl.text));
 		Assert.Equal(("Trusted", "50", "200"), (market.nextReputationTitleLbl.text, market.nextReputationCurrentAmountLbl.text, market.nextReputationTotalAmountLbl.text));
 		Assert.Equal(0.25f, market.nextReputationProgressSld.value);
+		ResourceSingleton<SaveGameManager>.Instance.SaveGame("j36");
+		CoreManager.instance.LoadGame("j36");
+		me = Player.me;
+		panel.Activate();
+		Assert.Equal(("Known", "50", 0.25f), (market.currentReputationTitleLbl.text, market.nextReputationCurrentAmountLbl.text, market.nextReputationProgressSld.value));
 
 		me.traderData.AddReputation(150f);
 		Assert.Equal("Trusted", market.currentReputationTitleLbl.text);
