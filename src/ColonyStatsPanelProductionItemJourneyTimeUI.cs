@@ -173,6 +173,7 @@ public class ColonyStatsPanelProductionItemJourneyTimeUI : CorePanelUI
                 // with no gaps.
                 ColonyStatsPanelProductionItemJourneyTimeRowUI row = itemArrivalRecordRows[itemIndex];
                 row.Init(itemArrivalRecord);
+                row.ChangedSelected(false);
                 row.gameObject.SetActive(true);
 
                 // Is selected?

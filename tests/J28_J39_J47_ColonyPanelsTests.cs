@@ -123,6 +123,10 @@ public class J28_J39_J47_ColonyPanelsTests
 		Assert.Equal(RouteOverlayRender.Type.ITEM_ROUTE_ALL_ALERT, overlay.type);
 		Assert.Equal(2, overlay.items.Count);
 		Assert.True(late.selectedGrp.activeSelf);
+		// Another filter moves the selected delivery to another row: only its row shows selected.
+		journeys.ClickOnTimeFilter(true);
+		Assert.Single(Shown(), r => r.selectedGrp.activeSelf);
+		journeys.ClickOnTimeFilter(false);
 		late.Click();
 		Assert.Empty(GameRender.instance.floorRender.routeOverlayRenderManager.overlays);
 		Assert.False(late.selectedGrp.activeSelf);
