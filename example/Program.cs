@@ -107,6 +107,10 @@ public static class Scene
 		var localRow = Prefab<ModBrowserLocalRowUI>(prefabs);
 		localRow.ratingFills = Children<Image>(localRow, 5);
 		ResourceSingleton<AssetPoolManager>.Instance.prefabs.Add(localRow);
+		// A research history row starts unselected.
+		var researchRow = Prefab<ColonyStatsPanelResearchHistoryRowUI>(prefabs);
+		researchRow.selectedGrp.SetActive(false);
+		ResourceSingleton<AssetPoolManager>.Instance.prefabs.Add(researchRow);
 		var modBrowser = Prefab<ModBrowserWindow>(prefabs);
 		modBrowser.modBrowserWorkshopModPanelUI.ratingFills = Children<Image>(modBrowser.modBrowserWorkshopModPanelUI, 5);
 		windowManager.windowPrefabs.Add(modBrowser);

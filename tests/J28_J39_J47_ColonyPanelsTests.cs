@@ -168,7 +168,7 @@ public class J28_J39_J47_ColonyPanelsTests
 		Game.instance.gameTick = 216600;
 		me.CompleteResearch(TechID.MINING_1, 600);
 		var row = ActiveRows<ColonyStatsPanelResearchHistoryRowUI>(research.rowHolderTfm).Single();
-		Assert.Equal("Mining", row.titleLbl.text);
+		Assert.Equal(("Mining", false), (row.titleLbl.text, row.selectedGrp.activeSelf));
 		Assert.Equal("Took 1:00:00", row.tookLbl.text);
 		Assert.Equal(216000, row.tookTicksTrigger.ticks);
 		Assert.False(research.emptyGrp.activeSelf);
