@@ -52,6 +52,8 @@ public static class Scene
 		NotificationsPanelUI alerts = gameUIComponent.notificationsPanelUI;
 		Nest(alerts.treeAlertGrp, alerts.treeAlertLbl);
 		Nest(alerts.stoneAlertGrp, alerts.stoneAlertLbl);
+		// The colony name's input field shows only while the name is edited.
+		gameUIComponent.colonyNameUI.nameIpt.gameObject.SetActive(false);
 		// The live victory conditions' rows sit in its open group: the closed panel hides them; the
 		// time left, its progress and completion sit in the time-limit group.
 		LiveVictoryConditionsPanelUI live = gameUIComponent.liveVictoryConditionsPanelUI;

@@ -179,6 +179,7 @@ public class J28_J39_J47_ColonyPanelsTests
 	{
 		Player me = TestScene.PlayGame();
 		var colonyName = GameUI.instance.colonyNameUI;
+		Assert.False(colonyName.nameIpt.gameObject.activeSelf);
 		colonyName.ClickStartNameEditing();
 		Assert.True(colonyName.nameIpt.gameObject.activeSelf);
 		colonyName.OnNameEndEdit("  New Haven ");
