@@ -252,11 +252,19 @@ public class MapOverviewPanelWaterContentsSubPanelUI : MapOverviewPanelSubPanelU
 						}
 
 					} else if (Game.instance.mode == Game.Mode.EDITOR) {
-						// The map editor shows every group regardless of visibility.
+						// The map editor shows every group and ungrouped spot regardless of visibility.
 						foreach (WaterContentGroup waterContentGroup in Game.instance.waterContentGroups) {
 							if (waterContentGroup.waterContentTypeId == waterContentTypeId) {
 								MapOverviewWaterContentIndicatorUI waterContentIndicatorUI = ResourceSingleton<AssetPoolManager>.Instance.Get<MapOverviewWaterContentIndicatorUI> ();
 								waterContentIndicatorUI.Init (waterContentGroup.waterContentTypeId, waterContentGroup, null, waterContentGroup.GetCentreCoord (), indicatorHolderTfm);
+								waterContentIndicatorUI.Activate (indicatorHolderTfm, true);
+								fishingIndicators.Add (waterContentIndicatorUI);
+							}
+						}
+						foreach (WaterContent waterContent in Game.instance.GetAllWaterContents ()) {
+							if (waterContent.typeId == waterContentTypeId && waterContent.groupId == -1) {
+								MapOverviewWaterContentIndicatorUI waterContentIndicatorUI = ResourceSingleton<AssetPoolManager>.Instance.Get<MapOverviewWaterContentIndicatorUI> ();
+								waterContentIndicatorUI.Init (waterContent.typeId, null, waterContent, waterContent.occupierData.mainBaseLayer.coord, indicatorHolderTfm);
 								waterContentIndicatorUI.Activate (indicatorHolderTfm, true);
 								fishingIndicators.Add (waterContentIndicatorUI);
 							}

@@ -44,8 +44,8 @@ public class MapOverviewWaterContentRowUI : AssetPoolItem {
 	}
 
 	public void Refresh () {
-		// The scenario editor counts all groups of this type, forcing group processing first so
-		// the count is current.
+		// The scenario editor counts all groups of this type and its ungrouped spots, forcing group
+		// processing first so the count is current.
 		if (CoreManager.instance.mode == CoreManager.Mode.SCENARIO_EDITOR) {
 			Game.instance.ForceProcessWaterContentGroups ();
 
@@ -55,6 +55,8 @@ public class MapOverviewWaterContentRowUI : AssetPoolItem {
 					count++;
 				}
 			}
+			// Kinds that form no groups count each spot.
+			count += Game.instance.GetAllWaterContents ().FindAll (waterContent => waterContent.typeId == waterContentId && waterContent.groupId == -1).Count;
 
 			infiniteAmountLbl.text = count.ToString ();
 		} else {

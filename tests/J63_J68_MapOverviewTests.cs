@@ -184,6 +184,7 @@ public class J63_J68_MapOverviewTests
 		ResourceSingleton<ScenarioManager>.Instance.SaveUserScenario(ResourceSingleton<ScenarioManager>.Instance.GetCoreScenario(ScenarioID.SCENARIO_B), "_last_tested");
 		CoreManager.instance.PlayTestSandbox("_last_tested", ScenarioGame.Type.User, ScenarioDifficulty.NORMAL, new SandboxGameSettings());
 		CoreManager.instance.ReturnFromTestScenario();
+		Put(new WaterContent { typeId = WaterContentID.DEEP_SEA_ROCK_FISH }, 0, 7);
 		var panel = new GameObject("MapEditorMapOverviewPanelUI").AddComponent<MapEditorMapOverviewPanelUI>();
 		panel.InitGame();
 		panel.Activate();
@@ -200,8 +201,9 @@ public class J63_J68_MapOverviewTests
 		panel.ClickFishCat(true);
 		var fish = panel.waterContentsSubPanelUI;
 		Assert.False(resources.gameObject.activeSelf);
-		Assert.Equal("2", Shown<MapOverviewWaterContentRowUI>(fish.rowHolder)[0].infiniteAmountLbl.text);
-		Assert.Equal(2, Shown<MapOverviewWaterContentIndicatorUI>(fish.indicatorHolderTfm).Length);
+		// The map's two rock fish form one group each; a deep-sea fish forms none and counts as a spot.
+		Assert.Equal(new[] { "2", "0", "1" }, Shown<MapOverviewWaterContentRowUI>(fish.rowHolder).Select(row => row.infiniteAmountLbl.text));
+		Assert.Equal(3, Shown<MapOverviewWaterContentIndicatorUI>(fish.indicatorHolderTfm).Length);
 		Assert.Empty(Shown<MapOverviewUnknownWaterContentIndicatorUI>(fish.indicatorHolderTfm));
 		// On the fish tab the header's visibility toggle turns the fish markers off, not the deposits'.
 		panel.ClickVisHeader();
