@@ -39,6 +39,9 @@ public class ProductionItemUI : BaseMonoBehaviour {
 		else if (itemRequirement.naturalResourceTypeId != NaturalResourceID._NONE) {
 			Init(itemRequirement.naturalResourceTypeId, itemRequirement.amount);
 		}
+		else if (itemRequirement.individualNaturalResourceTypeId != NaturalResourceID._NONE) {
+			Init(itemRequirement.individualNaturalResourceTypeId, itemRequirement.amount);
+		}
 		else {
 			Init(itemRequirement.miscCatTypeId, itemRequirement.amount);
 		}

@@ -359,6 +359,8 @@ public class J28_J39_J47_ColonyPanelsTests
 		item.Init(new BuildingProductionRequirement { naturalResourceTypeId = NaturalResourceID.STONE });
 		Assert.Equal("NaturalResourceID_STONE", item.iconImg.sprite.name);
 		Assert.False(item.amountLbl.gameObject.activeSelf);
+		item.Init(new BuildingProductionRequirement { individualNaturalResourceTypeId = NaturalResourceID.COAL });
+		Assert.Equal("NaturalResourceID_COAL", item.iconImg.sprite.name);
 
 		var input = new GameObject("input").AddComponent<ProductionInfoGraphInputItemUI>();
 		input.Activate(info, coal, null);
