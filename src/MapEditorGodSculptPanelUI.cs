@@ -44,6 +44,8 @@ public class MapEditorGodSculptPanelUI : BaseMonoBehaviour {
         InputGodSculptState.onBrushSizeChanged += InputGodSculptState_onBrushSizeChanged;
         InputGodSculptState.onFlowAmountChanged += InputGodSculptState_onFlowAmountChanged;
 
+        // The handlers above cleared the flag; the toggles are set under it too.
+        isExternalSet = true;
         autoTerrainOnTgl.isOn = MapEditorUI.instance.isAutoTerrain;
         autoTerrainOffTgl.isOn = !MapEditorUI.instance.isAutoTerrain;
 

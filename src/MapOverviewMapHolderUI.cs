@@ -44,6 +44,7 @@ public class MapOverviewMapHolderUI : BaseMonoBehaviour, IPointerClickHandler, I
 			FocusGameCamera();
 
 			lastClickTime = 0f;
+			return;
 		}
 		lastClickTime = Time.time;
 	}
