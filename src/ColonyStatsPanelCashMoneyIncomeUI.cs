@@ -126,9 +126,10 @@ public class ColonyStatsPanelCashMoneyIncomeUI : CorePanelUI
 		}
 
 		// Bounds round outward to whole numbers, e.g. -2.3 to 7.1 becomes -3 to 8 with spread 11
-		// and middle label 3. All-zero data gives spread 0.
+		// and middle label 3. All-zero data gives 0 to 1, so the view never has zero height.
 		maxIncomeRate = Mathf.CeilToInt (maxIncomeRate);
 		minIncomeRate = Mathf.FloorToInt (minIncomeRate);
+		maxIncomeRate = Mathf.Max (maxIncomeRate, minIncomeRate + 1);
 		float spread = maxIncomeRate - minIncomeRate;
 		graph.DataSource.VerticalViewSize = spread;
 		graph.DataSource.VerticalViewOrigin = minIncomeRate;

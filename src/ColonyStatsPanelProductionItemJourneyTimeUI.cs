@@ -201,9 +201,8 @@ public class ColonyStatsPanelProductionItemJourneyTimeUI : CorePanelUI
             itemIndex += 1;
         }
 
-        // When all filters are off count is zero, so this turns the empty group back on over the
-        // "no filters" group; both end up active.
-        emptyGrp.SetActive(count == 0);
+        // When all filters are off the "no filters" group stays the only message.
+        emptyGrp.SetActive(count == 0 && !noFiltersGrp.activeSelf);
 
         // Drops the selection and its route once the selected record is filtered out or no longer
         // listed.

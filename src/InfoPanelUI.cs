@@ -186,12 +186,15 @@ public class InfoPanelUI : CorePanelUI {
     }
 
     /// <summary>
-    /// This runs for every details update WorkshopManager raises, not only for this map's file id.
-    /// The labels take whatever details arrive last.
+    /// WorkshopManager raises this for every item it queries; only this map's details fill the
+    /// labels.
     /// </summary>
     void WorkshopManager_onDetailsUpdated(SteamUGCDetails_t obj)
     {
-        RefreshWorkshopInfo(obj);
+        if (obj.m_nPublishedFileId.m_PublishedFileId == Game.instance.publishedFileId)
+        {
+            RefreshWorkshopInfo(obj);
+        }
     }
 
     void OnAchievementAchieved()

@@ -60,7 +60,7 @@ public class MarketPanel : CorePanelUI {
 		}
 
 		ChangeSubPanel (currentSection);
-		base.Activate ();
+		base.Activate (customRefreshDelay);
 	}
 
 	public override void UnInitGame () {

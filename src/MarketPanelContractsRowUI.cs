@@ -68,12 +68,16 @@ public class MarketPanelContractsRowUI : AssetPoolItem
 
 			case MarketContract.Status.COMPLETE:
 
-				// The player lookup can return null; the name label then keeps whatever text it
-				// had, yet the background still falls to "other".
+				// The player lookup can return null; the name label is then emptied, and the
+				// background falls to "other".
 				Player completedPlayer = Game.instance.playerManager.GetPlayerByGameId(marketContract.completedPlayerId);
 				if(completedPlayer != null)
 				{
 					completedPlayerNameLbl.text = completedPlayer.name;
+				}
+				else
+				{
+					completedPlayerNameLbl.text = "";
 				}
 
 				completedDescriptionGrp.SetActive(true);
