@@ -492,6 +492,7 @@ public partial class DataEncoder
 			
 			T obj = SerialiseFactory.Create<T>(typeId);
 			UnityEngine.Debug.LogFormat("offset: {0}, T: {1}, typeId: {2}", offset, typeof(T), typeId);
+			offset = obj.Deserialise(buffer, offset);
 			objects.Add(obj);
 		}
 		

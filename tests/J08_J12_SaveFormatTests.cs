@@ -44,7 +44,9 @@ public class J08_J12_SaveFormatTests
 		offset = DataEncoder.EncodeList(stacks, buffer, offset);
 		offset = DataEncoder.EncodeNullableList<ItemStack>(null, buffer, offset);
 		offset = DataEncoder.Encode(coords, buffer, offset);
+		int extListStart = offset;
 		offset = DataEncoder.EncodeExtList(commands, buffer, offset);
+		int extListEnd = offset;
 		offset = DataEncoder.Encode(itemInts, buffer, offset);
 		offset = DataEncoder.Encode(categories, buffer, offset);
 		offset = DataEncoder.EncodeByteExtDict(byteDict, buffer, offset);
@@ -88,6 +90,8 @@ public class J08_J12_SaveFormatTests
 		Assert.Equal(coords, coords2);
 		Assert.Equal(Json(commands), Json(commands2));
 		Assert.Equal(new[] { typeof(ChangeColonyNameUserCommand), typeof(RemoveFinishedMarketContractUserCommand) }, commands2.Select(c => c.GetType()));
+		Assert.Equal(extListEnd, DataEncoder.DecodeExtListFix(out List<UserCommand> commands3, buffer, extListStart));
+		Assert.Equal(Json(commands), Json(commands3));
 		Assert.Equal(itemInts, itemInts2);
 		Assert.Equal(categories, categories2);
 		Assert.IsType<ScenarioVictoryMeasurementCashMoneyInfo>(byteDict2[9]);
