@@ -44,8 +44,7 @@ public static class GameEventAggregator
 		var listeners = GetLiveListeners(eventName);
 		if (listeners != null)
 		{
-			// Walk backwards so a handler that removes itself during the emit does not shift
-			// unvisited entries; handlers run newest first.
+			// Walk backwards, so handlers run newest first.
 			for (int i = listeners.Count - 1; i >= 0; i--)
 			{
 				CallListener(listeners[i]);
@@ -123,7 +122,8 @@ public static class GameEventAggregator
 
 	static List<WeakListener> GetLiveListeners(string eventName)
 	{
-	    // Null means nobody has subscribed, or every subscriber was flushed.
+	    // Null means nobody has subscribed, or every subscriber was flushed. A copy is returned, so
+	    // a handler that listens or stops listening during the emit does not shift the walk.
 	    if (!_listeners.ContainsKey(eventName)) return null;
 
 		List<WeakListener> listeners = _listeners[eventName];
@@ -134,7 +134,7 @@ public static class GameEventAggregator
 				listeners.RemoveAt(i);
 			}
 		}
-		return listeners;
+		return new List<WeakListener>(listeners);
 	}
 
 

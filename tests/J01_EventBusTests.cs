@@ -37,6 +37,16 @@ public class J01_EventBusTests
 		UnityEngine.Object.Destroy(third.gameObject);
 		GameEventAggregator.Emit("j01.changed", 9, "nine");
 		Assert.Equal(new[] { "first 9 nine" }, calls);
+
+		// A handler that stops its own object's two entries mid-emit: the emit goes on over the
+		// entries it began with, and the stop holds from the next emit.
+		calls.Clear();
+		var twice = NewListener("twice");
+		twice.Listen("j01.changed", () => calls.Add("twice"));
+		twice.Listen("j01.changed", () => { calls.Add("twice stops"); twice.StopListening("j01.changed"); });
+		GameEventAggregator.Emit("j01.changed", 10, "ten");
+		GameEventAggregator.Emit("j01.changed", 11, "eleven");
+		Assert.Equal(new[] { "twice stops", "twice", "first 10 ten", "first 11 eleven" }, calls);
 	}
 
 	[Fact]
