@@ -42,8 +42,8 @@ public partial class Player : ISerialisable
                 int maxProcessCount = 20;
                 // Both counters use post-decrement. The index is lowered before the body runs, so
                 // the body always sees a valid position.
-                while (unconnectedBuildingIndex-- > 0
-                       && maxProcessCount-- > 0)
+                while (maxProcessCount-- > 0
+                       && unconnectedBuildingIndex-- > 0)
                 {
                     if (buildings[unconnectedBuildingIndex].flagCount == 0)
                     {
