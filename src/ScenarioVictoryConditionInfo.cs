@@ -225,10 +225,6 @@ public class ScenarioVictoryConstructBuildingsInfo : ScenarioVictoryConditionInf
         this.typeId = ScenarioVictoryID.Construct_Building;
     }
 
-    /// <summary>
-    /// Serialise also writes energyGenerationMultipler, but it is not copied here, so clones get -1
-    /// for it.
-    /// </summary>
     public override ScenarioVictoryConditionInfo  Clone()
     {
         ScenarioVictoryConstructBuildingsInfo newObj = new ScenarioVictoryConstructBuildingsInfo();
@@ -236,6 +232,7 @@ public class ScenarioVictoryConstructBuildingsInfo : ScenarioVictoryConditionInf
         newObj.buildingAge    = this.buildingAge;
         newObj.amount         = this.amount;
         newObj.timeLimitTicks = this.timeLimitTicks;
+        newObj.energyGenerationMultipler = this.energyGenerationMultipler;
         return newObj;
     }
 
@@ -390,6 +387,7 @@ public class ScenarioVictoryDominationInfo : ScenarioVictoryConditionInfo
         ScenarioVictoryDominationInfo newObj = new ScenarioVictoryDominationInfo();
         newObj.numPlayersToDefeat = this.numPlayersToDefeat;
         newObj.timeLimitTicks     = this.timeLimitTicks;
+        newObj.energyGenerationMultipler = this.energyGenerationMultipler;
         return newObj;
     }
 
@@ -667,6 +665,7 @@ public class ScenarioVictoryMostCashMoneyInfo : ScenarioVictoryConditionInfo
     {
         ScenarioVictoryMostCashMoneyInfo newObj = new ScenarioVictoryMostCashMoneyInfo();
         newObj.timeLimitTicks = this.timeLimitTicks;
+        newObj.energyGenerationMultipler = this.energyGenerationMultipler;
         return newObj;
     }
 
@@ -697,6 +696,7 @@ public class ScenarioVictoryMostVictoryPointsInfo : ScenarioVictoryConditionInfo
     {
         ScenarioVictoryMostVictoryPointsInfo newObj = new ScenarioVictoryMostVictoryPointsInfo();
         newObj.timeLimitTicks = this.timeLimitTicks;
+        newObj.energyGenerationMultipler = this.energyGenerationMultipler;
         return newObj;
     }
 
@@ -942,6 +942,7 @@ public class ScenarioVictoryVictoryPointsInfo : ScenarioVictoryConditionInfo
         ScenarioVictoryVictoryPointsInfo newObj = new ScenarioVictoryVictoryPointsInfo();
         newObj.targetAmount   = this.targetAmount;
         newObj.timeLimitTicks = this.timeLimitTicks;
+        newObj.energyGenerationMultipler = this.energyGenerationMultipler;
         return newObj;
     }
 

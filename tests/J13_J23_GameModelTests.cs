@@ -106,7 +106,7 @@ public class J13_J23_GameModelTests
 		Assert.Equal(new[] { rival }, rivalTeam.players);
 		Assert.Equal(new FloorIntVector2(8, 5), rival.headquarters.occupierData.mainBaseLayer.coord);
 
-		var monuments = new ScenarioVictoryConstructBuildingsInfo { buildingTypeId = BuildingID.Monument_Small, buildingAge = Age._NONE, amount = 2 };
+		var monuments = new ScenarioVictoryConstructBuildingsInfo { buildingTypeId = BuildingID.Monument_Small, buildingAge = Age._NONE, amount = 2, energyGenerationMultipler = 1.5f };
 		var first = new Building { typeId = BuildingID.Monument_Small };
 		var second = new Building { typeId = BuildingID.Monument_Small, constructionData = new BuildingConstructionData() };
 		me.buildingsDict[BuildingID.Monument_Small].AddRange(new[] { first, second });
@@ -117,7 +117,7 @@ public class J13_J23_GameModelTests
 		Assert.Same(second, monuments.GetFinalEntity(me));
 		Assert.Equal("Build 2 Small Monuments", monuments.GetDescription());
 		var monumentsClone = (ScenarioVictoryConstructBuildingsInfo)monuments.Clone();
-		Assert.Equal((monuments.buildingTypeId, monuments.amount), (monumentsClone.buildingTypeId, monumentsClone.amount));
+		Assert.Equal((monuments.buildingTypeId, monuments.amount, 1.5f), (monumentsClone.buildingTypeId, monumentsClone.amount, monumentsClone.energyGenerationMultipler));
 
 		var cash = new ScenarioVictoryCashMoneyBalanceInfo { targetAmount = 500f };
 		Assert.False(cash.HasMet(me));
