@@ -286,21 +286,20 @@ public class ScenarioVictoryConstructBuildingsInfo : ScenarioVictoryConditionInf
     }
 
     /// <summary>
-    /// For teams, the caller's own latest building is preferred, then the latest from the first
-    /// teammate in team order that has one.
+    /// For teams, the caller's own latest finished building is preferred, then the latest from the
+    /// first teammate in team order that has one. Only finished buildings count, as in HasMet.
     /// </summary>
     public override Entity  GetFinalEntity(Player player)
     {
+        Predicate<Building> isFinished = building => building.IsUnderConstruction() == false && building.IsUnderDeconstruction() == false && building.isDestroyed == false;
         if (player.team != null)
         {
             if (HasMet(player.team) == true)
             {
                 List<Building> playerBuildings;
-                if (player.buildingsDict.TryGetValue(this.buildingTypeId, out playerBuildings) && playerBuildings.Count > 0)
+                if (player.buildingsDict.TryGetValue(this.buildingTypeId, out playerBuildings) && playerBuildings.Exists(isFinished))
                 {
-                    // This may return a building that is not finished, because the list is not
-                    // filtered by state here.
-                    return playerBuildings[playerBuildings.Count - 1];
+                    return playerBuildings.FindLast(isFinished);
                 }
                 
                 foreach( Player teamPlayer in player.team.players )
@@ -308,9 +307,9 @@ public class ScenarioVictoryConstructBuildingsInfo : ScenarioVictoryConditionInf
                     List<Building> otherPlayerBuildings;
                     if( teamPlayer.buildingsDict.TryGetValue(buildingTypeId, out otherPlayerBuildings) )
                     {
-                        if (otherPlayerBuildings.Count > 0)
+                        if (otherPlayerBuildings.Exists(isFinished))
                         {
-                            return otherPlayerBuildings[otherPlayerBuildings.Count - 1];
+                            return otherPlayerBuildings.FindLast(isFinished);
                         }
                     }
                 }
@@ -325,7 +324,7 @@ public class ScenarioVictoryConstructBuildingsInfo : ScenarioVictoryConditionInf
                 List<Building> playerBuildings = player.buildingsDict[this.buildingTypeId];
                 if (playerBuildings.Count > 0)
                 {
-                    return playerBuildings[playerBuildings.Count - 1];
+                    return playerBuildings.FindLast(isFinished);
                 }
             }
         }
