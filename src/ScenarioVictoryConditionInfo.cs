@@ -225,10 +225,6 @@ public class ScenarioVictoryConstructBuildingsInfo : ScenarioVictoryConditionInf
         this.typeId = ScenarioVictoryID.Construct_Building;
     }
 
-    /// <summary>
-    /// Serialise also writes energyGenerationMultipler, but it is not copied here, so clones get -1
-    /// for it.
-    /// </summary>
     public override ScenarioVictoryConditionInfo  Clone()
     {
         ScenarioVictoryConstructBuildingsInfo newObj = new ScenarioVictoryConstructBuildingsInfo();
@@ -236,6 +232,7 @@ public class ScenarioVictoryConstructBuildingsInfo : ScenarioVictoryConditionInf
         newObj.buildingAge    = this.buildingAge;
         newObj.amount         = this.amount;
         newObj.timeLimitTicks = this.timeLimitTicks;
+        newObj.energyGenerationMultipler = this.energyGenerationMultipler;
         return newObj;
     }
 
@@ -289,21 +286,20 @@ public class ScenarioVictoryConstructBuildingsInfo : ScenarioVictoryConditionInf
     }
 
     /// <summary>
-    /// For teams, the caller's own latest building is preferred, then the latest from the first
-    /// teammate in team order that has one.
+    /// For teams, the caller's own latest finished building is preferred, then the latest from the
+    /// first teammate in team order that has one. Only finished buildings count, as in HasMet.
     /// </summary>
     public override Entity  GetFinalEntity(Player player)
     {
+        Predicate<Building> isFinished = building => building.IsUnderConstruction() == false && building.IsUnderDeconstruction() == false && building.isDestroyed == false;
         if (player.team != null)
         {
             if (HasMet(player.team) == true)
             {
                 List<Building> playerBuildings;
-                if (player.buildingsDict.TryGetValue(this.buildingTypeId, out playerBuildings) && playerBuildings.Count > 0)
+                if (player.buildingsDict.TryGetValue(this.buildingTypeId, out playerBuildings) && playerBuildings.Exists(isFinished))
                 {
-                    // This may return a building that is not finished, because the list is not
-                    // filtered by state here.
-                    return playerBuildings[playerBuildings.Count - 1];
+                    return playerBuildings.FindLast(isFinished);
                 }
                 
                 foreach( Player teamPlayer in player.team.players )
@@ -311,9 +307,9 @@ public class ScenarioVictoryConstructBuildingsInfo : ScenarioVictoryConditionInf
                     List<Building> otherPlayerBuildings;
                     if( teamPlayer.buildingsDict.TryGetValue(buildingTypeId, out otherPlayerBuildings) )
                     {
-                        if (otherPlayerBuildings.Count > 0)
+                        if (otherPlayerBuildings.Exists(isFinished))
                         {
-                            return otherPlayerBuildings[otherPlayerBuildings.Count - 1];
+                            return otherPlayerBuildings.FindLast(isFinished);
                         }
                     }
                 }
@@ -328,7 +324,7 @@ public class ScenarioVictoryConstructBuildingsInfo : ScenarioVictoryConditionInf
                 List<Building> playerBuildings = player.buildingsDict[this.buildingTypeId];
                 if (playerBuildings.Count > 0)
                 {
-                    return playerBuildings[playerBuildings.Count - 1];
+                    return playerBuildings.FindLast(isFinished);
                 }
             }
         }
@@ -390,6 +386,7 @@ public class ScenarioVictoryDominationInfo : ScenarioVictoryConditionInfo
         ScenarioVictoryDominationInfo newObj = new ScenarioVictoryDominationInfo();
         newObj.numPlayersToDefeat = this.numPlayersToDefeat;
         newObj.timeLimitTicks     = this.timeLimitTicks;
+        newObj.energyGenerationMultipler = this.energyGenerationMultipler;
         return newObj;
     }
 
@@ -667,6 +664,7 @@ public class ScenarioVictoryMostCashMoneyInfo : ScenarioVictoryConditionInfo
     {
         ScenarioVictoryMostCashMoneyInfo newObj = new ScenarioVictoryMostCashMoneyInfo();
         newObj.timeLimitTicks = this.timeLimitTicks;
+        newObj.energyGenerationMultipler = this.energyGenerationMultipler;
         return newObj;
     }
 
@@ -697,6 +695,7 @@ public class ScenarioVictoryMostVictoryPointsInfo : ScenarioVictoryConditionInfo
     {
         ScenarioVictoryMostVictoryPointsInfo newObj = new ScenarioVictoryMostVictoryPointsInfo();
         newObj.timeLimitTicks = this.timeLimitTicks;
+        newObj.energyGenerationMultipler = this.energyGenerationMultipler;
         return newObj;
     }
 
@@ -942,6 +941,7 @@ public class ScenarioVictoryVictoryPointsInfo : ScenarioVictoryConditionInfo
         ScenarioVictoryVictoryPointsInfo newObj = new ScenarioVictoryVictoryPointsInfo();
         newObj.targetAmount   = this.targetAmount;
         newObj.timeLimitTicks = this.timeLimitTicks;
+        newObj.energyGenerationMultipler = this.energyGenerationMultipler;
         return newObj;
     }
 
