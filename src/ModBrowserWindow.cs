@@ -429,7 +429,7 @@ public class ModBrowserWindow : ProjectRomeWindow
                     // Any active id that matched no installed mod still gets a checked row, with
                     // no mod entry and only the raw id. This keeps a map's references visible and
                     // lets them be unchecked.
-                    if (param.sourceType == SourceType.MapEditor)
+                    if (param.sourceType == SourceType.MapEditor && activeModIds != null)
                     {
                         Debug.LogFormat("__activeModIds: {0}", activeModIds.PrintList());
                         Debug.LogFormat("__recognisedModIds: {0}", recognisedModIds.PrintList());
@@ -599,7 +599,9 @@ public class ModBrowserWindow : ProjectRomeWindow
                 // instead.
                 if (rowUI.modEntry != null)
                 {
-                    activeModIds.Remove(rowUI.modEntry.GetUniqueId());
+                    // The map editor holds a local mod under its map embedded id, as it was added.
+                    activeModIds.Remove(sourceType == SourceType.MapEditor && rowUI.modEntry.type == ModEntry.Type.Local
+                        ? ModEntry.GetScenarioDataUniqueId(rowUI.modEntry.id, ModEntry.Type.MapEmbedded) : rowUI.modEntry.GetUniqueId());
                 } else
                 {
                     activeModIds.Remove(rowUI.modId);

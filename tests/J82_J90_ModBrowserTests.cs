@@ -102,6 +102,11 @@ public class J82_J90_ModBrowserTests
 		Row(window.manageAvailableRowHolderTfm, "Alpha").ClickToggle(true);
 		Row(window.manageActiveRowHolderTfm, "MapEmbedded_gone").ClickToggle(false);
 		Assert.Equal(new[] { "MapEmbedded_alpha" }, mapMods);
+		Row(window.manageActiveRowHolderTfm, "Alpha").ClickToggle(false);
+		Assert.Empty(mapMods);
+		// Without a list of its own the editor's map has no local mod on, remembered or not.
+		window = Open(SourceType.MapEditor, PageMode.ChooseActive);
+		Assert.Equal(new[] { "Harbour Pack", "Alpha", "Beta" }, Titles<ModBrowserManageRowUI>(window.manageAvailableRowHolderTfm));
 	}
 
 	[Fact]
