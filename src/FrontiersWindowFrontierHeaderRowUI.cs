@@ -81,8 +81,7 @@ public class FrontiersWindowFrontierHeaderRowUI : AssetPoolItem
 			// hours 59 minutes shows "2 hours".
 			var timeToEnd = serverFrontier.id.ToFrontierEndDateTime() - utcNow;
 
-			// More than seven days left shows an empty label. Under one minute matches no branch
-			// and leaves the previous text in place.
+			// More than seven days left shows an empty label. Under one minute shows one minute.
 			if (timeToEnd.Days <= 7)
 			{
 				if (timeToEnd.Days > 1)
@@ -105,7 +104,7 @@ public class FrontiersWindowFrontierHeaderRowUI : AssetPoolItem
 				{
 					timeLeftLbl.text = string.Format(LocalizationManager.GetTranslation("MinutesRemaining"), timeToEnd.Minutes);
 				}
-				else if (timeToEnd.Minutes == 1)
+				else if (timeToEnd.Minutes <= 1)
 				{
 					timeLeftLbl.text = LocalizationManager.GetTranslation("MinuteRemaining");
 				}

@@ -46,6 +46,9 @@ public class ModBrowserWorkshopModPanelUI : MonoBehaviour
         this.workshopMetaData = workshopMetaData;
 
         RefreshDetails();
+        // Vote marks are hidden until the user's vote is reported back through the rated event.
+        voteDownImage.gameObject.SetActive(false);
+        voteUpImage.gameObject.SetActive(false);
 
         // Placeholder until the item query returns, overwriting the description just set from the
         // passed details.
@@ -90,13 +93,6 @@ public class ModBrowserWorkshopModPanelUI : MonoBehaviour
         {
             versionText.text = "";
         }
-        
-        
-
-
-        // Vote marks are hidden until the user's vote is reported back through the rated event.
-        voteDownImage.gameObject.SetActive(false);
-        voteUpImage.gameObject.SetActive(false);
     }
 
     private void TryShowPreviewImage()

@@ -184,6 +184,7 @@ public class ScenarioBrowserWindow : ProjectRomeWindow
         foreach (ScenarioBrowserFeaturedItemUI featuredItemUI in featuredItemUIs)
         {
             featuredItemUI.Disable();
+            featuredItemUI.onClick -= FeaturedItemUIOnonClick;
         }
         
         scenarioBrowserPanel.Disable();
