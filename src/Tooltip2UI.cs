@@ -217,7 +217,7 @@ public class Tooltip2UI : BaseMonoBehaviour
 
 	public void Activate(InputSculptState.SculptMode sculptMode, State state, string subMessage = "")
 	{
-		if (sculptMode != currentSculptMode || !(subMessage == this.subMessage) || state != this.state)
+		if (sculptMode != currentSculptMode || !(subMessage == this.subMessage) || state != this.state || showCo == null)
 		{
 			if (currentEntity != null)
 			{
@@ -235,13 +235,17 @@ public class Tooltip2UI : BaseMonoBehaviour
 	}
 
 	/// <summary>
-	/// Unlike the other overloads, this one also re-runs when not yet activated. A repeated message
-	/// can therefore restart a show that Deactivate cancelled.
+	/// Like the sculpt overload, this one also re-runs after Deactivate, so a repeated message can
+	/// restart a show that Deactivate cancelled; a show still waiting for its delay is not restarted.
 	/// </summary>
 	public void Activate(string subMessage, State state)
 	{
-		if (!(subMessage == this.subMessage) || state != this.state || !isActivated)
+		if (!(subMessage == this.subMessage) || state != this.state || showCo == null)
 		{
+			if (currentEntity != null)
+			{
+				currentEntity.onDestroyed -= CurrentEntity_onDestroyed;
+			}
 			currentEntity = null;
 			currentEntityInfo = null;
 			currentFloorTileLayer = null;
@@ -350,8 +354,8 @@ public class Tooltip2UI : BaseMonoBehaviour
 	}
 
 	/// <summary>
-	/// Once content is visible the refresh loop is stopped. This means polling covers only the
-	/// delay period, and later updates need ForceRefresh or ForceRedraw.
+	/// Once content is visible the refresh loop starts again from the show, if the target asked
+	/// for polling.
 	/// </summary>
 	private void Show()
 	{
@@ -361,7 +365,7 @@ public class Tooltip2UI : BaseMonoBehaviour
 		{
 			CoreManager.instance.StopCoroutine(refreshCo);
 		}
-		refreshCo = null;
+		refreshCo = shouldRefresh ? CoreManager.instance.StartCoroutine(RefreshCo()) : null;
 	}
 
 	/// <summary>
@@ -630,11 +634,11 @@ public class Tooltip2UI : BaseMonoBehaviour
 			break;
 		case State.COMPLETE_PATH:
 			backgroundImg.color = buildColour;
-			mainLabel.text = I2.Loc.LocalizationManager.GetTranslation("Tooltip_CantCompletePath");
+			mainLabel.text = I2.Loc.LocalizationManager.GetTranslation("Tooltip_CompletePath");
 			subLabel.text = subMessage;
 			break;
 		case State.INVALID_START_PATH:
-			backgroundImg.color = buildColour;
+			backgroundImg.color = invalidColour;
 			mainLabel.text = I2.Loc.LocalizationManager.GetTranslation("Tooltip_CantStartPath");
 			subLabel.text = subMessage;
 			break;

@@ -18,13 +18,14 @@ public class TooltipExtraBuildingMilitaryUI : TooltipExtraUI
 			activeRowItems[i].Init(building);
 		}
 		// For a TEMPORARY building the parent object is hidden, not this object, which hides the
-		// whole parent section.
+		// whole parent section; any other building shows it again.
 		if (building.state == Building.State.TEMPORARY)
 		{
 			base.transform.parent.gameObject.SetActive(value: false);
 		}
 		else
 		{
+			base.transform.parent.gameObject.SetActive(value: true);
 			base.gameObject.SetActive(value: true);
 		}
 	}

@@ -398,10 +398,32 @@ public class J28_J39_J47_ColonyPanelsTests
 		tooltip.Activate(InputSculptState.SculptMode.CORNER, Tooltip2UI.State.INVALID_SCULPT);
 		Assert.Equal("CAN'T SCULPT CORNER", tooltip.mainLabel.text);
 		Assert.Equal(tooltip.invalidColour, tooltip.backgroundImg.color);
+		tooltip.Deactivate();
+		tooltip.Activate(InputSculptState.SculptMode.SIDE, Tooltip2UI.State.INVALID_SCULPT);
+		Assert.True(tooltip.content.activeSelf);
+		// A message given every frame with a show delay (as a scene sets it) shows once the delay is over.
+		TestScene.PointAt(2, 6);
+		tooltip.delay = 0.2f;
+		for (int i = 0; i < 6; i++)
+		{
+			tooltip.Activate("", Tooltip2UI.State.COMPLETE_PATH);
+			StandIn.Frame();
+		}
+		Assert.True(tooltip.content.activeSelf);
+		Assert.Equal("Complete path", tooltip.mainLabel.text);
 
 		TestScene.Place(new Building { typeId = BuildingID.Watchtower, constructionData = new BuildingConstructionData() }, 1, 4);
 		TestScene.PointAt(1, 4);
 		Assert.True(tooltip.extraBuildingMilitaryUI.gameObject.activeSelf);
 		Assert.Equal("Under construction", tooltip.extraBuildingMilitaryUI.activeRowItems.Single().statusLbl.text);
+		// The section sits in the tooltip's extras holder; a temporary watchtower hides the holder.
+		var extras = new GameObject("extras").transform;
+		extras.SetParent(tooltip.content.transform);
+		tooltip.extraBuildingMilitaryUI.transform.SetParent(extras);
+		TestScene.Place(new Building { typeId = BuildingID.Watchtower, state = Building.State.TEMPORARY }, 2, 6);
+		TestScene.PointAt(2, 6);
+		Assert.False(extras.gameObject.activeSelf);
+		TestScene.PointAt(1, 4);
+		Assert.True(tooltip.extraBuildingMilitaryUI.gameObject.activeInHierarchy);
 	}
 }
