@@ -15,7 +15,7 @@ public class SubmittingHighScoreWindowParams : WindowParams
 public class SubmittingHighScoreWindow : ProjectRomeWindow
 {
 	/// <summary>
-	/// Shows "submitting" while the upload runs, then "submitted" once the server replies.
+	/// Shows "submitting" while the upload runs, then "submitted" once the server accepts it.
 	/// </summary>
 	public TextMeshProUGUI messageLbl;
 
@@ -62,10 +62,15 @@ public class SubmittingHighScoreWindow : ProjectRomeWindow
 	{
 		Debug.LogFormat("serverResponse.isSuccess: {0}", serverResponse.isSuccess);
 		Debug.LogFormat("serverResponse.message: {0}", serverResponse.message);
-		// This label and the steps below run on every reply, whatever isSuccess says.
+		// A refused submission keeps the queued file and is shown as the catch above shows it.
+		if (!serverResponse.isSuccess)
+		{
+			WindowManager.instance.OpenWindowOverlay<AlertWindow>(new AlertWindowParams() { message = "Couldn't submit high score - " + serverResponse.message, closeFunc = CloseSelf });
+			return;
+		}
 		messageLbl.text = LocalizationManager.GetTranslation("ScoreSubmitted");
-		// The queued submit file is cleared once a reply arrives, so the same score is not sent
-		// again.
+		// The queued submit file is cleared once the server accepts it, so the same score is not
+		// sent again.
 		ResourceSingleton<HighScoreManager>.Instance.ClearSubmitFile();
 
 		if (Game.instance.networkMode != Game.NetworkMode.Offline)

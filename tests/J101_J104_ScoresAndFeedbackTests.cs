@@ -64,14 +64,22 @@ public class J101_J104_ScoresAndFeedbackTests
 			Game.instance.networkMode = Game.NetworkMode.Host;
 			WindowManager.instance.OpenWindow<SubmittingHighScoreWindow>();
 			Until(() => WindowManager.instance.currentWindow is GameCompleteMultiplayerWindow);
-			return server.PostedData("scores/submit")[0];
+			Assert.False(File.Exists(Path.Combine(Application.persistentDataPath, "highscore_submit.zip")));
+
+			// A submission the server does not take is shown, and the score stays queued.
+			byte[] posted = server.PostedData("scores/submit")[0];
+			server.Stop();
+			WindowManager.instance.OpenWindow<SubmittingHighScoreWindow>();
+			Until(() => WindowManager.instance.GetComponentInChildren<AlertWindow>() != null);
+			Assert.StartsWith("Couldn't submit high score", WindowManager.instance.GetComponentInChildren<AlertWindow>().messageLbl.text);
+			Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "highscore_submit.zip")));
+			return posted;
 		});
 		using (var archive = new ZipArchive(new MemoryStream(zip)))
 		using (var reader = new StreamReader(archive.GetEntry("score.json").Open()))
 		{
 			Assert.Equal("{\"board\":\"rankings_frontier_202401\",\"Name\":\"Player\",\"Score\":\"60\"}", reader.ReadToEnd());
 		}
-		Assert.False(File.Exists(Path.Combine(Application.persistentDataPath, "highscore_submit.zip")));
 	}
 
 	[Fact]
