@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using BestHTTP;
 using MiroRix.Network;
 using MiroRix.UI;
@@ -121,9 +122,8 @@ public class HostMultiplayerUploadingSaveGameWindow : ProjectRomeWindow
     {
         Debug.LogFormat("Upload MultiplayerResult - obj: {0}", obj.wasSuccessful);
 
-        // A live game skips hosting and goes on even when the upload failed, because wasSuccessful
-        // is only checked below this branch.
-        if (param.isLiveGame)
+        // A live game skips hosting once its upload worked; a failed one is shown below.
+        if (param.isLiveGame && obj.wasSuccessful)
         {
             if (param.isResync)
             {
@@ -199,9 +199,9 @@ public class HostMultiplayerUploadingSaveGameWindow : ProjectRomeWindow
         };
         try
         {
-            // The 2 and the player count are passed unchanged to HostGame; any exception it throws
-            // takes the user back to the main menu.
-            GameNetworkManager.instance.HostGame(param.multiplayerGameSettings.gameId, 2, param.multiplayerGameSettings.playerSpecs.Count, param.multiplayerGameSettings.isPrivateGame, properties);
+            // The 2 and the slot count (the flat list's or the teams') are passed to HostGame; any
+            // exception it throws takes the user back to the main menu.
+            GameNetworkManager.instance.HostGame(param.multiplayerGameSettings.gameId, 2, param.multiplayerGameSettings.playerSpecs.Count + param.multiplayerGameSettings.teamSpecs.Sum(team => team.playerSpecs.Count), param.multiplayerGameSettings.isPrivateGame, properties);
 
             CoreManager.instance.StartCoroutine(WaitForHostProcessCo());
         }
@@ -274,8 +274,8 @@ public class HostMultiplayerUploadingSaveGameWindow : ProjectRomeWindow
                     }
                 }
 
-                // If no name matched, the first slot of the first team gets actor 1 even when it
-                // is an AI, unlike the flat-list fallback, which skips AI slots.
+                // If no name matched, the first human slot gets actor 1, as in the flat-list
+                // fallback.
                 if (!foundSelf)
                 {
                     var assigned = false;
@@ -284,6 +284,7 @@ public class HostMultiplayerUploadingSaveGameWindow : ProjectRomeWindow
                     {
                         foreach (MultiplayerPlayerSpec multiplayerPlayerSpec in multiplayerTeamSpec.playerSpecs)
                         {
+                            if (multiplayerPlayerSpec.isAI) continue;
                             multiplayerPlayerSpec.actorNumber = 1;
                             assigned = true;
                             break;

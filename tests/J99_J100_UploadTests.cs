@@ -52,6 +52,12 @@ public class J99_J100_UploadTests
 			Assert.Equal(("g99", "us", 1, true, -1), (roomSettings.gameId, roomSettings.serverRegion, roomSettings.playerSpecs[0].actorNumber, roomSettings.playerSpecs[0].isHost, roomSettings.playerSpecs[1].actorNumber));
 			Assert.Equal(ScenarioID.SCENARIO_B, roomSettings.scenarioId);
 			Assert.NotNull(Top<PlayMultiplayerRoomWindow>());
+			// A team game's room has a slot per team player.
+			var teams = Settings("g99t");
+			teams.teamSpecs.Add(new MultiplayerTeamSpec { playerSpecs = { new MultiplayerPlayerSpec(), new MultiplayerPlayerSpec(), new MultiplayerPlayerSpec() } });
+			WindowManager.instance.OpenWindow<HostMultiplayerUploadingWindow>(new HostMultiplayerUploadingWindowParams { multiplayerGameSettings = teams });
+			StandIn.Frames(10);
+			Assert.Equal(3, Lobby.instance.rooms.Find(r => r.name == "g99t").maxPlayers);
 
 			server.Stop();
 			WindowManager.instance.OpenWindow<HostMultiplayerUploadingWindow>(new HostMultiplayerUploadingWindowParams { multiplayerGameSettings = Settings("g99b", new MultiplayerPlayerSpec()) });
@@ -80,7 +86,7 @@ public class J99_J100_UploadTests
 
 			Assert.Contains("\"saveGame\":\"AQID\"", server.Posted("multiplayer/g100")[0]);
 			Room room = Lobby.instance.rooms.Find(r => r.name == "g100");
-			Assert.Equal(("g100", "Player", 1), (room.properties["GameID"], room.players[1], room.players.Count));
+			Assert.Equal(("g100", "Player", 1, 2), (room.properties["GameID"], room.players[1], room.players.Count, room.maxPlayers));
 			Assert.Equal((-1, 1), (settings.playerSpecs[0].actorNumber, settings.playerSpecs[1].actorNumber));
 			Assert.NotNull(Top<ContinueMultiplayerRoomWindow>());
 
@@ -95,6 +101,19 @@ public class J99_J100_UploadTests
 			StandIn.Frames(10);
 			Assert.True(failed.errorGrp.activeSelf);
 			Assert.Equal("Unable to host game: A room named g100 already exists", failed.errorLbl.text);
+
+			// A team game's room has a slot per team player.
+			var teams = Settings("g100t");
+			teams.teamSpecs.Add(new MultiplayerTeamSpec { playerSpecs = { new MultiplayerPlayerSpec(), new MultiplayerPlayerSpec(), new MultiplayerPlayerSpec() } });
+			WindowManager.instance.OpenWindow<HostMultiplayerUploadingSaveGameWindow>(new HostMultiplayerUploadingSaveGameWindowParams { filePath = save, multiplayerGameSettings = teams });
+			StandIn.Frames(10);
+			Assert.Equal(3, Lobby.instance.rooms.Find(r => r.name == "g100t").maxPlayers);
+
+			// A resync whose upload fails says so.
+			server.Stop();
+			WindowManager.instance.OpenWindow<HostMultiplayerUploadingSaveGameWindow>(new HostMultiplayerUploadingSaveGameWindowParams { isLiveGame = true, isResync = true, filePath = save, multiplayerGameSettings = settings });
+			StandIn.Frames(10);
+			Assert.StartsWith("Upload failed", Top<AlertWindow>().messageLbl.text);
 		}
 		finally
 		{

@@ -29,7 +29,7 @@ namespace Servers
 			lock (rooms)
 			{
 				if (rooms.Exists(room => room.name == name)) throw new InvalidOperationException("A room named " + name + " already exists");
-				var created = new Room { name = name, region = region, isVisible = isVisible, properties = new Dictionary<string, string>(properties) };
+				var created = new Room { name = name, region = region, maxPlayers = maxPlayers, isVisible = isVisible, properties = new Dictionary<string, string>(properties) };
 				created.players[1] = playerName;
 				rooms.Add(created);
 				return created;
@@ -51,6 +51,7 @@ namespace Servers
 	{
 		public string name;
 		public string region;
+		public int maxPlayers;
 		public bool isVisible;
 		public Dictionary<string, string> properties;
 		public readonly Dictionary<int, string> players = new Dictionary<int, string>();
