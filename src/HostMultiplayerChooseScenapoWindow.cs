@@ -310,8 +310,9 @@ public class HostMultiplayerChooseScenarioWindow : ProjectRomeWindow
         param.multiplayerGameSettings.mapGenerationSettings = ProjectRomeUser.me.mapGenerationSettings;
         param.multiplayerGameSettings.scenarioGameType = ScenarioGame.Type.Random;
 
-        // Adds one empty map player spec per multiplayer player spec. These are appended to any
-        // already there.
+        // Holds one empty map player spec per multiplayer player spec, in place of any already
+        // there.
+        ProjectRomeUser.me.mapGenerationSettings.playerSpecs.Clear();
         foreach (var playerSpec in param.multiplayerGameSettings.playerSpecs)
         {
             ProjectRomeUser.me.mapGenerationSettings.playerSpecs.Add(new MapGenerationSettings.PlayerSpec());

@@ -68,8 +68,7 @@ public class HostMultiplayerChooseScenarioRowUI : AssetPoolItem
 		this.details = details;
 
 		ScenarioGameMetadata metadata = null;
-		// The workshop item may not be on disk yet; scenarioFilename then keeps whatever value it
-		// had before.
+		// The workshop item may not be on disk yet; scenarioFilename then stays null.
 		var scenarioFile = ResourceSingleton<ScenarioManager>.Instance.GetWorkshopScenarioFile(details.m_nPublishedFileId.m_PublishedFileId);
 		if (scenarioFile != null)
 		{
@@ -84,7 +83,7 @@ public class HostMultiplayerChooseScenarioRowUI : AssetPoolItem
 			metadata.DecodeFromStr(metadataStr);
 		}
 
-		titleLbl.text = System.IO.Path.GetFileNameWithoutExtension(details.m_rgchTitle);
+		titleLbl.text = details.m_rgchTitle;
 
 		// Without metadata the player count is unknown and shown as "?".
 		if (metadata == null)
@@ -134,8 +133,8 @@ public class HostMultiplayerChooseScenarioRowUI : AssetPoolItem
 	}
 
 	/// <summary>
-	/// details and scenarioFilename are not reset here, so DoClick depends on scenarioFile and
-	/// scenarioId being cleared to fall through to the workshop event.
+	/// details is not reset here, so DoClick depends on scenarioFile and scenarioId being cleared to
+	/// fall through to the workshop event.
 	/// </summary>
 	public override void Deactivate()
 	{
@@ -143,6 +142,7 @@ public class HostMultiplayerChooseScenarioRowUI : AssetPoolItem
 		onSelectFile = null;
 		onSelectWorkshopItem = null;
 		scenarioFile = null;
+		scenarioFilename = null;
 		scenarioId = ScenarioID._NO_SCENARIO;
 		base.Deactivate();
 	}

@@ -54,6 +54,11 @@ public class J97_J98_J105_HostTests
 		Assert.Equal(("2", false), (window.randomPvpPlayerCountLbl.text, window.randomDecreasePvPPlayerCountBtn.interactable));
 		for (int i = 0; i < 6; i++) window.ClickIncreasePvPPlayerCount();
 		Assert.Equal(("8", false, 8), (window.randomPvpPlayerCountLbl.text, window.randomIncreasePvPPlayerCountBtn.interactable, settings.playerSpecs.Count));
+		// Confirmed again, the random map still has a slot per player.
+		window.randomGamePanelUI.ClickConfirm();
+		Choose().randomGamePanelUI.ClickConfirm();
+		Assert.Equal(8, ProjectRomeUser.me.mapGenerationSettings.playerSpecs.Count);
+		window = Choose();
 		window.OnToggleTeamModeTeam(true);
 		for (int i = 0; i < 3; i++) window.ClickIncreaseTeamCount();
 		window.ClickIncreaseTeamPlayerCount();
@@ -73,6 +78,19 @@ public class J97_J98_J105_HostTests
 		CoreManager.instance.PlayMultiplayerGame(settings);
 		settings.modIds.Clear();
 		Assert.Equal(new[] { "Local_alpha" }, Game.instance.activeModIds);
+
+		// A row used for a core map, then for a Workshop map not yet on disk, passes no file for it.
+		var pool = ResourceSingleton<AssetPoolManager>.Instance;
+		var row = pool.Get<HostMultiplayerChooseScenarioRowUI>();
+		row.Init(ScenarioID.SCENARIO_L, "twin_shores");
+		row.Activate(null);
+		pool.ResetItem(row);
+		Assert.Same(row, pool.Get<HostMultiplayerChooseScenarioRowUI>());
+		row.Init(new Steamworks.SteamUGCDetails_t { m_nPublishedFileId = new Steamworks.PublishedFileId_t(9701), m_rgchTitle = "Reefs" });
+		string chosenFile = "none";
+		row.onSelectWorkshopItem += (details, filename) => chosenFile = filename;
+		row.Click();
+		Assert.Null(chosenFile);
 	}
 
 	[Fact]
