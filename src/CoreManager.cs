@@ -189,7 +189,7 @@ public class CoreManager : BaseMonoBehaviour
 		game.victoryData.victoryConditions.AddRange(settings.victoryConditions.Select(condition => condition.Clone() ?? condition));
 		game.victoryData.victoryMeasurements.AddRange(settings.victoryMeasurements);
 		settings.GenerateTerrain().CreateFloor(game);
-		CreatePlayers(game, roomSettings != null ? roomSettings.playerSpecs.Count + roomSettings.teamSpecs.Sum(team => team.playerSpecs.Count) : settings.playerSpecs.Count + 1);
+		CreatePlayers(game, roomSettings != null ? roomSettings.GetPlayerSlotCount() : settings.playerSpecs.Count + 1);
 		foreach (Player player in game.playerManager.players)
 		{
 			LandMass landMass = game.floorData.landMasses[player.gameId % game.floorData.landMasses.Count];

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
 using BestHTTP;
 using MiroRix.Network;
 using MiroRix.UI;
@@ -201,7 +200,7 @@ public class HostMultiplayerUploadingSaveGameWindow : ProjectRomeWindow
         {
             // The 2 and the slot count (the flat list's or the teams') are passed to HostGame; any
             // exception it throws takes the user back to the main menu.
-            GameNetworkManager.instance.HostGame(param.multiplayerGameSettings.gameId, 2, param.multiplayerGameSettings.playerSpecs.Count + param.multiplayerGameSettings.teamSpecs.Sum(team => team.playerSpecs.Count), param.multiplayerGameSettings.isPrivateGame, properties);
+            GameNetworkManager.instance.HostGame(param.multiplayerGameSettings.gameId, 2, param.multiplayerGameSettings.GetPlayerSlotCount(), param.multiplayerGameSettings.isPrivateGame, properties);
 
             CoreManager.instance.StartCoroutine(WaitForHostProcessCo());
         }

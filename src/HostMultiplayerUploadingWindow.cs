@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Linq;
 using MiroRix.Network;
 using MiroRix.UI;
 using TMPro;
@@ -147,7 +146,7 @@ public class HostMultiplayerUploadingWindow : ProjectRomeWindow
         };
         // Unlike the save-game path, failure here is reported through the return value rather than
         // an exception.
-        if (!GameNetworkManager.instance.HostGame(multiplayerGameSettings.gameId, 2, multiplayerGameSettings.playerSpecs.Count + multiplayerGameSettings.teamSpecs.Sum(team => team.playerSpecs.Count), multiplayerGameSettings.isPrivateGame, properties))
+        if (!GameNetworkManager.instance.HostGame(multiplayerGameSettings.gameId, 2, multiplayerGameSettings.GetPlayerSlotCount(), multiplayerGameSettings.isPrivateGame, properties))
         {
             WindowManager.instance.OpenWindow<AlertWindow>(new AlertWindowParams
                                                            {

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Newtonsoft.Json;
 
 /// <summary>
@@ -38,6 +39,15 @@ public class MultiplayerGameSettings : ISerialisable
 	/// </summary>
 	public List<MultiplayerPlayerSpec> playerSpecs = new List<MultiplayerPlayerSpec>();
 	public List<MultiplayerTeamSpec> teamSpecs = new List<MultiplayerTeamSpec>();
+
+	//---------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// The game's player slots: the one list's players and the teams' players.
+	/// </summary>
+	public int GetPlayerSlotCount()
+	{
+		return playerSpecs.Count + teamSpecs.Sum(team => team.playerSpecs.Count);
+	}
 
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
