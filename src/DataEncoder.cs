@@ -663,7 +663,7 @@ public partial class DataEncoder
 		}
 		else
 		{
-			offset = Encode((int)-1, buffer, offset);
+			offset = Encode(-1, buffer, offset);
 		}
 		
 		return offset;
@@ -826,7 +826,7 @@ public partial class DataEncoder
 			
 			// dict.Add throws ArgumentException on a repeated key, so a stream with duplicate keys
 			// fails rather than overwriting.
-			dict.Add((ItemID)key, (int)value);
+			dict.Add((ItemID)key, value);
 		}
 		return offset;
 	}
