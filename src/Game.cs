@@ -179,18 +179,18 @@ public partial class Game
 		}
 		// The tick is captured before the upgrade command is recorded, so the command is stamped
 		// with the tick the save was loaded at.
-		int num;
-		num = this.gameTick;
-		int num2;
-		num2 = ResourceSingleton<ProjectRomeSettings>.Instance.bundleVersion;
-		Debug.Log("#LOAD SAVE# + " + DateTime.Now.ToString(CultureInfo.InvariantCulture) + " - creationBundleVersion:" + this.creationBundleVersion.ToString() + ", currentBundleVersion:" + this.currentBundleVersion.ToString() + ", latestBundleVersion:" + num2.ToString());
+		int loadedTick;
+		loadedTick = this.gameTick;
+		int latestBundleVersion;
+		latestBundleVersion = ResourceSingleton<ProjectRomeSettings>.Instance.bundleVersion;
+		Debug.Log("#LOAD SAVE# + " + DateTime.Now.ToString(CultureInfo.InvariantCulture) + " - creationBundleVersion:" + this.creationBundleVersion.ToString() + ", currentBundleVersion:" + this.currentBundleVersion.ToString() + ", latestBundleVersion:" + latestBundleVersion.ToString());
 		// When the running build differs from the save's version, the game is moved to the running
 		// version. This is recorded as a LoadGameUserCommand so that replays see the same upgrade.
 		// A save from the same build records nothing.
-		if (num2 != this.currentBundleVersion)
+		if (latestBundleVersion != this.currentBundleVersion)
 		{
-			this.currentBundleVersion = num2;
-			this.RecordUserCommand(new LoadGameUserCommand(this.currentBundleVersion, this.codex, num), null);
+			this.currentBundleVersion = latestBundleVersion;
+			this.RecordUserCommand(new LoadGameUserCommand(this.currentBundleVersion, this.codex, loadedTick), null);
 		}
 		this.environmentVariables.Apply();
 		if (this.publishedFileId > 0ul)
@@ -210,21 +210,21 @@ public partial class Game
 		this.playbackMode = Game.PlaybackMode.REPLAY;
 		if (userCommands != null)
 		{
-			int num;
-			num = 0;
-			int num2;
-			num2 = userCommands.Count;
-			while (num < num2)
+			int index;
+			index = 0;
+			int count;
+			count = userCommands.Count;
+			while (index < count)
 			{
 				UserCommand userCommand;
-				userCommand = userCommands[num];
+				userCommand = userCommands[index];
 				// Marks the command as a replay. Commands that share a timestamp are appended, so
 				// they keep the order of the input list.
 				userCommand.isReplay = true;
-				List<UserCommand> list;
-				if (this.allUserCommandsTimestampDict.TryGetValue(userCommand.timestamp, out list))
+				List<UserCommand> timestampUserCommands;
+				if (this.allUserCommandsTimestampDict.TryGetValue(userCommand.timestamp, out timestampUserCommands))
 				{
-					list.Add(userCommand);
+					timestampUserCommands.Add(userCommand);
 				}
 				else
 				{
@@ -233,7 +233,7 @@ public partial class Game
 						userCommand
 					});
 				}
-				num++;
+				index++;
 			}
 		}
 		yield break;
@@ -267,33 +267,33 @@ public partial class Game
 		this.environmentVariables.SetFogOfWar(this.isFogOfWar);
 		this.OnPostDeserialise();
 		this.PostCreateTerrain();
-		int num;
-		num = this.gameTick;
-		int num2;
-		num2 = ResourceSingleton<ProjectRomeSettings>.Instance.bundleVersion;
-		if (num2 != this.currentBundleVersion)
+		int loadedTick;
+		loadedTick = this.gameTick;
+		int latestBundleVersion;
+		latestBundleVersion = ResourceSingleton<ProjectRomeSettings>.Instance.bundleVersion;
+		if (latestBundleVersion != this.currentBundleVersion)
 		{
-			this.currentBundleVersion = num2;
-			this.RecordUserCommand(new LoadGameUserCommand(this.currentBundleVersion, this.codex, num), null);
+			this.currentBundleVersion = latestBundleVersion;
+			this.RecordUserCommand(new LoadGameUserCommand(this.currentBundleVersion, this.codex, loadedTick), null);
 		}
-		int num3;
-		num3 = 0;
-		List<UserCommand> list;
+		int index;
+		index = 0;
+		List<UserCommand> replayUserCommands;
 		// The command list must come from the same snapshot as the bytes deserialised above, or
 		// the replay would start from the wrong state.
-		list = ((!isLastSave) ? saveGame.previousGameData.lastLoadReplayUserCommands : saveGame.previousGameData.lastSaveReplayUserCommands);
+		replayUserCommands = ((!isLastSave) ? saveGame.previousGameData.lastLoadReplayUserCommands : saveGame.previousGameData.lastSaveReplayUserCommands);
 		Debug.Log("LoadSaveGameAndReplayCo - isLastSave:" + isLastSave.ToString());
 		int count;
-		count = list.Count;
-		while (num3 < count)
+		count = replayUserCommands.Count;
+		while (index < count)
 		{
 			UserCommand userCommand;
-			userCommand = list[num3];
+			userCommand = replayUserCommands[index];
 			userCommand.isReplay = true;
-			List<UserCommand> list2;
-			if (this.allUserCommandsTimestampDict.TryGetValue(userCommand.timestamp, out list2))
+			List<UserCommand> timestampUserCommands;
+			if (this.allUserCommandsTimestampDict.TryGetValue(userCommand.timestamp, out timestampUserCommands))
 			{
-				list2.Add(userCommand);
+				timestampUserCommands.Add(userCommand);
 			}
 			else
 			{
@@ -302,7 +302,7 @@ public partial class Game
 					userCommand
 				});
 			}
-			num3++;
+			index++;
 		}
 		// Cleared after queuing, so the replay starts with no processed commands.
 		this.processedUserCommands.Clear();
