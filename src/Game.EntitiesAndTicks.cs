@@ -277,7 +277,7 @@ public partial class Game
 			offset = DataEncoder.Encode(tile.layers.Count, buffer, offset);
 			foreach (FloorTileLayer layer in tile.layers)
 			{
-				offset = DataEncoder.Encode((byte)layer.type, buffer, offset);
+				offset = DataEncoder.Encode(layer.type, buffer, offset);
 				offset = DataEncoder.Encode(layer.isFertile, buffer, offset);
 				offset = DataEncoder.EncodeFloorTileLayerHeights(layer.heights, buffer, offset);
 				offset = SerialiseOccupiers(layer, buffer, offset);
@@ -392,9 +392,7 @@ public partial class Game
 			for (int l = 0; l < layerCount; l++)
 			{
 				var layer = new FloorTileLayer { parentTile = tile, coord = tile.coord, layerIndex = l };
-				byte type;
-				offset = DataEncoder.Decode(out type, buffer, offset);
-				layer.type = (FloorTileLayer.Type)type;
+				offset = DataEncoder.Decode(out layer.type, buffer, offset);
 				offset = DataEncoder.Decode(out layer.isFertile, buffer, offset);
 				offset = DataEncoder.DecodeFloorTileLayerHeightsUsingRef(ref layer.heights, buffer, offset);
 				offset = DeserialiseOccupiers(layer, buffer, offset);
