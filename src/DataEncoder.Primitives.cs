@@ -180,7 +180,7 @@ public partial class DataEncoder
 		offset = Encode(types.Count, buffer, offset);
 		foreach (TutorialActionType type in types)
 		{
-			offset = Encode((byte)type, buffer, offset);
+			offset = Encode(type, buffer, offset);
 		}
 		return offset;
 	}
@@ -197,9 +197,9 @@ public partial class DataEncoder
 		types = new List<TutorialActionType>(numElem);
 		for (int i = 0; i < numElem; ++i)
 		{
-			byte type;
+			TutorialActionType type;
 			offset = Decode(out type, buffer, offset);
-			types.Add((TutorialActionType)type);
+			types.Add(type);
 		}
 		return offset;
 	}
