@@ -33,9 +33,6 @@ public struct FloorIntVector2 : ISerialisable
 	}
 
 	/// <summary>
-	/// The larger of the two axis distances: cheap, and enough to sort by nearness.
-	/// </summary>
-	/// <summary>
 	/// Facing north: no turn.
 	/// </summary>
 	public static readonly FloorIntVector2 DEFAULT_ROTATION = ROTATIONS[0];
@@ -80,6 +77,9 @@ public struct FloorIntVector2 : ISerialisable
 		};
 	}
 
+	/// <summary>
+	/// The larger of the two axis distances: cheap, and enough to sort by nearness.
+	/// </summary>
 	public static float VeryCheapDistance(FloorIntVector2 a, FloorIntVector2 b)
 	{
 		return System.Math.Max(System.Math.Abs(a.x - b.x), System.Math.Abs(a.y - b.y));
