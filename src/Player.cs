@@ -64,7 +64,7 @@ public partial class Player : ISerialisable
     /// and advice checks share 60, productivity runs every 300 and cash records every 1800.
     /// </summary>
     private const int SPENDABLE_ENERGY_PROCESS_INTERVAL = 60;
-    private const int RELIGOUS_POINTS_PROCESS_INTERVAL = 60;
+    private const int RELIGIOUS_POINTS_PROCESS_INTERVAL = 60;
     private const int ADVICE_CHECK_PROCESS_INTERVAL = 60;
     private const int CALCULATE_GLOBAL_PRODUCTIVITY_PROCESS_INTERVAL = 300;
     public float zzz_energyCalculationMultiplier;
@@ -186,7 +186,7 @@ public partial class Player : ISerialisable
     public List<Building> militaryBuildings;
     public int militarySize;
 
-    public List<BuildingProximityBoostData> religousProximityPointsDatas;
+    public List<BuildingProximityBoostData> religiousProximityPointsDatas;
 
     public Headquarters headquarters;
     public Dictionary<BuildingID, int> buildingCountLimitDict;
@@ -355,7 +355,7 @@ public partial class Player : ISerialisable
     private Age zzz_currentAge;
     private Dictionary<Age, int> zzz_militarySizeAgeDict;
 
-    public PlayerPointsData religousPointsData;
+    public PlayerPointsData religiousPointsData;
     public PlayerPointsData technologyPointsData;
 
     public List<UserCommand> userCommands;
