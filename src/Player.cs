@@ -465,7 +465,7 @@ public partial class Player : ISerialisable
     public Dictionary<int, CameraView> jumpLocationCameraViewDict;
     public HashSet<BuildingID> buildingAvailabilityHash;
 
-    public float proximityBoostMultipler;
+    public float proximityBoostMultiplier;
 
     private float floraGrowthMultiplier;
     private float constructionSpeedMultiplier;
