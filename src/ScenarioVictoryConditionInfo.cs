@@ -635,7 +635,7 @@ public class ScenarioVictoryIDComparer : IEqualityComparer<ScenarioVictoryID>
         return (int)x;
     }
 }
-public class ScenarioVictoryItemHorderInfo : ScenarioVictoryConditionInfo
+public class ScenarioVictoryItemHoarderInfo : ScenarioVictoryConditionInfo
 {
     public List<ItemStack> itemTypeIds;
 
