@@ -723,7 +723,7 @@ public class ScenarioVictoryRecoverCrashedColonyShipInfo : ScenarioVictoryCondit
 {
     public override bool  HasMet(Player player)
     {
-        bool     hasMet = false;
+        bool     hasUnrecoveredShip = false;
         List<Flora> crashedColonyShips;
         if (Game.instance.TryGetFlorasById(FloraID.Crashed_Colony_Ship, out crashedColonyShips) == true)
         {
@@ -734,13 +734,13 @@ public class ScenarioVictoryRecoverCrashedColonyShipInfo : ScenarioVictoryCondit
                 CrashedColonyShip crashedColonyShip = flora as CrashedColonyShip;
                 if (crashedColonyShip.recoveringPlayer == null || crashedColonyShip.recoveringPlayer != player)
                 {
-                    hasMet = true;
+                    hasUnrecoveredShip = true;
                 }
             }
         }
 
 
-        return hasMet == false;
+        return hasUnrecoveredShip == false;
     }
 
     public override Entity  GetFinalEntity(Player player)
