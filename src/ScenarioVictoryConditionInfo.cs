@@ -484,7 +484,7 @@ public class ScenarioVictoryFulfilMarketContractsInfo : ScenarioVictoryCondition
 
     public override bool  HasMet(Player player)
     {
-        bool     isInComplete = false;
+        bool     isIncomplete = false;
         foreach (ItemStack itemStack in itemStacks)
         {
             int itemsOrdered;
@@ -493,12 +493,12 @@ public class ScenarioVictoryFulfilMarketContractsInfo : ScenarioVictoryCondition
             player.tradeTerminalItemSuppliedDict.TryGetValue(itemStack.itemTypeId, out itemsOrdered);
             if (itemsOrdered < itemStack.quantity)
             {
-                isInComplete = true;
+                isIncomplete = true;
                 break;
             }
         }
 
-        return isInComplete == false;
+        return isIncomplete == false;
     }
 
     public override Entity  GetFinalEntity(Player player)
