@@ -484,7 +484,7 @@ public class ScenarioVictoryFulfilMarketContractsInfo : ScenarioVictoryCondition
 
     public override bool  HasMet(Player player)
     {
-        bool     isInComplete = false;
+        bool     isIncomplete = false;
         foreach (ItemStack itemStack in itemStacks)
         {
             int itemsOrdered;
@@ -493,12 +493,12 @@ public class ScenarioVictoryFulfilMarketContractsInfo : ScenarioVictoryCondition
             player.tradeTerminalItemSuppliedDict.TryGetValue(itemStack.itemTypeId, out itemsOrdered);
             if (itemsOrdered < itemStack.quantity)
             {
-                isInComplete = true;
+                isIncomplete = true;
                 break;
             }
         }
 
-        return isInComplete == false;
+        return isIncomplete == false;
     }
 
     public override Entity  GetFinalEntity(Player player)
@@ -635,7 +635,7 @@ public class ScenarioVictoryIDComparer : IEqualityComparer<ScenarioVictoryID>
         return (int)x;
     }
 }
-public class ScenarioVictoryItemHorderInfo : ScenarioVictoryConditionInfo
+public class ScenarioVictoryItemHoarderInfo : ScenarioVictoryConditionInfo
 {
     public List<ItemStack> itemTypeIds;
 
@@ -723,7 +723,7 @@ public class ScenarioVictoryRecoverCrashedColonyShipInfo : ScenarioVictoryCondit
 {
     public override bool  HasMet(Player player)
     {
-        bool     hasMet = false;
+        bool     hasUnrecoveredShip = false;
         List<Flora> crashedColonyShips;
         if (Game.instance.TryGetFlorasById(FloraID.Crashed_Colony_Ship, out crashedColonyShips) == true)
         {
@@ -734,13 +734,13 @@ public class ScenarioVictoryRecoverCrashedColonyShipInfo : ScenarioVictoryCondit
                 CrashedColonyShip crashedColonyShip = flora as CrashedColonyShip;
                 if (crashedColonyShip.recoveringPlayer == null || crashedColonyShip.recoveringPlayer != player)
                 {
-                    hasMet = true;
+                    hasUnrecoveredShip = true;
                 }
             }
         }
 
 
-        return hasMet == false;
+        return hasUnrecoveredShip == false;
     }
 
     public override Entity  GetFinalEntity(Player player)
