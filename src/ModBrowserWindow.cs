@@ -1127,10 +1127,10 @@ public class ModBrowserWindow : ProjectRomeWindow
     void RefreshPage()
     {
         uint currentResultsPerPage = ResourceSingleton<WorkshopManager>.Instance.GetSearchResultsPerPage();
-        uint preivousCount = currentResultsPerPage * (currentPageIndex - 1);
+        uint previousCount = currentResultsPerPage * (currentPageIndex - 1);
 
-        pageStartCountLbl.text = (preivousCount + 1).ToString();
-        pageEndCountLbl.text = (preivousCount + resultsCount).ToString();
+        pageStartCountLbl.text = (previousCount + 1).ToString();
+        pageEndCountLbl.text = (previousCount + resultsCount).ToString();
         pageTotalCountLbl.text = ResourceSingleton<WorkshopManager>.Instance.GetTotalSearchResultCount().ToString();
 
         // Previous is hidden on page 1. Next follows the manager's HasNextPage from the last draw.
