@@ -434,17 +434,17 @@ public class ModBrowserWindow : ProjectRomeWindow
                         Debug.LogFormat("__activeModIds: {0}", activeModIds.PrintList());
                         Debug.LogFormat("__recognisedModIds: {0}", recognisedModIds.PrintList());
 
-                        foreach (var str in activeModIds)
+                        foreach (var modId in activeModIds)
                         {
-                            if (!recognisedModIds.Contains(str))
+                            if (!recognisedModIds.Contains(modId))
                             {
                                 var mw = ResourceSingleton<AssetPoolManager>.Instance.Get<ModBrowserManageRowUI>();
 
-                                var isSelected = str == selectedManageId;
+                                var isSelected = modId == selectedManageId;
 
                                 // A null entry with the id passed separately. RowOnonToggle
                                 // removes such rows by modId.
-                                mw.Init(null, true, isSelected, str);
+                                mw.Init(null, true, isSelected, modId);
 
                                 if (isSelected)
                                 {
