@@ -521,10 +521,10 @@ public class ModBrowserWindow : ProjectRomeWindow
 
                         // Items whose metadata declares a newer game bundle version than this
                         // build are hidden. Items without metadata are always shown.
-                        if (ResourceSingleton<WorkshopManager>.Instance.TryGetMetadata(entryDetails.m_nPublishedFileId.m_PublishedFileId, out string val) && !string.IsNullOrEmpty(val))
+                        if (ResourceSingleton<WorkshopManager>.Instance.TryGetMetadata(entryDetails.m_nPublishedFileId.m_PublishedFileId, out string metadataStr) && !string.IsNullOrEmpty(metadataStr))
                         {
                             var data = new ModWorkshopMetaData();
-                            data.DecodeFromStr(val);
+                            data.DecodeFromStr(metadataStr);
 
                             if (data.gameBundleVersion > ResourceSingleton<ProjectRomeSettings>.Instance.bundleVersion)
                             {
@@ -1031,10 +1031,10 @@ public class ModBrowserWindow : ProjectRomeWindow
     {
         ModWorkshopMetaData data = null;
 
-        if (ResourceSingleton<WorkshopManager>.Instance.TryGetMetadata(id, out string val) && !string.IsNullOrEmpty(val))
+        if (ResourceSingleton<WorkshopManager>.Instance.TryGetMetadata(id, out string metadataStr) && !string.IsNullOrEmpty(metadataStr))
         {
             data = new ModWorkshopMetaData();
-            data.DecodeFromStr(val);
+            data.DecodeFromStr(metadataStr);
         }
 
         return data;
