@@ -515,13 +515,11 @@ public class ModBrowserWindow : ProjectRomeWindow
                     int index = 0;
                     foreach (var details in results)
                     {
-                        var entryDetails = details;
-
                         bool add = true;
 
                         // Items whose metadata declares a newer game bundle version than this
                         // build are hidden. Items without metadata are always shown.
-                        if (ResourceSingleton<WorkshopManager>.Instance.TryGetMetadata(entryDetails.m_nPublishedFileId.m_PublishedFileId, out string metadataStr) && !string.IsNullOrEmpty(metadataStr))
+                        if (ResourceSingleton<WorkshopManager>.Instance.TryGetMetadata(details.m_nPublishedFileId.m_PublishedFileId, out string metadataStr) && !string.IsNullOrEmpty(metadataStr))
                         {
                             var data = new ModWorkshopMetaData();
                             data.DecodeFromStr(metadataStr);
@@ -536,11 +534,11 @@ public class ModBrowserWindow : ProjectRomeWindow
                         {
                             var w = ResourceSingleton<AssetPoolManager>.Instance.Get<ModBrowserWorkshopRowUI>();
 
-                            var isSelected = entryDetails.m_nPublishedFileId.m_PublishedFileId == selectedWorkshopFileId;
+                            var isSelected = details.m_nPublishedFileId.m_PublishedFileId == selectedWorkshopFileId;
 
                             // The index counts only rows actually added, so hidden items leave no
                             // gaps.
-                            w.Init(index, entryDetails, isSelected);
+                            w.Init(index, details, isSelected);
 
                             if (isSelected)
                             {
