@@ -333,18 +333,18 @@ public class FrontiersWindowFrontierHeaderRowUI : AssetPoolItem
 			return;			
 		}
 		
-		foreach (var victoryCondition in serverFrontier.settings.victoryMeasurements)
+		foreach (var victoryMeasurement in serverFrontier.settings.victoryMeasurements)
 		{
-			var victoryConditionRowUI = ResourceSingleton<AssetPoolManager>.Instance
+			var victoryMeasurementRowUI = ResourceSingleton<AssetPoolManager>.Instance
 				.Get<FrontierVictoryMeasurementRowUI>();
 
-			victoryConditionRowUI.Init(
-				victoryCondition,
+			victoryMeasurementRowUI.Init(
+				victoryMeasurement,
 				status == CoreManager.ServerFrontier.Status.ACTIVE ? Color.white : disabledCol);
 
-			victoryConditionRowUI.Activate(victoryConditionRowHolder, true);
+			victoryMeasurementRowUI.Activate(victoryConditionRowHolder, true);
 
-			victoryMeasurementRowUIs.Add(victoryConditionRowUI);
+			victoryMeasurementRowUIs.Add(victoryMeasurementRowUI);
 		}
 	}
 
