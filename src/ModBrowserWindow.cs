@@ -434,17 +434,17 @@ public class ModBrowserWindow : ProjectRomeWindow
                         Debug.LogFormat("__activeModIds: {0}", activeModIds.PrintList());
                         Debug.LogFormat("__recognisedModIds: {0}", recognisedModIds.PrintList());
 
-                        foreach (var str in activeModIds)
+                        foreach (var modId in activeModIds)
                         {
-                            if (!recognisedModIds.Contains(str))
+                            if (!recognisedModIds.Contains(modId))
                             {
                                 var mw = ResourceSingleton<AssetPoolManager>.Instance.Get<ModBrowserManageRowUI>();
 
-                                var isSelected = str == selectedManageId;
+                                var isSelected = modId == selectedManageId;
 
                                 // A null entry with the id passed separately. RowOnonToggle
                                 // removes such rows by modId.
-                                mw.Init(null, true, isSelected, str);
+                                mw.Init(null, true, isSelected, modId);
 
                                 if (isSelected)
                                 {
@@ -515,16 +515,14 @@ public class ModBrowserWindow : ProjectRomeWindow
                     int index = 0;
                     foreach (var details in results)
                     {
-                        var entryDetails = details;
-
                         bool add = true;
 
                         // Items whose metadata declares a newer game bundle version than this
                         // build are hidden. Items without metadata are always shown.
-                        if (ResourceSingleton<WorkshopManager>.Instance.TryGetMetadata(entryDetails.m_nPublishedFileId.m_PublishedFileId, out string val) && !string.IsNullOrEmpty(val))
+                        if (ResourceSingleton<WorkshopManager>.Instance.TryGetMetadata(details.m_nPublishedFileId.m_PublishedFileId, out string metadataStr) && !string.IsNullOrEmpty(metadataStr))
                         {
                             var data = new ModWorkshopMetaData();
-                            data.DecodeFromStr(val);
+                            data.DecodeFromStr(metadataStr);
 
                             if (data.gameBundleVersion > ResourceSingleton<ProjectRomeSettings>.Instance.bundleVersion)
                             {
@@ -536,11 +534,11 @@ public class ModBrowserWindow : ProjectRomeWindow
                         {
                             var w = ResourceSingleton<AssetPoolManager>.Instance.Get<ModBrowserWorkshopRowUI>();
 
-                            var isSelected = entryDetails.m_nPublishedFileId.m_PublishedFileId == selectedWorkshopFileId;
+                            var isSelected = details.m_nPublishedFileId.m_PublishedFileId == selectedWorkshopFileId;
 
                             // The index counts only rows actually added, so hidden items leave no
                             // gaps.
-                            w.Init(index, entryDetails, isSelected);
+                            w.Init(index, details, isSelected);
 
                             if (isSelected)
                             {
@@ -1031,10 +1029,10 @@ public class ModBrowserWindow : ProjectRomeWindow
     {
         ModWorkshopMetaData data = null;
 
-        if (ResourceSingleton<WorkshopManager>.Instance.TryGetMetadata(id, out string val) && !string.IsNullOrEmpty(val))
+        if (ResourceSingleton<WorkshopManager>.Instance.TryGetMetadata(id, out string metadataStr) && !string.IsNullOrEmpty(metadataStr))
         {
             data = new ModWorkshopMetaData();
-            data.DecodeFromStr(val);
+            data.DecodeFromStr(metadataStr);
         }
 
         return data;
@@ -1127,10 +1125,10 @@ public class ModBrowserWindow : ProjectRomeWindow
     void RefreshPage()
     {
         uint currentResultsPerPage = ResourceSingleton<WorkshopManager>.Instance.GetSearchResultsPerPage();
-        uint preivousCount = currentResultsPerPage * (currentPageIndex - 1);
+        uint previousCount = currentResultsPerPage * (currentPageIndex - 1);
 
-        pageStartCountLbl.text = (preivousCount + 1).ToString();
-        pageEndCountLbl.text = (preivousCount + resultsCount).ToString();
+        pageStartCountLbl.text = (previousCount + 1).ToString();
+        pageEndCountLbl.text = (previousCount + resultsCount).ToString();
         pageTotalCountLbl.text = ResourceSingleton<WorkshopManager>.Instance.GetTotalSearchResultCount().ToString();
 
         // Previous is hidden on page 1. Next follows the manager's HasNextPage from the last draw.
