@@ -70,10 +70,10 @@ public class MapOverviewWaterContentRowUI : AssetPoolItem {
 			} else {
 				// Unexplored total is unseen ungrouped spots plus unseen groups, e.g. 10 spots, 4
 				// seen, 3 groups, 1 seen gives 8.
-				int i = 0;
-				foreach (KeyValuePair<WaterContentID, HashSet<int>> derp in Player.me.visibleWaterContentUIdDict) {
-					if (derp.Key != WaterContentID.ROCK_FISH && derp.Key != WaterContentID.LOBSTER) {
-						i += derp.Value.Count;
+				int visibleSpotCount = 0;
+				foreach (KeyValuePair<WaterContentID, HashSet<int>> kvp in Player.me.visibleWaterContentUIdDict) {
+					if (kvp.Key != WaterContentID.ROCK_FISH && kvp.Key != WaterContentID.LOBSTER) {
+						visibleSpotCount += kvp.Value.Count;
 					}
 				}
 
@@ -84,13 +84,13 @@ public class MapOverviewWaterContentRowUI : AssetPoolItem {
 					}
 				}
 
-				int fishingSpotResult = count - i;
+				int fishingSpotResult = count - visibleSpotCount;
 
-				int j = 0;
-				foreach (KeyValuePair<WaterContentID, HashSet<int>> derp in Player.me.visibleWaterContentGroupIdDict) {
-					j += derp.Value.Count;
+				int visibleGroupCount = 0;
+				foreach (KeyValuePair<WaterContentID, HashSet<int>> kvp in Player.me.visibleWaterContentGroupIdDict) {
+					visibleGroupCount += kvp.Value.Count;
 				}
-				fishingSpotResult += Game.instance.waterContentGroupDict.Count - j;
+				fishingSpotResult += Game.instance.waterContentGroupDict.Count - visibleGroupCount;
 				infiniteAmountLbl.text = fishingSpotResult.ToString ();
 			}
 		}
