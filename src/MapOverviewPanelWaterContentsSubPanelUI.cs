@@ -294,13 +294,13 @@ public class MapOverviewPanelWaterContentsSubPanelUI : MapOverviewPanelSubPanelU
 			}
 		}
 
-		bool keyWordIndicatorsShouldBeOn = !allAreOn;
+		bool indicatorsShouldBeOn = !allAreOn;
 		foreach (MapOverviewWaterContentRowUI row in fishingRows) {
 			// Setting isOn fires each row's toggle callback, which updates indicatorStatusDict and
 			// redraws.
-			row.indicatorTgl.isOn = keyWordIndicatorsShouldBeOn;
+			row.indicatorTgl.isOn = indicatorsShouldBeOn;
 		}
-		unrevealedWaterContentSpotsRowUI.indicatorTgl.isOn = keyWordIndicatorsShouldBeOn;
+		unrevealedWaterContentSpotsRowUI.indicatorTgl.isOn = indicatorsShouldBeOn;
 		DrawIndicators ();
 	}
 
