@@ -59,7 +59,7 @@ public class MapEditorVictoryConditionsPanelUI : BaseMonoBehaviour
             MapEditorVictoryConditionsPanelRowUI victoryConditionRow = ResourceSingleton<AssetPoolManager>.Instance.Get<MapEditorVictoryConditionsPanelRowUI>();
             // Subscribes on each Get from the pool; whether onRemove is cleared when rows are
             // reset is decided by the row class.
-            victoryConditionRow.onRemove += PlayerRow_onRemove;
+            victoryConditionRow.onRemove += VictoryConditionRow_onRemove;
 			victoryConditionRow.Init(victoryCondition);
 			victoryConditionRow.Activate(rowHolder);
 			
@@ -72,7 +72,7 @@ public class MapEditorVictoryConditionsPanelUI : BaseMonoBehaviour
     /// <summary>
     /// Removes from scenario data and redraws the whole list, instead of removing just one row.
     /// </summary>
-    private void PlayerRow_onRemove(ScenarioVictoryConditionInfo victoryCond) {
+    private void VictoryConditionRow_onRemove(ScenarioVictoryConditionInfo victoryCond) {
         Game.instance.editorCurrentScenarioGame.scenarioData.RemoveVictoryCondition(ScenarioDifficulty.NORMAL, victoryCond);
         
         Draw();
