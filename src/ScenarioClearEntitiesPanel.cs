@@ -27,21 +27,21 @@ public class ScenarioClearEntitiesPanel : DraggablePanel
     {
         // The slider value is the brush size times 10, so a size of 2.5 shows as 25.
         brushSizeSld.value = (InputManager.instance.currentInputState as InputGodClearEntitiesState).currentBrushSize * 10f;
-        InputGodSculptState_onBrushSizeChanged((InputManager.instance.currentInputState as InputGodClearEntitiesState).currentBrushSize);
+        InputGodClearEntitiesState_onBrushSizeChanged((InputManager.instance.currentInputState as InputGodClearEntitiesState).currentBrushSize);
         base.gameObject.SetActive(true);
     }
 
     private void OnEnable()
     {
-        InputGodClearEntitiesState.onBrushSizeChanged += InputGodSculptState_onBrushSizeChanged;
+        InputGodClearEntitiesState.onBrushSizeChanged += InputGodClearEntitiesState_onBrushSizeChanged;
     }
 
     private void OnDisable()
     {
-        InputGodClearEntitiesState.onBrushSizeChanged -= InputGodSculptState_onBrushSizeChanged;
+        InputGodClearEntitiesState.onBrushSizeChanged -= InputGodClearEntitiesState_onBrushSizeChanged;
     }
 
-    private void InputGodSculptState_onBrushSizeChanged(float brushSize)
+    private void InputGodClearEntitiesState_onBrushSizeChanged(float brushSize)
     {
         // Guards OnBrushSizeChanged, which fires from this assignment, so an external change is
         // not sent back to the input state.
