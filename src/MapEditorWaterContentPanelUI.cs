@@ -22,7 +22,7 @@ public class MapEditorWaterContentPanelUI : BaseMonoBehaviour
         waterContentInfos.Clear();
         waterContentInfos.AddRange(Game.instance.codex.GetWaterContents());
 
-        waterContentInfos.RemoveAll(_w => !_w.isAvailable);
+        waterContentInfos.RemoveAll(info => !info.isAvailable);
 
         // Expansion creatures are hidden unless the user owns the expansion and the edited
         // scenario also has it enabled; either one missing removes all three.
@@ -41,7 +41,7 @@ public class MapEditorWaterContentPanelUI : BaseMonoBehaviour
     void OnEnable()
     {
         InputGodPaintWaterContentState.onTypeChanged += InputGodPaintStateOnTypeChanged;
-        InputGodPaintWaterContentState.onFishCountChanged += InputGodPaintFishState_onFishCountChanged;
+        InputGodPaintWaterContentState.onFishCountChanged += InputGodPaintWaterContentState_onFishCountChanged;
     }
 
     
@@ -49,7 +49,7 @@ public class MapEditorWaterContentPanelUI : BaseMonoBehaviour
     void OnDisable()
     {
         InputGodPaintWaterContentState.onTypeChanged -= InputGodPaintStateOnTypeChanged;
-        InputGodPaintWaterContentState.onFishCountChanged -= InputGodPaintFishState_onFishCountChanged;
+        InputGodPaintWaterContentState.onFishCountChanged -= InputGodPaintWaterContentState_onFishCountChanged;
     }
 
     void ClearRows()
@@ -93,7 +93,7 @@ public class MapEditorWaterContentPanelUI : BaseMonoBehaviour
         isExternalSet = false;
     }
 
-    void InputGodPaintFishState_onFishCountChanged()
+    void InputGodPaintWaterContentState_onFishCountChanged()
     {
     }
 
