@@ -43,9 +43,9 @@ public class ScenarioBlockSculptPanel : DraggablePanel
     /// Setting a toggle's isOn fires its ClickMode handler, which calls ChangeMode again with the
     /// same mode; only the isOn true branch acts there.
     /// </summary>
-    private void InputGodBlockSculptState_onModeChanged(InputGodBlockSculptState.SculptMode obj)
+    private void InputGodBlockSculptState_onModeChanged(InputGodBlockSculptState.SculptMode sculptMode)
     {
-        switch (obj)
+        switch (sculptMode)
         {
             case InputGodBlockSculptState.SculptMode.WHOLE:
                 modeBlockTgl.isOn = true;
