@@ -101,10 +101,10 @@ public class MapEditorFloraPanelUI : BaseMonoBehaviour {
     /// clear in the same way.
     /// </summary>
     private void ClearTreeItems() {
-        var num = treeItems.Count;
+        var i = treeItems.Count;
 
-        while (num-- > 0) {
-            var floraPaletteItemUI = treeItems[num];
+        while (i-- > 0) {
+            var floraPaletteItemUI = treeItems[i];
             
             ResourceSingleton<AssetPoolManager>.Instance.ResetItem(floraPaletteItemUI);
         }
@@ -137,10 +137,10 @@ public class MapEditorFloraPanelUI : BaseMonoBehaviour {
     }
 
     private void ClearRockItems() {
-        var num = rockItems.Count;
+        var i = rockItems.Count;
 
-        while (num-- > 0) {
-            var floraPaletteItemUI = rockItems[num];
+        while (i-- > 0) {
+            var floraPaletteItemUI = rockItems[i];
 
             ResourceSingleton<AssetPoolManager>.Instance.ResetItem(floraPaletteItemUI);
         }
@@ -169,10 +169,10 @@ public class MapEditorFloraPanelUI : BaseMonoBehaviour {
     }
 
     private void ClearDecorativeItems() {
-        var num = decorationItems.Count;
+        var i = decorationItems.Count;
 
-        while (num-- > 0) {
-            var floraPaletteItemUI = decorationItems[num];
+        while (i-- > 0) {
+            var floraPaletteItemUI = decorationItems[i];
 
             ResourceSingleton<AssetPoolManager>.Instance.ResetItem(floraPaletteItemUI);
         }
@@ -320,13 +320,13 @@ public class MapEditorFloraPanelUI : BaseMonoBehaviour {
 
         var col = flora.colour;
 
-        var flourShadeCat = floraTypeId.ToInfo().colourPaletteCategory;
+        var colourPaletteCategory = floraTypeId.ToInfo().colourPaletteCategory;
 
         Dictionary<ColourRangeID, ColourRange> dict = null;
-        if (flourShadeCat == Flora.ColourPaletteCategory.Flora) {
+        if (colourPaletteCategory == Flora.ColourPaletteCategory.Flora) {
             dict = ResourceSingleton<GameColours>.Instance.floraColourDict;
         }
-        else if (flourShadeCat == Flora.ColourPaletteCategory.Rock) {
+        else if (colourPaletteCategory == Flora.ColourPaletteCategory.Rock) {
             dict = ResourceSingleton<GameColours>.Instance.rocksColourDict;
         }
         // A palette category that is neither flora nor rock leaves the colour selection unchanged.
@@ -352,7 +352,7 @@ public class MapEditorFloraPanelUI : BaseMonoBehaviour {
         }
 
         // Note that the format places the category at {1} and the range at {0}.
-        Debug.LogFormat("---- colourPaletteCategory: {1}, selectedColorRangeId: {0}", selectedColorRangeId, flourShadeCat);
+        Debug.LogFormat("---- colourPaletteCategory: {1}, selectedColorRangeId: {0}", selectedColorRangeId, colourPaletteCategory);
 
         foreach (var itemUI in colourRangeItems) {
             if (itemUI.colourRange.id == selectedColorRangeId) {
