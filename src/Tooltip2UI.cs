@@ -377,16 +377,16 @@ public class Tooltip2UI : BaseMonoBehaviour
 	{
 		if (isActivated)
 		{
-			Vector2 a = Vector2.zero;
+			Vector2 viewportPos = Vector2.zero;
 			if (currentEntity != null && currentEntity.TryGetRender(out entityRender))
 			{
-				a = CameraManager.instance.cam.WorldToViewportPoint(entityRender.transform.position);
+				viewportPos = CameraManager.instance.cam.WorldToViewportPoint(entityRender.transform.position);
 			}
 			else
 			{
-				a = CameraManager.instance.cam.ScreenToViewportPoint(Input.mousePosition);
+				viewportPos = CameraManager.instance.cam.ScreenToViewportPoint(Input.mousePosition);
 			}
-			Vector2 anchoredPosition = new Vector2(a.x * targetHolder.rect.width, a.y * targetHolder.rect.height);
+			Vector2 anchoredPosition = new Vector2(viewportPos.x * targetHolder.rect.width, viewportPos.y * targetHolder.rect.height);
 			mainRect.anchoredPosition = anchoredPosition;
 		}
 	}
@@ -436,10 +436,10 @@ public class Tooltip2UI : BaseMonoBehaviour
 					iconImg.gameObject.SetActive(true);
 					iconImg.sprite = IconManager.instance.GetSpriteIcon((currentEntity as NaturalResource).typeId);
 					mainLabel.text = currentEntity.GetName() + (ResourceSingleton<DevTools>.Instance.isOn ? (" " + currentEntity.uid) : "");
-					NaturalResourceGroup value;
-					if (Game.instance.naturalResourceGroupDict.TryGetValue((currentEntity as NaturalResource).groupId, out value))
+					NaturalResourceGroup naturalResourceGroup;
+					if (Game.instance.naturalResourceGroupDict.TryGetValue((currentEntity as NaturalResource).groupId, out naturalResourceGroup))
 					{
-						subLabel.text = string.Format(I2.Loc.LocalizationManager.GetTranslation("Tooltip_YieldsNatResGrp"), (currentEntity as NaturalResource).amount, value.GetVisibleAmount(Player.me), Game.instance.codex.GetItemByNaturalResourceId((currentEntity as NaturalResource).typeId).ToName().ToItemName());
+						subLabel.text = string.Format(I2.Loc.LocalizationManager.GetTranslation("Tooltip_YieldsNatResGrp"), (currentEntity as NaturalResource).amount, naturalResourceGroup.GetVisibleAmount(Player.me), Game.instance.codex.GetItemByNaturalResourceId((currentEntity as NaturalResource).typeId).ToName().ToItemName());
 					}
 					else
 					{
@@ -456,7 +456,7 @@ public class Tooltip2UI : BaseMonoBehaviour
 					break;
 				}
 				case EntityInfo.Type.FLORA:
-					if (currentEntity as Flora is Tree)
+					if (currentEntity is Tree)
 					{
 						if ((currentEntity as Tree).state == Flora.State.MATURE)
 						{
@@ -496,7 +496,7 @@ public class Tooltip2UI : BaseMonoBehaviour
 							subLabel.text = string.Format(I2.Loc.LocalizationManager.GetTranslation("Tooltip_TreeGrowing"), Mathf.FloorToInt((currentEntity as Tree).GetGrowthProgress() * 100f));
 						}
 					}
-					else if (currentEntity as Flora is MountainNaturalResourceMine)
+					else if (currentEntity is MountainNaturalResourceMine)
 					{
 						MountainNaturalResourceMine mountainNaturalResourceMine = currentEntity as MountainNaturalResourceMine;
 						iconImg.gameObject.SetActive(true);
