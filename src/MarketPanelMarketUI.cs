@@ -110,7 +110,7 @@ public class MarketPanelMarketUI : MarketPanelSubSectionPanelUI
 			nextReputationTotalAmountLbl.text = Mathf.FloorToInt(Player.me.traderData.GetCurrentTargetAmount()).ToString();
 			
 			// The translated benefit text for the next reputation level.
-			nextReputationDescriptionLbl.text = LocalizationManager.GetTranslation(nextTraderReputationLevelInfo.benefitDescrStr, true, 0, true, false, null, null);
+			nextReputationDescriptionLbl.text = LocalizationManager.GetTranslation(nextTraderReputationLevelInfo.benefitDescrStr);
 			
 			nextReputationProgressSld.value = Player.me.traderData.GetProgressToNextAmount();
 		}
