@@ -151,8 +151,8 @@ public class InputSculptCornerState : InputBaseState
         // onto the same depth plane.
         currentSculptStartingDist = CameraManager.instance.cam.WorldToScreenPoint(currentTerrainInputPosition).z;
 
-        Vector3 sceenPos = CameraManager.instance.cam.WorldToScreenPoint(currentTerrainInputPosition);
-        Vector3 startPos   = CameraManager.instance.cam.ScreenToWorldPoint(new Vector3(currentSculptMousePosition.x, currentSculptMousePosition.y, sceenPos.z));
+        Vector3 screenPos = CameraManager.instance.cam.WorldToScreenPoint(currentTerrainInputPosition);
+        Vector3 startPos   = CameraManager.instance.cam.ScreenToWorldPoint(new Vector3(currentSculptMousePosition.x, currentSculptMousePosition.y, screenPos.z));
 
         currentSculptStartingPos = startPos;
 
