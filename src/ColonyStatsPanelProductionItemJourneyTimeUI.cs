@@ -309,7 +309,7 @@ public class ColonyStatsPanelProductionItemJourneyTimeUI : CorePanelUI
         graph.DataSource.ClearCategory("Data3");
         graph.DataSource.ClearCategory("Data4");
 
-        float totalColonyImportance = 0f;
+        float maxProductivity = 0f;
         if (graphStatsMode == ItemStatsMode.LAST_WEEK)
         {
             // Walks backwards from the newest entry, taking at most 7; dataQueue1 ends up newest
@@ -346,9 +346,9 @@ public class ColonyStatsPanelProductionItemJourneyTimeUI : CorePanelUI
         j = missingBars;
         foreach (float f in dataQueue1)
         {
-            if (f > totalColonyImportance)
+            if (f > maxProductivity)
             {
-                totalColonyImportance = f;
+                maxProductivity = f;
             }
             graph.DataSource.AddPointToCategory("Data1", j, f);
             j += 1;
@@ -356,12 +356,12 @@ public class ColonyStatsPanelProductionItemJourneyTimeUI : CorePanelUI
 
         // Rounds the peak up to the next multiple of 5, e.g. 12 becomes 15; a peak already on a
         // multiple still gains 5, so 10 becomes 15 and 0 becomes 5.
-        totalColonyImportance += 5f - (totalColonyImportance % 5f);
-        graph.DataSource.VerticalViewSize = totalColonyImportance;
+        maxProductivity += 5f - (maxProductivity % 5f);
+        graph.DataSource.VerticalViewSize = maxProductivity;
 
-        vertAxisTopLbl.text = totalColonyImportance.ToString();
+        vertAxisTopLbl.text = maxProductivity.ToString();
         // Middle label is half the top, rounded, e.g. 15 gives 8.
-        vertAxisMiddleLbl.text = Mathf.RoundToInt(totalColonyImportance / 2f).ToString();
+        vertAxisMiddleLbl.text = Mathf.RoundToInt(maxProductivity / 2f).ToString();
 
         graph.DataSource.EndBatch();
     }
