@@ -130,7 +130,6 @@ public class ColonyStatsPanelProductionItemJourneyTimeUI : CorePanelUI
             DrawRowCache();
         }
 
-        int i = maxCount;
         int itemIndex = 0;
         int count = 0;
         bool isSelectedAvailable = false;
@@ -187,7 +186,7 @@ public class ColonyStatsPanelProductionItemJourneyTimeUI : CorePanelUI
                 itemIndex += 1;
                 count += 1;
                 // Stops at the pool size; later matching records are not shown.
-                if (itemIndex >= i)
+                if (itemIndex >= maxCount)
                 {
                     break;
                 }
@@ -195,7 +194,7 @@ public class ColonyStatsPanelProductionItemJourneyTimeUI : CorePanelUI
         }
 
         // Hides pool rows left over from an earlier draw that showed more matches.
-        while (itemIndex < i)
+        while (itemIndex < maxCount)
         {
             itemArrivalRecordRows[itemIndex].gameObject.SetActive(false);
             itemIndex += 1;
