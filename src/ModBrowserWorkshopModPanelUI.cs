@@ -165,7 +165,7 @@ public class ModBrowserWorkshopModPanelUI : MonoBehaviour
         RefreshFavourited(ResourceSingleton<WorkshopManager>.Instance.IsFavourited(workshopDetails.m_nPublishedFileId.m_PublishedFileId));
     }
 
-    void OnScenerioRated(ulong publishedId, bool votedUp, bool votedDown)
+    void OnScenarioRated(ulong publishedId, bool votedUp, bool votedDown)
     {
         if (publishedId != workshopDetails.m_nPublishedFileId.m_PublishedFileId)
         {
@@ -196,7 +196,7 @@ public class ModBrowserWorkshopModPanelUI : MonoBehaviour
     /// </summary>
     public void Enable()
     {
-        WorkshopManager.onSceneratioRated += OnScenerioRated;
+        WorkshopManager.onScenarioRated += OnScenarioRated;
         WorkshopManager.onPreviewImageLoaded += Instance_onPreviewImageLoaded;
         WorkshopManager.onPersonaNameChange += WorkshopManager_onPersonaNameChange;
 
@@ -211,7 +211,7 @@ public class ModBrowserWorkshopModPanelUI : MonoBehaviour
 
     public void Disable()
     {
-        WorkshopManager.onSceneratioRated -= OnScenerioRated;
+        WorkshopManager.onScenarioRated -= OnScenarioRated;
         WorkshopManager.onPreviewImageLoaded -= Instance_onPreviewImageLoaded;
         WorkshopManager.onPersonaNameChange -= WorkshopManager_onPersonaNameChange;
 

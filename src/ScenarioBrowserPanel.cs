@@ -141,7 +141,7 @@ public class ScenarioBrowserPanel : MonoBehaviour
         dateTime = dateTime.AddSeconds(scenarioDetails.m_rtimeUpdated);
         dateUpdatedText.text = dateTime.ToShortDateString() + " " + dateTime.ToLongTimeString();
         RefreshAuthorName();
-        // Vote marks stay hidden until GetUserItemVote answers through OnScenerioRated.
+        // Vote marks stay hidden until GetUserItemVote answers through OnScenarioRated.
         voteDownImage.gameObject.SetActive(value: false);
         voteUpImage.gameObject.SetActive(value: false);
         // The query refreshes the details; the result arrives through
@@ -308,7 +308,7 @@ public class ScenarioBrowserPanel : MonoBehaviour
     /// <summary>
     /// Rating events for other items are ignored.
     /// </summary>
-    public void OnScenerioRated(ulong publishedId, bool votedUp, bool votedDown)
+    public void OnScenarioRated(ulong publishedId, bool votedUp, bool votedDown)
     {
         if (publishedId != scenarioDetails.m_nPublishedFileId.m_PublishedFileId)
         {
@@ -335,7 +335,7 @@ public class ScenarioBrowserPanel : MonoBehaviour
     /// </summary>
     public void Enable()
     {
-        WorkshopManager.onSceneratioRated += OnScenerioRated;
+        WorkshopManager.onScenarioRated += OnScenarioRated;
         WorkshopManager.onPreviewImageLoaded += Instance_onPreviewImageLoaded;
         WorkshopManager.onPersonaNameChange += WorkshopManager_onPersonaNameChange;
         WorkshopManager.onQueryItemCompleted += WorkshopManagerOnonQueryItemCompleted;
@@ -343,7 +343,7 @@ public class ScenarioBrowserPanel : MonoBehaviour
 
     public void Disable()
     {
-        WorkshopManager.onSceneratioRated -= OnScenerioRated;
+        WorkshopManager.onScenarioRated -= OnScenarioRated;
         WorkshopManager.onPreviewImageLoaded -= Instance_onPreviewImageLoaded;
         WorkshopManager.onPersonaNameChange -= WorkshopManager_onPersonaNameChange;
         WorkshopManager.onQueryItemCompleted -= WorkshopManagerOnonQueryItemCompleted;

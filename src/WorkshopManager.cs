@@ -26,7 +26,7 @@ public class WorkshopManager : BaseMonoBehaviour
 	public static event Action<ulong> onPersonaNameChange;
 	public static event Action<ModEntry, ulong, EResult, bool> onModPublishComplete;
 	public static event Action<ModEntry, ulong, EResult> onModUnpublishComplete;
-	public static event Action<ulong, bool, bool> onSceneratioRated;
+	public static event Action<ulong, bool, bool> onScenarioRated;
 	public static event Action<PublishedFileId_t> onPreviewImageLoaded;
 
 	Dictionary<ulong, SteamUGCDetails_t> detailsDict = new Dictionary<ulong, SteamUGCDetails_t>();
@@ -167,12 +167,12 @@ public class WorkshopManager : BaseMonoBehaviour
 	#region Votes and favourites
 	//---------------------------------------------------------------------------------------------------
 	/// <summary>
-	/// Asks for the player's vote on the item; onSceneratioRated answers.
+	/// Asks for the player's vote on the item; onScenarioRated answers.
 	/// </summary>
 	public void GetUserItemVote(ulong publishedFileId)
 	{
 		SteamUGC.GetUserItemVote(new PublishedFileId_t(publishedFileId), out bool votedUp, out bool votedDown);
-		onSceneratioRated?.Invoke(publishedFileId, votedUp, votedDown);
+		onScenarioRated?.Invoke(publishedFileId, votedUp, votedDown);
 	}
 
 	//---------------------------------------------------------------------------------------------------
