@@ -106,14 +106,14 @@ public class ScenarioBrowserPanel : MonoBehaviour
         playerCount = 0;
         // Tags are comma separated; "Military" sets 2 and "Peaceful" sets 1, and the last matching
         // tag wins, so "Peaceful,Military" gives 2.
-        string[] array = scenarioDetails.m_rgchTags.Split(',');
-        for (int i = 0; i < array.Length; i++)
+        string[] tags = scenarioDetails.m_rgchTags.Split(',');
+        for (int i = 0; i < tags.Length; i++)
         {
-            if (array[i] == "Peaceful")
+            if (tags[i] == "Peaceful")
             {
                 playerCount = 1;
             }
-            else if (array[i] == "Military")
+            else if (tags[i] == "Military")
             {
                 playerCount = 2;
             }
@@ -172,10 +172,10 @@ public class ScenarioBrowserPanel : MonoBehaviour
     /// </summary>
     private void ClearMapDependenciesRows()
     {
-        int num = dependencyRowUIs.Count;
-        while (num-- > 0)
+        int i = dependencyRowUIs.Count;
+        while (i-- > 0)
         {
-            ResourceSingleton<AssetPoolManager>.Instance.ResetItem(dependencyRowUIs[num]);
+            ResourceSingleton<AssetPoolManager>.Instance.ResetItem(dependencyRowUIs[i]);
         }
         dependencyRowUIs.Clear();
     }
@@ -187,10 +187,10 @@ public class ScenarioBrowserPanel : MonoBehaviour
 
     private void ClearVictoryConditionRows()
     {
-        int num = victoryConditionRowUIs.Count;
-        while (num-- > 0)
+        int i = victoryConditionRowUIs.Count;
+        while (i-- > 0)
         {
-            ResourceSingleton<AssetPoolManager>.Instance.ResetItem(victoryConditionRowUIs[num]);
+            ResourceSingleton<AssetPoolManager>.Instance.ResetItem(victoryConditionRowUIs[i]);
         }
         victoryConditionRowUIs.Clear();
     }
@@ -224,10 +224,10 @@ public class ScenarioBrowserPanel : MonoBehaviour
         {
             for (int j = 0; j < metaData.victoryConditions.Count; j++)
             {
-                ScenarioManagerPanelVictoryConditionRowUI scenarioManagerPanelVictoryConditionRowUI2 = ResourceSingleton<AssetPoolManager>.Instance.Get<ScenarioManagerPanelVictoryConditionRowUI>();
-                scenarioManagerPanelVictoryConditionRowUI2.Init(metaData.victoryConditions[j], "");
-                scenarioManagerPanelVictoryConditionRowUI2.Activate(victoryRowHolderTfm);
-                victoryConditionRowUIs.Add(scenarioManagerPanelVictoryConditionRowUI2);
+                ScenarioManagerPanelVictoryConditionRowUI scenarioManagerPanelVictoryConditionRowUI = ResourceSingleton<AssetPoolManager>.Instance.Get<ScenarioManagerPanelVictoryConditionRowUI>();
+                scenarioManagerPanelVictoryConditionRowUI.Init(metaData.victoryConditions[j], "");
+                scenarioManagerPanelVictoryConditionRowUI.Activate(victoryRowHolderTfm);
+                victoryConditionRowUIs.Add(scenarioManagerPanelVictoryConditionRowUI);
             }
         }
         // The empty notice shows only when neither list produced a row.
@@ -252,43 +252,43 @@ public class ScenarioBrowserPanel : MonoBehaviour
     {
         // Hidden first and shown again below only while a download is active or pending.
         downloadingRootGameObject.gameObject.SetActive(value: false);
-        bool flag = ResourceSingleton<WorkshopManager>.Instance.CheckItemState(scenarioDetails.m_nPublishedFileId.m_PublishedFileId, EItemState.k_EItemStateSubscribed);
+        bool isSubscribed = ResourceSingleton<WorkshopManager>.Instance.CheckItemState(scenarioDetails.m_nPublishedFileId.m_PublishedFileId, EItemState.k_EItemStateSubscribed);
         dlc1RequiredPlayGrp.SetActive(value: false);
-        bool flag2 = true;
-        bool active = true;
+        bool canPlay = true;
+        bool canSubscribe = true;
         // metaData is null until SetupForScenarioDetails has run; a missing DLC1 hides both the
         // subscribe and the play buttons.
         if (metaData != null && metaData.needsDLC1 && !ProjectRomeUser.me.HasDLC1())
         {
-            flag2 = (active = false);
+            canPlay = (canSubscribe = false);
             dlc1RequiredPlayGrp.SetActive(value: true);
         }
         // An existing subscription can still be removed even when the DLC is missing.
-        if (flag)
+        if (isSubscribed)
         {
             unsuscribeButtonGameObject.gameObject.SetActive(value: true);
             subscribeButtonGameObject.gameObject.SetActive(value: false);
         }
         else
         {
-            subscribeButtonGameObject.gameObject.SetActive(active);
+            subscribeButtonGameObject.gameObject.SetActive(canSubscribe);
             unsuscribeButtonGameObject.gameObject.SetActive(value: false);
         }
-        bool flag3 = ResourceSingleton<WorkshopManager>.Instance.CheckItemState(scenarioDetails.m_nPublishedFileId.m_PublishedFileId, EItemState.k_EItemStateInstalled);
-        bool flag4 = ResourceSingleton<WorkshopManager>.Instance.CheckItemState(scenarioDetails.m_nPublishedFileId.m_PublishedFileId, EItemState.k_EItemStateNeedsUpdate);
+        bool isInstalled = ResourceSingleton<WorkshopManager>.Instance.CheckItemState(scenarioDetails.m_nPublishedFileId.m_PublishedFileId, EItemState.k_EItemStateInstalled);
+        bool needsUpdate = ResourceSingleton<WorkshopManager>.Instance.CheckItemState(scenarioDetails.m_nPublishedFileId.m_PublishedFileId, EItemState.k_EItemStateNeedsUpdate);
         // Play needs the DLC (or no need for it), an installed item and a subscription; one player
         // gets the single play button, more get the difficulty choice.
-        playButtonGameObject.gameObject.SetActive(flag2 & flag3 & flag && playerCount == 1);
-        playDifficultyGameObject.gameObject.SetActive(flag2 & flag3 & flag && playerCount > 1);
-        bool flag5 = ResourceSingleton<WorkshopManager>.Instance.CheckItemState(scenarioDetails.m_nPublishedFileId.m_PublishedFileId, EItemState.k_EItemStateDownloading);
-        bool flag6 = ResourceSingleton<WorkshopManager>.Instance.CheckItemState(scenarioDetails.m_nPublishedFileId.m_PublishedFileId, EItemState.k_EItemStateDownloadPending);
+        playButtonGameObject.gameObject.SetActive(canPlay & isInstalled & isSubscribed && playerCount == 1);
+        playDifficultyGameObject.gameObject.SetActive(canPlay & isInstalled & isSubscribed && playerCount > 1);
+        bool isDownloading = ResourceSingleton<WorkshopManager>.Instance.CheckItemState(scenarioDetails.m_nPublishedFileId.m_PublishedFileId, EItemState.k_EItemStateDownloading);
+        bool isDownloadPending = ResourceSingleton<WorkshopManager>.Instance.CheckItemState(scenarioDetails.m_nPublishedFileId.m_PublishedFileId, EItemState.k_EItemStateDownloadPending);
         // A subscribed item that is not installed or needs an update starts downloading, but only
         // when no download is running or queued, so the call is not repeated every frame.
-        if ((flag && (!flag3 || flag4)) && (!(flag5 || flag6)))
+        if ((isSubscribed && (!isInstalled || needsUpdate)) && (!(isDownloading || isDownloadPending)))
         {
             ResourceSingleton<WorkshopManager>.Instance.StartDownload(scenarioDetails.m_nPublishedFileId.m_PublishedFileId);
         }
-        else if (flag5 || flag6)
+        else if (isDownloading || isDownloadPending)
         {
             downloadingRootGameObject.gameObject.SetActive(value: true);
             float fillAmount = ResourceSingleton<WorkshopManager>.Instance.CheckDownloadProgress(scenarioDetails.m_nPublishedFileId.m_PublishedFileId);
@@ -436,15 +436,14 @@ public class ScenarioBrowserPanel : MonoBehaviour
             return;
         }
         HighScoreEntry[] scoresByScenario = ResourceSingleton<HighScoreManager>.Instance.GetScoresByScenario(scenarioDetails.m_nPublishedFileId.ToString());
-        int num = 0;
-        HighScoreEntry[] array = scoresByScenario;
-        foreach (HighScoreEntry entry in array)
+        int index = 0;
+        foreach (HighScoreEntry entry in scoresByScenario)
         {
             PlayScenario3WindowRankingEntryUI playScenario3WindowRankingEntryUI = ResourceSingleton<AssetPoolManager>.Instance.Get<PlayScenario3WindowRankingEntryUI>();
             // Ranks shown are 1-based positions in the returned order.
-            playScenario3WindowRankingEntryUI.Init(num + 1, entry);
+            playScenario3WindowRankingEntryUI.Init(index + 1, entry);
             playScenario3WindowRankingEntryUI.Activate(rankingsHolderTfm);
-            num++;
+            index++;
         }
         HighScoreEntry myScore = ResourceSingleton<HighScoreManager>.Instance.GetMyScore(scenarioDetails.m_nPublishedFileId.ToString());
         rankingsMyRankingNameLbl.text = ProjectRomeUser.me.name;
