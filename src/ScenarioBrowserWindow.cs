@@ -570,7 +570,7 @@ public class ScenarioBrowserWindow : ProjectRomeWindow
         // Worked example: with 50 items per page on page 3, the start index is 100, so the labels
         // read 101 to 100 + resultsCount. When called from DoSearch before results arrive,
         // resultsCount still holds the previous page's count.
-        uint resultStartIndex = (uint)(itemsPerPage * (currentPageIndex - 1));
+        uint resultStartIndex = itemsPerPage * (currentPageIndex - 1);
         pageStartCountLbl.text = ( resultStartIndex + 1).ToString();
         pageEndCountLbl.text = (resultStartIndex + resultsCount).ToString();
 
