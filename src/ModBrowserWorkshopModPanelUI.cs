@@ -40,9 +40,9 @@ public class ModBrowserWorkshopModPanelUI : MonoBehaviour
 
     private ModWorkshopMetaData workshopMetaData;
 
-    public void Init(SteamUGCDetails_t scenarioDetails, ModWorkshopMetaData workshopMetaData)
+    public void Init(SteamUGCDetails_t workshopDetails, ModWorkshopMetaData workshopMetaData)
     {
-        this.workshopDetails = scenarioDetails;
+        this.workshopDetails = workshopDetails;
         this.workshopMetaData = workshopMetaData;
 
         RefreshDetails();
