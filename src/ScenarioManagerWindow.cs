@@ -1,7 +1,7 @@
 using MiroRix.UI;
 
 /// <summary>
-/// The main menu's list of the user's own scenarios; src only opens it.
+/// The main menu's list of the user's own scenarios; other windows only open it.
 /// </summary>
 public class ScenarioManagerWindow : ProjectRomeWindow
 {
