@@ -112,8 +112,8 @@ public class WorkshopManager : BaseMonoBehaviour
 	}
 
 	public List<SteamUGCDetails_t> GetSearchResults() => searchResults;
-	public bool HasNextPage() => searchPage * SteamUGC.kNumUGCResultsPerPage < searchTotal;
-	public uint GetSearchResultsPerPage() => SteamUGC.kNumUGCResultsPerPage;
+	public bool HasNextPage() => searchPage * Constants.kNumUGCResultsPerPage < searchTotal;
+	public uint GetSearchResultsPerPage() => Constants.kNumUGCResultsPerPage;
 	public uint GetTotalSearchResultCount() => searchTotal;
 
 	//---------------------------------------------------------------------------------------------------

@@ -73,7 +73,6 @@ namespace Steamworks
 	/// </summary>
 	public static class SteamUGC
 	{
-		public const uint kNumUGCResultsPerPage = 50;
 		const float DOWNLOAD_STEP = 0.25f;
 
 		public class Item
@@ -206,7 +205,7 @@ namespace Steamworks
 
 		/// <summary>
 		/// Public items with every tag and the text in title or description, in the order asked for,
-		/// one page (from 1) of kNumUGCResultsPerPage; total is how many match.
+		/// one page (from 1) of Constants.kNumUGCResultsPerPage; total is how many match.
 		/// </summary>
 		public static List<SteamUGCDetails_t> QueryAllUGC(EUGCQuery eQueryType, uint unPage, string pchSearchText, List<string> tags, out uint total)
 		{
@@ -246,7 +245,7 @@ namespace Steamworks
 		static List<SteamUGCDetails_t> Page(List<Item> items, uint unPage, out uint total)
 		{
 			total = (uint)items.Count;
-			return items.Skip((int)((Math.Max(1, unPage) - 1) * kNumUGCResultsPerPage)).Take((int)kNumUGCResultsPerPage).Select(GetDetails).ToList();
+			return items.Skip((int)((Math.Max(1, unPage) - 1) * Constants.kNumUGCResultsPerPage)).Take((int)Constants.kNumUGCResultsPerPage).Select(GetDetails).ToList();
 		}
 
 		// ---- the local user's state ------------------------------------------------------------

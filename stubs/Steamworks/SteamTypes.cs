@@ -1,8 +1,13 @@
-// Stand-in for Steamworks.NET's types: ids, Workshop item details and the enums the game uses.
+// Stand-in for Steamworks.NET's types: constants, ids, Workshop item details and the enums the game uses.
 using System;
 
 namespace Steamworks
 {
+	public static class Constants
+	{
+		public const uint kNumUGCResultsPerPage = 50;
+	}
+
 	public struct CSteamID
 	{
 		public ulong m_SteamID;
