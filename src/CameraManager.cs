@@ -54,14 +54,13 @@ public class CameraManager : BaseMonoBehaviour
 	public void CustomMapCameraUpdate()
 	{
 		FloorData floorData = Game.instance.floorData;
-		mapCam.pixelsPerUnit = Mathf.Min(Camera.pixelWidth / floorData.width, Camera.pixelHeight / floorData.height) * (1f + mapZoomFactor * (MAX_MAP_ZOOM - 1f));
+		mapCam.orthographicSize = Mathf.Max(floorData.width * (float)mapCam.pixelHeight / mapCam.pixelWidth, floorData.height) / 2f / (1f + mapZoomFactor * (MAX_MAP_ZOOM - 1f));
 		Vector3 pos = mapCam.transform.position;
-		mapCam.transform.position = new Vector3(ClampToFloor(pos.x, floorData.width, Camera.pixelWidth), ClampToFloor(pos.y, floorData.height, Camera.pixelHeight), pos.z);
+		mapCam.transform.position = new Vector3(ClampToFloor(pos.x, floorData.width, mapCam.orthographicSize * mapCam.pixelWidth / mapCam.pixelHeight), ClampToFloor(pos.y, floorData.height, mapCam.orthographicSize), pos.z);
 	}
 
-	float ClampToFloor(float centre, float floorSize, float viewPixels)
+	float ClampToFloor(float centre, float floorSize, float halfView)
 	{
-		float halfView = viewPixels / mapCam.pixelsPerUnit / 2f;
 		return halfView * 2f >= floorSize ? floorSize / 2f : System.Math.Clamp(centre, halfView, floorSize - halfView);
 	}
 
@@ -87,7 +86,7 @@ public class CameraManager : BaseMonoBehaviour
 
 	Vector3 MapViewToWorld(Vector2 viewPos)
 	{
-		return mapCam.ScreenToWorldPoint(new Vector3(viewPos.x * Camera.pixelWidth, viewPos.y * Camera.pixelHeight, 0f));
+		return mapCam.ScreenToWorldPoint(new Vector3(viewPos.x * mapCam.pixelWidth, viewPos.y * mapCam.pixelHeight, 0f));
 	}
 
 	//---------------------------------------------------------------------------------------------------

@@ -307,11 +307,13 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>A camera as a plain linear mapping: one world unit is pixelsPerUnit pixels, the camera's position at the screen's centre.</summary>
+	/// <summary>An orthographic camera as a plain linear mapping: the camera's position at the screen's centre, orthographicSize world units from there to the top.</summary>
 	public class Camera : Behaviour
 	{
-		public const float pixelWidth = 1920f, pixelHeight = 1080f;
-		public float pixelsPerUnit = 32f;
+		public int pixelWidth => 1920;
+		public int pixelHeight => 1080;
+		public float orthographicSize = 16.875f;
+		float pixelsPerUnit => pixelHeight / (2f * orthographicSize);
 
 		public Vector3 WorldToScreenPoint(Vector3 p)
 		{
