@@ -40,7 +40,7 @@ public class EntityInfoSelectMarketContractRunningCostRowUI : AssetPoolItem {
 		targetAmountLbl.text = runningCost.cost.quantity.ToString ();
 		// Remaining ticks divided by the items still needed, then divided by 60, then converted to
 		// a per-day rate; amountNeeded of zero gives infinity.
-		float avgItemRate = (float)(marketContract.expirationTick - Game.instance.gameTick) / (float)runningCost.amountNeeded / 60f;
+		float avgItemRate = (float)(marketContract.expirationTick - Game.instance.gameTick) / (float)runningCost.amountNeeded / GameTimeExtensions.TICKS_PER_SECOND;
 		avgItemRateLbl.text = avgItemRate.ToGameDayRateFromSeconds ().ToString ("0.0");
 	}
 

@@ -42,7 +42,7 @@ public class MarketPanelContractsRowRunningCostRowUI : AssetPoolItem {
 		if (marketContract.IsActive ()) {
 			// Remaining ticks per needed item divided by 60 and turned into a per-day rate;
 			// inactive contracts keep the old label text.
-			float avgItemRate = (float)(marketContract.expirationTick - Game.instance.gameTick) / (float)runningCost.amountNeeded / 60f;
+			float avgItemRate = (float)(marketContract.expirationTick - Game.instance.gameTick) / (float)runningCost.amountNeeded / GameTimeExtensions.TICKS_PER_SECOND;
 			avgItemRateLbl.text = avgItemRate.ToGameDayRateFromSeconds ().ToString ("0.0");
 		}
 	}
