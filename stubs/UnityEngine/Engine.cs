@@ -312,7 +312,7 @@ namespace UnityEngine
 	{
 		public int pixelWidth => 1920;
 		public int pixelHeight => 1080;
-		public float orthographicSize = 16.875f;
+		public float orthographicSize = 16.875f; // 32 pixels a world unit on the 1080-pixel-high screen
 		float pixelsPerUnit => pixelHeight / (2f * orthographicSize);
 
 		public Vector3 WorldToScreenPoint(Vector3 p)
